@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using AssemblyCSharp;
+
+/// <summary>
+/// Handler for message 2087: sends an accept flag and id, then receives the pending friend request
+/// list.
+/// </summary>
+public class Action2087 : GameAction
+{
+	private ActionResult actionResult;
+
+	public Action2087()
+		: base(2087)
+	{
+	}
+
+	protected override void SendParameter(NetWriter writer, ActionParam actionParam)
+	{
+		writer.writeInt32("isAgree", actionParam.Get<int>("isAgree"));
+		writer.writeInt32("id", actionParam.Get<int>("id"));
+	}
+
+	protected override void DecodePackage(NetReader reader)
+	{
+		this.actionResult = new ActionResult();
+		int num = reader.getInt();
+		List<RoleInfo> list = new List<RoleInfo>();
+		ActionResult[] array = new ActionResult[num];
+		for (int i = 0; i < num; i++)
+		{
+			ActionResult actionResult = new ActionResult();
+			reader.recordBegin();
+			// Record order is id, sex, icon, name; reading out of order misaligns every field.
+			int num2 = reader.getInt();
+			int num3 = reader.getInt();
+			string icon = reader.readString();
+			string name = reader.readString();
+			actionResult["id"] = num2;
+			actionResult["sex"] = num3;
+			actionResult["icon"] = icon;
+			actionResult["name"] = name;
+			reader.recordEnd();
+			array[i] = actionResult;
+			list.Add(new RoleInfo
+			{
+				icon = icon,
+				id = num2,
+				name = name,
+				sex = num3
+			});
+		}
+		// Replaces the stored request list during decoding, so an empty reply clears it.
+		PlayerData.Instance._requestAddFriendList = list;
+		this.actionResult["Children_1"] = array;
+	}
+
+	public override ActionResult GetResponseData()
+	{
+		// The change event fires only when requests remain; an emptied list raises no event.
+		if (PlayerData.Instance._requestAddFriendList.Count != 0)
+		{
+			SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_RequestAddFriendListChanged, null, false);
+		}
+		return this.actionResult;
+	}
+}

@@ -1,0 +1,34 @@
+/// <summary>
+/// Replaces the watch-video time list with the server's comma list.
+/// </summary>
+public class Action2153 : GameAction
+{
+	private ActionResult actionResult;
+
+	public Action2153()
+		: base(2153)
+	{
+	}
+
+	protected override void SendParameter(NetWriter writer, ActionParam actionParam)
+	{
+	}
+
+	protected override void DecodePackage(NetReader reader)
+	{
+		actionResult = new ActionResult();
+		actionResult["watch_videoTimeDateListStr"] = reader.readString();
+	}
+
+	public override ActionResult GetResponseData()
+	{
+		// An empty string splits into one empty item, and long.Parse throws on it.
+		string[] array = actionResult.Get<string>("watch_videoTimeDateListStr").Split(',');
+		PlayerData.Instance.watchVideoTimeDateList.Clear();
+		for (int i = 0; i < array.Length; i++)
+		{
+			PlayerData.Instance.watchVideoTimeDateList.Add(long.Parse(array[i]));
+		}
+		return actionResult;
+	}
+}

@@ -1,0 +1,6 @@
+//通关说明表
+public class DataLevelintro
+{
+    public uint id;
+    public int des_id;
+}

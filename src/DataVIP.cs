@@ -1,0 +1,35 @@
+// VIP 表.xlsx 
+public class DataVIP
+{
+    public uint id;
+    public int level;
+    public int LevelUpRecharge;
+    public string icon;
+    public string iconLittle;
+    public string dailyReward;
+    public string spReward;
+    public int price;
+    public int des1_id;
+    public int des2_id;
+    public int des3_id;
+    public int des4_id;
+    public int des5_id;
+    public int des6_id;
+    public int des7_id;
+    public int des8_id;
+    public int des9_id;
+    public int des10_id;
+    public int[] value1;
+    public float value2;
+    public float value3;
+    public float value4;
+    public float value5;
+    public float value6;
+    public float value7;
+    public float value8;
+    public int value9;
+    public int value10;
+    public int value11;
+    public int value12;
+    public int value13;
+}

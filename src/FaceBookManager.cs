@@ -1,0 +1,12 @@
+using UnityEngine;
+#if UNITY_ANDROID || UNITY_IOS
+using Facebook.Unity;
+#endif
+
+
+public class FaceBookManager : SystemBasis<FaceBookManager>
+{
+    public FaceBookManager()
+    {
+    }
+}

@@ -1,0 +1,180 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Knot sprites follow the same four-stage wear scheme. When the knot dies, its sibling woodL and
+/// woodR boards are destroyed as well.
+/// </summary>
+public class knotATKAndDamage : ATKAndDamage
+{
+	public int DaZuiHuaLevel;
+
+	public Sprite[] _damageSprite;
+
+	public List<BoardATKAndDamage.Sprites_> _chlidlightSprite = new List<BoardATKAndDamage.Sprites_>();
+
+	public void Update()
+	{
+		base.Update();
+		if (_lastHp != (float)Hp)
+		{
+			_lastHp = Hp;
+			if (Mathf.Floor(Hp) > (float)InitialHp)
+			{
+				LogManager.LogError("Hp is out of range!");
+			}
+			CheckDisplayState();
+			GameManager.Instance.SetCheckMass();
+		}
+	}
+
+	public override void CheckDisplayState()
+	{
+		base.CheckDisplayState();
+		for (int num = 3; num >= 0; num--)
+		{
+			if (Hp > (float)num / 4f * (float)InitialHp)
+			{
+				GetComponent<SpriteRenderer>().sprite = _damageSprite[3 - num];
+				for (int i = 0; i < _chlidlightSprite.Count; i++)
+				{
+					// Children are indexed directly, so child i must carry a SpriteRenderer
+					// matching _chlidlightSprite[i].
+					base.transform.GetChild(i).GetComponent<SpriteRenderer>().sprite = _chlidlightSprite[i]._damageSprite[3 - num];
+				}
+				break;
+			}
+		}
+		if (Hp <= 0f)
+		{
+			if (!_directDeath)
+			{
+				return;
+			}
+			GetComponent<SpriteRenderer>().sprite = _damageSprite[3];
+			for (int j = 0; j < _chlidlightSprite.Count; j++)
+			{
+				base.transform.GetChild(j).GetComponent<SpriteRenderer>().sprite = _chlidlightSprite[j]._damageSprite[3];
+			}
+		}
+	}
+
+	public override float CheckHp()
+	{
+		// Unlike board and rope, there is no balloon-mode exception here.
+		int num = 0;
+		if (base.gameObject.layer == LayerMask.NameToLayer(Layers._left))
+		{
+			num = PlayerData.Instance.GetLeftTreeID();
+		}
+		else
+		{
+			num = PlayerData.Instance.GetRightTreeID();
+		}
+		if (num == 1)
+		{
+			if (_layer == BodyLayers.First)
+			{
+				return base.CheckHp() * GameDefines._knotHPCOE_1;
+			}
+			if (_layer == BodyLayers.Second)
+			{
+				return base.CheckHp() * GameDefines._knotHPCOE_2;
+			}
+			if (_layer == BodyLayers.Third)
+			{
+				return base.CheckHp();
+			}
+			LogManager.LogError("!");
+			return 0f;
+		}
+		if (num == 2)
+		{
+			if (_layer == BodyLayers.First)
+			{
+				return base.CheckHp() * GameDefines._knotHPCOE_1;
+			}
+			if (_layer == BodyLayers.Second)
+			{
+				return base.CheckHp() * GameDefines._knotHPCOE_2;
+			}
+			if (_layer == BodyLayers.Third)
+			{
+				return base.CheckHp() * GameDefines._knotHPCOE_3;
+			}
+			if (_layer == BodyLayers.Forth)
+			{
+				return base.CheckHp() * GameDefines._knotHPCOE_4;
+			}
+			LogManager.LogError("!");
+			return 0f;
+		}
+		if (num == 3)
+		{
+			if (_layer == BodyLayers.First)
+			{
+				return base.CheckHp() * GameDefines._knotHPCOE_1;
+			}
+			if (_layer == BodyLayers.Second)
+			{
+				return base.CheckHp() * GameDefines._knotHPCOE_2;
+			}
+			if (_layer == BodyLayers.Third)
+			{
+				return base.CheckHp() * GameDefines._knotHPCOE_3;
+			}
+			if (_layer == BodyLayers.Forth)
+			{
+				return base.CheckHp() * GameDefines._knotHPCOE_4;
+			}
+			LogManager.LogError("!");
+			return 0f;
+		}
+		LogManager.LogError("!");
+		return 0f;
+	}
+
+	public override void OnDeath(DamageType damageType)
+	{
+		base.OnDeath(damageType);
+		Transform transform = base.transform.parent.Find("woodL");
+		Transform transform2 = base.transform.parent.Find("woodR");
+		if ((bool)transform)
+		{
+			// _directDeath is cleared before the damage is applied, so the boards keep their
+			// current sprite instead of switching to the last stage.
+			transform.GetComponent<ATKAndDamage>()._directDeath = false;
+			// Damage of 100 times the current Hp is always lethal whenever Hp is positive, and no
+			// damage number is shown.
+			transform.GetComponent<ATKAndDamage>().TakeDamage(transform.GetComponent<ATKAndDamage>().Hp * 100f, damageType, false);
+		}
+		if ((bool)transform2)
+		{
+			transform2.GetComponent<ATKAndDamage>()._directDeath = false;
+			transform2.GetComponent<ATKAndDamage>().TakeDamage(transform2.GetComponent<ATKAndDamage>().Hp * 100f, damageType, false);
+		}
+	}
+
+	public override void PlayDamageAudio(DamageType type)
+	{
+		base.PlayDamageAudio(type);
+		bool flag = true;
+		if (GetObjTypeID() == 10005 || GetObjTypeID() == 10004 || GetObjTypeID() == 10000 || GetObjTypeID() == 10006 || GetObjTypeID() == 10007 || GetObjTypeID() == 10011 || GetObjTypeID() == 10012 || GetObjTypeID() == 10024 || GetObjTypeID() == 10025 || GetObjTypeID() == 10034 || GetObjTypeID() == 10035)
+		{
+			flag = false;
+		}
+		int id = -1;
+		// The hard/soft ID list matches the board's, but the rope hit sounds are played.
+		id = ((!flag) ? TableWeapons.Instance.GetData((int)type).hit_rope_hard_audio_id : TableWeapons.Instance.GetData((int)type).hit_rope_soft_audio_id);
+		SystemBasis<AudioManager>.Instance.play((AudioFile)id);
+	}
+
+	public override int GetObjRealID()
+	{
+		if ((int)realID == 0)
+		{
+			realID = (int)base.transform.parent.GetComponent<ObjIndex>().typeID;
+		}
+		return realID;
+	}
+}
