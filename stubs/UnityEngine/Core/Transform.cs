@@ -1,0 +1,123 @@
+// Stand-in for the Unity engine: Transform, the hierarchy and the positions.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal Transform parentT;
+        internal readonly List<Transform> children = new List<Transform>();
+        Vector3 lpos = Vector3.zero;
+        Quaternion lrot = Quaternion.identity;
+        Vector3 lscale = Vector3.one;
+
+        public Transform parent { get { return parentT; } set { SetParent(value, true); } }
+        public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
+        public int childCount { get { return children.Count; } }
+        public bool hasChanged { get; set; }
+
+        public Transform GetChild(int index) { return children[index]; }
+        public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
+        public int GetSiblingIndex() { return parentT == null ? Engine.RootIndex(this) : parentT.children.IndexOf(this); }
+        public void SetSiblingIndex(int index)
+        {
+            if (parentT == null) return;
+            parentT.children.Remove(this);
+            parentT.children.Insert(Math.Max(0, Math.Min(index, parentT.children.Count)), this);
+        }
+        public void SetAsFirstSibling() { SetSiblingIndex(0); }
+        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
+        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
+
+        public void SetParent(Transform p) { SetParent(p, true); }
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (ReferenceEquals(p, parentT)) return;
+            Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
+            bool wasActive = gameObject.activeInHierarchy;
+            if (parentT != null) parentT.children.Remove(this); else Engine.Unroot(this);
+            parentT = p;
+            if (p != null) p.children.Add(this); else Engine.Root(this);
+            if (worldPositionStays)
+            {
+                position = wp; rotation = wr;
+                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                lscale = new Vector3(div(ws.x, ps.x), div(ws.y, ps.y), div(ws.z, ps.z));
+            }
+            Engine.ActiveChanged(gameObject, wasActive);
+        }
+        static float div(float a, float b) { return b == 0f ? a : a / b; }
+
+        public Transform Find(string n) { return Engine.FindChild(this, n); }
+        public Transform FindChild(string n) { return Find(n); }
+
+        public Vector3 localPosition { get { return lpos; } set { lpos = value; hasChanged = true; } }
+        public Quaternion localRotation { get { return lrot; } set { lrot = value; hasChanged = true; } }
+        public Vector3 localScale { get { return lscale; } set { lscale = value; hasChanged = true; } }
+        public Vector3 localEulerAngles { get { return lrot.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+
+        public Vector3 position
+        {
+            get { return parentT == null ? lpos : parentT.TransformPoint(lpos); }
+            set { localPosition = parentT == null ? value : parentT.InverseTransformPoint(value); }
+        }
+        public Quaternion rotation
+        {
+            get { return parentT == null ? lrot : parentT.rotation * lrot; }
+            set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+        }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 lossyScale { get { return parentT == null ? lscale : Vector3.Scale(parentT.lossyScale, lscale); } }
+
+        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
+        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+
+        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 s = lossyScale;
+            Vector3 v = Quaternion.Inverse(rotation) * (p - position);
+            return new Vector3(div(v.x, s.x), div(v.y, s.y), div(v.z, s.z));
+        }
+        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+        public Vector3 TransformVector(Vector3 v) { return rotation * Vector3.Scale(lossyScale, v); }
+
+        public void Translate(Vector3 t) { Translate(t, Space.Self); }
+        public void Translate(Vector3 t, Space relativeTo) { position += relativeTo == Space.World ? t : TransformDirection(t); }
+        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+        public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
+        public void Rotate(Vector3 euler, Space relativeTo)
+        {
+            Quaternion q = Quaternion.Euler(euler);
+            if (relativeTo == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
+        }
+        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            if (relativeTo == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
+        }
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+        public void LookAt(Transform target) { LookAt(target.position); }
+        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            Vector3 d = worldPosition - position;
+            if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp);
+        }
+    }
+
+    public enum Space { World = 0, Self = 1 }
+}
