@@ -58,7 +58,7 @@ public class AnimalATKAndDamage : ATKAndDamage
 			bool flag = this._weaponID < 0;
 			if (flag)
 			{
-				TableAnimals.Item data = TableAnimals.Instance.GetData(this.ObjIndex.typeID);
+				DataAnimals data = TableAnimals.Instance.GetData(this.ObjIndex.typeID);
 				this._weaponID = data.weapon_id;
 			}
 			return this._weaponID;
@@ -519,7 +519,7 @@ public class AnimalATKAndDamage : ATKAndDamage
 		int num = -1;
 		// The DamageType value is used directly as a weapon table key, so every damage type needs
 		// a matching row.
-		TableWeapons.Item data = TableWeapons.Instance.GetData((int)type);
+		DataWeapons data = TableWeapons.Instance.GetData((int)type);
 		num = data.hit_animal_audio_id;
 		SystemBasis<AudioManager>.Instance.play((AudioFile)num, Vector3.zero, 1f, false);
 	}
@@ -624,7 +624,7 @@ public class AnimalATKAndDamage : ATKAndDamage
 			bool flag2 = ignoreLongMao;
 			if (flag2)
 			{
-				TableWeapons.Item data = TableWeapons.Instance.GetData(this.WeaponID);
+				DataWeapons data = TableWeapons.Instance.GetData(this.WeaponID);
 				result = data.animal_id;
 			}
 			else

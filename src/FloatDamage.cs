@@ -258,15 +258,3 @@ public class FloatDamage : MonoBehaviour
     }
 
 }
-
-public enum EFloatDamageType
-{
-    normal = 0,
-    back_crit = 1,
-    x2 = 2,
-    limitAttack = 3,
-    money_add = 4,
-    recover = 5,
-    limitTrundle = 6,
-    count,
-}

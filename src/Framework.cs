@@ -236,6 +236,8 @@ public enum GameType
     Stage_balloon = 5,
     Stage_stone = 6,
     Stage_New_Balloon = 9,
+    Type2P = 12,
+    Type4PA = 13,
 };
 
 public enum ESceneType

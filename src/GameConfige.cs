@@ -2,35 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using GameResource;
 
-/// <summary>
-/// The values count up from 0 without explicit numbers, so inserting a member renumbers every
-/// member after it.
-/// </summary>
-public enum GameType
-{
-    Arcade = 0,
-    CrusadeNormal,
-    CrusadeElite,
-    CrusadeBoss,
-    FriendBattle,
-    FairBattle,
-    Practice,
-    Rank,
-    Guild,
-    Guild_OneByOne,
-    LeagueR1,
-    LeagueR2,
-    QuestionAndAnswer,
-}
-
-public enum LanguageType
-{
-    CHINA = 0,
-    BRAZIL,
-    RUSSIAN,
-    ENGLISH,
-}
-
 public enum StageType
 {
     Tradition = 1,
@@ -41,6 +12,7 @@ public enum StageType
     MainThreeBranches_Hard = 6,
     MainRoadFifthBranches = 7,
     MainRoadFifthBranches_Hard = 8,
+    Tutorial = 9,
 }
 
 public static class GameConfige

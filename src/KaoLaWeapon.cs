@@ -60,7 +60,7 @@ public class KaoLaWeapon : Weapon
                 enemyATKDamage.AddContinueDamage(new ContinueDamageInfo() {
                     _damage = _thisAttackATN,
                     _damageCounts = damageCounts,
-                    _buffType = BuffType.睡眠,
+                    _buffType = (int)BuffType.睡眠,
                     _firstIn = false,
                 });
 

@@ -178,7 +178,7 @@ public class Weapon : MonoBehaviour {
 	public virtual void CheckBuff(GameObject enemy) {
 		AnimalATKAndDamage animal = enemy.GetComponent<AnimalATKAndDamage>();
 		if (_getSmallBuff && animal) {
-			animal.AddContinueDamage(new ContinueDamageInfo() { _damage = 0, _damageCounts = 3, _buffType = BuffType.缩小, _firstIn = false }, false);
+			animal.AddContinueDamage(new ContinueDamageInfo() { _damage = 0, _damageCounts = 3, _buffType = (int)BuffType.缩小, _firstIn = false }, false);
 			// Each hit with 缩小 multiplies the target's scale by 0.65 again and adds a 3-count buff
 			// entry.
 			enemy.transform.localScale *= 0.65f;
@@ -370,7 +370,7 @@ public class Weapon : MonoBehaviour {
 
 		for (int i = 0; i < obj.GetComponent<AnimalATKAndDamage>()._continueDamageList.Count; i++) {
 			ContinueDamageInfo cdi = obj.GetComponent<AnimalATKAndDamage>()._continueDamageList[i];
-			if (cdi._buffType == BuffType.乌龟反弹 || cdi._buffType == BuffType.反弹) {
+			if (cdi._buffType == (int)BuffType.乌龟反弹 || cdi._buffType == (int)BuffType.反弹) {
 				cdi._damageCounts = 0;
 			}
 		}
@@ -714,7 +714,7 @@ public class Weapon : MonoBehaviour {
 
 	float GetKuangNuBuffCOE(GameObject attacker) {
 		foreach (ContinueDamageInfo cdi in attacker.GetComponent<ATKAndDamage>()._continueDamageList) {
-			if (cdi._buffType == BuffType.狂怒) {
+			if (cdi._buffType == (int)BuffType.狂怒) {
 				// For 狂怒, the _damage field holds the multiplier; the first matching entry wins.
 				return (float)cdi._damage;
 			}
@@ -764,7 +764,7 @@ public class Weapon : MonoBehaviour {
 		float _buffCoe = 1f;
 		if (shanyangCount > 0) {
 			foreach (ContinueDamageInfo cdi in aAD._continueDamageList) {
-				if (cdi._buffType == BuffType.山羊) {
+				if (cdi._buffType == (int)BuffType.山羊之力) {
 					_TFromAniPosID = cdi._tFromAniPosID;
 					break;
 				}
@@ -1057,7 +1057,7 @@ public class Weapon : MonoBehaviour {
 				frozenCounts = 2;
 			}
 
-			animal.AddContinueDamage(new ContinueDamageInfo() { _buffType = BuffType.冰冻, _damageCounts = frozenCounts, _damage = 0 }, false);
+			animal.AddContinueDamage(new ContinueDamageInfo() { _buffType = (int)BuffType.冰块, _damageCounts = frozenCounts, _damage = 0 }, false);
 			if (animal._face != null) {
 				animal._face.SetFrozen(true);
 			}
