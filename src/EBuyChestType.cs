@@ -1,0 +1,4 @@
+public enum EBuyChestType
+{
+    Super = 1,
+}

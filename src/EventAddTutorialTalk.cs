@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EventAddTutorialTalk : EventParam
+{
+    public TutorialStageTalkType type;
+}

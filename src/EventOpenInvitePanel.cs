@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EventOpenInvitePanel : EventParam
+{
+    public string content;
+    public int time;
+    public int type;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EventParamGetDragArmInfo : EventParam
+{
+    public bool isCancel;
+    public int posid;
+}

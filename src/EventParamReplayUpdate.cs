@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EventParamReplayUpdate : EventParam
+{
+    public int replay_type;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EventParam_UpdateMail : EventParam
+{
+    public int deletedMail;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EventPlayBattleEvent : EventParam
+{
+    public string content;
+    public string iconName;
+}

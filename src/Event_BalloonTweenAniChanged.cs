@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Event_BalloonTweenAniChanged : EventParam
+{
+    public int id;
+    public bool isOpen;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Event_CloseBalloonIcon : EventParam
+{
+    public int id;
+    public bool flyAway;
+}

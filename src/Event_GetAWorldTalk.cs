@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Event_GetAWorldTalk : EventParam
+{
+    public bool goToButton;
+}

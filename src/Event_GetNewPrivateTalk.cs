@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Event_GetNewPrivateTalk : EventParam
+{
+    public PrivateTalkInfo info;
+}

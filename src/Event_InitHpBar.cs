@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Event_InitHpBar : EventParam
+{
+    public ATKAndDamage atk;
+    public int layer;
+}

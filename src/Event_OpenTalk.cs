@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Event_OpenTalk : EventParam
+{
+    public bool isClient;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Event_ReachAchieve : EventParam
+{
+    public int id;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Event_RefreshPlayerDataUI : EventParam
+{
+    public int type;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Event_ShowTips : EventParam
+{
+    public string label;
+}

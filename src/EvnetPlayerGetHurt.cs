@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EvnetPlayerGetHurt : EventParam
+{
+    public bool isLeft;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LoadSceneParam : EventParam
+{
+    public string _scene_file;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LoadUIEvent : EventParam
+{
+    public EUIResID _ui_id;
+}

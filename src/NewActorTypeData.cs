@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The player's actors of one type, keyed by KeyID, and the pieces held toward it.
+/// </summary>
+public class NewActorTypeData
+{
+    public int typeID;
+    public int nPiecesCount;
+    public Dictionary<string, NewActorData> actorDic = new Dictionary<string, NewActorData>();
+}

@@ -1,0 +1,4 @@
+public enum ObjTypeId
+{
+    茅草 = 10012,
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class OpenMainParam : UIPanelOpenParamter
+{
+    public bool openChooseMode;
+}

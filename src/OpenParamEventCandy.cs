@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class OpenParamEventCandy : UIPanelOpenParamter
+{
+    public bool openShare;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class OpenParamUpgradeShop : UIPanelOpenParamter
+{
+    public EShopItemType type;
+    public int item_id;
+}

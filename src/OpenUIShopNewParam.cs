@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class OpenUIShopNewParam : UIPanelOpenParamter
+{
+    public float tag;
+}

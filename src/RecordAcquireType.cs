@@ -1,0 +1,4 @@
+public enum RecordAcquireType
+{
+    Friend = 2,
+}

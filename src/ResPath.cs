@@ -1,0 +1,14 @@
+public enum ResPath
+{
+    NULL = 0,
+    RootPath,
+    UIPath,
+    MvPath,
+    StageBTPath,
+    DataPath,
+    Camera,
+    Player,
+    Blood,
+    Particle,
+    Sound,
+}

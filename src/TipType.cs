@@ -1,0 +1,5 @@
+public enum TipType
+{
+    Okay = 0,
+    OkayAndCancel,
+}

@@ -1,0 +1,4 @@
+public enum TutorialStageVoideType
+{
+    Null = 0,
+}

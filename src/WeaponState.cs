@@ -1,0 +1,6 @@
+public enum WeaponState
+{
+    WaitForShot = 0,
+    Flying,
+    Hit,
+}

@@ -1,0 +1,7 @@
+public enum WorldTalkContentType
+{
+    start = 0,
+    Achievement,
+    GetHero,
+    DirectGetHero,
+}

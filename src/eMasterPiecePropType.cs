@@ -1,0 +1,4 @@
+public enum eMasterPiecePropType
+{
+    REDPACKET = 14,
+}
