@@ -83,6 +83,17 @@ public enum EUIResID
     UIID_OneYuanPay,
     UIID_Update,
     UIID_End,
+    UIID_Buff,
+    UIID_ChameleonEvent,
+    UIID_Critterverse,
+    UIID_Feedback,
+    UIID_Friends,
+    UIID_IAPPopUps,
+    UIID_RankMode,
+    UIID_Rate,
+    UIID_ShopNewB,
+    UIID_SpringEvent,
+    UIID_None = -1,
 };
 /// <summary>
 /// Defines the ui level, each ui level will be corresponding to a parent node in the transform tree. A ui level has lower render priority than another, if its level value is lower.
@@ -324,4 +335,8 @@ public enum AudioFile
     Superman,
     CapturePic,
     Crazy,
+    story_43_1,
+    story_44_1,
+    story_44_2,
+    story_44_3,
 };

@@ -186,6 +186,16 @@ public enum EventID
 	/// id shares its value.
 	/// </summary>
 	EID_End = 155,
+    EID_ChallengeAchievedCount = 156,
+    EID_ChallengeReport = 157,
+    EID_ChallengeWatchStartChallenge = 158,
+    EID_ChallengeWatchTvCount = 159,
+    EID_ChestGetClosed = 160,
+    EID_FeedbackPopText = 161,
+    EID_FloorInfoChanged = 162,
+    EID_GetSearchFriendList = 163,
+    EID_RefreshChallengeBtn = 164,
+    EID_SpringEventDataChanged = 165,
 };
 
 public enum GameState
@@ -634,6 +644,7 @@ public enum EIntroDes
     luck_chest_des = 10007,
     mission_des = 10008,
     other_rank = 10009,
+    shop_desB = 10010,
 }
 public enum EInvateBattleType
 {
@@ -666,6 +677,8 @@ public enum BuffType
     恐惧 = 17,
     绵羊给武器Buff = 18,
     绵羊之力 = 19,
+    战吼减攻 = 20,
+    滚动中 = 21,
 };
 
 public enum EShopItemType
@@ -694,6 +707,10 @@ public enum EShopItemType
     /// Value 17 is not used by any member.
     /// </summary>
     pieces = 18,
+    SIT_FORMATION = 19,
+    SIT_BOARD = 20,
+    SIT_SKIN = 21,
+    SIT_SKIN_PIECE = 22,
 };
 
 public enum EOtherRankType
