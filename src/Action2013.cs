@@ -105,7 +105,7 @@ public class Action2013 : GameAction
                     // Only Type4PA is posted as a 4-player invite; every other type is posted as
                     // 2-player. The text chosen above instead tests for Type2P, so the two checks
                     // can disagree on other types.
-                    NetManager.Instance.SendWorldTalk(playerWorldTalkString, battle_key, battleType == (int)GameType.Type4PA ? WorldTalkType.TypeAll4PInviteFriend : WorldTalkType.Type2PInviteFriend,
+                    NetManager.Instance.SendWorldTalk(playerWorldTalkString, battle_key, (int)(battleType == (int)GameType.Type4PA ? WorldTalkType.TypeAll4PInviteFriend : WorldTalkType.Type2PInviteFriend),
                         GameDefines.SystemTalkBgIcon,
                         1);
                 }

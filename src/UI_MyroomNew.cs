@@ -367,7 +367,7 @@ internal partial class UI_MyroomNew : UIBasicPanel
                 int typeID = currentPlayerFormation.actorsDic[num1].TypeID;
                 string keyID = currentPlayerFormation.actorsDic[num1].KeyID;
                 int num2 = (int) PlayerData.Instance._newActorDic[typeID].actorDic[keyID].Level;
-                currentPlayerFormation.actorsDic[num1].Level = (uint) num2;
+                currentPlayerFormation.actorsDic[num1].Level = num2;
             }
             // If every slot matches an owned unit, nothing is rebuilt and nothing is sent from the
             // actor part.
@@ -407,7 +407,7 @@ internal partial class UI_MyroomNew : UIBasicPanel
                                         // not change the owned unit.
                                         currentPlayerFormation.actorsDic[index] = new NewActorData()
                                         {
-                                            PosID = (uint) index,
+                                            PosID = index,
                                             KeyID = current.Value.KeyID,
                                             Level = current.Value.Level,
                                             Spirite = current.Value.Spirite,
@@ -448,7 +448,7 @@ internal partial class UI_MyroomNew : UIBasicPanel
                 int typeID = currentPlayerFormation.boardsDic[num1].TypeID;
                 string keyID = currentPlayerFormation.boardsDic[num1].KeyID;
                 int num2 = (int) PlayerData.Instance._newBoardDic[typeID].boardDic[keyID].Level;
-                currentPlayerFormation.boardsDic[num1].Level = (uint) num2;
+                currentPlayerFormation.boardsDic[num1].Level = num2;
             }
             if (intList3.Count > 0)
             {
@@ -477,7 +477,7 @@ internal partial class UI_MyroomNew : UIBasicPanel
                                         intList3.RemoveAt(0);
                                         currentPlayerFormation.boardsDic[index2] = new NewBoardData()
                                         {
-                                            PosID = (uint) index2,
+                                            PosID = index2,
                                             KeyID = current.Value.KeyID,
                                             Level = current.Value.Level,
                                             State = current.Value.State,
