@@ -1214,7 +1214,7 @@ public class ATKAndDamage : MonoBehaviour
                     // Damage from types 3, 4 and 10 is summed here and only applied later by
                     // CheckWhenCameraLookAt. If several types are active, continueDamageType keeps
                     // only the last one, so the whole sum is reported under that type.
-                    continueDamage += _continueDamageList[i]._damage;
+                    continueDamage += (float)_continueDamageList[i]._damage;
                     continueDamageType = _continueDamageList[i]._buffType;
                 }
                 //检查Buff消除影响
