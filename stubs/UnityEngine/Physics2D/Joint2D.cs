@@ -1,0 +1,117 @@
+// Stand-in for the Unity engine: the 2D joints. They hold their data; an enabled hinge or fixed joint keeps
+// its body's anchor on the connected anchor (World2D.pin), which is as far as the plain physics goes.
+using System;
+
+namespace UnityEngine
+{
+    public enum JointLimitState2D { Inactive = 0, LowerLimit = 1, UpperLimit = 2, EqualLimits = 3 }
+
+    public struct JointMotor2D
+    {
+        public float motorSpeed { get; set; }
+        public float maxMotorTorque { get; set; }
+    }
+
+    public struct JointAngleLimits2D
+    {
+        public float min { get; set; }
+        public float max { get; set; }
+    }
+
+    public abstract class Joint2D : Behaviour
+    {
+        Rigidbody2D connected;
+        internal bool configured;
+
+        public bool enableCollision;
+        public float breakForce = float.PositiveInfinity;
+        public float breakTorque = float.PositiveInfinity;
+
+        public Rigidbody2D connectedBody { get { return connected; } set { connected = value; configured = false; } }
+        public Rigidbody2D attachedRigidbody { get { return go == null ? null : go.GetComponent<Rigidbody2D>(); } }
+        public Vector2 reactionForce { get { return Vector2.zero; } }
+        public float reactionTorque { get { return 0f; } }
+        public Vector2 GetReactionForce(float timeStep) { return Vector2.zero; }
+        public float GetReactionTorque(float timeStep) { return 0f; }
+
+        internal override void attach(GameObject owner) { base.attach(owner); World2D.add(this); }
+        internal bool live { get { return !destroyed && go != null && enabledFlag && go.activeInHierarchy; } }
+    }
+
+    public abstract class AnchoredJoint2D : Joint2D
+    {
+        Vector2 anchorL, connectedL;
+        internal float refAngle;
+        public bool autoConfigureConnectedAnchor = true;
+
+        public Vector2 anchor { get { return anchorL; } set { anchorL = value; configured = false; } }
+        public Vector2 connectedAnchor { get { return connectedL; } set { connectedL = value; autoConfigureConnectedAnchor = false; } }
+
+        internal Vector2 worldAnchor()
+        {
+            Vector3 p = transform.TransformPoint(new Vector3(anchorL.x, anchorL.y, 0f));
+            return new Vector2(p.x, p.y);
+        }
+        internal Vector2 worldConnectedAnchor()
+        {
+            if (connectedBody == null) return connectedL;
+            Vector3 p = connectedBody.transform.TransformPoint(new Vector3(connectedL.x, connectedL.y, 0f));
+            return new Vector2(p.x, p.y);
+        }
+        /// <summary>With autoConfigureConnectedAnchor, the connected anchor is where the anchor stands now.</summary>
+        internal void configure()
+        {
+            if (configured) return;
+            configured = true;
+            refAngle = relativeAngle();
+            if (!autoConfigureConnectedAnchor) return;
+            Vector2 w = worldAnchor();
+            if (connectedBody == null) { connectedL = w; return; }
+            Vector3 l = connectedBody.transform.InverseTransformPoint(new Vector3(w.x, w.y, 0f));
+            connectedL = new Vector2(l.x, l.y);
+        }
+        internal float relativeAngle()
+        {
+            Rigidbody2D a = attachedRigidbody;
+            float own = a != null ? a.rotation : transform.eulerAngles.z;
+            return own - (connectedBody != null ? connectedBody.rotation : 0f);
+        }
+    }
+
+    public class HingeJoint2D : AnchoredJoint2D
+    {
+        public bool useMotor;
+        public bool useLimits;
+        public JointMotor2D motor;
+        public JointAngleLimits2D limits;
+        public float referenceAngle { get { return refAngle; } }
+
+        public float jointAngle { get { return Mathf.DeltaAngle(0f, relativeAngle() - refAngle); } }
+        public float jointSpeed
+        {
+            get
+            {
+                Rigidbody2D a = attachedRigidbody;
+                return (a != null ? a.angularVelocity : 0f) - (connectedBody != null ? connectedBody.angularVelocity : 0f);
+            }
+        }
+        public JointLimitState2D limitState
+        {
+            get
+            {
+                if (!useLimits) return JointLimitState2D.Inactive;
+                if (Math.Abs(limits.max - limits.min) < 1e-4f) return JointLimitState2D.EqualLimits;
+                float a = jointAngle;
+                return a <= limits.min ? JointLimitState2D.LowerLimit : a >= limits.max ? JointLimitState2D.UpperLimit : JointLimitState2D.Inactive;
+            }
+        }
+        public float GetMotorTorque(float timeStep) { return 0f; }
+    }
+
+    public class FixedJoint2D : AnchoredJoint2D
+    {
+        public float dampingRatio;
+        public float frequency;
+        public float referenceAngle { get { return refAngle; } }
+    }
+}

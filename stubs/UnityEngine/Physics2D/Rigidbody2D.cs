@@ -1,0 +1,139 @@
+// Stand-in for the Unity engine: Rigidbody2D, a body that the plain 2D physics (World2D) moves each fixed step.
+using System;
+
+namespace UnityEngine
+{
+    public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
+    public enum ForceMode2D { Force = 0, Impulse = 1 }
+    [Flags]
+    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
+    public enum RigidbodyInterpolation2D { None = 0, Interpolate = 1, Extrapolate = 2 }
+    public enum CollisionDetectionMode2D { Discrete = 0, Continuous = 1 }
+    public enum RigidbodySleepMode2D { NeverSleep = 0, StartAwake = 1, StartAsleep = 2 }
+
+    public sealed class Rigidbody2D : Component
+    {
+        internal Vector2 v;
+        internal float w;
+        float m = 1f;
+        internal Vector2 force;
+        internal float torque;
+        internal bool sleeping;
+        internal bool hasMovePosition, hasMoveRotation;
+        internal Vector2 movePosition;
+        internal float moveRotation;
+        float inertiaSet = -1f;
+
+        public float gravityScale = 1f;
+        public float drag;
+        public float angularDrag = 0.05f;
+        public RigidbodyType2D bodyType;
+        public bool simulated = true;
+        public bool useAutoMass;
+        public bool useFullKinematicContacts;
+        public RigidbodyConstraints2D constraints;
+        public Vector2 centerOfMass;
+        public PhysicsMaterial2D sharedMaterial;
+        public RigidbodyInterpolation2D interpolation;
+        public CollisionDetectionMode2D collisionDetectionMode;
+        public RigidbodySleepMode2D sleepMode = RigidbodySleepMode2D.StartAwake;
+
+        internal override void attach(GameObject owner) { base.attach(owner); World2D.add(this); }
+
+        public Vector2 velocity { get { return v; } set { v = value; sleeping = false; } }
+        public float angularVelocity { get { return w; } set { w = value; sleeping = false; } }
+        /// <summary>Clamped as the engine does: at least 0.0001.</summary>
+        public float mass { get { return m; } set { m = Math.Max(0.0001f, Math.Min(1000000f, value)); } }
+        public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
+        public bool freezeRotation
+        {
+            get { return (constraints & RigidbodyConstraints2D.FreezeRotation) != 0; }
+            set { constraints = value ? constraints | RigidbodyConstraints2D.FreezeRotation : constraints & ~RigidbodyConstraints2D.FreezeRotation; }
+        }
+
+        public Vector2 position
+        {
+            get { Vector3 p = transform.position; return new Vector2(p.x, p.y); }
+            set { Vector3 p = transform.position; transform.position = new Vector3(value.x, value.y, p.z); }
+        }
+        public float rotation
+        {
+            get { return transform.eulerAngles.z; }
+            set { Vector3 e = transform.eulerAngles; transform.rotation = Quaternion.Euler(new Vector3(e.x, e.y, value)); }
+        }
+        public Vector2 worldCenterOfMass { get { Vector3 p = transform.TransformPoint(new Vector3(centerOfMass.x, centerOfMass.y, 0f)); return new Vector2(p.x, p.y); } }
+
+        /// <summary>Rotational inertia: set, or that of a uniform box over the body's colliders.</summary>
+        public float inertia
+        {
+            get
+            {
+                if (inertiaSet >= 0f) return inertiaSet;
+                float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
+                foreach (Collider2D c in GetComponentsInChildren<Collider2D>())
+                    if (c.attachedRigidbody == this) foreach (Shape2D s in c.shapes()) s.grow(ref minX, ref minY, ref maxX, ref maxY);
+                float wd = minX > maxX ? 1f : maxX - minX, ht = minX > maxX ? 1f : maxY - minY;
+                return Math.Max(1e-4f, m * (wd * wd + ht * ht) / 12f);
+            }
+            set { inertiaSet = Math.Max(0f, value); }
+        }
+
+        internal bool dynamic { get { return bodyType == RigidbodyType2D.Dynamic; } }
+        internal bool live { get { return !destroyed && go != null && simulated && go.activeInHierarchy; } }
+
+        public void AddForce(Vector2 f) { AddForce(f, ForceMode2D.Force); }
+        public void AddForce(Vector2 f, ForceMode2D mode)
+        {
+            if (!dynamic) return;
+            if (mode == ForceMode2D.Impulse) v += f * (1f / m); else force += f;
+            sleeping = false;
+        }
+        public void AddRelativeForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
+        {
+            Vector3 d = transform.TransformDirection(new Vector3(f.x, f.y, 0f));
+            AddForce(new Vector2(d.x, d.y), mode);
+        }
+        public void AddTorque(float t, ForceMode2D mode = ForceMode2D.Force)
+        {
+            if (!dynamic) return;
+            if (mode == ForceMode2D.Impulse) w += t / inertia * Mathf.Rad2Deg; else torque += t;
+            sleeping = false;
+        }
+        public void AddForceAtPosition(Vector2 f, Vector2 position, ForceMode2D mode = ForceMode2D.Force)
+        {
+            AddForce(f, mode);
+            Vector2 r = position - worldCenterOfMass;
+            AddTorque(r.x * f.y - r.y * f.x, mode);
+        }
+
+        public void MovePosition(Vector2 p) { movePosition = p; hasMovePosition = true; sleeping = false; }
+        public void MoveRotation(float angle) { moveRotation = angle; hasMoveRotation = true; sleeping = false; }
+
+        public void Sleep() { sleeping = true; v = Vector2.zero; w = 0f; }
+        public void WakeUp() { sleeping = false; }
+        public bool IsSleeping() { return sleeping; }
+        public bool IsAwake() { return !sleeping; }
+
+        public bool IsTouching(Collider2D collider)
+        {
+            foreach (Collider2D c in World2D.collidersOf(this)) if (c.IsTouching(collider)) return true;
+            return false;
+        }
+        public bool IsTouchingLayers(int layerMask = Physics2D.AllLayers)
+        {
+            foreach (Collider2D c in World2D.collidersOf(this)) if (c.IsTouchingLayers(layerMask)) return true;
+            return false;
+        }
+        public bool OverlapPoint(Vector2 point)
+        {
+            foreach (Collider2D c in World2D.collidersOf(this)) if (c.OverlapPoint(point)) return true;
+            return false;
+        }
+        public Vector2 GetPointVelocity(Vector2 point)
+        {
+            Vector2 r = point - worldCenterOfMass;
+            float wr = w * Mathf.Deg2Rad;
+            return v + new Vector2(-wr * r.y, wr * r.x);
+        }
+    }
+}
