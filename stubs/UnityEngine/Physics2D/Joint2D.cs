@@ -21,13 +21,15 @@ namespace UnityEngine
     public abstract class Joint2D : Behaviour
     {
         Rigidbody2D connected;
-        internal bool configured;
+        // Left out of Instantiate's copies (readonly), so a copy sets its anchors up where it is placed.
+        internal sealed class Setup { public bool configured; }
+        internal readonly Setup setup = new Setup();
 
         public bool enableCollision;
         public float breakForce = float.PositiveInfinity;
         public float breakTorque = float.PositiveInfinity;
 
-        public Rigidbody2D connectedBody { get { return connected; } set { connected = value; configured = false; } }
+        public Rigidbody2D connectedBody { get { return connected; } set { connected = value; setup.configured = false; } }
         public Rigidbody2D attachedRigidbody { get { return go == null ? null : go.GetComponent<Rigidbody2D>(); } }
         public Vector2 reactionForce { get { return Vector2.zero; } }
         public float reactionTorque { get { return 0f; } }
@@ -44,7 +46,7 @@ namespace UnityEngine
         internal float refAngle;
         public bool autoConfigureConnectedAnchor = true;
 
-        public Vector2 anchor { get { return anchorL; } set { anchorL = value; configured = false; } }
+        public Vector2 anchor { get { return anchorL; } set { anchorL = value; setup.configured = false; } }
         public Vector2 connectedAnchor { get { return connectedL; } set { connectedL = value; autoConfigureConnectedAnchor = false; } }
 
         internal Vector2 worldAnchor()
@@ -61,8 +63,8 @@ namespace UnityEngine
         /// <summary>With autoConfigureConnectedAnchor, the connected anchor is where the anchor stands now.</summary>
         internal void configure()
         {
-            if (configured) return;
-            configured = true;
+            if (setup.configured) return;
+            setup.configured = true;
             refAngle = relativeAngle();
             if (!autoConfigureConnectedAnchor) return;
             Vector2 w = worldAnchor();

@@ -13,15 +13,15 @@ namespace UnityEngine
 
     public sealed class Rigidbody2D : Component
     {
-        internal Vector2 v;
-        internal float w;
+        /// <summary>The motion, which Instantiate does not copy (readonly fields of the engine are left out of copies).</summary>
+        internal sealed class Motion
+        {
+            public Vector2 v, force, movePosition;
+            public float w, torque, moveRotation;
+            public bool sleeping, hasMovePosition, hasMoveRotation;
+        }
+        internal readonly Motion s = new Motion();
         float m = 1f;
-        internal Vector2 force;
-        internal float torque;
-        internal bool sleeping;
-        internal bool hasMovePosition, hasMoveRotation;
-        internal Vector2 movePosition;
-        internal float moveRotation;
         float inertiaSet = -1f;
 
         public float gravityScale = 1f;
@@ -40,8 +40,8 @@ namespace UnityEngine
 
         internal override void attach(GameObject owner) { base.attach(owner); World2D.add(this); }
 
-        public Vector2 velocity { get { return v; } set { v = value; sleeping = false; } }
-        public float angularVelocity { get { return w; } set { w = value; sleeping = false; } }
+        public Vector2 velocity { get { return s.v; } set { s.v = value; s.sleeping = false; } }
+        public float angularVelocity { get { return s.w; } set { s.w = value; s.sleeping = false; } }
         /// <summary>Clamped as the engine does: at least 0.0001.</summary>
         public float mass { get { return m; } set { m = Math.Max(0.0001f, Math.Min(1000000f, value)); } }
         public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
@@ -85,8 +85,8 @@ namespace UnityEngine
         public void AddForce(Vector2 f, ForceMode2D mode)
         {
             if (!dynamic) return;
-            if (mode == ForceMode2D.Impulse) v += f * (1f / m); else force += f;
-            sleeping = false;
+            if (mode == ForceMode2D.Impulse) s.v += f * (1f / m); else s.force += f;
+            s.sleeping = false;
         }
         public void AddRelativeForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
         {
@@ -96,8 +96,8 @@ namespace UnityEngine
         public void AddTorque(float t, ForceMode2D mode = ForceMode2D.Force)
         {
             if (!dynamic) return;
-            if (mode == ForceMode2D.Impulse) w += t / inertia * Mathf.Rad2Deg; else torque += t;
-            sleeping = false;
+            if (mode == ForceMode2D.Impulse) s.w += t / inertia * Mathf.Rad2Deg; else s.torque += t;
+            s.sleeping = false;
         }
         public void AddForceAtPosition(Vector2 f, Vector2 position, ForceMode2D mode = ForceMode2D.Force)
         {
@@ -106,13 +106,13 @@ namespace UnityEngine
             AddTorque(r.x * f.y - r.y * f.x, mode);
         }
 
-        public void MovePosition(Vector2 p) { movePosition = p; hasMovePosition = true; sleeping = false; }
-        public void MoveRotation(float angle) { moveRotation = angle; hasMoveRotation = true; sleeping = false; }
+        public void MovePosition(Vector2 p) { s.movePosition = p; s.hasMovePosition = true; s.sleeping = false; }
+        public void MoveRotation(float angle) { s.moveRotation = angle; s.hasMoveRotation = true; s.sleeping = false; }
 
-        public void Sleep() { sleeping = true; v = Vector2.zero; w = 0f; }
-        public void WakeUp() { sleeping = false; }
-        public bool IsSleeping() { return sleeping; }
-        public bool IsAwake() { return !sleeping; }
+        public void Sleep() { s.sleeping = true; s.v = Vector2.zero; s.w = 0f; }
+        public void WakeUp() { s.sleeping = false; }
+        public bool IsSleeping() { return s.sleeping; }
+        public bool IsAwake() { return !s.sleeping; }
 
         public bool IsTouching(Collider2D collider)
         {
@@ -132,8 +132,8 @@ namespace UnityEngine
         public Vector2 GetPointVelocity(Vector2 point)
         {
             Vector2 r = point - worldCenterOfMass;
-            float wr = w * Mathf.Deg2Rad;
-            return v + new Vector2(-wr * r.y, wr * r.x);
+            float wr = s.w * Mathf.Deg2Rad;
+            return s.v + new Vector2(-wr * r.y, wr * r.x);
         }
     }
 }

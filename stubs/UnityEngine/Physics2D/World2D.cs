@@ -33,6 +33,7 @@ namespace UnityEngine
             public Rigidbody2D rb;
             public List<Shape2D> shapes;
             public int layer;
+            public float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
         }
 
         static readonly List<Collider2D> colliders = new List<Collider2D>();
@@ -165,23 +166,23 @@ namespace UnityEngine
             List<bool> turns = new List<bool>();
             foreach (Rigidbody2D b in bodies)
             {
-                if (!b.live || b.sleeping || b.bodyType == RigidbodyType2D.Static) { b.force = Vector2.zero; b.torque = 0f; continue; }
+                if (!b.live || b.s.sleeping || b.bodyType == RigidbodyType2D.Static) { b.s.force = Vector2.zero; b.s.torque = 0f; continue; }
                 if (b.dynamic)
                 {
-                    b.v += (Physics2D.gravity * b.gravityScale + b.force * (1f / b.mass)) * dt;
-                    b.v *= 1f / (1f + dt * b.drag);
-                    if (b.torque != 0f) b.w += b.torque / b.inertia * Mathf.Rad2Deg * dt;
-                    b.w *= 1f / (1f + dt * b.angularDrag);
-                    if ((b.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) b.v.x = 0f;
-                    if ((b.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) b.v.y = 0f;
-                    if ((b.constraints & RigidbodyConstraints2D.FreezeRotation) != 0) b.w = 0f;
+                    b.s.v += (Physics2D.gravity * b.gravityScale + b.s.force * (1f / b.mass)) * dt;
+                    b.s.v *= 1f / (1f + dt * b.drag);
+                    if (b.s.torque != 0f) b.s.w += b.s.torque / b.inertia * Mathf.Rad2Deg * dt;
+                    b.s.w *= 1f / (1f + dt * b.angularDrag);
+                    if ((b.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) b.s.v.x = 0f;
+                    if ((b.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) b.s.v.y = 0f;
+                    if ((b.constraints & RigidbodyConstraints2D.FreezeRotation) != 0) b.s.w = 0f;
                 }
-                b.force = Vector2.zero; b.torque = 0f;
-                Vector2 p = b.hasMovePosition ? b.movePosition : b.position + b.v * dt;
-                bool rotate = b.hasMoveRotation || b.w != 0f;
+                b.s.force = Vector2.zero; b.s.torque = 0f;
+                Vector2 p = b.s.hasMovePosition ? b.s.movePosition : b.position + b.s.v * dt;
+                bool rotate = b.s.hasMoveRotation || b.s.w != 0f;
                 moved.Add(b); to.Add(p); turns.Add(rotate);
-                turn.Add(!rotate ? 0f : b.hasMoveRotation ? b.moveRotation : b.rotation + b.w * dt);
-                b.hasMovePosition = b.hasMoveRotation = false;
+                turn.Add(!rotate ? 0f : b.s.hasMoveRotation ? b.s.moveRotation : b.rotation + b.s.w * dt);
+                b.s.hasMovePosition = b.s.hasMoveRotation = false;
             }
             // Parents first, so that a child's world position is written after its parent has moved.
             int[] order = new int[moved.Count];
@@ -209,11 +210,11 @@ namespace UnityEngine
                 if (j is FixedJoint2D)
                 {
                     body.rotation = (other != null ? other.rotation : 0f) + aj.refAngle;
-                    body.w = other != null ? other.w : 0f;
+                    body.s.w = other != null ? other.s.w : 0f;
                 }
                 Vector2 delta = aj.worldConnectedAnchor() - aj.worldAnchor();
                 if (delta.x != 0f || delta.y != 0f) body.position = body.position + delta;
-                body.v = other != null ? other.v : Vector2.zero;
+                body.s.v = other != null ? other.s.v : Vector2.zero;
             }
         }
 
@@ -225,7 +226,9 @@ namespace UnityEngine
                 if (!c.live) continue;
                 Rigidbody2D rb = c.attachedRigidbody;
                 if (rb != null && !rb.live) continue;
-                live.Add(new Entry { c = c, rb = rb, shapes = c.shapes(), layer = c.gameObject.layer });
+                Entry e = new Entry { c = c, rb = rb, shapes = c.shapes(), layer = c.gameObject.layer };
+                foreach (Shape2D s in e.shapes) s.grow(ref e.minX, ref e.minY, ref e.maxX, ref e.maxY);
+                live.Add(e);
             }
             HashSet<Pair> joined = new HashSet<Pair>();
             foreach (Joint2D j in joints)
@@ -237,6 +240,7 @@ namespace UnityEngine
                 for (int k = i + 1; k < live.Count; k++)
                 {
                     Entry A = live[i], B = live[k];
+                    if (A.minX > B.maxX || B.minX > A.maxX || A.minY > B.maxY || B.minY > A.maxY) continue;
                     if (A.rb != null && A.rb == B.rb) continue;
                     if (!collidesLayers(A.layer, B.layer)) continue;
                     bool trigger = A.c.isTrigger || B.c.isTrigger;
@@ -251,7 +255,7 @@ namespace UnityEngine
                             if (Shape2D.overlap(sa, sb, out Vector2 n, out float d, out Vector2 p) && (best == null || d > best.depth))
                                 best = new Contact { a = A.c, b = B.c, trigger = trigger, normal = n, depth = d, point = p };
                     if (best == null) continue;
-                    best.relative = (B.rb != null ? B.rb.v : Vector2.zero) - (A.rb != null ? A.rb.v : Vector2.zero);
+                    best.relative = (B.rb != null ? B.rb.s.v : Vector2.zero) - (A.rb != null ? A.rb.s.v : Vector2.zero);
                     if (!trigger) separate(A.rb, B.rb, best, A.c, B.c);
                     now.Add(best);
                     nowByPair[key] = best;
@@ -278,13 +282,13 @@ namespace UnityEngine
             Vector2 n = c.normal;
             if (ia > 0f) shift(ra, n * (c.depth * ia / (ia + ib)));
             if (ib > 0f) shift(rb, n * (-c.depth * ib / (ia + ib)));
-            Vector2 va = ra != null ? ra.v : Vector2.zero, vb = rb != null ? rb.v : Vector2.zero;
+            Vector2 va = ra != null ? ra.s.v : Vector2.zero, vb = rb != null ? rb.s.v : Vector2.zero;
             float vn = Vector2.Dot(va - vb, n);
             if (vn >= 0f) return;
             float e = Math.Max(bounce(ca, ra), bounce(cb, rb));
             float j = -(1f + e) * vn / (ia + ib);
-            if (ia > 0f) ra.v += n * (j * ia);
-            if (ib > 0f) rb.v -= n * (j * ib);
+            if (ia > 0f) ra.s.v += n * (j * ia);
+            if (ib > 0f) rb.s.v -= n * (j * ib);
         }
 
         static float bounce(Collider2D c, Rigidbody2D rb)
