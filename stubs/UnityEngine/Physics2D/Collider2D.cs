@@ -14,7 +14,7 @@ namespace UnityEngine
 
         internal override void attach(GameObject owner) { base.attach(owner); World2D.add(this); }
 
-        public Rigidbody2D attachedRigidbody { get { return go == null ? null : go.GetComponentInParent<Rigidbody2D>(); } }
+        public Rigidbody2D attachedRigidbody { get { return World2D.bodyOf(go, true); } }
 
         /// <summary>The world-space shapes of this collider.</summary>
         internal abstract List<Shape2D> shapes();

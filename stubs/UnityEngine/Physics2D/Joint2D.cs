@@ -30,7 +30,7 @@ namespace UnityEngine
         public float breakTorque = float.PositiveInfinity;
 
         public Rigidbody2D connectedBody { get { return connected; } set { connected = value; setup.configured = false; } }
-        public Rigidbody2D attachedRigidbody { get { return go == null ? null : go.GetComponent<Rigidbody2D>(); } }
+        public Rigidbody2D attachedRigidbody { get { return World2D.bodyOf(go, false); } }
         public Vector2 reactionForce { get { return Vector2.zero; } }
         public float reactionTorque { get { return 0f; } }
         public Vector2 GetReactionForce(float timeStep) { return Vector2.zero; }

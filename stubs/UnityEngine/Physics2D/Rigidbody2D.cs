@@ -70,8 +70,8 @@ namespace UnityEngine
             {
                 if (inertiaSet >= 0f) return inertiaSet;
                 float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
-                foreach (Collider2D c in GetComponentsInChildren<Collider2D>())
-                    if (c.attachedRigidbody == this) foreach (Shape2D s in c.shapes()) s.grow(ref minX, ref minY, ref maxX, ref maxY);
+                foreach (Collider2D c in World2D.collidersOf(this))
+                    foreach (Shape2D s in c.shapes()) s.grow(ref minX, ref minY, ref maxX, ref maxY);
                 float wd = minX > maxX ? 1f : maxX - minX, ht = minX > maxX ? 1f : maxY - minY;
                 return Math.Max(1e-4f, m * (wd * wd + ht * ht) / 12f);
             }

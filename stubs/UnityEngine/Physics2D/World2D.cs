@@ -17,6 +17,7 @@ namespace UnityEngine
             public bool Equals(Pair o) { return (ReferenceEquals(a, o.a) && ReferenceEquals(b, o.b)) || (ReferenceEquals(a, o.b) && ReferenceEquals(b, o.a)); }
             public override bool Equals(object o) { return o is Pair && Equals((Pair)o); }
             public override int GetHashCode() { return RuntimeHelpers.GetHashCode(a) ^ RuntimeHelpers.GetHashCode(b); }
+            public bool dead { get { return a.destroyed || b.destroyed; } }
         }
 
         sealed class Contact
@@ -151,6 +152,7 @@ namespace UnityEngine
             colliders.RemoveAll(c => c.destroyed);
             bodies.RemoveAll(b => b.destroyed);
             joints.RemoveAll(j => j.destroyed);
+            ignored.RemoveWhere(p => p.dead);
             move(dt);
             pin();
             collide();
@@ -336,8 +338,17 @@ namespace UnityEngine
         static void sendTo(GameObject g, string method, object arg)
         {
             if (g == null) return;
-            foreach (Component c in g.GetComponents<MonoBehaviour>())
-                if (!c.destroyed) Engine.call(c, method, arg);
+            foreach (Component c in g.components.ToArray())
+                if (c is MonoBehaviour && !c.destroyed) Engine.call(c, method, arg);
+        }
+
+        /// <summary>The body on an object (or, going up, on its nearest parent), found without GetComponent, which on placeholders would add one.</summary>
+        internal static Rigidbody2D bodyOf(GameObject g, bool up)
+        {
+            for (Transform t = g == null ? null : g.transform; t != null; t = up ? t.parent : null)
+                foreach (Component c in t.gameObject.components)
+                    if (c is Rigidbody2D && !c.destroyed) return (Rigidbody2D)c;
+            return null;
         }
     }
 }
