@@ -1,0 +1,94 @@
+// Stand-in for the Unity engine: Random, deterministic (a System.Random with a fixed seed, re-seedable).
+using System;
+
+namespace UnityEngine
+{
+    public static class Random
+    {
+        public const int DefaultSeed = 12345;
+        static int currentSeed = DefaultSeed;
+        static System.Random rng = new System.Random(DefaultSeed);
+
+        public static int seed
+        {
+            get { return currentSeed; }
+            set { InitState(value); }
+        }
+
+        public static void InitState(int seed)
+        {
+            currentSeed = seed;
+            rng = new System.Random(seed);
+        }
+
+        // A float in [0, 1], both ends included.
+        public static float value { get { return rng.Next(0, 16777217) / 16777216f; } }
+
+        public static float Range(float minInclusive, float maxInclusive) { return minInclusive + (maxInclusive - minInclusive) * value; }
+
+        // An int in [min, max); when max < min, in (max, min]; min when equal.
+        public static int Range(int minInclusive, int maxExclusive)
+        {
+            if (minInclusive == maxExclusive) return minInclusive;
+            if (minInclusive < maxExclusive) return (int)(minInclusive + (long)(rng.NextDouble() * ((long)maxExclusive - minInclusive)));
+            return (int)(minInclusive - (long)(rng.NextDouble() * ((long)minInclusive - maxExclusive)));
+        }
+
+        public static Vector2 insideUnitCircle
+        {
+            get
+            {
+                while (true)
+                {
+                    Vector2 p = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
+                    if (p.sqrMagnitude <= 1f) return p;
+                }
+            }
+        }
+
+        public static Vector3 insideUnitSphere
+        {
+            get
+            {
+                while (true)
+                {
+                    Vector3 p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+                    if (p.sqrMagnitude <= 1f) return p;
+                }
+            }
+        }
+
+        public static Vector3 onUnitSphere
+        {
+            get
+            {
+                while (true)
+                {
+                    Vector3 p = insideUnitSphere;
+                    float m = p.magnitude;
+                    if (m > 1e-4f) return p / m;
+                }
+            }
+        }
+
+        public static Quaternion rotation
+        {
+            get
+            {
+                Vector3 f = onUnitSphere;
+                return Quaternion.AngleAxis(Range(0f, 360f), f) * Quaternion.FromToRotation(Vector3.forward, f);
+            }
+        }
+
+        public static Quaternion rotationUniform { get { return rotation; } }
+
+        public static Color ColorHSV() { return ColorHSV(0f, 1f, 0f, 1f, 0f, 1f, 1f, 1f); }
+
+        public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax, float valueMin, float valueMax, float alphaMin, float alphaMax)
+        {
+            Color c = Color.HSVToRGB(Mathf.Lerp(hueMin, hueMax, value), Mathf.Lerp(saturationMin, saturationMax, value), Mathf.Lerp(valueMin, valueMax, value), true);
+            c.a = Mathf.Lerp(alphaMin, alphaMax, value);
+            return c;
+        }
+    }
+}
