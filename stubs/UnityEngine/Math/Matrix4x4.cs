@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Matrix4x4, column-vector 4x4 matrices (TRS, points, inverse).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -262,10 +261,9 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            CultureInfo c = CultureInfo.InvariantCulture;
             string s = "";
             for (int r = 0; r < 4; r++)
-                s += string.Format(c, "{0:F5}\t{1:F5}\t{2:F5}\t{3:F5}\n", this[r, 0], this[r, 1], this[r, 2], this[r, 3]);
+                s += MathFormat.F(this[r, 0], "F5") + "\t" + MathFormat.F(this[r, 1], "F5") + "\t" + MathFormat.F(this[r, 2], "F5") + "\t" + MathFormat.F(this[r, 3], "F5") + "\n";
             return s;
         }
     }

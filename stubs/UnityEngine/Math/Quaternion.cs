@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Quaternion, rotations (Euler angles in degrees, Z then X then Y).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -128,7 +127,7 @@ namespace UnityEngine
             d = d % 360f;
             if (d < 0f) d += 360f;
             if (d >= 360f) d -= 360f;
-            return d;
+            return d + 0f;
         }
 
         public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
@@ -265,8 +264,7 @@ namespace UnityEngine
 
         public string ToString(string format)
         {
-            CultureInfo c = CultureInfo.InvariantCulture;
-            return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ", " + z.ToString(format, c) + ", " + w.ToString(format, c) + ")";
+            return "(" + MathFormat.F(x, format) + ", " + MathFormat.F(y, format) + ", " + MathFormat.F(z, format) + ", " + MathFormat.F(w, format) + ")";
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Vector2, a 2D vector with Unity's operations.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -141,8 +140,7 @@ namespace UnityEngine
 
         public string ToString(string format)
         {
-            CultureInfo c = CultureInfo.InvariantCulture;
-            return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ")";
+            return "(" + MathFormat.F(x, format) + ", " + MathFormat.F(y, format) + ")";
         }
     }
 }

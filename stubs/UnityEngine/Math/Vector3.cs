@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Vector3, a 3D vector with Unity's operations.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -190,8 +189,7 @@ namespace UnityEngine
 
         public string ToString(string format)
         {
-            CultureInfo c = CultureInfo.InvariantCulture;
-            return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ", " + z.ToString(format, c) + ")";
+            return "(" + MathFormat.F(x, format) + ", " + MathFormat.F(y, format) + ", " + MathFormat.F(z, format) + ")";
         }
     }
 }

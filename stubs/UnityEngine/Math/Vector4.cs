@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Vector4, a 4D vector with Unity's operations.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -88,8 +87,7 @@ namespace UnityEngine
 
         public string ToString(string format)
         {
-            CultureInfo c = CultureInfo.InvariantCulture;
-            return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ", " + z.ToString(format, c) + ", " + w.ToString(format, c) + ")";
+            return "(" + MathFormat.F(x, format) + ", " + MathFormat.F(y, format) + ", " + MathFormat.F(z, format) + ", " + MathFormat.F(w, format) + ")";
         }
     }
 }
