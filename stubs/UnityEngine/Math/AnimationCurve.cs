@@ -50,24 +50,7 @@ namespace UnityEngine
             return AddKey(new Keyframe(time, value, slope, slope));
         }
 
-        public int MoveKey(int index, Keyframe key)
-        {
-            m_Keys.RemoveAt(index);
-            int i = AddKey(key);
-            return i >= 0 ? i : AddKey(new Keyframe(key.time + 1e-5f, key.value, key.inTangent, key.outTangent));
-        }
-
         public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
-
-        public void SmoothTangents(int index, float weight)
-        {
-            if (index <= 0 || index >= m_Keys.Count - 1) return;
-            Keyframe p = m_Keys[index - 1], k = m_Keys[index], n = m_Keys[index + 1];
-            float slope = ((k.value - p.value) / (k.time - p.time) + (n.value - k.value) / (n.time - k.time)) * 0.5f;
-            k.inTangent = slope;
-            k.outTangent = slope;
-            m_Keys[index] = k;
-        }
 
         public float Evaluate(float time)
         {

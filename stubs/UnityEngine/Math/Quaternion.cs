@@ -145,8 +145,6 @@ namespace UnityEngine
             return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
         }
 
-        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) { this = FromToRotation(fromDirection, toDirection); }
-
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
         // The rotation whose z axis is forward and whose y axis lies in the plane of forward and upwards.
@@ -160,9 +158,6 @@ namespace UnityEngine
             Vector3 u = Vector3.Cross(f, r);
             return fromBasis(r, u, f);
         }
-
-        public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
-        public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
 
         // The quaternion of the rotation matrix whose columns are r, u, f.
         internal static Quaternion fromBasis(Vector3 r, Vector3 u, Vector3 f)

@@ -71,24 +71,5 @@ namespace UnityEngine
             }
         }
 
-        public static Quaternion rotation
-        {
-            get
-            {
-                Vector3 f = onUnitSphere;
-                return Quaternion.AngleAxis(Range(0f, 360f), f) * Quaternion.FromToRotation(Vector3.forward, f);
-            }
-        }
-
-        public static Quaternion rotationUniform { get { return rotation; } }
-
-        public static Color ColorHSV() { return ColorHSV(0f, 1f, 0f, 1f, 0f, 1f, 1f, 1f); }
-
-        public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax, float valueMin, float valueMax, float alphaMin, float alphaMax)
-        {
-            Color c = Color.HSVToRGB(Mathf.Lerp(hueMin, hueMax, value), Mathf.Lerp(saturationMin, saturationMax, value), Mathf.Lerp(valueMin, valueMax, value), true);
-            c.a = Mathf.Lerp(alphaMin, alphaMax, value);
-            return c;
-        }
     }
 }
