@@ -139,6 +139,19 @@ namespace UnityEngine
             return m;
         }
 
+        // OpenGL-style projection, as Unity's: fov is vertical, in degrees.
+        public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
+        {
+            float f = 1f / (float)Math.Tan(fov * Mathf.Deg2Rad * 0.5f);
+            Matrix4x4 m = zero;
+            m.m00 = f / aspect;
+            m.m11 = f;
+            m.m22 = -(zFar + zNear) / (zFar - zNear);
+            m.m23 = -2f * zFar * zNear / (zFar - zNear);
+            m.m32 = -1f;
+            return m;
+        }
+
         public Matrix4x4 transpose
         {
             get
