@@ -13,6 +13,8 @@ namespace UnityEngine
         public PhysicsMaterial2D sharedMaterial;
 
         internal override void attach(GameObject owner) { base.attach(owner); World2D.add(this); }
+        // Engine calls it when the collider or its object goes off.
+        void OnDisable() { World2D.drop(this); }
 
         public Rigidbody2D attachedRigidbody { get { return World2D.bodyOf(go, true); } }
 

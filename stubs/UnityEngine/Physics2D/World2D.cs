@@ -23,7 +23,7 @@ namespace UnityEngine
         sealed class Contact
         {
             public Collider2D a, b;
-            public bool trigger;
+            public bool trigger, gone;
             public Vector2 normal, point, relative;
             public float depth;
         }
@@ -266,14 +266,28 @@ namespace UnityEngine
             List<Contact> old = contacts;
             Dictionary<Pair, Contact> oldByPair = byPair;
             contacts = now; byPair = nowByPair;
-            foreach (Contact c in now)
+            List<Contact> ended = old.FindAll(c => !nowByPair.ContainsKey(new Pair(c.a, c.b)));
+            foreach (Contact c in now.ToArray())
             {
+                if (c.gone) continue;
                 oldByPair.TryGetValue(new Pair(c.a, c.b), out Contact was);
                 if (was != null && was.trigger != c.trigger) { raise(was, "Exit"); was = null; }
                 raise(c, was == null ? "Enter" : "Stay");
             }
-            foreach (Contact c in old)
-                if (!nowByPair.ContainsKey(new Pair(c.a, c.b))) raise(c, "Exit");
+            foreach (Contact c in ended) raise(c, "Exit");
+        }
+
+        /// <summary>A collider that gets disabled leaves its contacts at once, with their Exit messages.</summary>
+        internal static void drop(Collider2D c)
+        {
+            foreach (Contact k in contacts.ToArray())
+            {
+                if (!ReferenceEquals(k.a, c) && !ReferenceEquals(k.b, c)) continue;
+                k.gone = true;
+                contacts.Remove(k);
+                byPair.Remove(new Pair(k.a, k.b));
+                raise(k, "Exit");
+            }
         }
 
         // Pushes the dynamic bodies apart along the contact normal and takes out the velocity into the contact.
