@@ -19,6 +19,9 @@ namespace UnityEngine
             public Vector2 v, force, movePosition;
             public float w, torque, moveRotation;
             public bool sleeping, hasMovePosition, hasMoveRotation;
+            // Where the last step left the body, to tell when a script has moved it since.
+            public Vector2 at;
+            public bool known, teleported;
         }
         internal readonly Motion s = new Motion();
         float m = 1f;

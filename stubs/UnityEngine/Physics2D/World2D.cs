@@ -153,9 +153,15 @@ namespace UnityEngine
             bodies.RemoveAll(b => b.destroyed);
             joints.RemoveAll(j => j.destroyed);
             ignored.RemoveWhere(p => p.dead);
+            foreach (Rigidbody2D b in bodies)
+            {
+                Vector2 p = b.position;
+                b.s.teleported = b.s.known && (p.x != b.s.at.x || p.y != b.s.at.y);
+            }
             move(dt);
             pin();
             collide();
+            foreach (Rigidbody2D b in bodies) { b.s.at = b.position; b.s.known = true; }
         }
 
         static int depth(Transform t) { int d = 0; for (Transform p = t.parent; p != null; p = p.parent) d++; return d; }
@@ -206,8 +212,10 @@ namespace UnityEngine
             {
                 AnchoredJoint2D aj = j as AnchoredJoint2D;
                 if (aj == null || !j.live || !(j is HingeJoint2D || j is FixedJoint2D)) continue;
-                aj.configure();
                 Rigidbody2D body = j.attachedRigidbody, other = j.connectedBody;
+                // A script that moved the body places the joint anew there (as the editor would), instead of pulling it back.
+                if (aj.autoConfigureConnectedAnchor && body != null && body.s.teleported) aj.setup.configured = false;
+                aj.configure();
                 if (body == null || !body.live || !body.dynamic || (other != null && !other.live)) continue;
                 if (j is FixedJoint2D)
                 {
