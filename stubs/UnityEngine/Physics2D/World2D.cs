@@ -53,6 +53,11 @@ namespace UnityEngine
         internal static void add(Rigidbody2D b) { bodies.Add(b); }
         internal static void add(Joint2D j) { joints.Add(j); }
 
+        static bool makesContacts(Rigidbody2D rb)
+        {
+            return rb != null && (rb.dynamic || (rb.bodyType == RigidbodyType2D.Kinematic && rb.useFullKinematicContacts));
+        }
+
         static bool collidesLayers(int l1, int l2) { return (layerMatrix[l1 & 31] & (1 << (l2 & 31))) != 0; }
 
         // ---- queries ----
@@ -254,8 +259,8 @@ namespace UnityEngine
                     if (A.rb != null && A.rb == B.rb) continue;
                     if (!collidesLayers(A.layer, B.layer)) continue;
                     bool trigger = A.c.isTrigger || B.c.isTrigger;
-                    bool moving = (A.rb != null && A.rb.bodyType != RigidbodyType2D.Static) || (B.rb != null && B.rb.bodyType != RigidbodyType2D.Static);
-                    if (!moving || (!trigger && !((A.rb != null && A.rb.dynamic) || (B.rb != null && B.rb.dynamic)))) continue;
+                    // As in the engine, a pair needs a dynamic body, or a kinematic one with useFullKinematicContacts.
+                    if (!makesContacts(A.rb) && !makesContacts(B.rb)) continue;
                     Pair key = new Pair(A.c, B.c);
                     if (ignored.Contains(key)) continue;
                     if (A.rb != null && B.rb != null && joined.Contains(new Pair(A.rb, B.rb))) continue;
