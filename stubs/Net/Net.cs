@@ -147,8 +147,8 @@ public class Net
             SocketConnect.Record(Time.realtimeSinceStartup - p.SentAt);
             p.Head = head;
         }
-        Debug.Log(string.Format("[Net] <- {0} #{1} ({2}) status {3}{4} {5} bytes", head.ActionId, head.MsgId, c.Name, head.StatusCode,
-            string.IsNullOrEmpty(head.Description) ? string.Empty : " " + head.Description, reader.Remaining));
+        Debug.Log(string.Format("[Net] <- {0} #{1} ({2}) status {3}{4}, {5} bytes", head.ActionId, head.MsgId, c.Name, head.StatusCode,
+            string.IsNullOrEmpty(head.Description) ? string.Empty : " \"" + head.Description + "\"", reader.Remaining));
         if (head.StatusCode != 0) return;
         GameAction action = p != null && p.ActionId == head.ActionId ? p.Action : ActionFactory.Create(head.ActionId);
         if (action == null)
