@@ -202,7 +202,15 @@ public class Net
             if (t == null) continue;
             PropertyInfo inst = t.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static);
             MethodInfo m = t.GetMethod("ReceiveSocketClose", Type.EmptyTypes);
-            if (inst != null && m != null) m.Invoke(inst.GetValue(null), null);
+            if (inst == null || m == null) break;
+            try
+            {
+                m.Invoke(inst.GetValue(null), null);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogError("[Net] NetManager.ReceiveSocketClose: " + e.InnerException);
+            }
             return;
         }
         Debug.LogError("[Net] cannot reach the server");
