@@ -693,7 +693,7 @@ public class ResourceUpdateHelper : SystemBasis<ResourceUpdateHelper>
 		}
 	}
 
-    private void MoveFileFromResources(List<string> _remoteidx_tmp)
+    public void MoveFileFromResources(List<string> _remoteidx_tmp)
     {
         _remoteidx_tmp.Add("asset.txt");
 
