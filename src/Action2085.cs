@@ -1,4 +1,3 @@
-using AssemblyCSharp;
 
 /// <summary>
 /// Handler for message 2085: sends id and passport, then stores the returned invite count.

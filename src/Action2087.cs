@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AssemblyCSharp;
 
 /// <summary>
 /// Handler for message 2087: sends an accept flag and id, then receives the pending friend request

@@ -3,7 +3,6 @@ using UnityEngine;
 
 using AdColony;
 using UnityEngine.Purchasing;
-using DataAnalytics;
 using UnityEngine.Advertisements;
 
 

@@ -1,4 +1,3 @@
-using BelviRel.u3d.data;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

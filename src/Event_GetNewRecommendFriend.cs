@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using protocol.Friend;
-using protocol.SFriendServerMessage;
 
 public class Event_GetNewRecommendFriend : EventParam
 {

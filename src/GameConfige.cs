@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameResource;
 
 /// <summary>
 /// The values count up from 0 without explicit numbers, so inserting a member renumbers every

@@ -1,4 +1,3 @@
-using Game.Core.Kernel;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,3 @@
-using protocol;
-using protocol.SRoom;
 
 /// <summary>
 /// Plain public fields with no validation; icon and name stay null unless assigned.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DragonU3DSDK.Network.API.ILProtocol;
 
 /// <summary>
 /// Shows a player's icon, fetched from the server at most once per InitIconItem and only when

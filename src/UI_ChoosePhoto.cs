@@ -1,6 +1,3 @@
-using Assets.Scripts.GameSystem;
-using Battle;
-using FlowCtrl;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System;
 using Facebook.Unity;
 using LitJson;
-using RongCloudLib;
-using Framework.Network.Core;
 using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.Core;
 

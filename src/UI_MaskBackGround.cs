@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DragonU3DSDK;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]
 public class UI_MaskBackGround : MonoBehaviour

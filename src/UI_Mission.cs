@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DragonU3DSDK;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]
 public class UI_Mission : UIBasicPanel

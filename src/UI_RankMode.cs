@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using msg;
 using System.Linq;
 using Spine.Unity;
 using System.Collections;
 using Spine;
-using User.Achievement;
-using Commodity;
 
 public class UI_RankMode : UIBasicPanel
 {
