@@ -1,0 +1,439 @@
+// Stand-in for XLua (the Lua bridge): Hotfix attributes (inert: no IL injection), LuaEnv, the LuaDLL.Lua calls the
+// generated wraps make, ObjectTranslator and its pool, handing the Lua itself on to the KeraLua package (Lua 5.4).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Text;
+using CodeStage.AntiCheat.ObscuredTypes;
+using KeraLua;
+using KLua = KeraLua.Lua;
+
+namespace XLua
+{
+    public enum HotfixFlag
+    {
+        Stateless = 0,
+        Stateful = 1
+    }
+
+    /// <summary>Marks a class that Lua may patch. Inert here: nothing injects hotfix hooks.</summary>
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct)]
+    public class HotfixAttribute : Attribute
+    {
+        public HotfixAttribute(HotfixFlag e = HotfixFlag.Stateless) { Flag = e; }
+        public HotfixFlag Flag { get; private set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public class MonoPInvokeCallbackAttribute : Attribute
+    {
+        public MonoPInvokeCallbackAttribute(Type type) { Type = type; }
+        public Type Type { get; private set; }
+    }
+
+    public class LuaException : Exception
+    {
+        public LuaException(string message) : base(message) { }
+    }
+
+    /// <summary>A Lua table held from C# by a registry reference.</summary>
+    public class LuaTable
+    {
+        internal readonly LuaEnv env;
+        internal readonly int reference;
+        internal LuaTable(LuaEnv env, int reference) { this.env = env; this.reference = reference; }
+    }
+
+    /// <summary>One Lua state (KeraLua) with its object translator.</summary>
+    public class LuaEnv : IDisposable
+    {
+        internal KLua L;
+        internal ObjectTranslator translator;
+
+        public LuaEnv()
+        {
+            L = new KLua();
+            translator = new ObjectTranslator(this, L.Handle);
+            ObjectTranslatorPool.Instance.Add(L.Handle, translator);
+        }
+
+        /// <summary>Runs a chunk (in env when given) and returns its results, or null when it returns none; a Lua error throws LuaException.</summary>
+        public object[] DoString(string chunk, string chunkName = "chunk", LuaTable env = null)
+        {
+            if (L == null) throw new ObjectDisposedException("LuaEnv");
+            int top = L.GetTop();
+            LuaStatus status = L.LoadBuffer(Encoding.UTF8.GetBytes(chunk), chunkName);
+            if (status == LuaStatus.OK && env != null)
+            {
+                L.RawGetInteger(LuaRegistry.Index, env.reference);
+                L.SetUpValue(-2, 1);
+            }
+            if (status == LuaStatus.OK) status = L.PCall(0, -1, 0);
+            if (status != LuaStatus.OK)
+            {
+                string msg = LuaDLL.Lua.lua_tostring(L.Handle, -1) ?? status.ToString();
+                L.SetTop(top);
+                throw new LuaException(msg);
+            }
+            int n = L.GetTop() - top;
+            object[] ret = null;
+            if (n > 0)
+            {
+                ret = new object[n];
+                for (int i = 0; i < n; i++) ret[i] = translator.GetObject(L.Handle, top + 1 + i, typeof(object));
+            }
+            L.SetTop(top);
+            return ret;
+        }
+
+        public void Dispose()
+        {
+            if (L == null) return;
+            ObjectTranslatorPool.Instance.Remove(L.Handle);
+            L.Close();
+            L = null;
+        }
+    }
+
+    /// <summary>Finds the translator of a Lua state (or of one of its threads).</summary>
+    public class ObjectTranslatorPool
+    {
+        static readonly ObjectTranslatorPool instance = new ObjectTranslatorPool();
+        public static ObjectTranslatorPool Instance { get { return instance; } }
+
+        readonly Dictionary<IntPtr, ObjectTranslator> translators = new Dictionary<IntPtr, ObjectTranslator>();
+
+        public void Add(IntPtr L, ObjectTranslator translator) { translators[L] = translator; }
+        public void Remove(IntPtr L) { translators.Remove(L); }
+
+        public ObjectTranslator Find(IntPtr L)
+        {
+            ObjectTranslator t;
+            if (translators.TryGetValue(L, out t)) return t;
+            KLua main = KLua.FromIntPtr(L).MainThread;
+            return main != null && translators.TryGetValue(main.Handle, out t) ? t : null;
+        }
+    }
+
+    /// <summary>
+    /// Carries values between C# and Lua. A C# object goes to Lua as a userdata holding an int id into this
+    /// translator's table of objects; the same object always gets the same userdata while Lua holds it.
+    /// </summary>
+    public class ObjectTranslator
+    {
+        const string Marker = "__xlua_obj";
+        readonly LuaEnv env;
+        readonly List<object> objects = new List<object>();
+        readonly Stack<int> free = new Stack<int>();
+        readonly Dictionary<object, int> ids = new Dictionary<object, int>(ReferenceComparer.Instance);
+        readonly List<LuaFunction> keep = new List<LuaFunction>();
+        readonly int metaRef, cacheRef, errorMarkRef, wrapRef;
+
+        public ObjectTranslator(LuaEnv env, IntPtr L)
+        {
+            this.env = env;
+            KLua l = KLua.FromIntPtr(L);
+            l.NewTable();
+            l.PushBoolean(true);
+            l.SetField(-2, Marker);
+            l.PushCFunction(keepAlive(collect));
+            l.SetField(-2, "__gc");
+            l.PushCFunction(keepAlive(tostring));
+            l.SetField(-2, "__tostring");
+            metaRef = l.Ref(LuaRegistry.Index);
+            l.NewTable();
+            l.NewTable();
+            l.PushString("v");
+            l.SetField(-2, "__mode");
+            l.SetMetaTable(-2);
+            cacheRef = l.Ref(LuaRegistry.Index);
+            // A C# function reports an error by returning (mark, message); this Lua wrapper raises it there, so
+            // no Lua error ever unwinds through C# frames.
+            l.DoString("local mark = {} return mark, function(f) local function pass(ok, ...) if ok == mark then error((...), 0) end return ... end return function(...) return pass(f(...)) end end");
+            wrapRef = l.Ref(LuaRegistry.Index);
+            errorMarkRef = l.Ref(LuaRegistry.Index);
+        }
+
+        LuaFunction keepAlive(LuaFunction f) { keep.Add(f); return f; }
+
+        int collect(IntPtr L)
+        {
+            KLua l = KLua.FromIntPtr(L);
+            IntPtr p = l.ToUserData(1);
+            if (p == IntPtr.Zero) return 0;
+            int id = Marshal.ReadInt32(p);
+            // A newer userdata for the same object may already stand in the cache: then the id stays in use.
+            l.RawGetInteger(LuaRegistry.Index, cacheRef);
+            bool reused = l.RawGetInteger(-1, id) != LuaType.Nil;
+            l.Pop(2);
+            if (!reused && id >= 0 && id < objects.Count && objects[id] != null)
+            {
+                ids.Remove(objects[id]);
+                objects[id] = null;
+                free.Push(id);
+            }
+            return 0;
+        }
+
+        int tostring(IntPtr L)
+        {
+            object o = FastGetCSObj(L, 1);
+            LuaDLL.Lua.lua_pushstring(L, o == null ? "null" : o.ToString());
+            return 1;
+        }
+
+        /// <summary>Pushes a C# function as a Lua function; its luaL_error result is raised as a Lua error.</summary>
+        internal void PushCSFunction(IntPtr L, LuaDLL.lua_CSFunction f)
+        {
+            KLua l = KLua.FromIntPtr(L);
+            l.RawGetInteger(LuaRegistry.Index, wrapRef);
+            l.PushCFunction(keepAlive(p => call(p, f)));
+            l.Call(1, 1);
+        }
+
+        int call(IntPtr L, LuaDLL.lua_CSFunction f)
+        {
+            KLua l = KLua.FromIntPtr(L);
+            int n;
+            try
+            {
+                n = f(L);
+            }
+            catch (Exception e)
+            {
+                LuaDLL.Lua.lua_pushstring(L, "c# exception:" + e);
+                n = -1;
+            }
+            if (n < 0)
+            {
+                l.RawGetInteger(LuaRegistry.Index, errorMarkRef);
+                l.Insert(-2);
+                return 2;
+            }
+            l.PushBoolean(true);
+            l.Insert(-(n + 1));
+            return n + 1;
+        }
+
+        /// <summary>The C# object behind the userdata at index, or null.</summary>
+        public object FastGetCSObj(IntPtr L, int index)
+        {
+            KLua l = KLua.FromIntPtr(L);
+            if (l.Type(index) != LuaType.UserData || l.GetMetaField(index, Marker) == LuaType.Nil) return null;
+            l.Pop(1);
+            int id = Marshal.ReadInt32(l.ToUserData(index));
+            return id >= 0 && id < objects.Count ? objects[id] : null;
+        }
+
+        public void Push(IntPtr L, object o) { PushAny(L, o); }
+
+        public void PushAny(IntPtr L, object o)
+        {
+            KLua l = KLua.FromIntPtr(L);
+            if (o == null) { l.PushNil(); return; }
+            switch (o)
+            {
+                case bool b: l.PushBoolean(b); return;
+                case string s: LuaDLL.Lua.lua_pushstring(L, s); return;
+                case float f: l.PushNumber(f); return;
+                case double d: l.PushNumber(d); return;
+                case decimal m: l.PushNumber((double)m); return;
+                case ulong u: l.PushInteger((long)u); return;
+                case Enum e: l.PushInteger(Convert.ToInt64(e)); return;
+                case ObscuredInt oi: l.PushInteger((int)oi); return;
+                case ObscuredFloat of: l.PushNumber((float)of); return;
+                case ObscuredString os: LuaDLL.Lua.lua_pushstring(L, (string)os); return;
+            }
+            if (o is IConvertible && o.GetType().IsPrimitive) { l.PushInteger(Convert.ToInt64(o)); return; }
+            pushObject(l, o);
+        }
+
+        void pushObject(KLua l, object o)
+        {
+            int id;
+            l.RawGetInteger(LuaRegistry.Index, cacheRef);
+            if (ids.TryGetValue(o, out id))
+            {
+                if (l.RawGetInteger(-1, id) == LuaType.UserData) { l.Remove(-2); return; }
+                l.Pop(1);
+            }
+            else
+            {
+                id = free.Count > 0 ? free.Pop() : objects.Count;
+                if (id == objects.Count) objects.Add(o); else objects[id] = o;
+                ids[o] = id;
+            }
+            Marshal.WriteInt32(l.NewUserData(4), id);
+            l.RawGetInteger(LuaRegistry.Index, metaRef);
+            l.SetMetaTable(-2);
+            l.PushCopy(-1);
+            l.RawSetInteger(-3, id);
+            l.Remove(-2);
+        }
+
+        public void Get<T>(IntPtr L, int index, out T v) { v = (T)GetObject(L, index, typeof(T)); }
+
+        /// <summary>The Lua value at index as the given type; a value that does not fit throws InvalidCastException.</summary>
+        public object GetObject(IntPtr L, int index, Type type)
+        {
+            KLua l = KLua.FromIntPtr(L);
+            index = l.AbsIndex(index);
+            LuaType lt = l.Type(index);
+            Type nullable = Nullable.GetUnderlyingType(type);
+            if (lt == LuaType.Nil || lt == LuaType.None)
+            {
+                if (!type.IsValueType || nullable != null) return null;
+                throw mismatch(lt, type);
+            }
+            if (nullable != null) type = nullable;
+            switch (lt)
+            {
+                case LuaType.Boolean:
+                    if (type == typeof(bool) || type == typeof(object)) return l.ToBoolean(index);
+                    break;
+                case LuaType.Number:
+                    return number(l, index, type);
+                case LuaType.String:
+                    string s = LuaDLL.Lua.lua_tostring(L, index);
+                    if (type == typeof(string) || type == typeof(object)) return s;
+                    if (type == typeof(ObscuredString)) return (ObscuredString)s;
+                    break;
+                case LuaType.UserData:
+                    object o = FastGetCSObj(L, index);
+                    if (o != null && type.IsInstanceOfType(o)) return o;
+                    break;
+                case LuaType.Table:
+                    object t = table(L, l, index, type);
+                    if (t != null) return t;
+                    break;
+            }
+            throw mismatch(lt, type);
+        }
+
+        static InvalidCastException mismatch(LuaType lt, Type type)
+        {
+            return new InvalidCastException("a Lua " + lt.ToString().ToLowerInvariant() + " is not a " + type.Name);
+        }
+
+        static object number(KLua l, int index, Type type)
+        {
+            bool isInt = l.IsInteger(index);
+            long i = isInt ? l.ToInteger(index) : (long)l.ToNumber(index);
+            double d = l.ToNumber(index);
+            if (type == typeof(object)) return isInt ? (object)i : d;
+            if (type == typeof(ObscuredInt)) return (ObscuredInt)(int)i;
+            if (type == typeof(ObscuredFloat)) return (ObscuredFloat)(float)d;
+            if (type.IsEnum) return Enum.ToObject(type, i);
+            if (type == typeof(float) || type == typeof(double) || type == typeof(decimal)) return Convert.ChangeType(d, type);
+            if (type.IsPrimitive && type != typeof(bool) && type != typeof(char)) return Convert.ChangeType(i, type);
+            throw mismatch(LuaType.Number, type);
+        }
+
+        // Lua tables fill arrays, lists and dictionaries, element by element.
+        object table(IntPtr L, KLua l, int index, Type type)
+        {
+            if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            {
+                Type et = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                int n = (int)l.RawLen(index);
+                IList list = type.IsArray ? (IList)Array.CreateInstance(et, n) : (IList)Activator.CreateInstance(type);
+                for (int k = 1; k <= n; k++)
+                {
+                    l.RawGetInteger(index, k);
+                    try
+                    {
+                        object v = GetObject(L, -1, et);
+                        if (type.IsArray) list[k - 1] = v; else list.Add(v);
+                    }
+                    finally { l.Pop(1); }
+                }
+                return list;
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dictionary<,>))
+            {
+                Type[] kv = type.GetGenericArguments();
+                IDictionary dict = (IDictionary)Activator.CreateInstance(type);
+                l.PushNil();
+                while (l.Next(index))
+                {
+                    try { dict[GetObject(L, -2, kv[0])] = GetObject(L, -1, kv[1]); }
+                    catch { l.Pop(2); throw; }
+                    l.Pop(1);
+                }
+                return dict;
+            }
+            if (type == typeof(LuaTable) || type == typeof(object))
+            {
+                l.PushCopy(index);
+                return new LuaTable(env, l.Ref(LuaRegistry.Index));
+            }
+            return null;
+        }
+
+        sealed class ReferenceComparer : IEqualityComparer<object>
+        {
+            public static readonly ReferenceComparer Instance = new ReferenceComparer();
+            public new bool Equals(object a, object b) { return ReferenceEquals(a, b); }
+            public int GetHashCode(object o) { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(o); }
+        }
+    }
+}
+
+namespace XLua.LuaDLL
+{
+    public delegate int lua_CSFunction(IntPtr L);
+
+    /// <summary>The Lua C API calls the wraps make, on KeraLua; the xlua_* helpers done with standard calls.</summary>
+    public static class Lua
+    {
+        static KLua state(IntPtr L) { return KLua.FromIntPtr(L); }
+
+        /// <summary>Leaves the message on the stack and returns -1: the C# function returns that, and the caller raises it in Lua.</summary>
+        public static int luaL_error(IntPtr L, string message)
+        {
+            lua_pushstring(L, message);
+            return -1;
+        }
+
+        /// <summary>Pushes a C# function for Lua to call (a luaL_error in it becomes a Lua error).</summary>
+        public static void lua_pushstdcallcfunction(IntPtr L, lua_CSFunction function)
+        {
+            ObjectTranslatorPool.Instance.Find(L).PushCSFunction(L, function);
+        }
+
+        public static bool lua_toboolean(IntPtr L, int index) { return state(L).ToBoolean(index); }
+
+        public static double lua_tonumber(IntPtr L, int index) { return state(L).ToNumber(index); }
+
+        public static long lua_toint64(IntPtr L, int index)
+        {
+            KLua l = state(L);
+            return l.IsInteger(index) ? l.ToInteger(index) : (long)l.ToNumber(index);
+        }
+
+        public static int xlua_tointeger(IntPtr L, int index) { return (int)lua_toint64(L, index); }
+
+        public static string lua_tostring(IntPtr L, int index)
+        {
+            KLua l = state(L);
+            if (!l.IsStringOrNumber(index)) return null;
+            byte[] b = l.ToBuffer(index, false);
+            return b == null ? null : Encoding.UTF8.GetString(b);
+        }
+
+        public static void lua_pushboolean(IntPtr L, bool value) { state(L).PushBoolean(value); }
+
+        public static void lua_pushnumber(IntPtr L, double value) { state(L).PushNumber(value); }
+
+        public static void lua_pushint64(IntPtr L, long value) { state(L).PushInteger(value); }
+
+        public static void xlua_pushinteger(IntPtr L, int value) { state(L).PushInteger(value); }
+
+        public static void lua_pushstring(IntPtr L, string value)
+        {
+            if (value == null) state(L).PushNil();
+            else state(L).PushBuffer(Encoding.UTF8.GetBytes(value));
+        }
+    }
+}
