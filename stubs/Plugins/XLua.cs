@@ -48,51 +48,54 @@ namespace XLua
     /// <summary>One Lua state (KeraLua) with its object translator.</summary>
     public class LuaEnv : IDisposable
     {
-        internal KLua L;
+        KLua state;
         internal ObjectTranslator translator;
 
         public LuaEnv()
         {
-            L = new KLua();
-            translator = new ObjectTranslator(this, L.Handle);
-            ObjectTranslatorPool.Instance.Add(L.Handle, translator);
+            state = new KLua();
+            translator = new ObjectTranslator(this, state.Handle);
+            ObjectTranslatorPool.Instance.Add(state.Handle, translator);
         }
+
+        /// <summary>The Lua state, for the LuaDLL.Lua calls.</summary>
+        public IntPtr L { get { return state == null ? IntPtr.Zero : state.Handle; } }
 
         /// <summary>Runs a chunk (in env when given) and returns its results, or null when it returns none; a Lua error throws LuaException.</summary>
         public object[] DoString(string chunk, string chunkName = "chunk", LuaTable env = null)
         {
-            if (L == null) throw new ObjectDisposedException("LuaEnv");
-            int top = L.GetTop();
-            LuaStatus status = L.LoadBuffer(Encoding.UTF8.GetBytes(chunk), chunkName);
+            if (state == null) throw new ObjectDisposedException("LuaEnv");
+            int top = state.GetTop();
+            LuaStatus status = state.LoadBuffer(Encoding.UTF8.GetBytes(chunk), chunkName);
             if (status == LuaStatus.OK && env != null)
             {
-                L.RawGetInteger(LuaRegistry.Index, env.reference);
-                L.SetUpValue(-2, 1);
+                state.RawGetInteger(LuaRegistry.Index, env.reference);
+                state.SetUpValue(-2, 1);
             }
-            if (status == LuaStatus.OK) status = L.PCall(0, -1, 0);
+            if (status == LuaStatus.OK) status = state.PCall(0, -1, 0);
             if (status != LuaStatus.OK)
             {
-                string msg = LuaDLL.Lua.lua_tostring(L.Handle, -1) ?? status.ToString();
-                L.SetTop(top);
+                string msg = LuaDLL.Lua.lua_tostring(L, -1) ?? status.ToString();
+                state.SetTop(top);
                 throw new LuaException(msg);
             }
-            int n = L.GetTop() - top;
+            int n = state.GetTop() - top;
             object[] ret = null;
             if (n > 0)
             {
                 ret = new object[n];
-                for (int i = 0; i < n; i++) ret[i] = translator.GetObject(L.Handle, top + 1 + i, typeof(object));
+                for (int i = 0; i < n; i++) ret[i] = translator.GetObject(L, top + 1 + i, typeof(object));
             }
-            L.SetTop(top);
+            state.SetTop(top);
             return ret;
         }
 
         public void Dispose()
         {
-            if (L == null) return;
-            ObjectTranslatorPool.Instance.Remove(L.Handle);
-            L.Close();
-            L = null;
+            if (state == null) return;
+            ObjectTranslatorPool.Instance.Remove(L);
+            state.Close();
+            state = null;
         }
     }
 
