@@ -13,8 +13,7 @@ namespace XLua
 {
     public enum HotfixFlag
     {
-        Stateless = 0,
-        Stateful = 1
+        Stateless = 0
     }
 
     /// <summary>Marks a class that Lua may patch. Inert here: nothing injects hotfix hooks.</summary>
@@ -182,7 +181,10 @@ namespace XLua
         int tostring(IntPtr L)
         {
             object o = FastGetCSObj(L, 1);
-            LuaDLL.Lua.lua_pushstring(L, o == null ? "null" : o.ToString());
+            string text;
+            try { text = o == null ? "null" : o.ToString(); }
+            catch (Exception e) { text = e.GetType().Name; }
+            LuaDLL.Lua.lua_pushstring(L, text);
             return 1;
         }
 
