@@ -1,5 +1,8 @@
-// Stand-in for the Unity engine: Instantiate's copy of an object tree (PLAN.md).
+// Stand-in for the Unity engine: Instantiate's copy of an object tree (PLAN.md). The game's components get
+// their saved (serialized) fields copied, as Unity copies a prefab; the engine's stand-in components copy
+// all their state. References into the copied tree are re-pointed to the copies.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -7,18 +10,34 @@ namespace UnityEngine
 {
     static class Cloner
     {
+        const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        static readonly object skip = new object();
+
         internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
         {
             GameObject go = original as GameObject ?? (original as Component)?.gameObject;
-            if (go == null) return (Object)original.GetType().GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
+            if (go == null)
+            {
+                Object o = (Object)original.GetType().GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
+                o.name = original.name + "(Clone)";
+                return o;
+            }
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject copy = copyTree(go, map);
             copy.name = go.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component && !(pair.Key is Transform)) copyFields((Component)pair.Key, (Component)pair.Value, map);
-            if (parent != null) copy.transform.SetParent(parent, worldPositionStays);
-            bool was = false;
-            Engine.ActiveChanged(copy, was);
+            Transform src = go.transform, dst = copy.transform;
+            Vector3 wp = src.position;
+            Quaternion wr = src.rotation;
+            if (parent != null)
+            {
+                dst.parentT = parent;
+                parent.children.Add(dst);
+            }
+            else Engine.Root(dst);
+            if (parent == null || worldPositionStays) { dst.position = wp; dst.rotation = wr; }
+            Engine.ActiveChanged(copy, false);
             if (original is Component) return map[original];
             return copy;
         }
@@ -26,8 +45,8 @@ namespace UnityEngine
         static GameObject copyTree(GameObject src, Dictionary<Object, Object> map)
         {
             GameObject dst = new GameObject(src.name, false);
-            dst.activeSelfFlag = false;
             dst.tag = src.tag; dst.layer = src.layer; dst.placeholder = src.placeholder;
+            dst.activeSelfFlag = src.activeSelfFlag;
             map[src] = dst; map[src.transform] = dst.transform;
             dst.transform.localPosition = src.transform.localPosition;
             dst.transform.localRotation = src.transform.localRotation;
@@ -43,27 +62,51 @@ namespace UnityEngine
             }
             foreach (Transform child in src.transform.children)
             {
+                if (child.gameObject.destroyed) continue;
                 GameObject cc = copyTree(child.gameObject, map);
                 cc.transform.parentT = dst.transform;
                 dst.transform.children.Add(cc.transform);
             }
-            dst.activeSelfFlag = src.activeSelfFlag;
             return dst;
         }
 
         static void copyFields(Component src, Component dst, Dictionary<Object, Object> map)
         {
-            for (Type t = src.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+            for (Type t = src.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
             {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                bool game = t.Assembly.GetName().Name == "Assembly-CSharp";
+                foreach (FieldInfo f in t.GetFields(AnyInstance))
                 {
-                    if (f.IsInitOnly && t.Assembly == typeof(Object).Assembly) continue;
-                    object v = f.GetValue(src);
-                    Object o = v as Object;
-                    if (!ReferenceEquals(o, null) && map.TryGetValue(o, out Object mapped)) v = mapped;
-                    f.SetValue(dst, v);
+                    if (f.IsInitOnly || f.IsLiteral || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (game && !Placeholders.Serialized(f)) continue;
+                    object v = copy(f.GetValue(src), map, game);
+                    if (v != skip) f.SetValue(dst, v);
                 }
             }
+        }
+
+        static object copy(object v, Dictionary<Object, Object> map, bool game)
+        {
+            if (v == null || v is string || v.GetType().IsValueType) return v;
+            Object o = v as Object;
+            if (!ReferenceEquals(o, null)) return map.TryGetValue(o, out Object mapped) ? mapped : o;
+            Type t = v.GetType();
+            if (t.IsArray)
+            {
+                Array a = (Array)((Array)v).Clone();
+                for (int i = 0; i < a.Length; i++) { object e = copy(a.GetValue(i), map, game); if (e != skip) a.SetValue(e, i); }
+                return a;
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                IList list = (IList)Activator.CreateInstance(t);
+                foreach (object e in (IList)v) { object c = copy(e, map, game); list.Add(c == skip ? e : c); }
+                return list;
+            }
+            if (!game) return v;
+            if (t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t))
+                return t.GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+            return skip;
         }
     }
 }

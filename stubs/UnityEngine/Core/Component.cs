@@ -46,6 +46,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
+        internal bool awoken, live, started;
         public bool useGUILayout { get; set; } = true;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }

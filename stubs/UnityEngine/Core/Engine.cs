@@ -14,21 +14,23 @@ namespace UnityEngine
         static readonly List<Transform> roots = new List<Transform>();
         static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly List<KeyValuePair<float, Object>> timedDestroy = new List<KeyValuePair<float, Object>>();
-        static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
-        static readonly HashSet<MonoBehaviour> awoken = new HashSet<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Invocation> invocations = new List<Invocation>();
         static readonly HashSet<Object> keep = new HashSet<Object>();
         static readonly List<Action> actions = new List<Action>();
+        static readonly List<Action> endOfFrame = new List<Action>();
+        static readonly Dictionary<Type, Dictionary<string, MethodInfo[]>> methods = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
 
-        /// <summary>The frames run so far.</summary>
         public static int FrameCount { get; private set; }
 
-        /// <summary>Roots of the hierarchy, in creation order.</summary>
+        /// <summary>Roots of the scene's hierarchy, in creation order (prefab assets are not among them).</summary>
         public static IList<Transform> Roots { get { return roots.AsReadOnly(); } }
 
-        /// <summary>Runs an action on the next frame (used by stand-ins that hand results back on the frame loop).</summary>
+        /// <summary>Runs an action on the next frame, after Update (stand-ins hand results back on the frame loop).</summary>
         public static void Post(Action a) { lock (actions) actions.Add(a); }
+
+        /// <summary>Runs an action at the end of this frame, after the destroys (a scene load).</summary>
+        internal static void AtEndOfFrame(Action a) { endOfFrame.Add(a); }
 
         // ---- registry ----
         internal static void Register(GameObject go) { roots.Add(go.transform); }
@@ -36,13 +38,13 @@ namespace UnityEngine
         internal static void Unroot(Transform t) { roots.Remove(t); }
         internal static int RootIndex(Transform t) { return roots.IndexOf(t); }
 
-        internal static IEnumerable<GameObject> All()
+        internal static List<GameObject> All()
         {
             List<GameObject> list = new List<GameObject>();
             foreach (Transform r in roots.ToArray()) walk(r, list);
             return list;
         }
-        static void walk(Transform t, List<GameObject> list)
+        internal static void walk(Transform t, List<GameObject> list)
         {
             list.Add(t.gameObject);
             foreach (Transform c in t.children.ToArray()) walk(c, list);
@@ -50,9 +52,10 @@ namespace UnityEngine
 
         internal static Type FindType(string name)
         {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            if (string.IsNullOrEmpty(name)) return null;
+            foreach (Assembly a in Placeholders.Assemblies())
             {
-                Type t = a.GetType(name, false);
+                Type t = a.GetType(name, false) ?? a.GetType("UnityEngine." + name, false);
                 if (t != null) return t;
             }
             return null;
@@ -61,19 +64,36 @@ namespace UnityEngine
         // ---- components ----
         internal static Component AddComponent(GameObject go, Type type)
         {
-            if (type == null || type.IsAbstract) return null;
+            if (type == null || type.IsAbstract || go.destroyed || !typeof(Component).IsAssignableFrom(type)) return null;
             Component c = (Component)Activator.CreateInstance(type, true);
+            Attach(go, c);
+            return c;
+        }
+
+        /// <summary>Puts a made component on its object and wakes it if the object is active.</summary>
+        internal static void Attach(GameObject go, Component c)
+        {
+            foreach (RequireComponent r in c.GetType().GetCustomAttributes(typeof(RequireComponent), true))
+                if (r.m_Type0 != null && findOn(go, r.m_Type0) == null) AddComponent(go, r.m_Type0);
             c.attach(go);
             go.components.Add(c);
-            if (go.activeInHierarchy) awake(c);
-            return c;
+            MonoBehaviour m = c as MonoBehaviour;
+            if (m != null) refresh(m);
+        }
+
+        static Component findOn(GameObject go, Type type)
+        {
+            foreach (Component c in go.components)
+                if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            return null;
         }
 
         internal static Component GetComponent(GameObject go, Type type)
         {
             if (type == null) return null;
-            foreach (Component c in go.components)
-                if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            Component found = findOn(go, type);
+            if (found != null) return found;
+            if (go.placeholder && !go.destroyed && Placeholders.CanAdd(type)) return Placeholders.Add(go, type, 0);
             return null;
         }
 
@@ -112,47 +132,49 @@ namespace UnityEngine
             ActiveChanged(go, was);
         }
 
+        /// <summary>After an object's activeInHierarchy may have changed: Awake, OnEnable or OnDisable down its tree.</summary>
         internal static void ActiveChanged(GameObject go, bool was)
         {
-            bool now = go.activeInHierarchy;
-            if (was == now) return;
+            if (was == go.activeInHierarchy) return;
             List<GameObject> tree = new List<GameObject>();
             walk(go.transform, tree);
             foreach (GameObject g in tree)
-            {
-                if (now && !g.activeInHierarchy) continue;
-                if (!now && !g.activeSelfFlag && g != go) continue;
                 foreach (Component c in g.components.ToArray())
                 {
-                    if (now) awake(c);
-                    Behaviour b = c as Behaviour;
-                    if (b != null && b.enabledFlag) call(c, now ? "OnEnable" : "OnDisable");
+                    MonoBehaviour m = c as MonoBehaviour;
+                    if (m == null) continue;
+                    refresh(m);
+                    if (!g.activeInHierarchy) StopAllCoroutines(m);
                 }
-            }
         }
 
         internal static void SetEnabled(Behaviour b, bool value)
         {
             if (b.enabledFlag == value) return;
             b.enabledFlag = value;
-            if (b.gameObject != null && b.gameObject.activeInHierarchy) call(b, value ? "OnEnable" : "OnDisable");
+            MonoBehaviour m = b as MonoBehaviour;
+            if (m != null) refresh(m);
         }
 
-        static void awake(Component c)
+        // Brings a behaviour's Awake/OnEnable/OnDisable state in line with its object and enabled flag.
+        static void refresh(MonoBehaviour m)
         {
-            MonoBehaviour m = c as MonoBehaviour;
-            if (m == null) return;
-            if (awoken.Add(m))
+            bool active = !m.destroyed && m.go != null && !m.go.destroyed && m.go.activeInHierarchy;
+            if (active && !m.awoken)
             {
+                m.awoken = true;
                 call(m, "Awake");
-                if (m.enabledFlag && m.gameObject.activeInHierarchy && !m.destroyed) call(m, "OnEnable");
+                active = !m.destroyed && m.go.activeInHierarchy;
             }
+            bool want = active && m.enabledFlag;
+            if (want && !m.live) { m.live = true; call(m, "OnEnable"); }
+            else if (!want && m.live) { m.live = false; call(m, "OnDisable"); }
         }
 
         // ---- destroy ----
         internal static void Destroy(Object obj, float t)
         {
-            if (ReferenceEquals(obj, null)) return;
+            if (ReferenceEquals(obj, null) || obj.destroyed) return;
             if (t > 0f) timedDestroy.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
             else if (!pendingDestroy.Contains(obj)) pendingDestroy.Add(obj);
         }
@@ -163,6 +185,12 @@ namespace UnityEngine
             GameObject go = obj as GameObject;
             if (go != null)
             {
+                if (go.activeSelfFlag && go.activeInHierarchy)
+                {
+                    // OnDisable down the tree first, as when the object goes inactive.
+                    go.activeSelfFlag = false;
+                    ActiveChanged(go, true);
+                }
                 foreach (Transform c in go.transform.children.ToArray()) DestroyNow(c.gameObject);
                 foreach (Component c in go.components.ToArray()) destroyComponent(c);
                 if (go.transform.parentT != null) go.transform.parentT.children.Remove(go.transform); else roots.Remove(go.transform);
@@ -171,7 +199,8 @@ namespace UnityEngine
                 return;
             }
             Component comp = obj as Component;
-            if (comp != null) { destroyComponent(comp); comp.go.components.Remove(comp); return; }
+            if (comp is Transform) { Debug.LogError("Can't destroy Transform component of " + comp.name); return; }
+            if (comp != null) { destroyComponent(comp); comp.go?.components.Remove(comp); return; }
             obj.destroyed = true;
         }
 
@@ -181,11 +210,10 @@ namespace UnityEngine
             MonoBehaviour m = c as MonoBehaviour;
             if (m != null)
             {
-                if (m.enabledFlag && m.gameObject.activeInHierarchy && awoken.Contains(m)) call(m, "OnDisable");
-                if (awoken.Contains(m)) call(m, "OnDestroy");
+                if (m.live) { m.live = false; call(m, "OnDisable"); }
+                if (m.awoken) call(m, "OnDestroy");
                 StopAllCoroutines(m);
                 CancelInvoke(m, null);
-                awoken.Remove(m); started.Remove(m);
             }
             c.destroyed = true;
         }
@@ -206,6 +234,7 @@ namespace UnityEngine
         // ---- instantiate ----
         internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
         {
+            if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
             return Cloner.Clone(original, parent, worldPositionStays);
         }
 
@@ -216,15 +245,15 @@ namespace UnityEngine
         }
 
         // ---- finding ----
-        internal static Object[] FindObjectsOfType(Type type)
+        internal static Object[] FindObjectsOfType(Type type, bool includeInactive = false)
         {
             List<Object> found = new List<Object>();
             foreach (GameObject go in All())
             {
-                if (!go.activeInHierarchy) continue;
+                if (!includeInactive && !go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) found.Add(go);
                 foreach (Component c in go.components)
-                    if (!c.destroyed && type.IsInstanceOfType(c) && (!(c is Behaviour) || ((Behaviour)c).enabledFlag)) found.Add(c);
+                    if (!c.destroyed && type.IsInstanceOfType(c) && (includeInactive || !(c is Behaviour) || ((Behaviour)c).enabledFlag)) found.Add(c);
             }
             return found.ToArray();
         }
@@ -240,13 +269,13 @@ namespace UnityEngine
                 if (!r.gameObject.activeInHierarchy) continue;
                 if (slash < 0)
                 {
-                    GameObject g = findByName(r, first);
-                    if (g != null && (path.StartsWith("/") ? g.transform.parentT == null : true)) return g;
+                    GameObject g = path.StartsWith("/") ? (r.name == first ? r.gameObject : null) : findByName(r, first);
+                    if (g != null) return g;
                 }
                 else if (r.name == first)
                 {
                     Transform t = r.Find(p.Substring(slash + 1));
-                    if (t != null) return t.gameObject;
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
                 }
             }
             return null;
@@ -267,49 +296,69 @@ namespace UnityEngine
                 if (part.Length == 0) continue;
                 Transform next = null;
                 if (part == "..") next = cur.parentT;
-                else foreach (Transform c in cur.children) if (c.name == part) { next = c; break; }
-                if (next == null && cur.gameObject.placeholder) next = Placeholders.MakeChild(cur, part);
+                else foreach (Transform c in cur.children) if (c.name == part && !c.gameObject.destroyed) { next = c; break; }
+                if (next == null && cur.gameObject.placeholder && part != "..") next = Placeholders.MakeChild(cur, part);
                 if (next == null) return null;
                 cur = next;
             }
             return cur;
         }
 
-        internal static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject g in All()) if (g.activeInHierarchy && g.tag == tag) return g;
-            return null;
-        }
-        internal static GameObject[] FindAllWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject g in All()) if (g.activeInHierarchy && g.tag == tag) list.Add(g);
-            return list.ToArray();
-        }
-
         // ---- messages ----
-        internal static void SendMessage(GameObject go, string method, object value, bool broadcast)
+        internal static void SendMessage(GameObject go, string method, object value, bool broadcast, bool require)
         {
             List<GameObject> targets = new List<GameObject>();
             if (broadcast) walk(go.transform, targets); else targets.Add(go);
+            bool received = false;
             foreach (GameObject g in targets)
+            {
+                if (broadcast && !g.activeInHierarchy) continue;
                 foreach (Component c in g.components.ToArray())
-                    if (c is MonoBehaviour) call(c, method, value);
+                    if (c is MonoBehaviour && !c.destroyed && find(c.GetType(), method).Length > 0) { received = true; call(c, method, value); }
+            }
+            if (require && !received) Debug.LogError("SendMessage " + method + " has no receiver!");
         }
 
-        /// <summary>Calls a method by name on a component, with no argument or one; returns what it returns.</summary>
+        static MethodInfo[] find(Type type, string method)
+        {
+            if (!methods.TryGetValue(type, out Dictionary<string, MethodInfo[]> byName))
+                methods[type] = byName = new Dictionary<string, MethodInfo[]>();
+            if (byName.TryGetValue(method, out MethodInfo[] found)) return found;
+            List<MethodInfo> list = new List<MethodInfo>();
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+                foreach (MethodInfo m in t.GetMethods(AnyInstance | BindingFlags.DeclaredOnly))
+                    if (m.Name == method && m.GetParameters().Length <= 1 && !m.ContainsGenericParameters) list.Add(m);
+            return byName[method] = list.ToArray();
+        }
+
+        /// <summary>Calls a method by name on a component, with no argument or one, as Unity's messages do;
+        /// returns what it returns. An exception in it is logged, as Unity does, and the caller goes on.</summary>
         public static object call(object target, string method, object arg = null)
         {
-            for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            if (target == null) return null;
+            MethodInfo[] ms = find(target.GetType(), method);
+            if (ms.Length == 0) return null;
+            MethodInfo best = null;
+            object[] args = null;
+            foreach (MethodInfo m in ms)
             {
-                foreach (MethodInfo m in t.GetMethods(AnyInstance | BindingFlags.DeclaredOnly))
+                ParameterInfo[] ps = m.GetParameters();
+                if (ps.Length == 1 && (arg == null ? !ps[0].ParameterType.IsValueType || ps[0].HasDefaultValue : ps[0].ParameterType.IsInstanceOfType(arg)))
                 {
-                    if (m.Name != method) continue;
-                    ParameterInfo[] ps = m.GetParameters();
-                    if (ps.Length == 0) return m.Invoke(target, null);
-                    if (ps.Length == 1 && (arg == null || ps[0].ParameterType.IsInstanceOfType(arg))) return m.Invoke(target, new object[] { arg });
+                    if (arg != null || best == null) { best = m; args = new object[] { arg ?? (ps[0].HasDefaultValue ? ps[0].DefaultValue : null) }; }
+                    if (arg != null) break;
                 }
+                else if (ps.Length == 0 && (best == null || (arg == null && args != null))) { best = m; args = null; }
             }
+            if (best == null) best = ms[0];
+            if (best.GetParameters().Length == 1 && args == null)
+            {
+                ParameterInfo p = best.GetParameters()[0];
+                args = new object[] { p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null };
+            }
+            try { return best.Invoke(target, args); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+            catch (ArgumentException e) { Debug.LogException(e); }
             return null;
         }
 
@@ -317,43 +366,53 @@ namespace UnityEngine
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
+            if (owner.go == null || !owner.go.activeInHierarchy || owner.destroyed)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
             Coroutine c = new Coroutine { routine = routine, owner = owner };
             c.stack.Push(routine);
-            if (!step(c, null)) c.done = true; else coroutines.Add(c);
+            coroutines.Add(c);
+            if (!step(c, null)) finish(c);
             return c;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, string method, object value)
         {
-            return StartCoroutine(owner, call(owner, method, value) as IEnumerator);
+            Coroutine c = StartCoroutine(owner, call(owner, method, value) as IEnumerator);
+            if (c != null) c.methodName = method;
+            return c;
         }
 
         internal static void StopCoroutine(MonoBehaviour owner, object key)
         {
+            if (key == null) return;
             foreach (Coroutine c in coroutines.ToArray())
-            {
-                if (c.owner != owner) continue;
-                if (ReferenceEquals(key, c) || ReferenceEquals(key, c.routine) || (key is string && c.methodName == (string)key))
-                { c.done = true; coroutines.Remove(c); }
-            }
+                if (c.owner == owner && (ReferenceEquals(key, c) || ReferenceEquals(key, c.routine) || (key is string && c.methodName == (string)key))) finish(c);
         }
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine c in coroutines.ToArray()) if (c.owner == owner) { c.done = true; coroutines.Remove(c); }
+            foreach (Coroutine c in coroutines.ToArray()) if (c.owner == owner) finish(c);
         }
+        static void finish(Coroutine c) { c.done = true; coroutines.Remove(c); }
 
         // Advances a coroutine until it yields something that waits; false when it has finished.
         static bool step(Coroutine c, string phase)
         {
-            while (c.stack.Count > 0)
+            while (c.stack.Count > 0 && !c.done)
             {
                 if (c.wait != null && !ready(c, phase)) return true;
                 c.wait = null;
                 IEnumerator top = c.stack.Peek();
-                if (!top.MoveNext()) { c.stack.Pop(); continue; }
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception e) { Debug.LogException(e); return false; }
+                if (c.done) return false;
+                if (!more) { c.stack.Pop(); continue; }
                 object y = top.Current;
                 if (y is IEnumerator && !(y is CustomYieldInstruction)) { c.stack.Push((IEnumerator)y); continue; }
-                if (y is WaitForSeconds) c.waitUntil = Time.time + ((WaitForSeconds)y).seconds;
+                if (y is WaitForSeconds) c.waitUntil = Time.time + ((WaitForSeconds)y).seconds - 1e-4f;
                 c.wait = y ?? waitFrame;
                 c.waitFrame = FrameCount;
                 return true;
@@ -381,9 +440,8 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (c.done) continue;
-                if (c.owner == null || c.owner.destroyed) { c.done = true; coroutines.Remove(c); continue; }
-                if (!c.owner.gameObject.activeInHierarchy) continue;
-                if (!step(c, phase)) { c.done = true; coroutines.Remove(c); }
+                if (c.owner == null || c.owner.destroyed || !c.owner.go.activeInHierarchy) { finish(c); continue; }
+                if (!step(c, phase)) finish(c);
             }
         }
 
@@ -392,7 +450,7 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat)
         {
-            invocations.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
+            invocations.Add(new Invocation { owner = owner, method = method, at = Time.time + time - 1e-4f, repeat = repeat });
         }
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
@@ -403,40 +461,72 @@ namespace UnityEngine
             return invocations.Exists(i => i.owner == owner && (method == null || i.method == method));
         }
 
+        static void runInvokes()
+        {
+            foreach (Invocation i in invocations.ToArray())
+            {
+                if (Time.time < i.at || !invocations.Contains(i)) continue;
+                if (i.owner == null || i.owner.destroyed) { invocations.Remove(i); continue; }
+                if (i.repeat >= 0f) i.at += Math.Max(i.repeat, Time.FrameSeconds / 2f); else invocations.Remove(i);
+                call(i.owner, i.method);
+            }
+        }
+
         // ---- the frame ----
-        /// <summary>Hooks that systems outside the component loop (physics, tweens) run each fixed step.</summary>
+        /// <summary>Hooks that systems outside the component loop (physics, tweens) run each fixed step, after FixedUpdate.</summary>
         public static event Action FixedStep;
 
-        /// <summary>Runs one frame: Start, FixedUpdate (and physics), Update, coroutines, Invoke, LateUpdate, end of frame, destroys.</summary>
+        /// <summary>Runs one frame: Start, fixed steps (FixedUpdate and physics), Update, posted actions,
+        /// coroutines, Invoke, LateUpdate, OnGUI, end of frame, destroys, a scene load.</summary>
         public static void Frame()
         {
             FrameCount++;
             Time.advance();
-            List<MonoBehaviour> live = behaviours();
-            foreach (MonoBehaviour m in live)
-                if (started.Add(m)) call(m, "Start");
-            live = behaviours();
-            foreach (MonoBehaviour m in live) call(m, "FixedUpdate");
-            FixedStep?.Invoke();
-            runCoroutines("fixed");
-            foreach (MonoBehaviour m in behaviours()) call(m, "Update");
+            for (int pass = 0; pass < 4; pass++)
+            {
+                bool any = false;
+                foreach (MonoBehaviour m in behaviours())
+                {
+                    if (m.started || !m.live) continue;
+                    m.started = any = true;
+                    IEnumerator r = call(m, "Start") as IEnumerator;
+                    if (r != null) StartCoroutine(m, r);
+                }
+                if (!any) break;
+            }
+            while (Time.fixedStep())
+            {
+                message("FixedUpdate");
+                FixedStep?.Invoke();
+                runCoroutines("fixed");
+            }
+            Time.fixedDone();
+            message("Update");
             Action[] posted;
             lock (actions) { posted = actions.ToArray(); actions.Clear(); }
-            foreach (Action a in posted) a();
-            runCoroutines(null);
-            foreach (Invocation i in invocations.ToArray())
+            foreach (Action a in posted)
             {
-                if (Time.time < i.at || !invocations.Contains(i)) continue;
-                if (i.repeat > 0f) i.at += i.repeat; else invocations.Remove(i);
-                if (i.owner != null && !i.owner.destroyed) call(i.owner, i.method);
+                try { a(); } catch (Exception e) { Debug.LogException(e); }
             }
-            foreach (MonoBehaviour m in behaviours()) call(m, "LateUpdate");
-            foreach (MonoBehaviour m in behaviours()) call(m, "OnGUI");
+            runInvokes();
+            runCoroutines(null);
+            message("LateUpdate");
+            message("OnGUI");
             runCoroutines("end");
             foreach (KeyValuePair<float, Object> d in timedDestroy.ToArray())
-                if (Time.time >= d.Key) { timedDestroy.Remove(d); pendingDestroy.Add(d.Value); }
-            foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
+                if (Time.time >= d.Key) { timedDestroy.Remove(d); if (!pendingDestroy.Contains(d.Value)) pendingDestroy.Add(d.Value); }
+            Object[] doomed = pendingDestroy.ToArray();
             pendingDestroy.Clear();
+            foreach (Object o in doomed) DestroyNow(o);
+            Action[] last = endOfFrame.ToArray();
+            endOfFrame.Clear();
+            foreach (Action a in last) a();
+        }
+
+        static void message(string method)
+        {
+            foreach (MonoBehaviour m in behaviours())
+                if (m.started && m.live && !m.destroyed) call(m, method);
         }
 
         static List<MonoBehaviour> behaviours()
@@ -445,10 +535,10 @@ namespace UnityEngine
             foreach (GameObject go in All())
             {
                 if (!go.activeInHierarchy) continue;
-                foreach (Component c in go.components.ToArray())
+                foreach (Component c in go.components)
                 {
                     MonoBehaviour m = c as MonoBehaviour;
-                    if (m != null && m.enabledFlag && !m.destroyed) list.Add(m);
+                    if (m != null && m.live && !m.destroyed) list.Add(m);
                 }
             }
             return list;

@@ -8,9 +8,9 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
-        /// <summary>Set on placeholder objects (missing art): lookups make what is missing (PLAN.md).</summary>
-        internal bool placeholder;
-        internal int sceneIndex;
+        // Placeholder objects (missing art): lookups make what is missing (PLAN.md). An asset is a prefab
+        // held by Resources, outside the scene: never active in the hierarchy, so never awake.
+        internal bool placeholder, asset;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
@@ -31,15 +31,15 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public bool activeSelf { get { return activeSelfFlag; } }
         public bool activeInHierarchy
         {
             get
             {
-                for (Transform t = transform; t != null; t = t.parent)
+                Transform t = transform;
+                for (; t.parentT != null; t = t.parentT)
                     if (!t.gameObject.activeSelfFlag) return false;
-                return !destroyed;
+                return t.gameObject.activeSelfFlag && !t.gameObject.asset && !destroyed;
             }
         }
 
@@ -58,6 +58,7 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             List<Component> found = Engine.Collect(this, type, includeInactive, true, false);
+            if (found.Count == 0 && placeholder && Placeholders.CanAdd(type)) return Placeholders.Add(this, type, 0);
             return found.Count > 0 ? found[0] : null;
         }
         public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
@@ -73,19 +74,14 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Engine.Collect(this, type, includeInactive, true, false).ToArray(); }
         public T[] GetComponentsInParent<T>(bool includeInactive = false) { return Engine.Collect(this, typeof(T), includeInactive, false, true).ConvertAll(c => (T)(object)c).ToArray(); }
 
-        public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, false); }
-        public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, false); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.SendMessage(this, methodName, value, false); }
-        public void SendMessage(string methodName, SendMessageOptions options) { Engine.SendMessage(this, methodName, null, false); }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.SendMessage(this, methodName, parameter, true); }
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.SendMessage(this, methodName, value, false, options == SendMessageOptions.RequireReceiver); }
+        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.SendMessage(this, methodName, parameter, true, options == SendMessageOptions.RequireReceiver); }
 
         public static GameObject Find(string name) { return Engine.FindGameObject(name); }
-        public static GameObject FindWithTag(string tag) { return Engine.FindWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag) { return Engine.FindWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.FindAllWithTag(tag); }
-        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
     }
 
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 }

@@ -1,41 +1,190 @@
-// Stand-in for the Unity engine: blank placeholders for the game's missing art (PLAN.md).
+// Stand-in for the Unity engine: blank placeholders for the game's missing art and prefabs (PLAN.md).
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
     public static class Placeholders
     {
-        /// <summary>A placeholder GameObject; one named like a MonoBehaviour class of the game carries it.</summary>
+        const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        const int MaxDepth = 2;
+        static Dictionary<string, Type> behaviours;
+        static bool loaded;
+
+        /// <summary>A placeholder GameObject at the root of the scene; one named like a MonoBehaviour class
+        /// of the game (case aside) carries it, with its saved fields filled as its prefab's would be.</summary>
         public static GameObject Make(string name)
         {
             GameObject go = new GameObject(name, false);
             go.placeholder = true;
-            Type t = findBehaviour(name);
-            if (t != null) Engine.AddComponent(go, t);
+            Engine.Register(go);
+            carry(go);
             return go;
         }
 
-        internal static Transform MakeChild(Transform parent, string name)
+        /// <summary>A placeholder prefab held outside the scene (Resources): Instantiate copies it into the scene.</summary>
+        internal static GameObject MakeAsset(string name)
+        {
+            GameObject go = new GameObject(name, false);
+            go.placeholder = true;
+            go.asset = true;
+            carry(go);
+            return go;
+        }
+
+        internal static Transform MakeChild(Transform parent, string name, bool carries = true)
         {
             GameObject go = new GameObject(name, false);
             go.placeholder = true;
             go.transform.parentT = parent;
             parent.children.Add(go.transform);
+            go.layer = parent.gameObject.layer;
+            if (carries) carry(go);
             return go.transform;
         }
 
-        static Type findBehaviour(string name)
+        static void carry(GameObject go)
         {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            Type t = Behaviour(go.name);
+            if (t != null) Add(go, t, 0);
+        }
+
+        /// <summary>Whether a placeholder's lookup may add this type: a concrete component class.</summary>
+        internal static bool CanAdd(Type type)
+        {
+            return type != null && type.IsClass && !type.IsAbstract && !type.ContainsGenericParameters
+                && typeof(Component).IsAssignableFrom(type) && type != typeof(Transform);
+        }
+
+        /// <summary>Adds a component to a placeholder object with its null saved fields filled, then wakes it.</summary>
+        internal static Component Add(GameObject go, Type type, int depth)
+        {
+            Component c = (Component)Activator.CreateInstance(type, true);
+            c.attach(go);
+            fill(c, go, depth);
+            Engine.Attach(go, c);
+            return c;
+        }
+
+        // Fills the null public or [SerializeField] fields of engine-object types, strings, arrays and lists,
+        // as a prefab's saved fields would be: objects become placeholder children named after the field.
+        static void fill(Component c, GameObject go, int depth)
+        {
+            for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
             {
-                if (a == typeof(Object).Assembly) continue;
-                Type[] types;
-                try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types; }
-                foreach (Type t in types)
-                    if (t != null && !t.IsAbstract && typeof(MonoBehaviour).IsAssignableFrom(t) && string.Equals(t.Name, name, StringComparison.OrdinalIgnoreCase)) return t;
+                foreach (FieldInfo f in t.GetFields(AnyInstance | BindingFlags.DeclaredOnly))
+                {
+                    if (!Serialized(f) || f.GetValue(c) != null) continue;
+                    Type ft = f.FieldType;
+                    object v = null;
+                    if (ft == typeof(string)) v = "";
+                    else if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(ft);
+                    else if (ft == typeof(GameObject)) v = child(go, f.Name).gameObject;
+                    else if (ft == typeof(Transform)) v = child(go, f.Name);
+                    else if (typeof(Component).IsAssignableFrom(ft))
+                    {
+                        if (!CanAdd(ft) || depth >= MaxDepth) continue;
+                        GameObject g = child(go, f.Name).gameObject;
+                        v = null;
+                        foreach (Component k in g.components) if (!k.destroyed && ft.IsInstanceOfType(k)) { v = k; break; }
+                        if (v == null) v = Add(g, ft, depth + 1);
+                    }
+                    else if (typeof(Object).IsAssignableFrom(ft) && ft != typeof(Object)) v = Blank(ft, f.Name);
+                    if (v != null) f.SetValue(c, v);
+                }
             }
-            return null;
+        }
+
+        static Transform child(GameObject go, string name)
+        {
+            foreach (Transform t in go.transform.children) if (t.name == name) return t;
+            return MakeChild(go.transform, name, false);
+        }
+
+        /// <summary>A Unity-serialized field: public or [SerializeField], not static, readonly or [NonSerialized].</summary>
+        internal static bool Serialized(FieldInfo f)
+        {
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
+            if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) return false;
+            Type ft = f.FieldType;
+            if (typeof(Delegate).IsAssignableFrom(ft) || ft.IsPointer || ft.IsInterface) return false;
+            return true;
+        }
+
+        /// <summary>A blank asset of an engine type (Texture2D, AudioClip, Material...), or a placeholder prefab.</summary>
+        public static Object Blank(Type type, string name)
+        {
+            if (type == typeof(GameObject) || type == typeof(Object)) return MakeAsset(name);
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                if (!CanAdd(type)) return null;
+                GameObject go = MakeAsset(name);
+                return Engine.GetComponent(go, type);
+            }
+            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
+            Object o = null;
+            ConstructorInfo best = null;
+            foreach (ConstructorInfo c in type.GetConstructors(AnyInstance))
+            {
+                bool plain = true;
+                foreach (ParameterInfo p in c.GetParameters())
+                    if (!p.ParameterType.IsValueType && p.ParameterType != typeof(string)) plain = false;
+                if (plain && (best == null || c.GetParameters().Length < best.GetParameters().Length)) best = c;
+            }
+            if (best != null)
+            {
+                ParameterInfo[] ps = best.GetParameters();
+                object[] args = new object[ps.Length];
+                for (int i = 0; i < ps.Length; i++) args[i] = ps[i].ParameterType.IsValueType ? Activator.CreateInstance(ps[i].ParameterType) : "";
+                try { o = (Object)best.Invoke(args); } catch (TargetInvocationException) { }
+            }
+            if (o == null) o = (Object)RuntimeHelpers.GetUninitializedObject(type);
+            o.name = name;
+            return o;
+        }
+
+        /// <summary>The game's MonoBehaviour class with this name (case aside), or null.</summary>
+        internal static Type Behaviour(string name)
+        {
+            if (behaviours == null)
+            {
+                behaviours = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
+                foreach (Assembly a in Assemblies())
+                {
+                    if (a == typeof(Object).Assembly) continue;
+                    Type[] types;
+                    try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types; }
+                    foreach (Type t in types)
+                        if (t != null && !t.IsAbstract && !t.ContainsGenericParameters && typeof(MonoBehaviour).IsAssignableFrom(t) && !behaviours.ContainsKey(t.Name))
+                            behaviours[t.Name] = t;
+                }
+            }
+            behaviours.TryGetValue(name ?? "", out Type found);
+            return found;
+        }
+
+        /// <summary>Every assembly of the program, with those of the output folder loaded (the game's is loaded
+        /// only when first used otherwise).</summary>
+        internal static Assembly[] Assemblies()
+        {
+            if (!loaded)
+            {
+                loaded = true;
+                HashSet<string> have = new HashSet<string>();
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) have.Add(a.GetName().Name);
+                foreach (string file in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
+                {
+                    string n = Path.GetFileNameWithoutExtension(file);
+                    if (have.Contains(n) || n.StartsWith("System.") || n.StartsWith("Microsoft.")) continue;
+                    try { Assembly.Load(AssemblyName.GetAssemblyName(file)); } catch (Exception) { }
+                }
+            }
+            return AppDomain.CurrentDomain.GetAssemblies();
         }
     }
 }
