@@ -441,8 +441,15 @@ namespace UnityEngine
             {
                 if (c.done) continue;
                 if (c.owner == null || c.owner.destroyed || !c.owner.go.activeInHierarchy) { finish(c); continue; }
-                if (!step(c, phase)) finish(c);
+                if (!step(c, phase)) { finish(c); resumeWaiters(c, phase); }
             }
+        }
+
+        // A coroutine that waited for one that has just finished goes on in the same phase, as in Unity.
+        static void resumeWaiters(Coroutine done, string phase)
+        {
+            foreach (Coroutine w in coroutines.ToArray())
+                if (ReferenceEquals(w.wait, done) && !w.done && !step(w, phase)) { finish(w); resumeWaiters(w, phase); }
         }
 
         // ---- invoke ----
