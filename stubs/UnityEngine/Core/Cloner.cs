@@ -74,7 +74,7 @@ namespace UnityEngine
         {
             for (Type t = src.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
             {
-                bool game = t.Assembly.GetName().Name == "Assembly-CSharp";
+                bool game = Placeholders.IsGame(t);
                 foreach (FieldInfo f in t.GetFields(AnyInstance))
                 {
                     if (f.IsInitOnly || f.IsLiteral || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;

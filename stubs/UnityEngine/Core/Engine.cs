@@ -327,7 +327,7 @@ namespace UnityEngine
             List<MethodInfo> list = new List<MethodInfo>();
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(AnyInstance | BindingFlags.DeclaredOnly))
-                    if (m.Name == method && m.GetParameters().Length <= 1 && !m.ContainsGenericParameters) list.Add(m);
+                    if (m.Name == method && m.GetParameters().Length <= 1 && !m.ContainsGenericParameters && (m.GetParameters().Length == 0 || !m.GetParameters()[0].ParameterType.IsByRef)) list.Add(m);
             return byName[method] = list.ToArray();
         }
 
@@ -350,12 +350,7 @@ namespace UnityEngine
                 }
                 else if (ps.Length == 0 && (best == null || (arg == null && args != null))) { best = m; args = null; }
             }
-            if (best == null) best = ms[0];
-            if (best.GetParameters().Length == 1 && args == null)
-            {
-                ParameterInfo p = best.GetParameters()[0];
-                args = new object[] { p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null };
-            }
+            if (best == null) return null;
             try { return best.Invoke(target, args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
             catch (ArgumentException e) { Debug.LogException(e); }

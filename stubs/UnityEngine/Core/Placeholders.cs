@@ -70,11 +70,11 @@ namespace UnityEngine
             return c;
         }
 
-        // Fills the null public or [SerializeField] fields of engine-object types, strings, arrays and lists,
-        // as a prefab's saved fields would be: objects become placeholder children named after the field.
+        // Fills the game's null public or [SerializeField] fields of engine-object types, strings, arrays and
+        // lists, as a prefab's saved fields would be: objects become placeholder children named after the field.
         static void fill(Component c, GameObject go, int depth)
         {
-            for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+            for (Type t = c.GetType(); t != null && IsGame(t); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(AnyInstance | BindingFlags.DeclaredOnly))
                 {
@@ -105,6 +105,9 @@ namespace UnityEngine
             foreach (Transform t in go.transform.children) if (t.name == name) return t;
             return MakeChild(go.transform, name, false);
         }
+
+        /// <summary>A class of the game's scripts (Unity's Assembly-CSharp), not of a stand-in.</summary>
+        internal static bool IsGame(Type t) { return t.Assembly.GetName().Name == "Assembly-CSharp"; }
 
         /// <summary>A Unity-serialized field: public or [SerializeField], not static, readonly or [NonSerialized].</summary>
         internal static bool Serialized(FieldInfo f)
