@@ -36,7 +36,6 @@ namespace UnityEngine
         internal static void Register(GameObject go) { roots.Add(go.transform); }
         internal static void Root(Transform t) { if (!roots.Contains(t)) roots.Add(t); }
         internal static void Unroot(Transform t) { roots.Remove(t); }
-        internal static int RootIndex(Transform t) { return roots.IndexOf(t); }
 
         internal static List<GameObject> All()
         {
@@ -97,16 +96,10 @@ namespace UnityEngine
             return null;
         }
 
-        internal static List<Component> Collect(GameObject go, Type type, bool includeInactive, bool down, bool up)
+        internal static List<Component> Collect(GameObject go, Type type, bool includeInactive, bool down)
         {
             List<Component> found = new List<Component>();
             if (type == null) return found;
-            if (up)
-            {
-                for (Transform t = go.transform; t != null; t = t.parentT)
-                    if (includeInactive || t.gameObject.activeInHierarchy) add(t.gameObject, type, found);
-                return found;
-            }
             if (!down) { add(go, type, found); return found; }
             collectDown(go.transform, type, includeInactive, found);
             return found;
@@ -305,17 +298,11 @@ namespace UnityEngine
         }
 
         // ---- messages ----
-        internal static void SendMessage(GameObject go, string method, object value, bool broadcast, bool require)
+        internal static void SendMessage(GameObject go, string method, object value, bool require)
         {
-            List<GameObject> targets = new List<GameObject>();
-            if (broadcast) walk(go.transform, targets); else targets.Add(go);
             bool received = false;
-            foreach (GameObject g in targets)
-            {
-                if (broadcast && !g.activeInHierarchy) continue;
-                foreach (Component c in g.components.ToArray())
-                    if (c is MonoBehaviour && !c.destroyed && find(c.GetType(), method).Length > 0) { received = true; call(c, method, value); }
-            }
+            foreach (Component c in go.components.ToArray())
+                if (c is MonoBehaviour && !c.destroyed && find(c.GetType(), method).Length > 0) { received = true; call(c, method, value); }
             if (require && !received) Debug.LogError("SendMessage " + method + " has no receiver!");
         }
 
@@ -373,19 +360,6 @@ namespace UnityEngine
             return c;
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, string method, object value)
-        {
-            Coroutine c = StartCoroutine(owner, call(owner, method, value) as IEnumerator);
-            if (c != null) c.methodName = method;
-            return c;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, object key)
-        {
-            if (key == null) return;
-            foreach (Coroutine c in coroutines.ToArray())
-                if (c.owner == owner && (ReferenceEquals(key, c) || ReferenceEquals(key, c.routine) || (key is string && c.methodName == (string)key))) finish(c);
-        }
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines.ToArray()) if (c.owner == owner) finish(c);
@@ -421,8 +395,6 @@ namespace UnityEngine
             object w = c.wait;
             if (w is WaitForEndOfFrame) return phase == "end";
             if (phase == "end") return false;
-            if (w is WaitForFixedUpdate) return phase == "fixed";
-            if (phase == "fixed") return false;
             if (w is WaitForSeconds) return Time.time >= c.waitUntil;
             if (w is Coroutine) return ((Coroutine)w).done;
             if (w is CustomYieldInstruction) return !((CustomYieldInstruction)w).keepWaiting;
@@ -458,11 +430,6 @@ namespace UnityEngine
         {
             invocations.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
         }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invocations.Exists(i => i.owner == owner && (method == null || i.method == method));
-        }
-
         static void runInvokes()
         {
             foreach (Invocation i in invocations.ToArray())
@@ -500,7 +467,6 @@ namespace UnityEngine
             {
                 message("FixedUpdate");
                 FixedStep?.Invoke();
-                runCoroutines("fixed");
             }
             Time.fixedDone();
             message("Update");

@@ -51,34 +51,21 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return Engine.GetComponent(this, type); }
-        public Component GetComponent(string type) { return Engine.GetComponent(this, Engine.FindType(type)); }
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-        public Component GetComponentInChildren(Type type, bool includeInactive)
+        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
+        /// <summary>On a placeholder with none, the component is added to the object itself.</summary>
+        public Component GetComponentInChildren(Type type)
         {
-            List<Component> found = Engine.Collect(this, type, includeInactive, true, false);
+            List<Component> found = Engine.Collect(this, type, false, true);
             if (found.Count == 0 && placeholder && Placeholders.CanAdd(type)) return Placeholders.Add(this, type, 0);
             return found.Count > 0 ? found[0] : null;
         }
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-        public Component GetComponentInParent(Type type)
-        {
-            List<Component> found = Engine.Collect(this, type, true, false, true);
-            return found.Count > 0 ? found[0] : null;
-        }
-        public T[] GetComponents<T>() { return Engine.Collect(this, typeof(T), true, false, false).ConvertAll(c => (T)(object)c).ToArray(); }
-        public Component[] GetComponents(Type type) { return Engine.Collect(this, type, true, false, false).ToArray(); }
+        public T[] GetComponents<T>() { return Engine.Collect(this, typeof(T), true, false).ConvertAll(c => (T)(object)c).ToArray(); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return Engine.Collect(this, typeof(T), includeInactive, true, false).ConvertAll(c => (T)(object)c).ToArray(); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Engine.Collect(this, type, includeInactive, true, false).ToArray(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return Engine.Collect(this, typeof(T), includeInactive, false, true).ConvertAll(c => (T)(object)c).ToArray(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return Engine.Collect(this, typeof(T), includeInactive, true).ConvertAll(c => (T)(object)c).ToArray(); }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.SendMessage(this, methodName, value, false, options == SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.SendMessage(this, methodName, parameter, true, options == SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.SendMessage(this, methodName, value, options == SendMessageOptions.RequireReceiver); }
 
         public static GameObject Find(string name) { return Engine.FindGameObject(name); }
     }

@@ -16,21 +16,15 @@ namespace UnityEngine
         public Transform parent { get { return parentT; } set { SetParent(value, true); } }
         public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount { get { return children.Count; } }
-        public bool hasChanged { get; set; }
 
-        public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
-        public int GetSiblingIndex() { return parentT == null ? Engine.RootIndex(this) : parentT.children.IndexOf(this); }
-        public void SetSiblingIndex(int index)
+        /// <summary>On a placeholder, a child past the last is made (with those before it), as Find makes one.</summary>
+        public Transform GetChild(int index)
         {
-            if (parentT == null) return;
-            parentT.children.Remove(this);
-            parentT.children.Insert(Math.Max(0, Math.Min(index, parentT.children.Count)), this);
+            if (gameObject.placeholder && !gameObject.destroyed)
+                while (index >= children.Count && index < 1000) Placeholders.MakeChild(this, "Child" + children.Count);
+            return children[index];
         }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
+        public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -52,11 +46,10 @@ namespace UnityEngine
         static float div(float a, float b) { return b == 0f ? a : a / b; }
 
         public Transform Find(string n) { return Engine.FindChild(this, n); }
-        public Transform FindChild(string n) { return Find(n); }
 
-        public Vector3 localPosition { get { return lpos; } set { lpos = value; hasChanged = true; } }
-        public Quaternion localRotation { get { return lrot; } set { lrot = value; hasChanged = true; } }
-        public Vector3 localScale { get { return lscale; } set { lscale = value; hasChanged = true; } }
+        public Vector3 localPosition { get { return lpos; } set { lpos = value; } }
+        public Quaternion localRotation { get { return lrot; } set { lrot = value; } }
+        public Vector3 localScale { get { return lscale; } set { lscale = value; } }
         public Vector3 localEulerAngles { get { return lrot.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 position
@@ -85,8 +78,6 @@ namespace UnityEngine
             return new Vector3(div(v.x, s.x), div(v.y, s.y), div(v.z, s.z));
         }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-        public Vector3 TransformVector(Vector3 v) { return rotation * Vector3.Scale(lossyScale, v); }
 
         public void Translate(Vector3 t) { Translate(t, Space.Self); }
         public void Translate(Vector3 t, Space relativeTo) { position += relativeTo == Space.World ? t : TransformDirection(t); }
@@ -103,12 +94,6 @@ namespace UnityEngine
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);
             if (relativeTo == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
         }
         public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
