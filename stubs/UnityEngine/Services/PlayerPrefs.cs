@@ -39,6 +39,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { set(key, value); }
         public static void SetString(string key, string value) { set(key, value ?? ""); }
         public static int GetInt(string key) { return get(key, 0); }
+        public static int GetInt(string key, int defaultValue) { return get(key, defaultValue); }
         public static string GetString(string key) { return get(key, ""); }
         public static bool HasKey(string key) { return all.ContainsKey(key); }
 
