@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Instantiate's copy of an object tree (PLAN.md). The game's components get
-// their saved (serialized) fields copied, as Unity copies a prefab; the engine's stand-in components copy
-// all their state. References into the copied tree are re-pointed to the copies.
+// their saved (serialized) fields copied, as Unity copies a prefab; the stand-ins' components copy all their
+// fields of values, engine objects, arrays, lists and [Serializable] classes. Arrays, lists and those classes
+// are copied, not shared; references into the copied tree are re-pointed to the copies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -79,13 +80,13 @@ namespace UnityEngine
                 {
                     if (f.IsInitOnly || f.IsLiteral || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (game && !Placeholders.Serialized(f)) continue;
-                    object v = copy(f.GetValue(src), map, game);
+                    object v = copy(f.GetValue(src), map, 0);
                     if (v != skip) f.SetValue(dst, v);
                 }
             }
         }
 
-        static object copy(object v, Dictionary<Object, Object> map, bool game)
+        static object copy(object v, Dictionary<Object, Object> map, int depth)
         {
             if (v == null || v is string || v.GetType().IsValueType) return v;
             Object o = v as Object;
@@ -94,19 +95,26 @@ namespace UnityEngine
             if (t.IsArray)
             {
                 Array a = (Array)((Array)v).Clone();
-                for (int i = 0; i < a.Length; i++) { object e = copy(a.GetValue(i), map, game); if (e != skip) a.SetValue(e, i); }
+                for (int i = 0; i < a.Length; i++) { object e = copy(a.GetValue(i), map, depth + 1); if (e != skip) a.SetValue(e, i); }
                 return a;
             }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 IList list = (IList)Activator.CreateInstance(t);
-                foreach (object e in (IList)v) { object c = copy(e, map, game); list.Add(c == skip ? e : c); }
+                foreach (object e in (IList)v) { object c = copy(e, map, depth + 1); list.Add(c == skip ? e : c); }
                 return list;
             }
-            if (!game) return v;
-            if (t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t))
-                return t.GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
-            return skip;
+            if (!t.IsDefined(typeof(SerializableAttribute), false) || typeof(Delegate).IsAssignableFrom(t) || depth > 4) return skip;
+            object clone = t.GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+            for (Type k = t; k != null && k != typeof(object); k = k.BaseType)
+                foreach (FieldInfo f in k.GetFields(AnyInstance))
+                {
+                    object fv = f.GetValue(clone);
+                    if (fv == null || fv is string || fv.GetType().IsValueType) continue;
+                    object nv = copy(fv, map, depth + 1);
+                    if (nv != skip && !ReferenceEquals(nv, fv)) f.SetValue(clone, nv);
+                }
+            return clone;
         }
     }
 }

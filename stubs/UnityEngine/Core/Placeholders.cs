@@ -183,7 +183,7 @@ namespace UnityEngine
                 foreach (string file in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
                 {
                     string n = Path.GetFileNameWithoutExtension(file);
-                    if (have.Contains(n) || n.StartsWith("System.") || n.StartsWith("Microsoft.")) continue;
+                    if (have.Contains(n) || n.StartsWith("System.") || n.StartsWith("Microsoft.") || n.StartsWith("xunit") || n.StartsWith("testhost") || n.StartsWith("NuGet")) continue;
                     try { Assembly.Load(AssemblyName.GetAssemblyName(file)); } catch (Exception) { }
                 }
             }
