@@ -14,7 +14,7 @@ namespace UnityEngine
         const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly object skip = new object();
 
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
+        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
         {
             GameObject go = original as GameObject ?? (original as Component)?.gameObject;
             if (go == null)
@@ -38,6 +38,7 @@ namespace UnityEngine
             }
             else Engine.Root(dst);
             if (parent == null || worldPositionStays) { dst.position = wp; dst.rotation = wr; }
+            if (position.HasValue) { dst.position = position.Value; dst.rotation = rotation.Value; }
             Engine.ActiveChanged(copy, false);
             if (original is Component) return map[original];
             return copy;

@@ -225,16 +225,10 @@ namespace UnityEngine
         }
 
         // ---- instantiate ----
-        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
+        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
         {
             if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
-            return Cloner.Clone(original, parent, worldPositionStays);
-        }
-
-        internal static void Place(Object copy, Vector3 position, Quaternion rotation)
-        {
-            Transform t = copy is GameObject ? ((GameObject)copy).transform : (copy as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
+            return Cloner.Clone(original, parent, worldPositionStays, position, rotation);
         }
 
         // ---- finding ----
