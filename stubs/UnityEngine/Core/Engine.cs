@@ -49,17 +49,6 @@ namespace UnityEngine
             foreach (Transform c in t.children.ToArray()) walk(c, list);
         }
 
-        internal static Type FindType(string name)
-        {
-            if (string.IsNullOrEmpty(name)) return null;
-            foreach (Assembly a in Placeholders.Assemblies())
-            {
-                Type t = a.GetType(name, false) ?? a.GetType("UnityEngine." + name, false);
-                if (t != null) return t;
-            }
-            return null;
-        }
-
         // ---- components ----
         internal static Component AddComponent(GameObject go, Type type)
         {
@@ -106,7 +95,7 @@ namespace UnityEngine
         }
         static void collectDown(Transform t, Type type, bool includeInactive, List<Component> found)
         {
-            if (!includeInactive && !t.gameObject.activeInHierarchy) return;
+            if (!includeInactive && !t.gameObject.activeChain) return;
             add(t.gameObject, type, found);
             foreach (Transform c in t.children.ToArray()) collectDown(c, type, includeInactive, found);
         }

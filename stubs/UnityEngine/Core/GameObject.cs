@@ -42,6 +42,16 @@ namespace UnityEngine
                 return t.gameObject.activeSelfFlag && !t.gameObject.asset && !destroyed;
             }
         }
+        // Active up to its root, the asset flag aside: the components that lookups on a prefab find.
+        internal bool activeChain
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parentT)
+                    if (!t.gameObject.activeSelfFlag) return false;
+                return true;
+            }
+        }
 
         public void SetActive(bool value) { Engine.SetActive(this, value); }
         public bool CompareTag(string t) { return tag == t; }
