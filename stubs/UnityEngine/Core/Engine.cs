@@ -449,16 +449,13 @@ namespace UnityEngine
             while (Time.fixedStep())
             {
                 message("FixedUpdate");
-                FixedStep?.Invoke();
+                try { FixedStep?.Invoke(); } catch (Exception e) { Debug.LogException(e); }
             }
             Time.fixedDone();
             message("Update");
             Action[] posted;
             lock (actions) { posted = actions.ToArray(); actions.Clear(); }
-            foreach (Action a in posted)
-            {
-                try { a(); } catch (Exception e) { Debug.LogException(e); }
-            }
+            run(posted);
             runInvokes();
             runCoroutines(null);
             message("LateUpdate");
@@ -471,7 +468,15 @@ namespace UnityEngine
             foreach (Object o in doomed) DestroyNow(o);
             Action[] last = endOfFrame.ToArray();
             endOfFrame.Clear();
-            foreach (Action a in last) a();
+            run(last);
+        }
+
+        static void run(Action[] list)
+        {
+            foreach (Action a in list)
+            {
+                try { a(); } catch (Exception e) { Debug.LogException(e); }
+            }
         }
 
         static void message(string method)

@@ -23,7 +23,7 @@ namespace UnityEngine
         public static string temporaryCachePath { get { return dir("GAME_CACHE_PATH", output + "/userdata/cache"); } }
 
         public static bool isPlaying { get { return true; } }
-        public static int targetFrameRate { get; set; } = 30;
+        public static int targetFrameRate { get; set; } = -1;
         public static string version { get { return Environment.GetEnvironmentVariable("GAME_VERSION") ?? "1.0.0"; } }
         public static string identifier { get { return Environment.GetEnvironmentVariable("GAME_BUNDLE_ID") ?? "com.critterclash.android.prod"; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
