@@ -325,6 +325,11 @@ public class UIBasicPanel : MonoBehaviour
     public virtual void CustomCloseAnim()
     {
     }
+
+    public virtual void OnEscapeClickedTopPanelCallBack()
+    {
+        Close();
+    }
     #endregion
 
     #region Guidance
