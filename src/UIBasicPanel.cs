@@ -325,11 +325,6 @@ public class UIBasicPanel : MonoBehaviour
     public virtual void CustomCloseAnim()
     {
     }
-
-    public virtual void OnEscapeClickedTopPanelCallBack()
-    {
-        Close();
-    }
     #endregion
 
     #region Guidance
