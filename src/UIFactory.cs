@@ -60,6 +60,9 @@ public class UIFactory : SystemBasis<UIFactory>
         cam.layer = root.layer;
         cam.transform.parent = root.transform;
         _UICamera = cam.AddComponent<Camera>();
+        _UICamera.orthographic = true;
+        _UICamera.orthographicSize = 1f;
+        _UICamera.cullingMask = 1 << root.layer;
         cam.AddComponent<UICamera>();
 
         _levels = new Transform[(int)EUILevel.UIL_End];
