@@ -187,14 +187,6 @@ public class UIFactory : SystemBasis<UIFactory>
         }
     }
 
-    public void PopGamePanel(UIBasicPanel panel)
-    {
-        if (panel != null)
-        {
-            PopGamePanel(panel.ResID);
-        }
-    }
-
     /// <summary>
     /// Closes every screen on the stack, as a scene change does.
     /// </summary>
