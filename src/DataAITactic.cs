@@ -13,4 +13,5 @@ public class DataAITactic
     public int[] analysisStr;
     public float comboRate;
     public float rate;
+    public int bForceHighAttack;
 }

@@ -8,6 +8,7 @@ public class DataAnimals
     public string goodsIcon;
     public int unlock_group;
     public int weapon_id;
+    public int item_id;
     public float ai_tactic_coe_to_animal;
     public float ai_tactic_coe_to_board;
     public float ai_tactic_coe_to_knot;
