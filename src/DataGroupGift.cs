@@ -12,5 +12,6 @@ public class DataGroupGift
     public int[] item3;
     public int[] item4;
     public int[] item5;
+    public int price_iap;
 
 }

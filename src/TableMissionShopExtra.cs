@@ -21,4 +21,9 @@ public class TableMissionShopExtra : DataTableBase<DataMissionShopExtra>
         int id = (int)((Util.GetCurrentDateTime() - GameDefines.silverStartTime).TotalDays / 7) + 1;
         return GetData(id);
     }
+
+    public DataMissionShopExtra GetCurCycleData()
+    {
+        return GetCurWeakData();
+    }
 }
