@@ -137,20 +137,9 @@ public static class DateTableManager
     }
 
     /// <summary>
-    /// Writes each named table ("xxx.zip" or "xxx.txt", a folder part is dropped) from
-    /// Resources/Tables/xxx to persistentDataPath/Tables/xxx.txt, where ResourceManager reads it.
-    /// </summary>
-    public static void CopyTablesFromResources(IEnumerable<string> files)
-    {
-        foreach (string file in files)
-        {
-            CopyTable(Path.GetFileNameWithoutExtension(file));
-        }
-    }
-
-    /// <summary>
-    /// A table that is not shipped is written empty, so reading it finds no rows instead of a
-    /// missing file (which ResourceManager answers by going back to the login scene).
+    /// Writes Resources/Tables/name to persistentDataPath/Tables/name.txt, where ResourceManager
+    /// reads it. A table that is not shipped is written empty, so reading it finds no rows instead
+    /// of a missing file (which ResourceManager answers by going back to the login scene).
     /// </summary>
     private static void CopyTable(string name)
     {
