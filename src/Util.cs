@@ -752,4 +752,888 @@ public partial class Util
             return calculateNoneLinearTrajectory(gunVelocity, gunPosition, aircraftVelocity, aircraftPosition, aircraftDirection, targetPosition_T, G, accuracy, fDis, needHighAttack);
         }
     }
+
+    #region 表格解析：把表格单元格的文字转成字段类型
+    // Lists are split by ',', rows by ';', and whole groups by '|'. An empty cell gives an empty value.
+
+    static string[] SplitCell(string str, char separator)
+    {
+        if (string.IsNullOrEmpty(str))
+        {
+            return new string[0];
+        }
+        return str.Trim().Split(new char[] { separator }, StringSplitOptions.RemoveEmptyEntries);
+    }
+
+    static float ParseFloat(string str)
+    {
+        return float.Parse(str.Trim(), System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    public static UInt32[] GetArticle_Uint(string str)
+    {
+        return SplitCell(str, ',').Select(s => UInt32.Parse(s.Trim())).ToArray();
+    }
+
+    public static int[] GetArticle_Int(string str)
+    {
+        return SplitCell(str, ',').Select(s => int.Parse(s.Trim())).ToArray();
+    }
+
+    public static float[] GetArticle_Float(string str)
+    {
+        return SplitCell(str, ',').Select(ParseFloat).ToArray();
+    }
+
+    public static string[] GetArticle_String(string str)
+    {
+        return SplitCell(str, ',').Select(s => s.Trim()).ToArray();
+    }
+
+    public static List<int> GetList_Int(string str)
+    {
+        return GetArticle_Int(str).ToList();
+    }
+
+    public static List<int[]> GetArticle_Int_List(string str)
+    {
+        return SplitCell(str, ';').Select(GetArticle_Int).ToList();
+    }
+
+    public static List<float[]> GetArticle_Float_List(string str)
+    {
+        return SplitCell(str, ';').Select(GetArticle_Float).ToList();
+    }
+
+    /// <summary>
+    /// Rows split by ';', columns by ','. A short row leaves its last cells at the default.
+    /// </summary>
+    static T[,] GetArticle_v2<T>(string str, Func<string, T> parse)
+    {
+        string[][] rows = SplitCell(str, ';').Select(r => SplitCell(r, ',')).ToArray();
+        int cols = rows.Length == 0 ? 0 : rows.Max(r => r.Length);
+        T[,] result = new T[rows.Length, cols];
+        for (int i = 0; i < rows.Length; i++)
+        {
+            for (int j = 0; j < rows[i].Length; j++)
+            {
+                result[i, j] = parse(rows[i][j].Trim());
+            }
+        }
+        return result;
+    }
+
+    public static UInt32[,] GetArticle_Uint_v2(string str)
+    {
+        return GetArticle_v2(str, UInt32.Parse);
+    }
+
+    public static int[,] GetArticle_Int_v2(string str)
+    {
+        return GetArticle_v2(str, int.Parse);
+    }
+
+    public static string[,] GetStringFiveDimensional(string str)
+    {
+        return GetArticle_v2(str, s => s);
+    }
+
+    /// <summary>
+    /// "key,value;key,value"
+    /// </summary>
+    public static Dictionary<string, string> GetNewbee_GuidanceTriggers(string str)
+    {
+        Dictionary<string, string> dic = new Dictionary<string, string>();
+        foreach (string pair in SplitCell(str, ';'))
+        {
+            int i = pair.IndexOf(',');
+            if (i > 0)
+            {
+                dic[pair.Substring(0, i).Trim()] = pair.Substring(i + 1).Trim();
+            }
+        }
+        return dic;
+    }
+
+    public static List<Dictionary<string, string>> GetList_Dic_StringType(string str)
+    {
+        return SplitCell(str, '|').Select(GetNewbee_GuidanceTriggers).ToList();
+    }
+
+    public static Dictionary<int, int> GetDic_IntType(string str)
+    {
+        Dictionary<int, int> dic = new Dictionary<int, int>();
+        foreach (int[] pair in GetArticle_Int_List(str))
+        {
+            dic[pair[0]] = pair[1];
+        }
+        return dic;
+    }
+
+    public static SortedDictionary<int, int> GetDicSorted_IntType(string str)
+    {
+        return new SortedDictionary<int, int>(GetDic_IntType(str));
+    }
+
+    public static Vector2 GetVector2(string str)
+    {
+        float[] v = GetArticle_Float(str);
+        return v.Length < 2 ? Vector2.zero : new Vector2(v[0], v[1]);
+    }
+
+    public static List<Vector2> GetVector2List(string str)
+    {
+        return SplitCell(str, ';').Select(GetVector2).ToList();
+    }
+
+    public static List<List<Vector2>> GetVector2ListList(string str)
+    {
+        return SplitCell(str, '|').Select(GetVector2List).ToList();
+    }
+
+    public static Vector3 GetVector3(string str)
+    {
+        float[] v = GetArticle_Float(str);
+        return v.Length < 3 ? Vector3.zero : new Vector3(v[0], v[1], v[2]);
+    }
+
+    public static Vector3[] GetVector3Array(string str)
+    {
+        return SplitCell(str, ';').Select(GetVector3).ToArray();
+    }
+
+    /// <summary>
+    /// The stored tables are enciphered; this build reads only the plain local tables.
+    /// </summary>
+    public static string RYFastDecryptCaesar(ref string str)
+    {
+        throw new NotSupportedException("Enciphered tables are not decoded in this build; use the local tables.");
+    }
+
+    #endregion
+
+    #region 时间
+
+    public static long ServerToLocalTimeDelta;
+
+    public static long GetTimeBeforeNextDay()
+    {
+        return GetTimeBeforeNestDay();
+    }
+
+    static string Clock(int seconds, bool withHours)
+    {
+        seconds = Math.Max(0, seconds);
+        if (withHours)
+        {
+            return string.Format("{0:D2}:{1:D2}:{2:D2}", seconds / 3600, seconds / 60 % 60, seconds % 60);
+        }
+        return string.Format("{0:D2}:{1:D2}", seconds / 60, seconds % 60);
+    }
+
+    /// <summary>hh:mm:ss</summary>
+    public static string GetTime(int seconds)
+    {
+        return Clock(seconds, true);
+    }
+
+    public static string GetTime01(int seconds)
+    {
+        return Clock(seconds, true);
+    }
+
+    /// <summary>mm:ss</summary>
+    public static string GetTime02(int seconds)
+    {
+        return Clock(seconds, false);
+    }
+
+    /// <summary>
+    /// How long ago: days, hours or minutes, the largest unit that is not zero.
+    /// </summary>
+    public static string GetTime04(int seconds)
+    {
+        seconds = Math.Max(0, seconds);
+        if (seconds >= 86400)
+        {
+            return string.Format("{0}d", seconds / 86400);
+        }
+        if (seconds >= 3600)
+        {
+            return string.Format("{0}h", seconds / 3600);
+        }
+        return string.Format("{0}m", Math.Max(1, seconds / 60));
+    }
+
+    public static string GetTime05(int seconds)
+    {
+        return Clock(seconds, false);
+    }
+
+    public static string GetTime08(int seconds)
+    {
+        return Clock(seconds, true);
+    }
+
+    public static string GetTime09(int seconds)
+    {
+        return Clock(seconds, true);
+    }
+
+    /// <summary>
+    /// Days as "Nd " before hh:mm:ss once the time spans a day.
+    /// </summary>
+    public static string GetTime10(int seconds)
+    {
+        seconds = Math.Max(0, seconds);
+        return seconds >= 86400 ? string.Format("{0}d {1}", seconds / 86400, Clock(seconds % 86400, true)) : Clock(seconds, true);
+    }
+
+    /// <summary>"Nd Nh", or "Nh Nm" under a day.</summary>
+    public static string GetTimeSimple(int seconds)
+    {
+        seconds = Math.Max(0, seconds);
+        if (seconds >= 86400)
+        {
+            return string.Format("{0}d {1}h", seconds / 86400, seconds / 3600 % 24);
+        }
+        return string.Format("{0}h {1}m", seconds / 3600, seconds / 60 % 60);
+    }
+
+    /// <summary>hh:mm</summary>
+    public static string GetTimeSimple01(int seconds)
+    {
+        seconds = Math.Max(0, seconds);
+        return string.Format("{0:D2}:{1:D2}", seconds / 3600, seconds / 60 % 60);
+    }
+
+    /// <summary>
+    /// Seconds until the end date (UTC midnight) of the chameleon event, 0 once it is over.
+    /// </summary>
+    public static int GetChameleonEventRestTime()
+    {
+        DateTime end = new DateTime(GameDefines.ChameleonEventEndTime[0], GameDefines.ChameleonEventEndTime[1], GameDefines.ChameleonEventEndTime[2], 0, 0, 0, DateTimeKind.Utc);
+        return (int)Math.Max(0, Math.Min(int.MaxValue, (end - GetCurrentDateTime()).TotalSeconds));
+    }
+
+    //春节活动从开始日起持续的天数
+    public const int SpringEventDays = 15;
+
+    /// <summary>
+    /// Seconds left of the spring event, 0 before its start day and after its last day.
+    /// </summary>
+    public static int GetSpringEventRestTime()
+    {
+        DateTime begin = new DateTime(GameDefines.SpringEventActiveTime[0], GameDefines.SpringEventActiveTime[1], GameDefines.SpringEventActiveTime[2]);
+        DateTime now = GetCurrentDateTime();
+        if (now < begin)
+        {
+            return 0;
+        }
+        return (int)Math.Max(0, Math.Min(int.MaxValue, (begin.AddDays(SpringEventDays) - now).TotalSeconds));
+    }
+
+    #endregion
+
+    #region 货币
+
+    public static bool MoneyEnough(int price)
+    {
+        return PlayerData.Instance.Money >= price;
+    }
+
+    public static bool DiamondEnough(int price)
+    {
+        return PlayerData.Instance.Diamond >= price;
+    }
+
+    public static bool RMBDiamondEnough(int price)
+    {
+        return (int)PlayerData.Instance.RmbDiamond >= price;
+    }
+
+    public static bool LolipopEnough(int price)
+    {
+        return (int)PlayerData.Instance.Lolipop >= price;
+    }
+
+    public static bool SeedEoungh(int price)
+    {
+        return (int)PlayerData.Instance.Seed >= price;
+    }
+
+    #endregion
+
+    #region 单位等级与战力
+
+    /// <summary>
+    /// Level points that a unit's quality adds (Quality_Level_Add_Arr; heroes above _infiniteID use
+    /// the hero row).
+    /// </summary>
+    public static int GetQualityLevelAdd(int id, bool isAnimal)
+    {
+        int quality = 1;
+        if (isAnimal)
+        {
+            var data = TableAnimals.Instance.GetData(id);
+            quality = data != null ? data.quality : 1;
+        }
+        else
+        {
+            var data = TableBoards.Instance.GetData(id);
+            quality = data != null ? data.quality : 1;
+        }
+        int[] arr = isAnimal && id > GameDefines._infiniteID ? GameDefines.Quality_Level_Add_Arr_Hero : GameDefines.Quality_Level_Add_Arr;
+        return arr[Mathf.Clamp(quality, 1, arr.Length) - 1];
+    }
+
+    /// <summary>
+    /// The percentage a unit of that level gains over its base values: TableUnityPower's value for
+    /// its level plus its quality points, 0 when the table has no such row.
+    /// </summary>
+    public static float GetObjLevelValue(int id, int level, bool isAnimal = true)
+    {
+        int pointLevel = Mathf.Max(1, level + GetQualityLevelAdd(id, isAnimal));
+        DataUnityPower data = TableUnityPower.Instance.GetData(pointLevel);
+        return data != null ? data.value : 0f;
+    }
+
+    //单位的基础战力
+    public const int UnitBasePower = 10;
+
+    /// <summary>
+    /// A unit's power: the base power raised by its level percentage. An AI unit's level already
+    /// holds its quality points, so only its level counts.
+    /// </summary>
+    public static int GetObjPower(int id, int level, bool isAnimal, bool isAI)
+    {
+        float value = isAI ? GetObjLevelValue(id, level - GetQualityLevelAdd(id, isAnimal), isAnimal) : GetObjLevelValue(id, level, isAnimal);
+        return Mathf.CeilToInt(UnitBasePower * (1f + value * 0.01f));
+    }
+
+    #endregion
+
+    #region 阵容
+
+    static System.Reflection.MethodInfo FindImplicit(Type from, Type to)
+    {
+        foreach (System.Reflection.MethodInfo m in from.GetMethods().Concat(to.GetMethods()))
+        {
+            if (m.IsStatic && m.Name == "op_Implicit" && m.ReturnType == to && m.GetParameters()[0].ParameterType == from)
+            {
+                return m;
+            }
+        }
+        return null;
+    }
+
+    static readonly Type[] JsonPrimitives = new Type[] { typeof(int), typeof(long), typeof(float), typeof(double), typeof(bool), typeof(string), typeof(uint) };
+
+    static void WriteJson(System.Text.StringBuilder json, object value)
+    {
+        if (value == null)
+        {
+            json.Append("null");
+            return;
+        }
+        Type t = value.GetType();
+        if (value is string)
+        {
+            json.Append(System.Text.Json.JsonSerializer.Serialize((string)value));
+        }
+        else if (value is bool)
+        {
+            json.Append((bool)value ? "true" : "false");
+        }
+        else if (t.IsPrimitive || t.IsEnum)
+        {
+            json.Append(Convert.ToString(t.IsEnum ? Convert.ToInt32(value) : value, System.Globalization.CultureInfo.InvariantCulture));
+        }
+        else if (value is System.Collections.IDictionary)
+        {
+            json.Append('{');
+            bool first = true;
+            foreach (System.Collections.DictionaryEntry e in (System.Collections.IDictionary)value)
+            {
+                json.Append(first ? "" : ",").Append(System.Text.Json.JsonSerializer.Serialize(Convert.ToString(e.Key, System.Globalization.CultureInfo.InvariantCulture))).Append(':');
+                WriteJson(json, e.Value);
+                first = false;
+            }
+            json.Append('}');
+        }
+        else if (value is System.Collections.IList)
+        {
+            json.Append('[');
+            bool first = true;
+            foreach (object o in (System.Collections.IList)value)
+            {
+                json.Append(first ? "" : ",");
+                WriteJson(json, o);
+                first = false;
+            }
+            json.Append(']');
+        }
+        else
+        {
+            foreach (Type p in JsonPrimitives)
+            {
+                System.Reflection.MethodInfo m = FindImplicit(t, p);
+                if (m != null)
+                {
+                    WriteJson(json, m.Invoke(null, new object[] { value }));
+                    return;
+                }
+            }
+            json.Append('{');
+            bool first = true;
+            foreach (System.Reflection.FieldInfo f in t.GetFields())
+            {
+                if (f.IsStatic)
+                {
+                    continue;
+                }
+                json.Append(first ? "" : ",").Append('"').Append(f.Name).Append("\":");
+                WriteJson(json, f.GetValue(value));
+                first = false;
+            }
+            json.Append('}');
+        }
+    }
+
+    static object ReadJson(System.Text.Json.JsonElement e, Type t)
+    {
+        if (e.ValueKind == System.Text.Json.JsonValueKind.Null)
+        {
+            return t.IsValueType ? Activator.CreateInstance(t) : null;
+        }
+        if (t == typeof(string))
+        {
+            return e.ValueKind == System.Text.Json.JsonValueKind.String ? e.GetString() : e.GetRawText();
+        }
+        if (t == typeof(bool))
+        {
+            return e.ValueKind == System.Text.Json.JsonValueKind.True || (e.ValueKind == System.Text.Json.JsonValueKind.Number && e.GetDouble() != 0);
+        }
+        if (t.IsEnum)
+        {
+            return Enum.ToObject(t, (int)e.GetDouble());
+        }
+        if (t.IsPrimitive)
+        {
+            string raw = e.ValueKind == System.Text.Json.JsonValueKind.String ? e.GetString() : e.GetRawText();
+            return Convert.ChangeType(double.Parse(raw, System.Globalization.CultureInfo.InvariantCulture), t, System.Globalization.CultureInfo.InvariantCulture);
+        }
+        if (typeof(System.Collections.IDictionary).IsAssignableFrom(t) && t.IsGenericType)
+        {
+            Type[] args = t.GetGenericArguments();
+            System.Collections.IDictionary dic = (System.Collections.IDictionary)Activator.CreateInstance(t);
+            foreach (System.Text.Json.JsonProperty p in e.EnumerateObject())
+            {
+                object key = args[0] == typeof(string) ? p.Name : Convert.ChangeType(p.Name, args[0], System.Globalization.CultureInfo.InvariantCulture);
+                dic[key] = ReadJson(p.Value, args[1]);
+            }
+            return dic;
+        }
+        if (typeof(System.Collections.IList).IsAssignableFrom(t))
+        {
+            Type item = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+            System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(item));
+            foreach (System.Text.Json.JsonElement o in e.EnumerateArray())
+            {
+                list.Add(ReadJson(o, item));
+            }
+            if (t.IsArray)
+            {
+                Array arr = Array.CreateInstance(item, list.Count);
+                list.CopyTo(arr, 0);
+                return arr;
+            }
+            return list;
+        }
+        if (e.ValueKind != System.Text.Json.JsonValueKind.Object)
+        {
+            foreach (Type p in JsonPrimitives)
+            {
+                System.Reflection.MethodInfo m = FindImplicit(p, t);
+                if (m != null)
+                {
+                    return m.Invoke(null, new object[] { ReadJson(e, p) });
+                }
+            }
+            return Activator.CreateInstance(t);
+        }
+        object obj = Activator.CreateInstance(t);
+        foreach (System.Reflection.FieldInfo f in t.GetFields())
+        {
+            System.Text.Json.JsonElement v;
+            if (!f.IsStatic && e.TryGetProperty(f.Name, out v))
+            {
+                f.SetValue(obj, ReadJson(v, f.FieldType));
+            }
+        }
+        return obj;
+    }
+
+    /// <summary>
+    /// A formation as JSON: its public fields by name, the slot dictionaries keyed by position.
+    /// </summary>
+    public static string GetFormationToJson(FormationData formation)
+    {
+        System.Text.StringBuilder json = new System.Text.StringBuilder();
+        WriteJson(json, formation);
+        return json.ToString();
+    }
+
+    /// <summary>
+    /// The formation a JSON string holds; an empty or broken string gives an empty formation.
+    /// </summary>
+    public static FormationData GetJosnToFormationData(string json)
+    {
+        FormationData data = null;
+        if (!string.IsNullOrEmpty(json))
+        {
+            try
+            {
+                using (System.Text.Json.JsonDocument doc = System.Text.Json.JsonDocument.Parse(json))
+                {
+                    data = (FormationData)ReadJson(doc.RootElement, typeof(FormationData));
+                }
+            }
+            catch (Exception e)
+            {
+                LogManager.LogError("formation json: " + e.Message);
+            }
+        }
+        if (data == null)
+        {
+            data = new FormationData();
+        }
+        if (data.actorsDic == null)
+        {
+            data.actorsDic = new Dictionary<int, NewActorData>();
+        }
+        if (data.boardsDic == null)
+        {
+            data.boardsDic = new Dictionary<int, NewBoardData>();
+        }
+        return data;
+    }
+
+    static readonly int[] ActorSlots = new int[] { 1, 2, 5, 8, 9, 12 };
+    static readonly int[] BoardSlots = new int[] { 3, 7, 14, 11, 16 };
+
+    /// <summary>
+    /// Puts the given animal and board types, shuffled, on the six animal and five board slots.
+    /// </summary>
+    static FormationData RandomFormation(List<int> actorTypes, List<int> boardTypes, int formationID)
+    {
+        FormationData data = new FormationData();
+        data.actorsDic = new Dictionary<int, NewActorData>();
+        data.boardsDic = new Dictionary<int, NewBoardData>();
+        data.formationID = formationID;
+        Shuffle(1f, ref actorTypes);
+        Shuffle(1f, ref boardTypes);
+        for (int i = 0; i < ActorSlots.Length && i < actorTypes.Count; i++)
+        {
+            NewActorData actor = new NewActorData();
+            actor.KeyID = string.Format("random-{0}", i);
+            actor.TypeID = actorTypes[i];
+            actor.Level = 1;
+            data.actorsDic.Add(ActorSlots[i], actor);
+        }
+        for (int i = 0; i < BoardSlots.Length && i < boardTypes.Count; i++)
+        {
+            NewBoardData board = new NewBoardData();
+            board.KeyID = string.Format("random-{0}", i);
+            board.TypeID = boardTypes[i];
+            board.Level = 1;
+            data.boardsDic.Add(BoardSlots[i], board);
+        }
+        return data;
+    }
+
+    /// <summary>
+    /// A random formation of the player's own unit types for the random battle, kept and sent.
+    /// </summary>
+    public static void RandomPlayerFormation()
+    {
+        PlayerData pd = PlayerData.Instance;
+        FormationData data = RandomFormation(pd._newActorDic.Keys.ToList(), pd._newBoardDic.Keys.ToList(), RandomRange(1, 4));
+        pd.RandomFormationStr = GetFormationToJson(data);
+        NetManager.Instance.ChangeRandomFormation(pd.RandomFormationStr, 1);
+    }
+
+    /// <summary>
+    /// A random formation of the practice mode's lent units, kept and sent.
+    /// </summary>
+    public static void RandomPlayerFormationWithinPraticeMode()
+    {
+        PlayerData pd = PlayerData.Instance;
+        FormationData data = RandomFormation(pd._actorListPriticeMode.Select(a => a.typeID).ToList(), pd._boardListPriticeMode.Select(b => b.typeID).ToList(), RandomRange(1, 4));
+        pd.RandomFormationStrPratice = GetFormationToJson(data);
+        NetManager.Instance.ChangeRandomFormation(pd.RandomFormationStrPratice, 2);
+    }
+
+    /// <summary>
+    /// An AI formation for the score: a random PvP AI row that fits it, else the default one.
+    /// </summary>
+    public static string RandomAIFormation(int score)
+    {
+        List<int> ids = TablePVPAI.Instance.GetScoreTypeList(score);
+        if (ids.Count > 0)
+        {
+            DataPvPAI data = TablePVPAI.Instance.GetData(ids[RandomRange(0, ids.Count)]);
+            if (data != null && !string.IsNullOrEmpty(data.formation))
+            {
+                return data.formation;
+            }
+        }
+        return PlayerData.Instance.GetDefualtFormationStr()[0];
+    }
+
+    /// <summary>
+    /// Starts a ladder challenge against a stored guard formation, played by the AI.
+    /// </summary>
+    public static void LoadLeagueChallenge(string formation, int userID, int level, string name, string province, int score, string icon, int headframeID, int toprank, int grade, int rank)
+    {
+        GameConfige._isPVP = true;
+        GameConfige.isReplay = false;
+        GameConfige._isPlayWithAI = true;
+        GameConfige._isPlayWithAIAtLeft = true;
+        GameConfige._isClient = true;
+        GameConfige._gameType = GameType.Rank;
+        PlayerData.Instance.SetEnemyInfo(formation);
+        PlayerData.Instance.enemyName = name;
+        PlayerData.Instance.enemyLevel = level;
+        PlayerData.Instance.enemyGrade = grade;
+        new BattleScene(name, province, score, icon, userID, headframeID, toprank, grade, level).Load();
+    }
+
+    #endregion
+
+    #region 其它
+
+    /// <summary>
+    /// A whole number from min up to, but not including, max.
+    /// </summary>
+    public static int RandomRange(int min, int max)
+    {
+        return UnityEngine.Random.Range(min, max);
+    }
+
+    /// <summary>
+    /// A whole number from 0 up to and including max.
+    /// </summary>
+    public static int RandomRange(int max)
+    {
+        return UnityEngine.Random.Range(0, max + 1);
+    }
+
+    public static string ConcatString(params object[] args)
+    {
+        if (sb == null)
+        {
+            sb = new System.Text.StringBuilder();
+        }
+        sb.Length = 0;
+        foreach (object o in args)
+        {
+            sb.Append(o);
+        }
+        return sb.ToString();
+    }
+
+    public static string GetGameVersion()
+    {
+        return ConcatString(VersionInfo.kMajorVersion, ".", VersionInfo.kMinorVersion, ".", VersionInfo.kModVersion);
+    }
+
+    public static string GetLocalisedLanguageStr(int id)
+    {
+        return GetLanguageStr(id);
+    }
+
+    public static string GetFullPath(Transform t)
+    {
+        string path = t.name;
+        while (t.parent != null)
+        {
+            t = t.parent;
+            path = t.name + "/" + path;
+        }
+        return path;
+    }
+
+    /// <summary>
+    /// The angle (in x) that turns an object at from towards target in the 2D plane.
+    /// </summary>
+    public static Vector3 GetLookAtEuler(Transform from, Vector3 target)
+    {
+        Vector3 dir = target - from.position;
+        return new Vector3(Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg, 0f, 0f);
+    }
+
+    /// <summary>
+    /// Puts child under parent at the parent's origin; resetScale also sets its scale to one.
+    /// </summary>
+    public static void ReturnToZero(GameObject child, GameObject parent, bool resetScale)
+    {
+        child.transform.parent = parent.transform;
+        child.transform.localPosition = Vector3.zero;
+        child.transform.localRotation = Quaternion.identity;
+        if (resetScale)
+        {
+            child.transform.localScale = Vector3.one;
+        }
+        child.layer = parent.layer;
+    }
+
+    public static void SetAniamlFaceIcon(UISprite sprite, string icon)
+    {
+        sprite.spriteName = icon;
+    }
+
+    public static string GetRandomString(int length, bool alphabets = true, bool numbers = true, bool marks = false, bool allowNoneAll = true)
+    {
+        string chars = (alphabets ? "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz" : "") + (numbers ? "0123456789" : "") + (marks ? "-_" : "");
+        if (chars == string.Empty)
+        {
+            if (!allowNoneAll)
+            {
+                throw new ArgumentException("no characters to choose from");
+            }
+            return string.Empty;
+        }
+        System.Text.StringBuilder s = new System.Text.StringBuilder();
+        for (int i = 0; i < length; i++)
+        {
+            s.Append(chars[RandomRange(0, chars.Length)]);
+        }
+        return s.ToString();
+    }
+
+    public static bool IsEmail(string str)
+    {
+        return !string.IsNullOrEmpty(str) && System.Text.RegularExpressions.Regex.IsMatch(str, @"^[^@\s]+@[^@\s]+\.[^@\s]+$");
+    }
+
+    /// <summary>
+    /// Checks an 18-character resident ID number: 17 digits and the ISO 7064 MOD 11-2 check
+    /// character (0-9 or X).
+    /// </summary>
+    public static bool CentificateRole(string id)
+    {
+        if (id == null || id.Length != 18)
+        {
+            return false;
+        }
+        int[] weights = new int[] { 7, 9, 10, 5, 8, 4, 2, 1, 6, 3, 7, 9, 10, 5, 8, 4, 2 };
+        int sum = 0;
+        for (int i = 0; i < 17; i++)
+        {
+            if (!char.IsDigit(id[i]))
+            {
+                return false;
+            }
+            sum += (id[i] - '0') * weights[i];
+        }
+        return "10X98765432"[sum % 11] == char.ToUpperInvariant(id[17]);
+    }
+
+    static List<string> _filterWords;
+
+    /// <summary>
+    /// Masks each word of the filter list (Tables/FilterWords, one a line) with '*'.
+    /// </summary>
+    public static string WordsFilter(string str)
+    {
+        if (_filterWords == null)
+        {
+            TextAsset asset = Resources.Load<TextAsset>("Tables/FilterWords");
+            _filterWords = asset == null ? new List<string>() : asset.text.Split('\n').Select(w => w.Trim()).Where(w => w != string.Empty).ToList();
+        }
+        if (string.IsNullOrEmpty(str))
+        {
+            return str;
+        }
+        foreach (string word in _filterWords)
+        {
+            str = str.Replace(word, new string('*', word.Length));
+        }
+        return str;
+    }
+
+    public static bool IsEmotionUnlock(int id)
+    {
+        DataEmotion data = TableEmotion.Instance.GetData(id);
+        if (data == null || data.UnlockArr == null || data.UnlockArr.Length < 2)
+        {
+            return data != null;
+        }
+        switch (data.UnlockArr[0] - 1)
+        {
+            case (int)UnlockType.Achieve:
+                return (int)PlayerData.Instance.AchieveLevel >= data.UnlockArr[1];
+            case (int)UnlockType.VIP:
+                return (int)PlayerData.Instance.PurchaseVipLevel >= data.UnlockArr[1];
+            case (int)UnlockType.Championship:
+                return PlayerData.Instance.my_areaData.grade_id >= data.UnlockArr[1];
+            default:
+                return PlayerData.Instance.Level >= data.UnlockArr[1];
+        }
+    }
+
+    /// <summary>
+    /// Offers the store package of that name (TableUnityIAP iap_id or title); false when there is none.
+    /// </summary>
+    public static bool PushIAPPackage(string name)
+    {
+        foreach (KeyValuePair<uint, DataUnityIAP> item in TableUnityIAP.Instance.GetMap())
+        {
+            if (item.Value.iap_id == name || item.Value.title == name)
+            {
+                int id = (int)item.Key;
+                ShowMessageYesNo(TipType.OkayAndCancel, item.Value.pack_content, null, () => SystemBasis<PurchaseManager>.Instance.Purchase(id));
+                return true;
+            }
+        }
+        return false;
+    }
+
+    //购买后询问评价的文字
+    public const int EvaluteLanguageID = 440099;
+
+    /// <summary>
+    /// After the first purchase asks once for a store rating.
+    /// </summary>
+    public static void CheckEvaluteJustPay()
+    {
+        if (PlayerPrefs.GetInt("EvaluteJustPay", 0) != 0)
+        {
+            return;
+        }
+        PlayerPrefs.SetInt("EvaluteJustPay", 1);
+        ShowMessageYesNo(TipType.OkayAndCancel, GetLanguageStr(EvaluteLanguageID), null, () => Application.OpenURL(VersionInfo.GooglePlayDownloadUrl));
+    }
+
+    /// <summary>
+    /// Appends a line to a file under persistentDataPath/dir.
+    /// </summary>
+    public static void WriteFileAppend(string dir, string fileName, string content)
+    {
+        string path = System.IO.Path.Combine(Application.persistentDataPath, dir);
+        System.IO.Directory.CreateDirectory(path);
+        System.IO.File.AppendAllText(System.IO.Path.Combine(path, fileName), content + "\n");
+    }
+
+    /// <summary>
+    /// No mail server is reached: the feedback goes to the local outbox (persistentDataPath/Feedback).
+    /// </summary>
+    public static void SendEmail(string userid, string content)
+    {
+        WriteFileAppend("Feedback", userid + ".txt", content);
+        LogManager.Log("feedback from " + userid + " kept in the outbox");
+    }
+
+    #endregion
 }
