@@ -918,34 +918,12 @@ public class PlayerData
     /// </summary>
     public string[] GetDefualtFormationStr()
     {
-        int[] actorPos = new int[] { 1, 2, 5, 8, 9, 12 };
-        int[] boardPos = new int[] { 3, 7, 14, 11, 16 };
         List<uint> animals = TableAnimals.Instance.GetMap().Keys.Where(k => k < GameDefines._infiniteID).OrderBy(k => k).ToList();
         List<uint> boards = TableBoards.Instance.GetMap().Keys.OrderBy(k => k).ToList();
         string[] result = new string[3];
         for (int f = 0; f < 3; f++)
         {
-            FormationData data = new FormationData();
-            data.actorsDic = new Dictionary<int, NewActorData>();
-            data.boardsDic = new Dictionary<int, NewBoardData>();
-            data.formationID = f + 1;
-            for (int i = 0; i < actorPos.Length && i < animals.Count; i++)
-            {
-                NewActorData actor = new NewActorData();
-                actor.KeyID = string.Format("default-{0}", i);
-                actor.TypeID = (int)animals[i];
-                actor.Level = 1;
-                data.actorsDic.Add(actorPos[i], actor);
-            }
-            for (int i = 0; i < boardPos.Length && i < boards.Count; i++)
-            {
-                NewBoardData board = new NewBoardData();
-                board.KeyID = string.Format("default-{0}", i);
-                board.TypeID = (int)boards[i];
-                board.Level = 1;
-                data.boardsDic.Add(boardPos[i], board);
-            }
-            result[f] = Util.GetFormationToJson(data);
+            result[f] = Util.GetFormationToJson(Util.MakeFormation(f + 1, animals.Select(k => (int)k).ToList(), boards.Select(k => (int)k).ToList(), "default"));
         }
         return result;
     }

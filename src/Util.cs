@@ -1323,33 +1323,31 @@ public partial class Util
     static readonly int[] BoardSlots = new int[] { 3, 7, 14, 11, 16 };
 
     /// <summary>
-    /// Puts the given animal and board types, shuffled, on the six animal and five board slots.
+    /// A formation of level-1 units: the animal types on the six animal slots and the board types
+    /// on the five board slots, in the given order (extra types are left out).
     /// </summary>
-    static FormationData RandomFormation(List<int> actorTypes, List<int> boardTypes, int formationID)
+    public static FormationData MakeFormation(int formationID, IList<int> actorTypes, IList<int> boardTypes, string keyPrefix)
     {
-        FormationData data = new FormationData();
-        data.actorsDic = new Dictionary<int, NewActorData>();
-        data.boardsDic = new Dictionary<int, NewBoardData>();
-        data.formationID = formationID;
-        Shuffle(1f, ref actorTypes);
-        Shuffle(1f, ref boardTypes);
+        System.Text.StringBuilder json = new System.Text.StringBuilder();
+        json.Append("{\"formationID\":").Append(formationID).Append(",\"actorsDic\":{");
         for (int i = 0; i < ActorSlots.Length && i < actorTypes.Count; i++)
         {
-            NewActorData actor = new NewActorData();
-            actor.KeyID = string.Format("random-{0}", i);
-            actor.TypeID = actorTypes[i];
-            actor.Level = 1;
-            data.actorsDic.Add(ActorSlots[i], actor);
+            json.Append(i == 0 ? "" : ",").AppendFormat("\"{0}\":{{\"KeyID\":\"{1}-a{2}\",\"TypeID\":{3},\"PosID\":{0},\"Level\":1}}", ActorSlots[i], keyPrefix, i, actorTypes[i]);
         }
+        json.Append("},\"boardsDic\":{");
         for (int i = 0; i < BoardSlots.Length && i < boardTypes.Count; i++)
         {
-            NewBoardData board = new NewBoardData();
-            board.KeyID = string.Format("random-{0}", i);
-            board.TypeID = boardTypes[i];
-            board.Level = 1;
-            data.boardsDic.Add(BoardSlots[i], board);
+            json.Append(i == 0 ? "" : ",").AppendFormat("\"{0}\":{{\"KeyID\":\"{1}-b{2}\",\"TypeID\":{3},\"PosID\":{0},\"Level\":1}}", BoardSlots[i], keyPrefix, i, boardTypes[i]);
         }
-        return data;
+        json.Append("}}");
+        return GetJosnToFormationData(json.ToString());
+    }
+
+    static FormationData RandomFormation(List<int> actorTypes, List<int> boardTypes, int formationID)
+    {
+        Shuffle(1f, ref actorTypes);
+        Shuffle(1f, ref boardTypes);
+        return MakeFormation(formationID, actorTypes, boardTypes, "random");
     }
 
     /// <summary>
