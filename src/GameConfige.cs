@@ -150,6 +150,8 @@ public static class GameConfige
     public static bool UI_Main_Options_Open = false;
 
     public static bool isReplay = false;
+    //购买界面的A/B测试分组：为真时用B组（不显示战斗VIP入口）
+    public static bool bPurchaseAbB = false;
     public static string myReplayBattleKey = string.Empty;
     public static string worldReplayBattleKey = string.Empty;
     public static int worldReplayType = 0;

@@ -13,4 +13,18 @@ public class RoleInfo
     public string icon;
 
     public string name;
+
+    public int isOnline;
+
+    public int championshipGradeID;
+
+    public int power;
+
+    public int addType;
+
+    public int battleType;
+
+    public int bwin;
+
+    public long timeDate;
 }

@@ -40,6 +40,16 @@ public class ShareManager : SystemBasis<ShareManager>
         RYDataAnalyticsManager.Instance.OnEvent(RYDataAnalyticsManager.Point.UI_Share_Begin.ToString(), null);
     }
 
+    /// <summary>
+    /// Shares the picture saved at path; onShared runs once the share comes back as done.
+    /// </summary>
+    public void OpenSharePanelPic(string path, System.Action onShared)
+    {
+        SetShareAfterAction(onShared);
+        OpenSharePanel();
+        NativeShare(path);
+    }
+
     public void NativeShare(string text, Texture2D texture = null)
     {
         Debug.Log("NativeShare");

@@ -455,6 +455,16 @@ public class AudioManager : SystemBasis<AudioManager>
             si.Stop();
         }
     }
+    public void play(AudioFile type)
+    {
+        play(type, Vector3.zero);
+    }
+
+    public void play(int type)
+    {
+        play(type, Vector3.zero);
+    }
+
     public void play(AudioFile type, Vector3 pos, float vol = 1f, bool loop = false)
     {
 		float volume = 0.0f ;

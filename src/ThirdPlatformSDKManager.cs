@@ -17,6 +17,7 @@ public class ThirdPlatformSDKManager : MonoBehaviour
 	}
 // ------------------------------ 第三方登录 ---------------------------- //
 	public static string MI_UID = string.Empty;
+	public static string _countryCode = string.Empty;
 	public static string KO_UID = string.Empty;
 	public static string KO_TOKEN = string.Empty;
 	
@@ -473,6 +474,22 @@ public class ThirdPlatformSDKManager : MonoBehaviour
     {
         SystemBasis<UIFactory>.Instance.Netdelay.SetActive(false);
         StartCoroutine(SavePngToSD("shared_pic", ScreenShotBefor, ScreenshotAfter, ShareAfter));
+    }
+
+    /// <summary>
+    /// Shares a screenshot and reports the share of that type to the server once it is done.
+    /// </summary>
+    public void ShardScreenPng(string pngName, int shareType, System.Action ScreenShotBefor, System.Action ScreenshotAfter)
+    {
+        ShardScreenPng(pngName, ScreenShotBefor, ScreenshotAfter, () => NetManager.Instance.SharePicSuccess(shareType));
+    }
+
+    /// <summary>
+    /// The clip recorder is not here, so the moment is shared as a screenshot.
+    /// </summary>
+    public void OpenShareByMegacool(int shareType)
+    {
+        ShardScreenPng("shared_pic", shareType, () => { }, () => { });
     }
 
     public void OnNativeShareSuccess(string platform)

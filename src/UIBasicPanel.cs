@@ -244,6 +244,14 @@ public class UIBasicPanel : MonoBehaviour
     {
         SystemBasis<UIFactory>.Instance.PopGamePanel(_resID);
     }
+
+    /// <summary>
+    /// The back key on the top panel closes it; panels with overlays close those first.
+    /// </summary>
+    public virtual void OnEscapeClickedTopPanelCallBack()
+    {
+        Close();
+    }
     #endregion
 
     #region control panel's event
