@@ -8,9 +8,9 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
-        /// <summary>Set on placeholder objects (missing art): lookups make what is missing (PLAN.md).</summary>
-        internal bool placeholder;
-        internal int sceneIndex;
+        // Placeholder objects (missing art): lookups make what is missing (PLAN.md). An asset is a prefab
+        // held by Resources, outside the scene: never active in the hierarchy, so never awake.
+        internal bool placeholder, asset;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
@@ -31,15 +31,25 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public bool activeSelf { get { return activeSelfFlag; } }
         public bool activeInHierarchy
         {
             get
             {
-                for (Transform t = transform; t != null; t = t.parent)
+                Transform t = transform;
+                for (; t.parentT != null; t = t.parentT)
                     if (!t.gameObject.activeSelfFlag) return false;
-                return !destroyed;
+                return t.gameObject.activeSelfFlag && !t.gameObject.asset && !destroyed;
+            }
+        }
+        // Active up to its root, the asset flag aside: the components that lookups on a prefab find.
+        internal bool activeChain
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parentT)
+                    if (!t.gameObject.activeSelfFlag) return false;
+                return true;
             }
         }
 
@@ -51,41 +61,24 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return Engine.GetComponent(this, type); }
-        public Component GetComponent(string type) { return Engine.GetComponent(this, Engine.FindType(type)); }
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-        public Component GetComponentInChildren(Type type, bool includeInactive)
+        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
+        /// <summary>On a placeholder with none, the component is added to the object itself.</summary>
+        public Component GetComponentInChildren(Type type)
         {
-            List<Component> found = Engine.Collect(this, type, includeInactive, true, false);
+            List<Component> found = Engine.Collect(this, type, false, true);
+            if (found.Count == 0 && placeholder && Placeholders.CanAdd(type)) return Placeholders.Add(this, type, 0);
             return found.Count > 0 ? found[0] : null;
         }
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-        public Component GetComponentInParent(Type type)
-        {
-            List<Component> found = Engine.Collect(this, type, true, false, true);
-            return found.Count > 0 ? found[0] : null;
-        }
-        public T[] GetComponents<T>() { return Engine.Collect(this, typeof(T), true, false, false).ConvertAll(c => (T)(object)c).ToArray(); }
-        public Component[] GetComponents(Type type) { return Engine.Collect(this, type, true, false, false).ToArray(); }
+        public T[] GetComponents<T>() { return Engine.Collect(this, typeof(T), true, false).ConvertAll(c => (T)(object)c).ToArray(); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return Engine.Collect(this, typeof(T), includeInactive, true, false).ConvertAll(c => (T)(object)c).ToArray(); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Engine.Collect(this, type, includeInactive, true, false).ToArray(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return Engine.Collect(this, typeof(T), includeInactive, false, true).ConvertAll(c => (T)(object)c).ToArray(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return Engine.Collect(this, typeof(T), includeInactive, true).ConvertAll(c => (T)(object)c).ToArray(); }
 
-        public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, false); }
-        public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, false); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.SendMessage(this, methodName, value, false); }
-        public void SendMessage(string methodName, SendMessageOptions options) { Engine.SendMessage(this, methodName, null, false); }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.SendMessage(this, methodName, parameter, true); }
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.SendMessage(this, methodName, value, options == SendMessageOptions.RequireReceiver); }
 
         public static GameObject Find(string name) { return Engine.FindGameObject(name); }
-        public static GameObject FindWithTag(string tag) { return Engine.FindWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag) { return Engine.FindWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.FindAllWithTag(tag); }
-        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
     }
 
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 }
