@@ -628,6 +628,19 @@ public class CameraManager : MonoBehaviour {
     }
 
     /// <summary>
+    /// Looks at mons now; force holds it for a whole look period before the queue goes on.
+    /// </summary>
+    public void SetLookAtPos(Transform mons, System.Action onLook, bool force) {
+        _lookAtMons = mons;
+        if (force) {
+            _checkLookListTimer = GameDefines._lookAtMonsTime;
+        }
+        if (onLook != null) {
+            onLook();
+        }
+    }
+
+    /// <summary>
     /// 播放开场动画
     /// </summary>
     private void UpdateStartAnimation() {

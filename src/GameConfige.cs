@@ -149,6 +149,14 @@ public static class GameConfige
     public static bool UI_Main_Options_Open = false;
 
     public static bool isReplay = false;
+    //从战斗返回时要打开的界面
+    public static EUIResID BackUI = EUIResID.UIID_None;
+    public static bool _ShowMissionShopNote = false;
+    //天梯挑战：再次挑战与从战报再次挑战的对手
+    public static bool chanlengeIsAgin = false;
+    public static int chanlengeEnemyId = 0;
+    public static bool challengeLogAgain = false;
+    public static int chanlengeLogEnemyId = 0;
     //购买界面的A/B测试分组：为真时用B组（不显示战斗VIP入口）
     public static bool bPurchaseAbB = false;
     public static string myReplayBattleKey = string.Empty;

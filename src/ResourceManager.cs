@@ -174,6 +174,19 @@ public class ResourceManager : SystemBasis<ResourceManager>
     /// skipped, so the list can be shorter than the count. Each texture is named with its index,
     /// and width and height are replaced by the image's own size once LoadImage succeeds.
     /// </summary>
+    /// <summary>
+    /// The captures kept in memory (Util.temp_chaptured_texs), oldest first, stamped now.
+    /// </summary>
+    public List<CapturedTexture> GetAllScreenShotsTemp(int width, int height)
+    {
+        List<CapturedTexture> list = new List<CapturedTexture>();
+        foreach (Texture2D tex in Util.temp_chaptured_texs)
+        {
+            list.Add(new CapturedTexture() { tex = tex, _captureTime = Util.GetCurrentDateTime() });
+        }
+        return list;
+    }
+
     public List<CapturedTexture> GetAllScreenShots(int width, int height)
     {
         List<CapturedTexture> list = new List<CapturedTexture>();
@@ -299,6 +312,14 @@ public class ResourceManager : SystemBasis<ResourceManager>
     /// Component types the loaded object must be a GameObject that carries that component,
     /// otherwise null is returned.
     /// </summary>
+    /// <summary>
+    /// A fresh instance of the resource.
+    /// </summary>
+    public T GetResource<T>(string res_name) where T : class
+    {
+        return GetResource<T>(res_name, true);
+    }
+
     public T GetResource<T>(string res_name, bool instantiate, ResPath parentPath = ResPath.NULL) where T : class
     {
 
