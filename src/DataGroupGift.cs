@@ -6,7 +6,6 @@ public class DataGroupGift
     public uint id;
     public int GropeNeed;
     public int price;
-    public int price_iap;
     public int awardBanana;
     public int[] item1;
     public int[] item2;

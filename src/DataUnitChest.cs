@@ -13,9 +13,4 @@ public class DataUnitChest
     public float SSR_Rate;
     public int banana_base_award ;
     public int cd;
-    public int times_ABB;
-    public int multi_ABB;
-    public float SR_Rate_ABB;
-    public float SSR_Rate_ABB;
-    public int banana_base_award_ABB;
 }

@@ -249,7 +249,6 @@ public class NetManager
 
     public void JoinMatching(int battle_type, Action<ActionResult> callback, bool isRevenge = false)
     {
-        current_matching = true;
         if ((battle_type == 3) && (PlayerData.Instance.RandomFormationStr == string.Empty))
         {
             Util.RandomPlayerFormation();
@@ -819,7 +818,7 @@ public class NetManager
         Net.Instance.Send(0x861, null, param, true);
     }
 
-    public void RequestAddFriend(string id, int addType = 0)
+    public void RequestAddFriend(string id)
     {
         if (!(id == PlayerData.Instance.Name))
         {
@@ -858,7 +857,6 @@ public class NetManager
                     this.cd_dic[id] = Time.realtimeSinceStartup;
                     ActionParam param = new ActionParam();
                     param["target_role_id"] = id;
-                    param["add_type"] = addType;
                     Net.Instance.Send(0x81b, null, param, false);
                 }
             }
@@ -887,7 +885,7 @@ public class NetManager
         Net.Instance.Send(0x7d0, null, param, true);
     }
 
-    public void RequestBuyChest(int type, int cost, Action<ActionResult> callback = null)
+    public void RequestBuyChest(int type, int cost, Action<ActionResult> callback)
     {
         ActionParam param = new ActionParam();
         param["type"] = type;
@@ -1814,7 +1812,7 @@ public class NetManager
         }
     }
 
-    public void SendBattleResult(bool bWon, int money_get, int diamond_get, string actor_changes, string board_changes, int exp_change, Action<ActionResult> callback = null)
+    public void SendBattleResult(bool bWon, int money_get, int diamond_get, string actor_changes, string board_changes, int exp_change, Action<ActionResult> callback)
     {
         if (GameConfige._isPVP && (PlayerData.Instance.CurRecordData != null))
         {
@@ -2085,70 +2083,5 @@ public class NetManager
         param["pak_index"] = idx;
         param["user_id"] = userId;
         Net.Instance.Send(0xbbb, null, param, true);
-    }
-
-    //正在匹配，取消匹配时清除
-    public bool current_matching;
-
-    /// <summary>
-    /// The game server is chosen: point the connection at it.
-    /// </summary>
-    public void FinishPingServers()
-    {
-        InitNetSetting();
-    }
-
-    public void RequestSearchFriendList(string name)
-    {
-        ActionParam param = new ActionParam();
-        param["search_name"] = name;
-        Net.Instance.Send(2161, null, param, true);
-    }
-
-    public void RequestBindFBOrTwitter(string userId, Enum platform)
-    {
-        ActionParam param = new ActionParam();
-        param["third_user_id"] = userId;
-        param["platform"] = Convert.ToInt32(platform);
-        Net.Instance.Send(2162, null, param, true);
-    }
-
-    public void GetLeagueAward()
-    {
-        ActionParam param = new ActionParam();
-        Net.Instance.Send(2163, null, param, true);
-    }
-
-    public void RequestGetChameleon(int id)
-    {
-        ActionParam param = new ActionParam();
-        param["id"] = id;
-        Net.Instance.Send(2164, null, param, true);
-    }
-
-    public void RequestSprintEvent_Open(int index, Action<ActionResult> callback)
-    {
-        ActionParam param = new ActionParam();
-        param["index"] = index;
-        Net.Instance.Send(2165, callback, param, true);
-    }
-
-    public void RequestSprintEvent_OpenTimesAward(int index, Action<ActionResult> callback)
-    {
-        ActionParam param = new ActionParam();
-        param["index"] = index;
-        Net.Instance.Send(2166, callback, param, true);
-    }
-
-    public void RequestSprintEvent_VideoAward(Action<ActionResult> callback)
-    {
-        ActionParam param = new ActionParam();
-        Net.Instance.Send(2167, callback, param, true);
-    }
-
-    public void RequestSprintEvent_GetExtraAward(Action<ActionResult> callback)
-    {
-        ActionParam param = new ActionParam();
-        Net.Instance.Send(2168, callback, param, true);
     }
 }

@@ -21,14 +21,4 @@ public class TableMissionShopExtra : DataTableBase<DataMissionShopExtra>
         int id = (int)((Util.GetCurrentDateTime() - GameDefines.silverStartTime).TotalDays / 7) + 1;
         return GetData(id);
     }
-
-    /// <summary>
-    /// The week's row, the rows repeating in turn once the weeks pass the last one.
-    /// </summary>
-    public DataMissionShopExtra GetCurCycleData()
-    {
-        int count = GetMap().Count;
-        int week = (int)((Util.GetCurrentDateTime() - GameDefines.silverStartTime).TotalDays / 7);
-        return count == 0 ? null : GetData(week % count + 1);
-    }
 }
