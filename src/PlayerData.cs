@@ -853,7 +853,8 @@ public class PlayerData
     }
 
     /// <summary>
-    /// The three formations the server keeps; a fourth (the ladder one) stays as it was.
+    /// The three formations the server keeps; a fourth (the ladder one) stays as it was, or starts
+    /// as a copy of the first.
     /// </summary>
     public void SetRoleInfo(string str1, string str2, string str3, int formationID)
     {
@@ -873,6 +874,11 @@ public class PlayerData
             {
                 playerFormationsList.Add(data);
             }
+        }
+        if (playerFormationsList.Count < 4)
+        {
+            //天梯阵容：没有时以第一个阵容开始
+            playerFormationsList.Add(Util.GetJosnToFormationData(Util.GetFormationToJson(playerFormationsList[0])));
         }
         if (playerSelectMapID < 1 || playerSelectMapID > playerFormationsList.Count)
         {
