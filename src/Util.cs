@@ -1093,8 +1093,8 @@ public partial class Util
     public static float GetObjLevelValue(int id, int level, bool isAnimal = true)
     {
         int pointLevel = Mathf.Max(1, level + GetQualityLevelAdd(id, isAnimal));
-        DataUnityPower data = TableUnityPower.Instance.GetData(pointLevel);
-        return data != null ? data.value : 0f;
+        DataUnityPower data;
+        return TableUnityPower.Instance.GetMap().TryGetValue((uint)pointLevel, out data) ? data.value : 0f;
     }
 
     //单位的基础战力
