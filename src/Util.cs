@@ -1101,13 +1101,12 @@ public partial class Util
     public const int UnitBasePower = 10;
 
     /// <summary>
-    /// A unit's power: the base power raised by its level percentage. An AI unit's level already
-    /// holds its quality points, so only its level counts.
+    /// A unit's power: the base power raised by its level percentage. AI units (Util.GetAIFormationLevels)
+    /// carry their levels like the player's, so they count the same way.
     /// </summary>
     public static int GetObjPower(int id, int level, bool isAnimal, bool isAI)
     {
-        float value = isAI ? GetObjLevelValue(id, level - GetQualityLevelAdd(id, isAnimal), isAnimal) : GetObjLevelValue(id, level, isAnimal);
-        return Mathf.CeilToInt(UnitBasePower * (1f + value * 0.01f));
+        return Mathf.CeilToInt(UnitBasePower * (1f + GetObjLevelValue(id, level, isAnimal) * 0.01f));
     }
 
     #endregion
