@@ -919,8 +919,8 @@ public class PlayerData
     }
 
     /// <summary>
-    /// Three copies of the starting formation: the lowest animal and board ids of the tables on
-    /// the actor and board slots.
+    /// The starting formation on each of the three trees: the lowest animal and board ids of the
+    /// tables on the animal and board slots.
     /// </summary>
     public string[] GetDefualtFormationStr()
     {
