@@ -1,5 +1,3 @@
-// Stand-in for the client network library: ActionID, the ids of the actions that name theirs through it.
-
 public enum ActionID
 {
     Action2011 = 2011,
@@ -26,5 +24,5 @@ public enum ActionID
     Action2032 = 2032,
     Action2033 = 2033,
     Action2034 = 2034,
-    Action2035 = 2035
+    Action2035 = 2035,
 }
