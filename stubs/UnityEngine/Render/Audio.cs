@@ -1,0 +1,89 @@
+// Stand-in for the Unity engine: AudioSource, AudioClip and AudioListener. No sound device: a source keeps its
+// settings and counts as playing from Play until Stop, or until its clip's length has passed when not looping.
+namespace UnityEngine
+{
+    public sealed class AudioClip : Object
+    {
+        AudioClip() { }
+
+        public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
+        public int samples { get; private set; }
+        public int frequency { get; private set; } = 44100;
+        public int channels { get; private set; } = 1;
+        public bool loadInBackground { get { return false; } }
+
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            AudioClip c = new AudioClip();
+            c.name = name; c.samples = lengthSamples; c.channels = channels; c.frequency = frequency;
+            return c;
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        bool playing, paused;
+        float startedAt, pausedAt, oneShotUntil;
+
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public float pitch { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public bool playOnAwake { get; set; } = true;
+        public float spatialBlend { get; set; }
+        public float minDistance { get; set; } = 1f;
+        public float maxDistance { get; set; } = 500f;
+        public int priority { get; set; } = 128;
+        public AudioRolloffMode rolloffMode { get; set; }
+
+        float elapsed { get { return ((paused ? pausedAt : Time.unscaledTime) - startedAt) * System.Math.Abs(pitch); } }
+
+        public float time
+        {
+            get
+            {
+                if (!playing || clip == null) return 0f;
+                float t = elapsed;
+                return loop && clip.length > 0f ? t % clip.length : System.Math.Min(t, clip.length);
+            }
+            set { startedAt = (paused ? pausedAt : Time.unscaledTime) - value / System.Math.Max(0.0001f, System.Math.Abs(pitch)); }
+        }
+
+        public bool isPlaying
+        {
+            get
+            {
+                if (Time.unscaledTime < oneShotUntil) return true;
+                if (!playing || paused || clip == null) return false;
+                if (loop) return true;
+                if (elapsed < clip.length) return true;
+                playing = false;
+                return false;
+            }
+        }
+
+        public void Play() { playing = true; paused = false; startedAt = Time.unscaledTime; }
+        public void Play(ulong delay) { Play(); }
+        public void PlayDelayed(float delay) { Play(); startedAt += delay; }
+        public void Stop() { playing = false; paused = false; oneShotUntil = 0f; }
+        public void Pause() { if (playing && !paused) { paused = true; pausedAt = Time.unscaledTime; } }
+        public void UnPause() { if (paused) { paused = false; startedAt += Time.unscaledTime - pausedAt; } }
+        public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
+        public void PlayOneShot(AudioClip c, float volumeScale)
+        {
+            if (c == null) return;
+            oneShotUntil = System.Math.Max(oneShotUntil, Time.unscaledTime + c.length);
+        }
+        public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
+        public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
+    }
+
+    public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
+
+    public class AudioListener : Behaviour
+    {
+        public static float volume { get; set; } = 1f;
+        public static bool pause { get; set; }
+    }
+}

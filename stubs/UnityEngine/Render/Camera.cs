@@ -1,0 +1,141 @@
+// Stand-in for the Unity engine: Camera. Nothing is drawn; it keeps its settings and maps points between world,
+// viewport and screen with plain orthographic (or perspective) maths, ignoring a custom projectionMatrix.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        bool customProjection;
+        Matrix4x4 projection;
+
+        public bool orthographic { get; set; } = true;
+        public float orthographicSize { get; set; } = 5f;
+        public float fieldOfView { get; set; } = 60f;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000f;
+        public float depth { get; set; }
+        public int cullingMask { get; set; } = -1;
+        public int eventMask { get; set; } = -1;
+        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
+        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
+        public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
+        public RenderTexture targetTexture { get; set; }
+        public bool allowHDR { get; set; }
+        public bool allowMSAA { get; set; }
+        /// <summary>How many times Render was called (no image is made).</summary>
+        public int renderCount { get; private set; }
+
+        public Rect pixelRect
+        {
+            get
+            {
+                float sw = screenWidth, sh = screenHeight;
+                if (targetTexture != null) { sw = targetTexture.width; sh = targetTexture.height; }
+                return new Rect(rect.x * sw, rect.y * sh, rect.width * sw, rect.height * sh);
+            }
+        }
+        public int pixelWidth { get { return (int)pixelRect.width; } }
+        public int pixelHeight { get { return (int)pixelRect.height; } }
+        public float aspect { get { Rect p = pixelRect; return p.height > 0f ? p.width / p.height : 1f; } }
+
+        public Matrix4x4 projectionMatrix
+        {
+            get { return customProjection ? projection : computeProjection(); }
+            set { projection = value; customProjection = true; }
+        }
+        public void ResetProjectionMatrix() { customProjection = false; }
+
+        Matrix4x4 computeProjection()
+        {
+            Matrix4x4 m = Matrix4x4.identity;
+            float n = nearClipPlane, f = farClipPlane;
+            if (orthographic)
+            {
+                m.m00 = 1f / (orthographicSize * aspect); m.m11 = 1f / orthographicSize;
+                m.m22 = -2f / (f - n); m.m23 = -(f + n) / (f - n);
+            }
+            else
+            {
+                float c = 1f / (float)Math.Tan(fieldOfView * Math.PI / 360.0);
+                m.m00 = c / aspect; m.m11 = c;
+                m.m22 = -(f + n) / (f - n); m.m23 = -2f * f * n / (f - n); m.m32 = -1f; m.m33 = 0f;
+            }
+            return m;
+        }
+
+        // Half the view's height at a distance in front of the camera.
+        float halfHeight(float distance)
+        {
+            return orthographic ? orthographicSize : distance * (float)Math.Tan(fieldOfView * Math.PI / 360.0);
+        }
+
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Vector3 c = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float hh = halfHeight(c.z), hw = hh * aspect;
+            if (hh == 0f) return new Vector3(0.5f, 0.5f, c.z);
+            return new Vector3(0.5f + c.x / (2f * hw), 0.5f + c.y / (2f * hh), c.z);
+        }
+
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            float hh = halfHeight(position.z), hw = hh * aspect;
+            Vector3 c = new Vector3((position.x - 0.5f) * 2f * hw, (position.y - 0.5f) * 2f * hh, position.z);
+            return transform.position + transform.rotation * c;
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
+        public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
+
+        public Vector3 ViewportToScreenPoint(Vector3 p)
+        {
+            Rect r = pixelRect;
+            return new Vector3(r.x + p.x * r.width, r.y + p.y * r.height, p.z);
+        }
+        public Vector3 ScreenToViewportPoint(Vector3 p)
+        {
+            Rect r = pixelRect;
+            return new Vector3(r.width > 0f ? (p.x - r.x) / r.width : 0f, r.height > 0f ? (p.y - r.y) / r.height : 0f, p.z);
+        }
+
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            Vector3 v = ScreenToViewportPoint(position);
+            Vector3 near = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));
+            Vector3 far = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane + 1f));
+            return new Ray(near, far - near);
+        }
+
+        public void Render() { renderCount++; }
+
+        /// <summary>The first enabled camera tagged MainCamera on an active object.</summary>
+        public static Camera main
+        {
+            get
+            {
+                foreach (Camera c in allCameras) if (c.CompareTag("MainCamera")) return c;
+                return null;
+            }
+        }
+        public static Camera current { get { return null; } }
+        public static Camera[] allCameras
+        {
+            get
+            {
+                List<Camera> list = new List<Camera>();
+                foreach (Object o in FindObjectsOfType(typeof(Camera))) list.Add((Camera)o);
+                return list.OrderBy(c => c.depth).ToArray();
+            }
+        }
+        public static int allCamerasCount { get { return allCameras.Length; } }
+
+        // The screen that the Player stands for: 1280x720.
+        static float screenWidth { get { return 1280f; } }
+        static float screenHeight { get { return 720f; } }
+    }
+
+    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+}

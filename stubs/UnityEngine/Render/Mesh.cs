@@ -1,0 +1,43 @@
+// Stand-in for the Unity engine: Mesh, the vertex data a MeshFilter holds (nothing is uploaded or drawn).
+namespace UnityEngine
+{
+    public sealed class Mesh : Object
+    {
+        Vector3[] verts = new Vector3[0];
+        public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = value == null ? new Vector3[0] : (Vector3[])value.Clone(); RecalculateBounds(); } }
+        public int[] triangles { get; set; } = new int[0];
+        public Vector2[] uv { get; set; } = new Vector2[0];
+        public Color[] colors { get; set; } = new Color[0];
+        public Vector3[] normals { get; set; } = new Vector3[0];
+        public int vertexCount { get { return verts.Length; } }
+        public Bounds bounds { get; set; }
+
+        public void Clear() { verts = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; colors = new Color[0]; normals = new Vector3[0]; bounds = new Bounds(); }
+
+        public void RecalculateBounds()
+        {
+            if (verts.Length == 0) { bounds = new Bounds(); return; }
+            Vector3 min = verts[0], max = verts[0];
+            foreach (Vector3 v in verts)
+            {
+                if (v.x < min.x) min.x = v.x; if (v.y < min.y) min.y = v.y; if (v.z < min.z) min.z = v.z;
+                if (v.x > max.x) max.x = v.x; if (v.y > max.y) max.y = v.y; if (v.z > max.z) max.z = v.z;
+            }
+            bounds = new Bounds((min + max) * 0.5f, max - min);
+        }
+        public void RecalculateNormals() { normals = new Vector3[verts.Length]; for (int i = 0; i < normals.Length; i++) normals[i] = new Vector3(0, 0, -1); }
+
+        internal static Mesh Copy(Mesh m)
+        {
+            Mesh c = new Mesh();
+            c.name = m.name;
+            c.verts = (Vector3[])m.verts.Clone();
+            c.triangles = (int[])m.triangles.Clone();
+            c.uv = (Vector2[])m.uv.Clone();
+            c.colors = (Color[])m.colors.Clone();
+            c.normals = (Vector3[])m.normals.Clone();
+            c.bounds = m.bounds;
+            return c;
+        }
+    }
+}

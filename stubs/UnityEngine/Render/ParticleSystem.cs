@@ -1,0 +1,145 @@
+// Stand-in for the Unity engine: ParticleSystem and ParticleSystemRenderer. No particles are made or drawn:
+// the system keeps its settings and its play state and clock (Play, Stop, Pause, Simulate, IsAlive).
+namespace UnityEngine
+{
+    public class ParticleSystem : Component
+    {
+        bool playing, paused, emitting;
+        float clock, lastTick;
+        readonly MainModule mainModule;
+        readonly EmissionModule emissionModule;
+
+        public ParticleSystem() { mainModule = new MainModule(this); emissionModule = new EmissionModule(this); }
+
+        internal float durationValue = 5f, lifetimeValue = 5f, speedValue = 1f;
+        internal bool loopValue = true, unscaled, emissionOn = true;
+
+        public MainModule main { get { return mainModule; } }
+        public EmissionModule emission { get { return emissionModule; } }
+
+        public bool isPlaying { get { tick(); return playing && !paused; } }
+        public bool isPaused { get { return paused; } }
+        public bool isStopped { get { tick(); return !playing && !IsAlive(false); } }
+        public bool isEmitting { get { tick(); return playing && !paused && emitting; } }
+        public float time { get { tick(); return clock; } set { tick(); clock = value; } }
+        public int particleCount { get { return 0; } }
+        public float duration { get { return durationValue; } }
+
+        // Advances the clock by the frames passed since it was last read, while playing.
+        void tick()
+        {
+            float now = unscaled ? Time.unscaledTime : Time.time;
+            if (playing && !paused) clock += (now - lastTick) * speedValue;
+            lastTick = now;
+            if (playing && !loopValue && clock >= durationValue) emitting = false;
+            if (playing && !emitting && clock >= durationValue + lifetimeValue) playing = false;
+        }
+
+        ParticleSystem[] family(bool withChildren)
+        {
+            return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new ParticleSystem[] { this };
+        }
+
+        public void Play() { Play(true); }
+        public void Play(bool withChildren)
+        {
+            foreach (ParticleSystem p in family(withChildren))
+            {
+                p.tick();
+                if (!p.playing || !p.emitting) p.clock = 0f;
+                p.playing = true; p.paused = false; p.emitting = p.emissionOn;
+            }
+        }
+        public void Stop() { Stop(true); }
+        public void Stop(bool withChildren) { Stop(withChildren, ParticleSystemStopBehavior.StopEmitting); }
+        public void Stop(bool withChildren, ParticleSystemStopBehavior behavior)
+        {
+            foreach (ParticleSystem p in family(withChildren))
+            {
+                p.tick();
+                p.emitting = false;
+                if (behavior == ParticleSystemStopBehavior.StopEmittingAndClear) { p.playing = false; p.paused = false; }
+                else if (p.playing) p.clock = System.Math.Max(p.clock, p.durationValue);
+            }
+        }
+        public void Pause() { Pause(true); }
+        public void Pause(bool withChildren) { foreach (ParticleSystem p in family(withChildren)) { p.tick(); if (p.playing) p.paused = true; } }
+        public void Clear() { Clear(true); }
+        public void Clear(bool withChildren) { foreach (ParticleSystem p in family(withChildren)) { p.tick(); if (!p.emitting) p.playing = false; } }
+
+        /// <summary>Runs the clock forward by t seconds (from zero when restart), then leaves the system paused.</summary>
+        public void Simulate(float t) { Simulate(t, true, true); }
+        public void Simulate(float t, bool withChildren) { Simulate(t, withChildren, true); }
+        public void Simulate(float t, bool withChildren, bool restart)
+        {
+            foreach (ParticleSystem p in family(withChildren))
+            {
+                p.tick();
+                if (restart || !p.playing) { p.clock = 0f; p.emitting = p.emissionOn; }
+                p.playing = true; p.paused = false;
+                p.clock += t;
+                p.lastTick = p.unscaled ? Time.unscaledTime : Time.time;
+                p.tick();
+                if (p.playing) p.paused = true;
+            }
+        }
+
+        public bool IsAlive() { return IsAlive(true); }
+        public bool IsAlive(bool withChildren)
+        {
+            foreach (ParticleSystem p in family(withChildren))
+            {
+                p.tick();
+                if (p.playing) return true;
+            }
+            return false;
+        }
+
+        public sealed class MainModule
+        {
+            readonly ParticleSystem ps;
+            internal MainModule(ParticleSystem ps) { this.ps = ps; }
+            public float duration { get { return ps.durationValue; } set { ps.durationValue = value; } }
+            public bool loop { get { return ps.loopValue; } set { ps.loopValue = value; } }
+            public MinMaxCurve startLifetime { get { return new MinMaxCurve(ps.lifetimeValue); } set { ps.lifetimeValue = value.constant; } }
+            public float simulationSpeed { get { return ps.speedValue; } set { ps.speedValue = value; } }
+            public bool useUnscaledTime { get { return ps.unscaled; } set { ps.tick(); ps.unscaled = value; ps.lastTick = value ? Time.unscaledTime : Time.time; } }
+            public MinMaxCurve startSize { get; set; } = new MinMaxCurve(1f);
+            public MinMaxCurve startSpeed { get; set; } = new MinMaxCurve(5f);
+            public MinMaxGradient startColor { get; set; } = new MinMaxGradient(new Color(1f, 1f, 1f, 1f));
+            public bool playOnAwake { get; set; } = true;
+            public int maxParticles { get; set; } = 1000;
+        }
+
+        public sealed class EmissionModule
+        {
+            readonly ParticleSystem ps;
+            internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
+            public bool enabled { get { return ps.emissionOn; } set { ps.emissionOn = value; } }
+            public MinMaxCurve rateOverTime { get; set; } = new MinMaxCurve(10f);
+        }
+
+        public struct MinMaxCurve
+        {
+            public float constant;
+            public MinMaxCurve(float constant) { this.constant = constant; }
+            public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
+        }
+
+        public struct MinMaxGradient
+        {
+            public Color color;
+            public MinMaxGradient(Color color) { this.color = color; }
+            public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
+        }
+    }
+
+    public enum ParticleSystemStopBehavior { StopEmittingAndClear = 0, StopEmitting = 1 }
+
+    public class ParticleSystemRenderer : Renderer
+    {
+        public ParticleSystemRenderMode renderMode { get; set; }
+    }
+
+    public enum ParticleSystemRenderMode { Billboard = 0, Stretch = 1, HorizontalBillboard = 2, VerticalBillboard = 3, Mesh = 4, None = 5 }
+}
