@@ -50,20 +50,9 @@ namespace UnityEngine
 
         Matrix4x4 computeProjection()
         {
-            Matrix4x4 m = Matrix4x4.identity;
-            float n = nearClipPlane, f = farClipPlane;
-            if (orthographic)
-            {
-                m.m00 = 1f / (orthographicSize * aspect); m.m11 = 1f / orthographicSize;
-                m.m22 = -2f / (f - n); m.m23 = -(f + n) / (f - n);
-            }
-            else
-            {
-                float c = 1f / (float)Math.Tan(fieldOfView * Math.PI / 360.0);
-                m.m00 = c / aspect; m.m11 = c;
-                m.m22 = -(f + n) / (f - n); m.m23 = -2f * f * n / (f - n); m.m32 = -1f; m.m33 = 0f;
-            }
-            return m;
+            if (!orthographic) return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
+            float h = orthographicSize, w = h * aspect;
+            return Matrix4x4.Ortho(-w, w, -h, h, nearClipPlane, farClipPlane);
         }
 
         // Half the view's height at a distance in front of the camera.
