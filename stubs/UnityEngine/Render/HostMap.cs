@@ -31,17 +31,16 @@ namespace UnityEngine
 
         static Dictionary<string, string> entries()
         {
-            if (map != null) return map;
-            map = new Dictionary<string, string>();
-            string s = Environment.GetEnvironmentVariable("GAME_HOST_MAP");
-            if (string.IsNullOrEmpty(s)) return map;
+            Dictionary<string, string> m = map;
+            if (m != null) return m;
+            m = new Dictionary<string, string>();
+            string s = Environment.GetEnvironmentVariable("GAME_HOST_MAP") ?? string.Empty;
             foreach (string part in s.Split(';'))
             {
                 int eq = part.IndexOf('=');
-                if (eq <= 0) continue;
-                map[part.Substring(0, eq).Trim().ToLowerInvariant()] = part.Substring(eq + 1).Trim();
+                if (eq > 0) m[part.Substring(0, eq).Trim().ToLowerInvariant()] = part.Substring(eq + 1).Trim();
             }
-            return map;
+            return map = m;
         }
 
         internal sealed class Reply
