@@ -13,14 +13,11 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length { get; set; }
-        public float frameRate { get; set; } = 60f;
         public WrapMode wrapMode { get; set; }
-        public bool legacy { get; set; }
         public bool isLooping { get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong; } }
     }
 
     public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
-    public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2 }
 
     public struct AnimatorStateInfo
     {
@@ -29,8 +26,6 @@ namespace UnityEngine
         public float length { get; internal set; }
         public bool loop { get; internal set; }
         public float speed { get; internal set; }
-        public int fullPathHash { get { return Animator.StringToHash(stateName ?? string.Empty); } }
-        public int shortNameHash { get { return fullPathHash; } }
         public bool IsName(string name) { return name == stateName || (stateName != null && stateName.EndsWith("." + name)); }
     }
 
@@ -43,10 +38,7 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
         public AnimatorUpdateMode updateMode { get; set; }
-        public AnimatorCullingMode cullingMode { get; set; }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool applyRootMotion { get; set; }
-        public bool isInitialized { get { return runtimeAnimatorController != null; } }
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
@@ -66,9 +58,6 @@ namespace UnityEngine
             stateStart = now;
             stateOffset = normalizedTime;
         }
-        public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
-        public void Rebind() { parameters.Clear(); state = null; }
-        public void Update(float deltaTime) { stateStart -= deltaTime / (speed == 0f ? 1f : speed); }
 
         float now { get { return updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledTime : Time.time; } }
 
@@ -95,16 +84,6 @@ namespace UnityEngine
             info.normalizedTime = length > 0f ? stateOffset + (now - stateStart) * speed / length : 1f;
             return info;
         }
-
-        public static int StringToHash(string name)
-        {
-            unchecked
-            {
-                int h = (int)2166136261;
-                foreach (char ch in name) h = (h ^ ch) * 16777619;
-                return h;
-            }
-        }
     }
 
     public sealed class AnimationState
@@ -114,7 +93,6 @@ namespace UnityEngine
         public AnimationClip clip { get; internal set; }
         public string name { get; internal set; }
         public float speed { get; set; } = 1f;
-        public float weight { get; set; } = 1f;
         public bool enabled { get { return playing; } set { playing = value; } }
         public WrapMode wrapMode { get; set; }
         public float length { get { return clip == null ? 0f : clip.length; } }
@@ -138,7 +116,6 @@ namespace UnityEngine
         AnimationClip defaultClip;
 
         public AnimationClip clip { get { return defaultClip; } set { defaultClip = value; if (value != null) state(value.name, value); } }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
 
         AnimationState state(string name, AnimationClip c)
@@ -150,9 +127,6 @@ namespace UnityEngine
         }
 
         public AnimationState this[string name] { get { foreach (AnimationState s in states) if (s.name == name) return s; return null; } }
-        public int GetClipCount() { return states.Count; }
-        public void AddClip(AnimationClip c, string newName) { state(newName, c); }
-        public void RemoveClip(string name) { states.RemoveAll(s => s.name == name); }
 
         public bool isPlaying { get { foreach (AnimationState s in states) if (s.running) return true; return false; } }
         public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.running; }
@@ -167,16 +141,9 @@ namespace UnityEngine
             st.started = Time.time;
             return true;
         }
-        public bool Play(PlayMode mode) { return Play(); }
-        public bool Play(string animation, PlayMode mode) { return Play(animation); }
-        public void CrossFade(string animation) { Play(animation); }
         public void Stop() { foreach (AnimationState s in states) s.playing = false; }
         public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.playing = false; }
-        public void Rewind() { foreach (AnimationState s in states) s.started = Time.time; }
-        public void Sample() { }
 
         public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
     }
-
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 }

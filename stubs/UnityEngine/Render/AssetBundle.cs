@@ -29,7 +29,6 @@ namespace UnityEngine
         {
             return binary == null ? null : open("memory");
         }
-        public static AssetBundle[] GetAllLoadedAssetBundles() { return loaded.ToArray(); }
 
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
         public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
@@ -69,7 +68,6 @@ namespace UnityEngine
     public class AssetBundleManifest : Object
     {
         public string[] GetAllDependencies(string assetBundleName) { return new string[0]; }
-        public string[] GetDirectDependencies(string assetBundleName) { return new string[0]; }
         public string[] GetAllAssetBundles() { return new string[0]; }
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
         public int samples { get; private set; }
         public int frequency { get; private set; } = 44100;
         public int channels { get; private set; } = 1;
-        public bool loadInBackground { get { return false; } }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
@@ -30,12 +29,6 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
-        public float spatialBlend { get; set; }
-        public float minDistance { get; set; } = 1f;
-        public float maxDistance { get; set; } = 500f;
-        public int priority { get; set; } = 128;
-        public AudioRolloffMode rolloffMode { get; set; }
 
         float elapsed { get { return ((paused ? pausedAt : Time.unscaledTime) - startedAt) * System.Math.Abs(pitch); } }
 
@@ -64,22 +57,15 @@ namespace UnityEngine
         }
 
         public void Play() { playing = true; paused = false; startedAt = Time.unscaledTime; }
-        public void Play(ulong delay) { Play(); }
-        public void PlayDelayed(float delay) { Play(); startedAt += delay; }
         public void Stop() { playing = false; paused = false; oneShotUntil = 0f; }
         public void Pause() { if (playing && !paused) { paused = true; pausedAt = Time.unscaledTime; } }
-        public void UnPause() { if (paused) { paused = false; startedAt += Time.unscaledTime - pausedAt; } }
         public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
         public void PlayOneShot(AudioClip c, float volumeScale)
         {
             if (c == null) return;
             oneShotUntil = System.Math.Max(oneShotUntil, Time.unscaledTime + c.length);
         }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
     }
-
-    public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
 
     public class AudioListener : Behaviour
     {

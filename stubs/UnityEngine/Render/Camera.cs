@@ -18,15 +18,9 @@ namespace UnityEngine
         public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
-        public int eventMask { get; set; } = -1;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
         public RenderTexture targetTexture { get; set; }
-        public bool allowHDR { get; set; }
-        public bool allowMSAA { get; set; }
-        /// <summary>How many times Render was called (no image is made).</summary>
-        public int renderCount { get; private set; }
 
         public Rect pixelRect
         {
@@ -98,7 +92,8 @@ namespace UnityEngine
             return new Ray(near, far - near);
         }
 
-        public void Render() { renderCount++; }
+        /// <summary>Renders nothing: there is no image here.</summary>
+        public void Render() { }
 
         /// <summary>The first enabled camera tagged MainCamera on an active object.</summary>
         public static Camera main
@@ -109,7 +104,6 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera current { get { return null; } }
         public static Camera[] allCameras
         {
             get
@@ -119,12 +113,9 @@ namespace UnityEngine
                 return list.OrderBy(c => c.depth).ToArray();
             }
         }
-        public static int allCamerasCount { get { return allCameras.Length; } }
 
         // The screen that the Player stands for: 1280x720.
         static float screenWidth { get { return 1280f; } }
         static float screenHeight { get { return 720f; } }
     }
-
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 }

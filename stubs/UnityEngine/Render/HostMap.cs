@@ -48,7 +48,6 @@ namespace UnityEngine
             public byte[] data = new byte[0];
             public long code;
             public string error;
-            public Dictionary<string, string> headers = new Dictionary<string, string>();
         }
 
         /// <summary>Sends the request on a background task (to the mapped host, or reads a file:// URL) and hands the
@@ -82,8 +81,6 @@ namespace UnityEngine
                         {
                             r.code = (long)resp.StatusCode;
                             r.data = await resp.Content.ReadAsByteArrayAsync();
-                            foreach (var h in resp.Headers) r.headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                            foreach (var h in resp.Content.Headers) r.headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
                             if (!resp.IsSuccessStatusCode) r.error = "HTTP/1.1 " + r.code + " " + resp.ReasonPhrase;
                         }
                     }

@@ -8,8 +8,6 @@ namespace UnityEngine
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-        readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
-        readonly HashSet<string> keywords = new HashSet<string>();
 
         public Material(Shader shader) { this.shader = shader; name = shader == null ? "Material" : shader.name; colors["_Color"] = new Color(1f, 1f, 1f, 1f); }
         public Material(Material source) { name = source.name; CopyPropertiesFromMaterial(source); }
@@ -22,22 +20,15 @@ namespace UnityEngine
 
         public bool HasProperty(string name)
         {
-            if (colors.ContainsKey(name) || floats.ContainsKey(name) || textures.ContainsKey(name) || vectors.ContainsKey(name)) return true;
+            if (colors.ContainsKey(name) || floats.ContainsKey(name) || textures.ContainsKey(name)) return true;
             return name == "_Color" || name == "_MainTex";
         }
         public void SetColor(string name, Color value) { colors[name] = value; }
         public Color GetColor(string name) { Color c; return colors.TryGetValue(name, out c) ? c : new Color(0f, 0f, 0f, 0f); }
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { float f; return floats.TryGetValue(name, out f) ? f : 0f; }
-        public void SetInt(string name, int value) { floats[name] = value; }
-        public int GetInt(string name) { return (int)GetFloat(name); }
         public void SetTexture(string name, Texture value) { textures[name] = value; }
         public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
-        public void SetVector(string name, Vector4 value) { vectors[name] = value; }
-        public Vector4 GetVector(string name) { Vector4 v; return vectors.TryGetValue(name, out v) ? v : new Vector4(); }
-        public void EnableKeyword(string k) { keywords.Add(k); }
-        public void DisableKeyword(string k) { keywords.Remove(k); }
-        public bool IsKeywordEnabled(string k) { return keywords.Contains(k); }
 
         public void CopyPropertiesFromMaterial(Material m)
         {
@@ -47,8 +38,6 @@ namespace UnityEngine
             foreach (KeyValuePair<string, Color> p in m.colors) colors[p.Key] = p.Value;
             foreach (KeyValuePair<string, float> p in m.floats) floats[p.Key] = p.Value;
             foreach (KeyValuePair<string, Texture> p in m.textures) textures[p.Key] = p.Value;
-            foreach (KeyValuePair<string, Vector4> p in m.vectors) vectors[p.Key] = p.Value;
-            foreach (string k in m.keywords) keywords.Add(k);
         }
     }
 
@@ -57,8 +46,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
         Shader() { }
 
-        public int renderQueue { get; internal set; } = 2000;
-        public bool isSupported { get { return true; } }
 
         /// <summary>Every shader name is known: the art's shaders are not here, so each name gets one blank shader.</summary>
         public static Shader Find(string name)

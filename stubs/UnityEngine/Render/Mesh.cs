@@ -8,11 +8,7 @@ namespace UnityEngine
         public int[] triangles { get; set; } = new int[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
         public Color[] colors { get; set; } = new Color[0];
-        public Vector3[] normals { get; set; } = new Vector3[0];
-        public int vertexCount { get { return verts.Length; } }
         public Bounds bounds { get; set; }
-
-        public void Clear() { verts = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; colors = new Color[0]; normals = new Vector3[0]; bounds = new Bounds(); }
 
         public void RecalculateBounds()
         {
@@ -25,7 +21,6 @@ namespace UnityEngine
             }
             bounds = new Bounds((min + max) * 0.5f, max - min);
         }
-        public void RecalculateNormals() { normals = new Vector3[verts.Length]; for (int i = 0; i < normals.Length; i++) normals[i] = new Vector3(0, 0, -1); }
 
         internal static Mesh Copy(Mesh m)
         {
@@ -35,7 +30,6 @@ namespace UnityEngine
             c.triangles = (int[])m.triangles.Clone();
             c.uv = (Vector2[])m.uv.Clone();
             c.colors = (Color[])m.colors.Clone();
-            c.normals = (Vector3[])m.normals.Clone();
             c.bounds = m.bounds;
             return c;
         }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: ParticleSystem and ParticleSystemRenderer. No particles are made or drawn:
+// Stand-in for the Unity engine: ParticleSystem. No particles are made or drawn:
 // the system keeps its settings and its play state and clock (Play, Stop, Pause, Simulate, IsAlive).
 namespace UnityEngine
 {
@@ -18,9 +18,7 @@ namespace UnityEngine
         public EmissionModule emission { get { return emissionModule; } }
 
         public bool isPlaying { get { tick(); return playing && !paused; } }
-        public bool isPaused { get { return paused; } }
         public bool isStopped { get { tick(); return !playing && !IsAlive(false); } }
-        public bool isEmitting { get { tick(); return playing && !paused && emitting; } }
         public float time { get { tick(); return clock; } set { tick(); clock = value; } }
         public int particleCount { get { return 0; } }
         public float duration { get { return durationValue; } }
@@ -51,15 +49,14 @@ namespace UnityEngine
             }
         }
         public void Stop() { Stop(true); }
-        public void Stop(bool withChildren) { Stop(withChildren, ParticleSystemStopBehavior.StopEmitting); }
-        public void Stop(bool withChildren, ParticleSystemStopBehavior behavior)
+        /// <summary>Stops emitting; the live particles run out their lifetime.</summary>
+        public void Stop(bool withChildren)
         {
             foreach (ParticleSystem p in family(withChildren))
             {
                 p.tick();
                 p.emitting = false;
-                if (behavior == ParticleSystemStopBehavior.StopEmittingAndClear) { p.playing = false; p.paused = false; }
-                else if (p.playing) p.clock = System.Math.Max(p.clock, p.durationValue);
+                if (p.playing) p.clock = System.Math.Max(p.clock, p.durationValue);
             }
         }
         public void Pause() { Pause(true); }
@@ -104,11 +101,6 @@ namespace UnityEngine
             public MinMaxCurve startLifetime { get { return new MinMaxCurve(ps.lifetimeValue); } set { ps.lifetimeValue = value.constant; } }
             public float simulationSpeed { get { return ps.speedValue; } set { ps.speedValue = value; } }
             public bool useUnscaledTime { get { return ps.unscaled; } set { ps.tick(); ps.unscaled = value; ps.lastTick = value ? Time.unscaledTime : Time.time; } }
-            public MinMaxCurve startSize { get; set; } = new MinMaxCurve(1f);
-            public MinMaxCurve startSpeed { get; set; } = new MinMaxCurve(5f);
-            public MinMaxGradient startColor { get; set; } = new MinMaxGradient(new Color(1f, 1f, 1f, 1f));
-            public bool playOnAwake { get; set; } = true;
-            public int maxParticles { get; set; } = 1000;
         }
 
         public sealed class EmissionModule
@@ -116,7 +108,6 @@ namespace UnityEngine
             readonly ParticleSystem ps;
             internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
             public bool enabled { get { return ps.emissionOn; } set { ps.emissionOn = value; } }
-            public MinMaxCurve rateOverTime { get; set; } = new MinMaxCurve(10f);
         }
 
         public struct MinMaxCurve
@@ -125,21 +116,5 @@ namespace UnityEngine
             public MinMaxCurve(float constant) { this.constant = constant; }
             public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
         }
-
-        public struct MinMaxGradient
-        {
-            public Color color;
-            public MinMaxGradient(Color color) { this.color = color; }
-            public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
-        }
     }
-
-    public enum ParticleSystemStopBehavior { StopEmittingAndClear = 0, StopEmitting = 1 }
-
-    public class ParticleSystemRenderer : Renderer
-    {
-        public ParticleSystemRenderMode renderMode { get; set; }
-    }
-
-    public enum ParticleSystemRenderMode { Billboard = 0, Stretch = 1, HorizontalBillboard = 2, VerticalBillboard = 3, Mesh = 4, None = 5 }
 }

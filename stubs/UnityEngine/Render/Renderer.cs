@@ -9,12 +9,8 @@ namespace UnityEngine
         bool instanced;
 
         public bool enabled { get; set; } = true;
-        public bool isVisible { get { return enabled && gameObject != null && gameObject.activeInHierarchy; } }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
-        public Rendering.ShadowCastingMode shadowCastingMode { get; set; }
-        public bool receiveShadows { get; set; }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
         /// <summary>The shared material; reading material gives this renderer its own copy first, as Unity does.</summary>
@@ -49,8 +45,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
         public override Bounds bounds
         {
             get
@@ -76,20 +70,13 @@ namespace UnityEngine
         }
     }
 
-    public class SkinnedMeshRenderer : Renderer
-    {
-        public Mesh sharedMesh { get; set; }
-    }
+    public class SkinnedMeshRenderer : Renderer { }
 
     public class TrailRenderer : Renderer
     {
         public float time { get; set; } = 5f;
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
-        public bool emitting { get; set; } = true;
-        public int positionCount { get; private set; }
-        /// <summary>Drops the trail's points.</summary>
-        public void Clear() { positionCount = 0; }
+        /// <summary>Drops the trail's points (none are kept here).</summary>
+        public void Clear() { }
     }
 
     public class MeshFilter : Component

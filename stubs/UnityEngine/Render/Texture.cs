@@ -11,13 +11,8 @@ namespace UnityEngine
         internal int w, h;
         public virtual int width { get { return w; } set { w = value; } }
         public virtual int height { get { return h; } set { h = value; } }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; } = 1;
     }
 
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, R16 = 9, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, BGRA32 = 14, ETC_RGB4 = 34, ETC2_RGBA8 = 47 }
 
     public class Texture2D : Texture
@@ -47,9 +42,7 @@ namespace UnityEngine
         public void SetPixels(Color[] colors) { if (colors != null && colors.Length == pixels.Length) Array.Copy(colors, pixels, colors.Length); }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
         public void Compress(bool highQuality) { }
-        public bool Resize(int width, int height) { w = width; h = height; pixels = new Color[w * h]; return true; }
 
         /// <summary>Reads the screen into the texture; no frame is drawn here, so the read pixels are black.</summary>
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
@@ -61,7 +54,6 @@ namespace UnityEngine
 
         public byte[] EncodeToPNG() { return Png.Encode(w, h, pixels); }
         public byte[] EncodeToJPG(int quality) { return Png.Encode(w, h, pixels); }
-        public byte[] EncodeToJPG() { return EncodeToJPG(75); }
 
         /// <summary>Loads PNG bytes (size and pixels) or takes a JPEG's size; false for other data.</summary>
         public bool LoadImage(byte[] data) { return LoadImage(data, false); }

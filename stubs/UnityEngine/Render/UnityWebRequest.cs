@@ -22,8 +22,6 @@ namespace UnityEngine.Networking
         public long responseCode { get; private set; }
         public bool isNetworkError { get { return isDone && error != null && responseCode == 0; } }
         public bool isHttpError { get { return isDone && responseCode >= 400; } }
-        public float downloadProgress { get { return isDone ? 1f : 0f; } }
-        Dictionary<string, string> responseHeaders = new Dictionary<string, string>();
 
         public static UnityWebRequest Get(string uri)
         {
@@ -31,7 +29,6 @@ namespace UnityEngine.Networking
         }
 
         public void SetRequestHeader(string name, string value) { headers[name] = value; }
-        public string GetResponseHeader(string name) { string v; return responseHeaders.TryGetValue(name.ToUpperInvariant(), out v) ? v : null; }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -41,7 +38,6 @@ namespace UnityEngine.Networking
             {
                 responseCode = r.code;
                 error = r.error;
-                responseHeaders = r.headers;
                 if (downloadHandler != null) downloadHandler.receive(r.data);
                 isDone = true;
                 operation.isDone = true;
@@ -50,7 +46,6 @@ namespace UnityEngine.Networking
         }
         /// <summary>The older name of SendWebRequest.</summary>
         public UnityWebRequestAsyncOperation Send() { return SendWebRequest(); }
-        public void Abort() { }
         public void Dispose() { }
     }
 
@@ -63,8 +58,7 @@ namespace UnityEngine.Networking
     public class DownloadHandler : IDisposable
     {
         byte[] bytes = new byte[0];
-        internal virtual void receive(byte[] data) { bytes = data ?? new byte[0]; isDone = true; }
-        public bool isDone { get; private set; }
+        internal void receive(byte[] data) { bytes = data ?? new byte[0]; }
         public byte[] data { get { return bytes; } }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
         public void Dispose() { }

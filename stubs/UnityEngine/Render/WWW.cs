@@ -27,7 +27,6 @@ namespace UnityEngine
             {
                 bytesValue = r.data ?? new byte[0];
                 error = r.error;
-                responseHeaders = r.headers;
                 isDone = true;
             });
         }
@@ -35,13 +34,10 @@ namespace UnityEngine
         public string url { get; private set; }
         public bool isDone { get; private set; }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public float uploadProgress { get { return isDone ? 1f : 0f; } }
         public string error { get; private set; }
-        public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
         public override bool keepWaiting { get { return !isDone; } }
 
         public byte[] bytes { get { return bytesValue; } }
-        public int bytesDownloaded { get { return bytesValue.Length; } }
         public string text { get { return Encoding.UTF8.GetString(bytesValue); } }
         public Texture2D texture
         {
@@ -60,8 +56,6 @@ namespace UnityEngine
             }
         }
 
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
         public void Dispose() { }
     }
 }
