@@ -29,6 +29,8 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
+        public bool playOnAwake { get; set; } = true;
+        public float maxDistance { get; set; } = 500f;
 
         float elapsed { get { return ((paused ? pausedAt : Time.unscaledTime) - startedAt) * System.Math.Abs(pitch); } }
 
