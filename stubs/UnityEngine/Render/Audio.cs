@@ -6,17 +6,8 @@ namespace UnityEngine
     {
         AudioClip() { }
 
-        public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
-        public int samples { get; private set; }
-        public int frequency { get; private set; } = 44100;
-        public int channels { get; private set; } = 1;
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            AudioClip c = new AudioClip();
-            c.name = name; c.samples = lengthSamples; c.channels = channels; c.frequency = frequency;
-            return c;
-        }
+        /// <summary>Seconds; the game's sounds are missing, so a clip here is blank (0 s).</summary>
+        public float length { get; internal set; }
     }
 
     public class AudioSource : Behaviour
@@ -69,9 +60,5 @@ namespace UnityEngine
         }
     }
 
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
-    }
+    public class AudioListener : Behaviour { }
 }
