@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Animator (keeps its parameters and current state), Animation (legacy clips by
 // name), AnimationClip, AnimationState and RuntimeAnimatorController. Nothing is animated; state clocks run on Time.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -110,7 +109,7 @@ namespace UnityEngine
         }
     }
 
-    public class Animation : Behaviour, IEnumerable
+    public class Animation : Behaviour
     {
         readonly List<AnimationState> states = new List<AnimationState>();
         AnimationClip defaultClip;
@@ -143,7 +142,5 @@ namespace UnityEngine
         }
         public void Stop() { foreach (AnimationState s in states) s.playing = false; }
         public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.playing = false; }
-
-        public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Renderer and its kinds (sprite, mesh, skinned mesh, line, trail). They hold their data and draw nothing.
+// Stand-in for the Unity engine: Renderer and its kinds (sprite, mesh, skinned mesh, trail), MeshFilter and UnityEngine.Rendering. They hold their data and draw nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
