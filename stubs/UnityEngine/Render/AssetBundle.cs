@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: AssetBundle and AssetBundleManifest. The bundles' contents are not here: a bundle
-// hands back a named placeholder of the asked type (a GameObject placeholder carries the game's behaviour of that
-// name, PLAN.md), and a manifest knows no dependencies.
+// hands back a named placeholder of the asked type (Placeholders.Blank: a GameObject is a placeholder prefab that
+// carries the game's behaviour of that name, PLAN.md), and a manifest knows no dependencies.
 using System;
 using System.Collections.Generic;
 
@@ -40,10 +40,8 @@ namespace UnityEngine
             string key = type.FullName + ":" + name;
             Object a;
             if (assets.TryGetValue(key, out a) && a) return a;
-            if (type == typeof(GameObject) || type == typeof(Object)) a = Placeholders.Make(name);
-            else if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
-            else a = (Object)Activator.CreateInstance(type, true);
-            a.name = name;
+            a = Placeholders.Blank(type, name);
+            if (a == null) return null;
             assets[key] = a;
             return a;
         }

@@ -114,8 +114,7 @@ namespace UnityEngine
             }
         }
 
-        // The screen that the Player stands for: 1280x720.
-        static float screenWidth { get { return 1280f; } }
-        static float screenHeight { get { return 720f; } }
+        static float screenWidth { get { return Screen.width; } }
+        static float screenHeight { get { return Screen.height; } }
     }
 }
