@@ -1,0 +1,15 @@
+// Stand-in for NGUI: TweenScale, scales the object from one size to another.
+using UnityEngine;
+
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one;
+    public Vector3 to = Vector3.one;
+
+    public Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
+
+    public override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
+
+    public override void SetStartToCurrentValue() { from = value; }
+    public override void SetEndToCurrentValue() { to = value; }
+}

@@ -1,0 +1,270 @@
+// Stand-in for NGUI: UIPanel, which collects the widgets under it, sorts them by depth, clips them
+// and gives each batch a render queue.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIPanel : UIRect
+{
+    public enum RenderQueue { Automatic, StartAt, Explicit }
+
+    public static List<UIPanel> list = new List<UIPanel>();
+
+    public delegate void OnClippingMoved(UIPanel panel);
+    public OnClippingMoved onClipMove;
+
+    public List<UIWidget> widgets = new List<UIWidget>();
+    public List<UIDrawCall> drawCalls = new List<UIDrawCall>();
+
+    public RenderQueue renderQueue = RenderQueue.Automatic;
+    public int startingRenderQueue = 3000;
+    public bool widgetsAreStatic = false;
+    public bool cullWhileDragging = true;
+    public bool alwaysOnScreen = false;
+    public bool anchorOffset = false;
+    [System.NonSerialized] public bool changed = true;
+
+    [SerializeField] float mAlpha = 1f;
+    [SerializeField] int mDepth = 0;
+    [SerializeField] int mSortingOrder = 0;
+    [SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
+    [SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
+    [SerializeField] Vector2 mClipSoftness = new Vector2(4f, 4f);
+    [SerializeField] Vector2 mClipOffset = Vector2.zero;
+
+    public override float alpha
+    {
+        get { return mAlpha; }
+        set
+        {
+            float v = Mathf.Clamp01(value);
+            if (mAlpha == v) return;
+            mAlpha = v;
+            MarkAsChanged();
+        }
+    }
+
+    public int depth
+    {
+        get { return mDepth; }
+        set
+        {
+            if (mDepth == value) return;
+            mDepth = value;
+            list.Sort(CompareFunc);
+            MarkAsChanged();
+        }
+    }
+
+    public int sortingOrder
+    {
+        get { return mSortingOrder; }
+        set { if (mSortingOrder != value) { mSortingOrder = value; MarkAsChanged(); } }
+    }
+
+    public UIDrawCall.Clipping clipping
+    {
+        get { return mClipping; }
+        set { if (mClipping != value) { mClipping = value; MarkAsChanged(); } }
+    }
+
+    public bool hasClipping { get { return mClipping == UIDrawCall.Clipping.SoftClip || mClipping == UIDrawCall.Clipping.TextureMask; } }
+    public bool hasCumulativeClipping { get { return hasClipping; } }
+
+    /// <summary>The clipped region: centre x, centre y, width, height (without the offset).</summary>
+    public Vector4 baseClipRegion
+    {
+        get { return mClipRange; }
+        set { mClipRange = value; MarkAsChanged(); MovedClip(); }
+    }
+
+    public Vector2 clipOffset
+    {
+        get { return mClipOffset; }
+        set { if (mClipOffset.x != value.x || mClipOffset.y != value.y) { mClipOffset = value; MovedClip(); } }
+    }
+
+    public Vector2 clipSoftness
+    {
+        get { return mClipSoftness; }
+        set { mClipSoftness = value; MarkAsChanged(); }
+    }
+
+    /// <summary>The region the panel shows, offset included: centre x, centre y, width, height.</summary>
+    public Vector4 finalClipRegion
+    {
+        get
+        {
+            Vector2 size = GetViewSize();
+            if (mClipping != UIDrawCall.Clipping.None) return new Vector4(mClipRange.x + mClipOffset.x, mClipRange.y + mClipOffset.y, size.x, size.y);
+            return new Vector4(mClipOffset.x, mClipOffset.y, size.x, size.y);
+        }
+    }
+
+    public override Vector4 worldSides
+    {
+        get
+        {
+            Vector4 r = finalClipRegion;
+            Vector3 bl = transform.TransformPoint(new Vector3(r.x - r.z * 0.5f, r.y - r.w * 0.5f));
+            Vector3 tr = transform.TransformPoint(new Vector3(r.x + r.z * 0.5f, r.y + r.w * 0.5f));
+            return new Vector4(bl.x, bl.y, tr.x, tr.y);
+        }
+    }
+
+    public float width { get { return GetViewSize().x; } }
+    public float height { get { return GetViewSize().y; } }
+
+    /// <summary>The size of the shown region: the clip rectangle, or the screen in UI units.</summary>
+    public Vector2 GetViewSize()
+    {
+        if (mClipping != UIDrawCall.Clipping.None) return new Vector2(mClipRange.z, mClipRange.w);
+        UIRoot rt = root;
+        float h = rt != null ? rt.activeHeight : Screen.height;
+        return new Vector2(h * Screen.width / Mathf.Max(1, Screen.height), h);
+    }
+
+    /// <summary>Sets the clipped region from its centre and size.</summary>
+    public void SetRect(float x, float y, float width, float height)
+    {
+        baseClipRegion = new Vector4(x, y, width, height);
+    }
+
+    void MovedClip()
+    {
+        changed = true;
+        if (onClipMove != null) onClipMove(this);
+    }
+
+    public override void MarkAsChanged()
+    {
+        changed = true;
+        foreach (UIWidget w in widgets) w.mChanged = true;
+    }
+
+    public static int CompareFunc(UIPanel a, UIPanel b)
+    {
+        if (a == b) return 0;
+        if (a.mDepth != b.mDepth) return a.mDepth < b.mDepth ? -1 : 1;
+        return a.GetInstanceID() < b.GetInstanceID() ? -1 : 1;
+    }
+
+    public void AddWidget(UIWidget w)
+    {
+        if (w == null || widgets.Contains(w)) return;
+        widgets.Add(w);
+        SortWidgets();
+        changed = true;
+    }
+
+    public void RemoveWidget(UIWidget w)
+    {
+        if (widgets.Remove(w))
+        {
+            if (w.drawCall != null) w.drawCall.widgets.Remove(w);
+            w.drawCall = null;
+            changed = true;
+        }
+    }
+
+    public void SortWidgets()
+    {
+        // Stable sort by depth: equal depths keep the order they joined in.
+        List<UIWidget> sorted = new List<UIWidget>(widgets);
+        widgets.Clear();
+        foreach (UIWidget w in sorted)
+        {
+            int i = widgets.Count;
+            while (i > 0 && widgets[i - 1].depth > w.depth) --i;
+            widgets.Insert(i, w);
+        }
+        changed = true;
+    }
+
+    /// <summary>Whether a point (world space) lies inside the shown region.</summary>
+    public bool IsVisible(Vector3 worldPos)
+    {
+        if (mClipping == UIDrawCall.Clipping.None || mClipping == UIDrawCall.Clipping.ConstrainButDontClip) return true;
+        Vector3 p = transform.InverseTransformPoint(worldPos);
+        Vector4 r = finalClipRegion;
+        return Mathf.Abs(p.x - r.x) <= r.z * 0.5f && Mathf.Abs(p.y - r.y) <= r.w * 0.5f;
+    }
+
+    /// <summary>Whether any part of the widget lies inside the shown region.</summary>
+    public bool IsVisible(UIWidget w)
+    {
+        if (mAlpha < 0.001f) return false;
+        if (mClipping == UIDrawCall.Clipping.None || mClipping == UIDrawCall.Clipping.ConstrainButDontClip) return true;
+        Vector3[] c = w.worldCorners;
+        Vector4 r = finalClipRegion;
+        Vector3 a = transform.InverseTransformPoint(c[0]);
+        Vector3 b = transform.InverseTransformPoint(c[2]);
+        float minX = Mathf.Min(a.x, b.x), maxX = Mathf.Max(a.x, b.x), minY = Mathf.Min(a.y, b.y), maxY = Mathf.Max(a.y, b.y);
+        return maxX >= r.x - r.z * 0.5f && minX <= r.x + r.z * 0.5f && maxY >= r.y - r.w * 0.5f && minY <= r.y + r.w * 0.5f;
+    }
+
+    /// <summary>Re-finds the widgets under this panel and rebuilds its draw calls.</summary>
+    public void Refresh()
+    {
+        foreach (UIWidget w in GetComponentsInChildren<UIWidget>()) w.CreatePanel();
+        MarkAsChanged();
+        LateUpdate();
+    }
+
+    public void RebuildAllDrawCalls() { Refresh(); }
+
+    protected override void OnEnable()
+    {
+        if (!list.Contains(this)) { list.Add(this); list.Sort(CompareFunc); }
+        foreach (UIWidget w in GetComponentsInChildren<UIWidget>()) w.CreatePanel();
+        changed = true;
+        base.OnEnable();
+    }
+
+    protected override void OnDisable()
+    {
+        list.Remove(this);
+        foreach (UIWidget w in widgets.ToArray()) { w.drawCall = null; w.panel = null; }
+        widgets.Clear();
+        drawCalls.Clear();
+    }
+
+    /// <summary>Rebuilds changed widgets and batches them: widgets with the same material in a row
+    /// share a draw call; a widget that occupies a draw call gets one of its own.</summary>
+    void LateUpdate()
+    {
+        foreach (UIWidget w in widgets.ToArray())
+            if (w != null && w.enabled && w.gameObject.activeInHierarchy && w.UpdateGeometry()) changed = true;
+        if (!changed) return;
+        changed = false;
+        int queue = startingRenderQueue;
+        if (renderQueue == RenderQueue.Automatic)
+        {
+            queue = 3000;
+            foreach (UIPanel p in list)
+            {
+                if (p == this) break;
+                queue += Mathf.Max(1, p.drawCalls.Count);
+            }
+        }
+        drawCalls.Clear();
+        UIDrawCall dc = null;
+        foreach (UIWidget w in widgets)
+        {
+            bool own = w.OccupyDC();
+            if (dc == null || own || dc.baseMaterial != w.material || dc.widgets.size > 0 && dc.widgets[dc.widgets.size - 1].OccupyDC())
+            {
+                dc = new UIDrawCall();
+                dc.manager = this;
+                dc.baseMaterial = w.material;
+                dc.mainTexture = w.mainTexture;
+                dc.renderQueue = renderQueue == RenderQueue.Explicit ? startingRenderQueue : queue + drawCalls.Count;
+                drawCalls.Add(dc);
+            }
+            dc.widgets.Add(w);
+            dc.depthStart = Mathf.Min(dc.depthStart, w.depth);
+            dc.depthEnd = Mathf.Max(dc.depthEnd, w.depth);
+            w.drawCall = dc;
+            if (own) w.FillOccupiedDC();
+        }
+    }
+}
