@@ -50,7 +50,7 @@ public class UIPanel : UIRect
         {
             if (mDepth == value) return;
             mDepth = value;
-            list.Sort(CompareFunc);
+            sortList();
             MarkAsChanged();
         }
     }
@@ -141,11 +141,17 @@ public class UIPanel : UIRect
         foreach (UIWidget w in widgets) w.mChanged = true;
     }
 
-    public static int CompareFunc(UIPanel a, UIPanel b)
+    // Keeps the list ordered by depth; panels of equal depth keep the order they were enabled in.
+    static void sortList()
     {
-        if (a == b) return 0;
-        if (a.mDepth != b.mDepth) return a.mDepth < b.mDepth ? -1 : 1;
-        return a.GetInstanceID() < b.GetInstanceID() ? -1 : 1;
+        List<UIPanel> sorted = new List<UIPanel>(list);
+        list.Clear();
+        foreach (UIPanel p in sorted)
+        {
+            int i = list.Count;
+            while (i > 0 && list[i - 1].mDepth > p.mDepth) --i;
+            list.Insert(i, p);
+        }
     }
 
     public void AddWidget(UIWidget w)
@@ -214,7 +220,7 @@ public class UIPanel : UIRect
 
     protected override void OnEnable()
     {
-        if (!list.Contains(this)) { list.Add(this); list.Sort(CompareFunc); }
+        if (!list.Contains(this)) { list.Add(this); sortList(); }
         foreach (UIWidget w in GetComponentsInChildren<UIWidget>()) w.CreatePanel();
         changed = true;
         base.OnEnable();
