@@ -47,26 +47,4 @@ public class UIAtlas : MonoBehaviour
         return null;
     }
 
-    /// <summary>The names of every sprite, in the atlas's order.</summary>
-    public BetterList<string> GetListOfSprites()
-    {
-        BetterList<string> names = new BetterList<string>();
-        foreach (UISpriteData s in spriteList) if (s != null && !string.IsNullOrEmpty(s.name)) names.Add(s.name);
-        return names;
-    }
-
-    /// <summary>The names of the sprites whose name contains the text.</summary>
-    public BetterList<string> GetListOfSprites(string match)
-    {
-        BetterList<string> names = new BetterList<string>();
-        foreach (UISpriteData s in spriteList)
-            if (s != null && !string.IsNullOrEmpty(s.name) && (string.IsNullOrEmpty(match) || s.name.IndexOf(match, System.StringComparison.OrdinalIgnoreCase) >= 0)) names.Add(s.name);
-        return names;
-    }
-
-    public void MarkAsChanged()
-    {
-        foreach (UISprite sp in Object.FindObjectsOfType<UISprite>())
-            if (sp.atlas == this) sp.MarkAsChanged();
-    }
 }

@@ -41,9 +41,6 @@ public class UICamera : MonoBehaviour
     /// <summary>Layers that receive events besides the camera's own (the newbee guide sets it).</summary>
     public LayerMask eventReceiveMaskOR = 0;
 
-    public bool useMouse = true;
-    public bool useTouch = true;
-
     public Camera cachedCamera { get { return GetComponent<Camera>(); } }
 
     /// <summary>The layers whose objects this camera sends events to.</summary>

@@ -93,7 +93,7 @@ public class UIGrid : MonoBehaviour
             float cx = arrangement == Arrangement.Vertical ? cell.y : cell.x;
             float cy = arrangement == Arrangement.Vertical ? cell.x : cell.y;
             Vector3 pos = list[i].localPosition;
-            list[i].localPosition = new Vector3(cellWidth * cx - fx, -cellHeight * cy - fy, pos.z);
+            list[i].localPosition = new Vector3(cellWidth * cx - fx, 0f - cellHeight * cy - fy, pos.z);
         }
         if (keepWithinPanel)
         {

@@ -9,18 +9,11 @@ public class UIPanel : UIRect
 
     public static List<UIPanel> list = new List<UIPanel>();
 
-    public delegate void OnClippingMoved(UIPanel panel);
-    public OnClippingMoved onClipMove;
-
     public List<UIWidget> widgets = new List<UIWidget>();
     public List<UIDrawCall> drawCalls = new List<UIDrawCall>();
 
     public RenderQueue renderQueue = RenderQueue.Automatic;
     public int startingRenderQueue = 3000;
-    public bool widgetsAreStatic = false;
-    public bool cullWhileDragging = true;
-    public bool alwaysOnScreen = false;
-    public bool anchorOffset = false;
     [System.NonSerialized] public bool changed = true;
 
     [SerializeField] float mAlpha = 1f;
@@ -68,7 +61,6 @@ public class UIPanel : UIRect
     }
 
     public bool hasClipping { get { return mClipping == UIDrawCall.Clipping.SoftClip || mClipping == UIDrawCall.Clipping.TextureMask; } }
-    public bool hasCumulativeClipping { get { return hasClipping; } }
 
     /// <summary>The clipped region: centre x, centre y, width, height (without the offset).</summary>
     public Vector4 baseClipRegion
@@ -111,9 +103,6 @@ public class UIPanel : UIRect
         }
     }
 
-    public float width { get { return GetViewSize().x; } }
-    public float height { get { return GetViewSize().y; } }
-
     /// <summary>The size of the shown region: the clip rectangle, or the screen in UI units.</summary>
     public Vector2 GetViewSize()
     {
@@ -132,7 +121,6 @@ public class UIPanel : UIRect
     void MovedClip()
     {
         changed = true;
-        if (onClipMove != null) onClipMove(this);
     }
 
     public override void MarkAsChanged()
@@ -215,8 +203,6 @@ public class UIPanel : UIRect
         MarkAsChanged();
         LateUpdate();
     }
-
-    public void RebuildAllDrawCalls() { Refresh(); }
 
     protected override void OnEnable()
     {

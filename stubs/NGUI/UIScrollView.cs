@@ -5,14 +5,10 @@ using UnityEngine;
 public class UIScrollView : MonoBehaviour
 {
     public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
-    public enum DragEffect { None, Momentum, MomentumAndSpring }
 
     public delegate void OnDragNotification();
 
     public Movement movement = Movement.Horizontal;
-    public DragEffect dragEffect = DragEffect.MomentumAndSpring;
-    public bool restrictWithinPanel = true;
-    public bool disableDragIfFits = false;
     public Vector2 customMovement = new Vector2(1f, 0f);
     public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
     public UIScrollBar horizontalScrollBar;

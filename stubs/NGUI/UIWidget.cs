@@ -6,9 +6,6 @@ public class UIWidget : UIRect
     public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
     public enum AspectRatioSource { Free, BasedOnWidth, BasedOnHeight }
 
-    public delegate void OnDimensionsChanged();
-    public OnDimensionsChanged onChange;
-
     /// <summary>Asked whether a touch at this world point hits the widget.</summary>
     public delegate bool HitCheck(Vector3 worldPos);
     public HitCheck hitCheck;
@@ -84,22 +81,16 @@ public class UIWidget : UIRect
         set { SetDimensions(keepAspectRatio == AspectRatioSource.BasedOnHeight ? Mathf.RoundToInt(value * aspectRatio) : mWidth, value); }
     }
 
-    public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
-
-    public virtual int minWidth { get { return 2; } }
-    public virtual int minHeight { get { return 2; } }
-
     public void SetDimensions(int w, int h)
     {
-        w = Mathf.Max(w, minWidth);
-        h = Mathf.Max(h, minHeight);
+        w = Mathf.Max(w, 2);
+        h = Mathf.Max(h, 2);
         if (mWidth == w && mHeight == h) return;
         mWidth = w;
         mHeight = h;
         if (keepAspectRatio == AspectRatioSource.Free && h > 0) aspectRatio = (float)w / h;
         MarkAsChanged();
         if (autoResizeBoxCollider) ResizeCollider();
-        if (onChange != null) onChange();
     }
 
     /// <summary>Left, bottom, right and top edges of the widget in its local space.</summary>
@@ -180,8 +171,6 @@ public class UIWidget : UIRect
         }
     }
 
-    public bool hasVertices { get { return mVerts.size > 0; } }
-
     public override void MarkAsChanged()
     {
         mChanged = true;
@@ -213,13 +202,6 @@ public class UIWidget : UIRect
             box2.offset = center;
             box2.size = size;
         }
-    }
-
-    /// <summary>Bounds of the widget's rectangle in its local space.</summary>
-    public Bounds CalculateBounds()
-    {
-        Vector4 d = drawingDimensions;
-        return new Bounds(new Vector3((d.x + d.z) * 0.5f, (d.y + d.w) * 0.5f), new Vector3(d.z - d.x, d.w - d.y));
     }
 
     /// <summary>Whether this widget takes a draw call of its own (an effect drawn between widgets).</summary>
@@ -269,10 +251,5 @@ public class UIWidget : UIRect
             if (panel != null) panel.AddWidget(this);
         }
         return panel;
-    }
-
-    public void ParentHasChanged()
-    {
-        if (enabled && gameObject.activeInHierarchy) CreatePanel();
     }
 }
