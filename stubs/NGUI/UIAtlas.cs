@@ -46,5 +46,4 @@ public class UIAtlas : MonoBehaviour
         foreach (UISpriteData s in mSprites) if (s != null && s.name == name) return s;
         return null;
     }
-
 }
