@@ -96,12 +96,23 @@ public class UICamera : MonoBehaviour
         if (cam == null && list.size > 0) cam = list[0];
         current = cam;
         if (cam != null) currentCamera = cam.cachedCamera;
+        // As NGUI does: a ray from the camera through the object's place on the screen; the hit on
+        // the object's collider (if any) is lastHit.
         Vector3 world = go.transform.position;
+        lastHit = new RaycastHit();
         lastWorldPosition = world;
-        RaycastHit hit = new RaycastHit();
-        hit.point = world;
-        lastHit = hit;
-        if (currentCamera != null) lastTouchPosition = currentCamera.WorldToScreenPoint(world);
+        if (currentCamera != null)
+        {
+            lastTouchPosition = currentCamera.WorldToScreenPoint(world);
+            int mask = cam != null ? cam.eventsMask : -1;
+            foreach (RaycastHit h in Physics.RaycastAll(currentCamera.ScreenPointToRay(lastTouchPosition), float.PositiveInfinity, mask))
+            {
+                if (h.collider == null || h.collider.gameObject != go) continue;
+                lastHit = h;
+                lastWorldPosition = h.point;
+                break;
+            }
+        }
         currentTouchID = -1;
         currentTouch = new MouseOrTouch();
         currentTouch.pos = lastTouchPosition;
