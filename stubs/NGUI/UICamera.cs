@@ -113,6 +113,9 @@ public class UICamera : MonoBehaviour
                 break;
             }
         }
+        // A widget's hit check may let the touch pass through it.
+        UIWidget w = go.GetComponent<UIWidget>();
+        if (w != null && w.hitCheck != null && !w.hitCheck(lastWorldPosition)) { current = null; return; }
         currentTouchID = -1;
         currentTouch = new MouseOrTouch();
         currentTouch.pos = lastTouchPosition;

@@ -22,7 +22,7 @@ public class UIWidget : UIRect
 
     [System.NonSerialized] public UIPanel panel;
     [System.NonSerialized] public UIDrawCall drawCall;
-    [System.NonSerialized] public bool mChanged = true;
+    [System.NonSerialized] protected internal bool mChanged = true;
 
     protected readonly BetterList<Vector3> mVerts = new BetterList<Vector3>();
     protected readonly BetterList<Vector2> mUvs = new BetterList<Vector2>();
