@@ -247,7 +247,8 @@ public class PlayerData
     public ObscuredInt PurchaseVipLevel;
     public string PurchaseVIPAwardStr = string.Empty;
     public bool NeedShowPurchaseVip;
-    public VipData VipData = new VipData();
+    // The VIP row of the player's purchase VIP level.
+    public DataVIP VipData { get { return TableVIP.Instance.GetVIPData(PurchaseVipLevel) ?? new DataVIP(); } }
     public int[] VipBuyTimes = new int[2];
     public int[] VipRest = new int[2];
     public int AskBuyVip;
