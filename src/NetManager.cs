@@ -12,6 +12,7 @@ public class NetManager
     private int rechange_formation_count;
     private float cdInvateIntoFight = -5f;
     private float cdworldTalk = -2f;
+    public bool current_matching;
 
     public NetManager()
     {
@@ -181,6 +182,17 @@ public class NetManager
         Net.Instance.Send(0x865, null, param, true);
     }
 
+    public void GetLeagueAward()
+    {
+        ActionParam param = new ActionParam();
+        Net.Instance.Send(0x878, null, param, true);
+    }
+
+    public void FinishPingServers()
+    {
+        NetWriter.SetUrl(GameDefines._gameserver_url);
+    }
+
     public void GetGiftAward()
     {
         ActionParam param = new ActionParam();
@@ -260,6 +272,7 @@ public class NetManager
         param["formatoin_power"] = playerPower;
         param["total_points"] = formationLevelPower;
         param["isRevenge"] = isRevenge ? 1 : 0;
+        this.current_matching = true;
         Net.Instance.Send(0x7d1, callback, param, true);
     }
 
@@ -526,6 +539,7 @@ public class NetManager
     {
         if (actionResult != null)
         {
+            this.current_matching = false;
             Net.Instance.CloseBattleSocket();
             GameConfige._isPVP = true;
             GameConfige.isReplay = false;
@@ -863,6 +877,14 @@ public class NetManager
         }
     }
 
+    public void RequestAddFriend(string id, int type)
+    {
+        ActionParam param = new ActionParam();
+        param["target_role_id"] = id;
+        param["add_type"] = type;
+        Net.Instance.Send(0x81b, null, param, false);
+    }
+
     public void RequestAddPopularity(int nAdd = 1)
     {
         ActionParam param = new ActionParam();
@@ -885,12 +907,20 @@ public class NetManager
         Net.Instance.Send(0x7d0, null, param, true);
     }
 
-    public void RequestBuyChest(int type, int cost, Action<ActionResult> callback)
+    public void RequestBuyChest(int type, int cost, Action<ActionResult> callback = null)
     {
         ActionParam param = new ActionParam();
         param["type"] = type;
         param["cost"] = cost;
         Net.Instance.Send(0x7ff, callback, param, true);
+    }
+
+    public void RequestBindFBOrTwitter(string uid, Platform platform)
+    {
+        ActionParam param = new ActionParam();
+        param["platform_uid"] = uid;
+        param["platform"] = (int) platform;
+        Net.Instance.Send(0x877, null, param, true);
     }
 
     public void RequestBuyFormationMap(int id, Action<ActionResult> callback)
@@ -1194,6 +1224,13 @@ public class NetManager
         param["isCity"] = isCity ? 1 : 0;
         param["value"] = string.Empty;
         Net.Instance.Send(0x89b, null, param, true);
+    }
+
+    public void RequestGetChameleon(int id)
+    {
+        ActionParam param = new ActionParam();
+        param["id"] = id;
+        Net.Instance.Send(0x875, null, param, true);
     }
 
     public void RequestGetElf(int type)
@@ -1540,6 +1577,13 @@ public class NetManager
         Net.Instance.Send(0xbba, null, param, true);
     }
 
+    public void RequestSearchFriendList(string name)
+    {
+        ActionParam param = new ActionParam();
+        param["search_str"] = name;
+        Net.Instance.Send(0x876, null, param, true);
+    }
+
     public void RequestSendDeviceToken(string _token, int _type)
     {
         ActionParam param = new ActionParam();
@@ -1567,6 +1611,32 @@ public class NetManager
     {
         ActionParam param = new ActionParam();
         Net.Instance.Send(0x7e7, null, param, false);
+    }
+
+    public void RequestSprintEvent_GetExtraAward(Action<ActionResult> callback)
+    {
+        ActionParam param = new ActionParam();
+        Net.Instance.Send(0x873, callback, param, true);
+    }
+
+    public void RequestSprintEvent_Open(int index, Action<ActionResult> callback)
+    {
+        ActionParam param = new ActionParam();
+        param["index"] = index;
+        Net.Instance.Send(0x871, callback, param, true);
+    }
+
+    public void RequestSprintEvent_OpenTimesAward(int index, Action<ActionResult> callback)
+    {
+        ActionParam param = new ActionParam();
+        param["index"] = index;
+        Net.Instance.Send(0x872, callback, param, true);
+    }
+
+    public void RequestSprintEvent_VideoAward(Action<ActionResult> callback)
+    {
+        ActionParam param = new ActionParam();
+        Net.Instance.Send(0x874, callback, param, true);
     }
 
     public void RequestStageEnd(int id, int score, int exp, int money, Action<ActionResult> callback)
