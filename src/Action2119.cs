@@ -1,0 +1,27 @@
+/// <summary>
+/// Handler for message 2119: the server's time, in milliseconds since 1970 (UTC).
+/// </summary>
+public class Action2119 : GameAction
+{
+	private ActionResult actionResult;
+
+	public Action2119()
+		: base(2119)
+	{
+	}
+
+	protected override void SendParameter(NetWriter writer, ActionParam actionParam)
+	{
+	}
+
+	protected override void DecodePackage(NetReader reader)
+	{
+		this.actionResult = new ActionResult();
+		this.actionResult["server_time"] = reader.getLong();
+	}
+
+	public override ActionResult GetResponseData()
+	{
+		return this.actionResult;
+	}
+}
