@@ -1,0 +1,635 @@
+// Stand-in for the game's server: one handler per action id. Each reply holds the fields that the action's decoder
+// in src (src/ActionNNNN.cs, DecodePackage) reads, in its order, taken from the request and the account's state.
+// Simple handlers are a spec "STORE | REPLY": STORE tokens are key=SRC (set), key+=SRC (add), key,=SRC (append to a
+// comma list) or * (keep every parameter as "ID.key"); REPLY tokens are TYPE:SRC with TYPE one of i l h b f d s (the
+// decoder's getInt, getLong, getShort, getByte, getFloat, getDouble, readString); SRC is $param (the request's),
+// @key (the account's), now (DateTime.Now ticks), nowms (Unix milliseconds) or a literal.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        readonly Dictionary<int, Func<Req, Body>> handlers = new Dictionary<int, Func<Req, Body>>();
+        /// <summary>Ids answered without a login.</summary>
+        readonly HashSet<int> open = new HashSet<int> { 9999, 10001, 10011, 10012, 10013, 10015, 10016, 10017, 2119, 1000, 1014 };
+        readonly List<Dictionary<string, string>> records = new List<Dictionary<string, string>>();
+        readonly Dictionary<string, string> languageCache = new Dictionary<string, string>();
+        readonly List<string> worldTalks = new List<string>();
+        int mailCount;
+
+        public Server()
+        {
+            // ---- login ----
+            H(9999, r => new Body().I(1).I(1).S("local").S("127.0.0.1:" + Port));
+            H(10001, r =>
+            {
+                Account a = ByField("device_id", r.S("device_id")) ?? Create("device_id", r.S("device_id"), "lan_type", r.S("lan_type"));
+                Bind(r.C, a);
+                return new Body().I(a.Id);
+            });
+            H(10011, r =>
+            {
+                if (ByField("passport_id", r.S("passport_id")) != null) return new Body().I(-1).S(r.S("passport_id")).S(string.Empty);
+                Account a = ById(r.I("user_id"));
+                if (a == null || a.S("passport_id") != string.Empty) a = Create();
+                a.Set("passport_id", r.S("passport_id"));
+                a.Set("password", r.S("password"));
+                return new Body().I(a.Id).S(r.S("passport_id")).S(r.S("password"));
+            });
+            H(10012, r =>
+            {
+                Account a = ByField("passport_id", r.S("passport_id"));
+                if (a == null || a.S("password") != r.S("password")) return new Body().I(0).I(0);
+                Bind(r.C, a);
+                return new Body().I(1).I(a.Id);
+            });
+            H(10013, r =>
+            {
+                Account a = ByField("platform_userid_str", r.S("platform_userid_str"))
+                    ?? Create("platform_userid_str", r.S("platform_userid_str"), "platform_id", r.S("platform_id"), "name", r.S("name"));
+                Bind(r.C, a);
+                return new Body().I(a.Id);
+            });
+            H(10014, r =>
+            {
+                Account a = r.A;
+                r.After.Add(() => r.C.Send(0, null, 10002, 0, new Body()));
+                return new Body().I(a.Id).S(a.S("name")).S(a.S("icon")).I(a.I("money")).I(a.I("diamond")).I(a.I("exp")).I(a.I("score"))
+                    .S(a.S("province")).I(a.I("win_times")).I(a.I("lose_times")).S(a.S("formation_str1")).S(a.S("formation_str2"))
+                    .S(a.S("formation_str3")).I(a.I("formation_id"));
+            });
+            H(10015, r =>
+            {
+                Account a = ByField("passport_id", r.S("passport_id"));
+                return new Body().I(a == null ? 0 : 1).I(a == null ? 0 : a.Id);
+            });
+            Spec(10016, "| i:1");
+            H(10017, r => new Body().I(r.S("tokenData") != string.Empty ? 100 : 0));
+
+            // ---- matching and battle ----
+            H(2001, r =>
+            {
+                int type = r.I("battle_type");
+                if (waiting.Any(w => w.Key == r.A)) return new Body().S("WAIT");
+                KeyValuePair<Account, int> other = waiting.FirstOrDefault(w => w.Value == type && w.Key.Game != null);
+                if (other.Key == null)
+                {
+                    waiting.Add(new KeyValuePair<Account, int>(r.A, type));
+                    return new Body().S("WAIT");
+                }
+                waiting.Remove(other);
+                r.After.Add(() => Pair(other.Key, r.A, type));
+                return new Body().S("OK");
+            });
+            H(2002, r =>
+            {
+                waiting.RemoveAll(w => w.Key == r.A);
+                return new Body().I(1);
+            });
+            H(2013, r =>
+            {
+                Account t = ById(r.I("id"));
+                string key = "I" + (++battleCount).ToString(CultureInfo.InvariantCulture) + "_" + r.A.Id;
+                r.A.Set("invite_key", key);
+                r.A.Set("invite_type", r.I("battle_type"));
+                if (t != null) r.After.Add(() => Push(t, 2013, new Body().I(r.A.Id).S(r.A.S("name")).S(key).I(r.I("battle_type")).L(Now).I(0).I(0)));
+                return new Body().I(t == null ? 0 : t.Id).S(t == null ? string.Empty : t.S("name")).S(key).I(r.I("battle_type")).L(Now).I(1).I(0);
+            });
+            H(2014, r =>
+            {
+                Account from = ByField("invite_key", r.S("battle_key"));
+                if (from != null && r.I("b_accept") > 0)
+                {
+                    from.Set("invite_key", string.Empty);
+                    r.After.Add(() => Pair(from, r.A, r.I("battle_type")));
+                }
+                return new Body();
+            });
+            H(2097, r =>
+            {
+                Account from = ByField("invite_key", r.S("battle_key"));
+                if (from != null) from.Set("invite_key", string.Empty);
+                return new Body().I(1);
+            });
+            H(1000, r =>
+            {
+                Account a = ById(r.I("user_id"));
+                if (a == null) throw new Refused("no user " + r.S("user_id"));
+                r.C.Account = a;
+                a.Battle = r.C;
+                return new Body().I(1);
+            });
+            H(1014, r =>
+            {
+                Account a = r.A ?? ById(r.I("user_id"));
+                Battle bt = BattleOf(a);
+                if (bt == null) throw new Refused("no battle " + r.S("battle_key"));
+                bt.Accepting[a] = r.MsgId;
+                Account e = bt.Enemy(a);
+                if (!bt.Accepting.ContainsKey(e)) return null;
+                int msg = bt.Accepting[e];
+                bt.Accepting.Clear();
+                r.After.Add(() => e.PushConn(true).Send(0, null, 1014, msg, new Body().S(bt.Key)));
+                return new Body().S(bt.Key);
+            });
+            H(1002, r => Relay(r, new Body().I(r.A.Id).S(r.S("attack_str")).S(r.S("attack_str2"))));
+            H(1004, r => Relay(r, new Body().I(r.A.Id).I(r.I("send_msg_type"))));
+            H(1006, r => Relay(r, new Body().I(r.A.Id).S(r.S("send_sync_infos")).S(r.S("send_sync_infos2"))));
+            H(1008, r => Relay(r, new Body().I(r.A.Id).I(r.I("can_fight"))));
+            H(1012, r => Relay(r, new Body().I(r.A.Id).S(r.A.S("battle_key"))));
+            H(1013, r => Relay(r, new Body().I(r.A.Id).S(r.A.S("battle_key"))));
+            H(2128, r =>
+            {
+                Battle bt = BattleOf(r.A);
+                if (bt != null) r.After.Add(() => Push(bt.Enemy(r.A), 2128, new Body().I(r.I("ani_pos_id")).I(r.I("is_cancel"))));
+                return new Body().I(0).I(0);
+            });
+            H(1005, r =>
+            {
+                Account a = r.A;
+                Add(a, "money", r.I("money_get"));
+                Add(a, "diamond", r.I("diamond_get"));
+                Add(a, "exp", r.I("exp_changed"));
+                Add(a, r.I("battle_result") > 0 ? "win_times" : "lose_times", 1);
+                r.After.Add(() => Push(a, 2032, new Body().I(a.I("win_times")).I(a.I("lose_times"))));
+                return new Body().I(1).I(a.I("money")).I(a.I("diamond")).I(a.I("exp"));
+            });
+            H(1015, r =>
+            {
+                battles.Remove(r.A.S("battle_key"));
+                return new Body().I(1);
+            });
+            Spec(1016, "lose_times+=1 | i:1");
+            Spec(1017, "| i:1");
+            Spec(2098, "battle_formation=$FormationStr |");
+            Spec(2044, "| i:0");
+
+            // ---- the player ----
+            Spec(2003, "formation_str1=$formation_info_str1 formation_str2=$formation_info_str2 formation_str3=$formation_info_str3 formation_id=$formation_id power=$power | i:1");
+            Spec(2009, "name=$role_name | i:1 s:@name");
+            Spec(2017, "province=$str_province |");
+            Spec(2025, "icon=$str_icon head_frame=$head_frame | s:@icon i:@head_frame");
+            Spec(2045, "exp+=$add_exp | i:@exp");
+            Spec(2058, "popularity+=$add_popularity | i:@popularity");
+            Spec(2077, "province=$str_locate | s:@province");
+            Spec(2081, "sex=$_sex | i:1");
+            Spec(2103, "lan_type=$lanType | i:1");
+            Spec(2120, "elp_str=$elp_str | i:1");
+            Spec(2132, "random_formation=$formation_str | i:$type s:$formation_str");
+            Spec(2091, "is_show_province=$is_show_province is_show_addfriend_msg=$is_show_addfriend_msg | b:@is_show_province b:@is_show_addfriend_msg");
+            Spec(2090, "platform_id=$platform_id platform_uid=$user_id phone_number=$phone_number | i:@platform_id s:@phone_number b:0 s:@passport_id s:@password i:0 i:0");
+            Spec(2167, "platform_uid=$platform_uid | i:1");
+            Spec(2101, "device_token=$device_token |");
+            Spec(2156, "ab_str=$ab_str |");
+            Spec(2030, "statistics=$statisticsStr |");
+            H(2109, r => new Body().S(r.A.S("formation_str" + r.I("formation_index"))));
+            H(2093, r =>
+            {
+                Account u = ById(r.I("user_id"));
+                return new Body().S(u == null ? string.Empty : u.S("icon"));
+            });
+            Spec(2119, "| l:nowms");
+
+            // ---- friends and chat ----
+            H(2010, r =>
+            {
+                Body b = new Body();
+                List<Account> fs = Friends(r.A);
+                b.I(fs.Count);
+                foreach (Account f in fs) b.I(f.Id).S(f.S("name")).B(f.Game != null).I(f.I("win_times")).I(f.I("lose_times")).I(Math.Max(1, f.I("grade"))).I(f.I("score"));
+                return b;
+            });
+            H(2011, r =>
+            {
+                Account t = ById(r.I("role_id"));
+                if (t == null || t == r.A) return new Body().I(0).S(string.Empty).B(false).I(0).I(0).I(0).I(0).I(0);
+                MakeFriends(r.A, t);
+                r.After.Add(() => Push(t, 2011, FriendBody(r.A)));
+                return FriendBody(t);
+            });
+            H(2012, r =>
+            {
+                Account t = ById(r.I("role_id"));
+                if (t != null)
+                {
+                    SetList(r.A, "friends", Ids(r.A, "friends").Where(i => i != t.Id));
+                    SetList(t, "friends", Ids(t, "friends").Where(i => i != r.A.Id));
+                }
+                return new Body().I(r.I("role_id"));
+            });
+            H(2075, r =>
+            {
+                int id;
+                Account t = int.TryParse(r.S("target_role_id"), out id) ? ById(id) : ByField("name", r.S("target_role_id"));
+                if (t == null) t = ByField("name", r.S("target_role_id"));
+                if (t != null && t != r.A && !Ids(t, "friend_requests").Contains(r.A.Id))
+                {
+                    SetList(t, "friend_requests", Ids(t, "friend_requests").Concat(new int[] { r.A.Id }));
+                    r.After.Add(() => Push(t, 2087, RoleList(Ids(t, "friend_requests").Select(ById))));
+                }
+                return new Body().I(t == null ? 0 : 1);
+            });
+            H(2087, r =>
+            {
+                int id = r.I("id");
+                Account t = ById(id);
+                SetList(r.A, "friend_requests", Ids(r.A, "friend_requests").Where(i => i != id));
+                if (t != null && r.I("isAgree") > 0)
+                {
+                    MakeFriends(r.A, t);
+                    r.After.Add(() => Push(t, 2011, FriendBody(r.A)));
+                }
+                return RoleList(Ids(r.A, "friend_requests").Select(ById));
+            });
+            H(2084, r => RoleList(Accounts.Where(a => a != r.A && !Ids(r.A, "friends").Contains(a.Id)).Take(5)));
+            H(2166, r =>
+            {
+                string s = r.S("search_str");
+                return RoleList(Accounts.Where(a => a != r.A && s != string.Empty && (a.S("name").Contains(s) || a.S("user_id") == s)).Take(7));
+            });
+            Spec(2076, "| i:1 i:$friend_id");
+            H(2082, r =>
+            {
+                Account t = ById(r.I("role_id")) ?? ByField("name", r.S("role_name"));
+                return new Body().I(t == null ? 0 : t.Id).S(t == null ? string.Empty : t.S("name"));
+            });
+            H(2015, r => new Body().I(Online.Count()));
+            H(2051, r =>
+            {
+                Account t = ByField("name", r.S("str_rolename"));
+                if (t != null) r.After.Add(() => Push(t, 2051, new Body().I(r.A.Id).S(r.A.S("name")).S(r.S("str_msg"))));
+                return new Body().I(r.A.Id).S(r.S("str_rolename")).S(r.S("str_msg"));
+            });
+            H(2114, r =>
+            {
+                Account t = ById(r.I("recipient_role_id"));
+                Body b = new Body().S(r.S("content")).I(r.A.Id).L(Now).S(r.A.S("name"));
+                if (t != null) r.After.Add(() => Push(t, 2114, b));
+                return b;
+            });
+            Spec(2115, "| i:1");
+            Spec(2116, "is_allowed=$is_allowed | i:0");
+            H(2145, r =>
+            {
+                List<Dictionary<string, string>> l = r.A.List("black");
+                l.RemoveAll(x => x["user_id"] == r.S("target_role_id"));
+                if (r.I("is_delete") == 0)
+                    l.Add(new Dictionary<string, string> { { "user_id", r.S("target_role_id") }, { "user_name", r.S("target_role_name") } });
+                Body b = new Body().L(0).I(l.Count);
+                foreach (Dictionary<string, string> x in l) b.S(x["user_id"]).S(x["user_name"]);
+                return b;
+            });
+            H(2038, r =>
+            {
+                worldTalks.Add(r.A.S("name") + ": " + r.S("content"));
+                return new Body().I(1);
+            });
+            Spec(2060, "* | i:1");
+            Spec(2118, "| i:1");
+            Spec(2206, "chat_section=$change_to_section chat_channel=$change_to_channel | i:1 i:$change_to_section i:$change_to_channel");
+            Spec(2104, "give_money,=$target_role_id | s:@give_money");
+
+            // ---- mail ----
+            H(2018, r =>
+            {
+                List<Dictionary<string, string>> l = r.A.List("mail");
+                Body b = new Body().I(l.Count);
+                foreach (Dictionary<string, string> m in l)
+                    b.I(int.Parse(m["mail_id"])).S(m["title"]).S(m["msg"]).L(long.Parse(m["time"])).I(int.Parse(m["saw"])).S(m["rewards"]).S(m["from"]);
+                return b;
+            });
+            H(2019, r =>
+            {
+                r.A.List("mail").RemoveAll(m => m["mail_id"] == r.S("mail_id"));
+                return new Body().I(r.I("mail_id"));
+            });
+            H(2020, r => MailSet(r, "rewards", string.Empty));
+            H(2021, r => MailSet(r, "saw", "1"));
+
+            // ---- sign-in, records, stages ----
+            H(2022, r =>
+            {
+                if (r.A.S("signed_on") == DateTime.Now.ToString("yyyyMMdd")) return new Body().I(0).I(r.A.I("signin_days"));
+                r.A.Set("signed_on", DateTime.Now.ToString("yyyyMMdd"));
+                Add(r.A, "signin_days", 1);
+                Add(r.A, "signin_total", 1);
+                return new Body().I(1).I(r.A.I("signin_days"));
+            });
+            H(2023, r => new Body().I(1).I(r.A.I("signin_days")).I(r.A.I("signin_days")).I(r.A.I("signin_total"))
+                .I(r.A.S("signed_on") == DateTime.Now.ToString("yyyyMMdd") ? 1 : 0).S(r.A.S("supper_signin")));
+            H(2026, r =>
+            {
+                Dictionary<string, string> rec = new Dictionary<string, string>(r.P);
+                rec["battle_key"] = r.S("battle_key");
+                rec["battle_time"] = Now.ToString(CultureInfo.InvariantCulture);
+                records.RemoveAll(x => x["battle_key"] == rec["battle_key"]);
+                records.Add(rec);
+                return new Body().I(1);
+            });
+            H(2027, r =>
+            {
+                Body b = new Body().I(r.I("record_type")).I(records.Count);
+                foreach (Dictionary<string, string> x in records)
+                {
+                    Func<string, string> s = k => x.ContainsKey(k) ? x[k] : string.Empty;
+                    Func<string, int> n = k => { int v; return int.TryParse(s(k), out v) ? v : 0; };
+                    b.I(n("battle_type")).S(s("battle_name")).S(s("battle_key")).S(s("left_name")).S(s("right_name")).I(n("left_score")).I(n("right_score"))
+                        .S(s("left_icon")).S(s("right_icon")).I(n("left_win")).S(s("left_animals")).S(s("right_animals")).L(long.Parse(s("battle_time")))
+                        .I(0).I(n("left_head_id")).I(n("right_head_id")).I(n("left_total_rank")).I(n("right_total_rank")).I(n("left_formation_power"))
+                        .I(n("right_formation_power")).I(n("left_userid")).I(n("right_userid"));
+                }
+                return b;
+            });
+            H(2028, r =>
+            {
+                Dictionary<string, string> x = records.FirstOrDefault(y => y["battle_key"] == r.S("battle_key"));
+                return new Body().S(x == null || !x.ContainsKey("str_replay") ? string.Empty : x["str_replay"]);
+            });
+            Spec(2040, "record_url=$URLPath | i:1");
+            H(2034, r =>
+            {
+                List<Dictionary<string, string>> l = r.A.List("stages");
+                Body b = new Body().I(l.Count);
+                foreach (Dictionary<string, string> x in l) b.I(int.Parse(x["stage_id"])).I(int.Parse(x["score"])).I(1);
+                return b;
+            });
+            H(2035, r =>
+            {
+                List<Dictionary<string, string>> l = r.A.List("stages");
+                Dictionary<string, string> x = l.FirstOrDefault(y => y["stage_id"] == r.S("stage_id"));
+                if (x == null) l.Add(x = new Dictionary<string, string> { { "stage_id", r.I("stage_id").ToString(CultureInfo.InvariantCulture) }, { "score", "0" } });
+                if (r.I("score") > int.Parse(x["score"])) x["score"] = r.I("score").ToString(CultureInfo.InvariantCulture);
+                Add(r.A, "exp", r.I("exp"));
+                Add(r.A, "money", r.I("money"));
+                return new Body().I(r.A.I("exp")).I(r.A.I("money"));
+            });
+            Spec(2108, "stage_iq+=$isWin | i:@stage_iq");
+
+            // ---- ranks ----
+            H(2036, r => Ranks(new Body()));
+            H(2008, r => Ranks(new Body()));
+            H(2061, r => Ranks(new Body().I(r.I("rank_type"))));
+            H(2083, r =>
+            {
+                List<Account> l = Accounts.OrderByDescending(a => a.I("score")).Take(50).ToList();
+                Body b = new Body().I(l.Count);
+                foreach (Account a in l) b.I(a.Id).S(a.S("name")).I(a.I("score")).I(a.I("win_times")).S(a.S("icon")).S(a.S("province")).I(a.I("sex"));
+                return b;
+            });
+
+            // ---- GM commands and pushes ----
+            H(2000, Gm);
+
+            // ---- shop, awards, events and the rest: stored, then answered from the account ----
+            Spec(2007, "shop_items,=$id | i:1 i:$id");
+            Spec(2029, "formation_unlock_str,=$id | s:@formation_unlock_str");
+            Spec(2085, "invite_from=$str_id | i:@invate_count");
+            Spec(2086, "deleted_missions,=$id | i:$id");
+            Spec(2089, "* |");
+            Spec(2094, "newbee,=$id | s:@newbee");
+            Spec(2073, "newbee,=$id | i:1");
+            Spec(2099, "gift_id=$id gift_time=now | i:@gift_id l:@gift_time");
+            Spec(2100, "gift_times+=1 gift_ids,=$id | i:@gift_id s:@gift_ids i:@gift_times");
+            Spec(2107, "| i:@gift_id s:@gift_ids");
+            Spec(2102, "shared+=1 | i:@shared");
+            Spec(2105, "other_mode_rest+=$add_count other_mode_time=now | i:@other_mode_rest l:@other_mode_time");
+            Spec(2122, "elf_next+=1 | i:@elf_next");
+            Spec(2124, "* | i:1");
+            Spec(2125, "* |");
+            Spec(2126, "* |");
+            Spec(2129, "unit_chest_id_str,=$index | s:@unit_chest_timedata_str s:@unit_chest_id_str s:@unit_chest_watch_video_str");
+            Spec(2131, "* | i:$is_actor s:$key_id i:$type_id");
+            Spec(2133, "* |");
+            Spec(2134, "shop_buy,=$id | s:@shop_random_str s:@shop_buy");
+            Spec(2135, "* | i:@sum_chest_r i:@sum_chest_sr i:@sum_chest_ssr s:@sum_chest_str s:@sum_chest_times_str");
+            Spec(2136, "total_purchase_str,=$id | i:@today_purchase_RMB i:0 i:@total_month_purchase_RMB i:@total_purchase_RMB s:@total_purchase_str l:0");
+            Spec(2137, "grow_fund,=$id | s:@grow_fund");
+            Spec(2138, "* | i:@month_card_1 i:@month_card_2");
+            Spec(2139, "mission_award_count+=1 mission_award,=$_id | i:@mission_award_count s:@mission_award");
+            Spec(2140, "vip_award,=$index | s:@vip_award i:$index");
+            Spec(2141, "* |");
+            Spec(2142, "|");
+            Spec(2143, "* |");
+            Spec(2144, "|");
+            Spec(2146, "* | i:0 i:@luck s:");
+            Spec(2147, "| i:1");
+            Spec(2148, "festival_buy,=$id | s:@festival_buy i:$counts");
+            Spec(2149, "| i:0 i:0 s:@festival_buy l:now");
+            Spec(2150, "group_gift,=$select_id | s:@group_gift i:$select_id");
+            Spec(2151, "| i:@luck_refresh i:0");
+            Spec(2152, "medal_times+=$times |");
+            Spec(2153, "video_times,=nowms | s:@video_times");
+            Spec(2154, "* |");
+            Spec(2158, "bella_times+=1 | i:@bella_times");
+            Spec(5001, "| b:0 b:0");
+            H(2203, r =>
+            {
+                if (r.S("value") != string.Empty) languageCache[r.S("key")] = r.S("value");
+                string v;
+                return new Body().S(r.S("key")).S(languageCache.TryGetValue(r.S("key"), out v) ? v : string.Empty);
+            });
+            Spec(2161, "sprint_open,=$index | i:1 i:$index");
+            Spec(2162, "sprint_award,=$index | i:1 i:$index");
+            Spec(3003, "| i:$pak_index");
+            Spec(3005, "| i:1");
+            Spec(3001, "| i:1");
+            Spec(4000, "| s:local");
+            Spec(4005, "* | s:$request_buy_key");
+            Spec(4006, "* | s:$request_buy_key");
+            foreach (int id in new int[] { 2037, 2039, 2041, 2042, 2043, 2046, 2047, 2048, 2052, 2053, 2054, 2056, 2059, 2063, 2064, 2067, 2068,
+                2070, 2071, 2079, 2080, 2096, 2106, 2112, 2117, 2159, 2160, 2163, 2164, 2165, 2168, 2200, 2201, 2202, 2204, 2205, 3002,
+                4001, 4002, 4003, 4004, 4007 })
+                Spec(id, "* | i:1");
+        }
+
+        void H(int id, Func<Req, Body> h)
+        {
+            handlers[id] = h;
+        }
+
+        /// <summary>A handler from a "STORE | REPLY" spec (see the header).</summary>
+        void Spec(int id, string spec)
+        {
+            string[] halves = spec.Split('|');
+            string[] store = halves[0].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] reply = halves.Length > 1 ? halves[1].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries) : new string[0];
+            H(id, r =>
+            {
+                foreach (string t in store)
+                {
+                    if (t == "*")
+                    {
+                        foreach (KeyValuePair<string, string> kv in r.P) r.A.Set(r.Id + "." + kv.Key, kv.Value);
+                        continue;
+                    }
+                    int eq = t.IndexOf('=');
+                    char op = t[eq - 1];
+                    string key = op == '+' || op == ',' ? t.Substring(0, eq - 1) : t.Substring(0, eq);
+                    string v = Value(r, t.Substring(eq + 1));
+                    if (op == '+') Add(r.A, key, ToInt(v));
+                    else if (op == ',') r.A.Set(key, r.A.S(key) == string.Empty ? v : r.A.S(key) + "," + v);
+                    else r.A.Set(key, v);
+                }
+                Body b = new Body();
+                foreach (string t in reply)
+                {
+                    string v = Value(r, t.Substring(2));
+                    switch (t[0])
+                    {
+                        case 'i': b.I(ToInt(v)); break;
+                        case 'l': b.L(ToLong(v)); break;
+                        case 'h': b.H((short)ToInt(v)); break;
+                        case 'b': b.B(ToInt(v) != 0); break;
+                        case 'f': b.F((float)ToDouble(v)); break;
+                        case 'd': b.D(ToDouble(v)); break;
+                        default: b.S(v); break;
+                    }
+                }
+                return b;
+            });
+        }
+
+        static string Value(Req r, string src)
+        {
+            if (src.StartsWith("$")) return r.S(src.Substring(1));
+            if (src.StartsWith("@")) return r.A.S(src.Substring(1));
+            if (src == "now") return Now.ToString(CultureInfo.InvariantCulture);
+            if (src == "nowms") return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString(CultureInfo.InvariantCulture);
+            return src;
+        }
+
+        static int ToInt(string v)
+        {
+            int n;
+            return int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out n) ? n : 0;
+        }
+
+        static long ToLong(string v)
+        {
+            long n;
+            return long.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out n) ? n : 0;
+        }
+
+        static double ToDouble(string v)
+        {
+            double n;
+            return double.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out n) ? n : 0;
+        }
+
+        static void Add(Account a, string key, int n)
+        {
+            a.Set(key, a.I(key) + n);
+        }
+
+        static List<int> Ids(Account a, string key)
+        {
+            return a.S(key).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(ToInt).ToList();
+        }
+
+        static void SetList(Account a, string key, IEnumerable<int> ids)
+        {
+            a.Set(key, string.Join(",", ids.Distinct()));
+        }
+
+        List<Account> Friends(Account a)
+        {
+            return Ids(a, "friends").Select(ById).Where(x => x != null).ToList();
+        }
+
+        static void MakeFriends(Account a, Account b)
+        {
+            SetList(a, "friends", Ids(a, "friends").Concat(new int[] { b.Id }));
+            SetList(b, "friends", Ids(b, "friends").Concat(new int[] { a.Id }));
+        }
+
+        /// <summary>One role as Action2011 reads it.</summary>
+        static Body FriendBody(Account f)
+        {
+            return new Body().I(f.Id).S(f.S("name")).B(f.Game != null).I(f.I("win_times")).I(f.I("lose_times")).I(0).I(Math.Max(1, f.I("grade"))).I(f.I("score"));
+        }
+
+        /// <summary>A count and id, sex, icon, name records (Action2084, 2087, 2166).</summary>
+        static Body RoleList(IEnumerable<Account> roles)
+        {
+            List<Account> l = roles.Where(x => x != null).ToList();
+            Body b = new Body().I(l.Count);
+            foreach (Account a in l) b.I(a.Id).I(a.I("sex")).S(a.S("icon")).S(a.S("name"));
+            return b;
+        }
+
+        Body Ranks(Body b)
+        {
+            List<Account> l = Accounts.OrderByDescending(a => a.I("score")).Take(50).ToList();
+            b.I(l.Count);
+            foreach (Account a in l) b.I(a.Id).S(a.S("name")).I(a.I("score"));
+            return b;
+        }
+
+        static Body MailSet(Req r, string field, string value)
+        {
+            Dictionary<string, string> m = r.A.List("mail").FirstOrDefault(x => x["mail_id"] == r.S("mail_id"));
+            if (m != null) m[field] = value;
+            return new Body().I(r.I("mail_id"));
+        }
+
+        /// <summary>GM commands (action 2000): "kick", "notice TEXT", "reward ITEM NUM", "diamond N", "money N", "mail TITLE",
+        /// "winlose", "talks IDS", "all CMD" (every online player); the pushes they trigger follow the reply.</summary>
+        Body Gm(Req r)
+        {
+            string cmd = r.S("str_gm_command").Trim();
+            List<Account> to = new List<Account> { r.A };
+            if (cmd.StartsWith("all "))
+            {
+                to = Online.ToList();
+                cmd = cmd.Substring(4).Trim();
+            }
+            int sp = cmd.IndexOf(' ');
+            string verb = sp < 0 ? cmd : cmd.Substring(0, sp);
+            string arg = sp < 0 ? string.Empty : cmd.Substring(sp + 1).Trim();
+            string[] args = arg.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            foreach (Account a in to)
+            {
+                Account t = a;
+                switch (verb)
+                {
+                    case "kick":
+                        r.After.Add(() => Push(t, 2016, new Body()));
+                        break;
+                    case "notice":
+                        r.After.Add(() => Push(t, 2024, new Body().S(arg).I(1)));
+                        break;
+                    case "reward":
+                        r.After.Add(() => Push(t, 2031, new Body().I(args.Length > 0 ? ToInt(args[0]) : 0).I(args.Length > 1 ? ToInt(args[1]) : 1)));
+                        break;
+                    case "diamond":
+                        int change = ToInt(arg) - t.I("diamond");
+                        t.Set("diamond", ToInt(arg));
+                        r.After.Add(() => Push(t, 5000, new Body().S("SyncRMBDiamond").I(t.I("diamond")).I(change).S("gm")));
+                        break;
+                    case "money":
+                        t.Set("money", ToInt(arg));
+                        r.After.Add(() => Push(t, 2035, new Body().I(t.I("exp")).I(t.I("money"))));
+                        break;
+                    case "mail":
+                        t.List("mail").Add(new Dictionary<string, string> { { "mail_id", (++mailCount).ToString(CultureInfo.InvariantCulture) }, { "title", arg },
+                            { "msg", arg }, { "time", Now.ToString(CultureInfo.InvariantCulture) }, { "saw", "0" }, { "rewards", string.Empty }, { "from", "GM" } });
+                        break;
+                    case "winlose":
+                        r.After.Add(() => Push(t, 2032, new Body().I(t.I("win_times")).I(t.I("lose_times"))));
+                        break;
+                    case "talks":
+                        r.After.Add(() => Push(t, 2033, new Body().S(arg)));
+                        break;
+                    default:
+                        r.After.Add(() => Push(t, 2024, new Body().S(cmd).I(0)));
+                        break;
+                }
+            }
+            return new Body().S("gm: " + cmd);
+        }
+    }
+}

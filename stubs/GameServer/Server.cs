@@ -1,0 +1,207 @@
+// Stand-in for the game's server: the accounts, the dispatch of requests to Handlers.cs, logins, matches and battles.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+
+namespace GameServer
+{
+    /// <summary>A refused request: answered with a non-zero status and this message.</summary>
+    public class Refused : Exception
+    {
+        public Refused(string message) : base(message)
+        {
+        }
+    }
+
+    /// <summary>Two players in one battle, and the msg ids of their battle-start requests still unanswered.</summary>
+    public class Battle
+    {
+        public string Key;
+        public int Type;
+        public Account First;
+        public Account Second;
+        public readonly Dictionary<Account, int> Accepting = new Dictionary<Account, int>();
+
+        public Account Enemy(Account a)
+        {
+            return a == First ? Second : First;
+        }
+    }
+
+    public partial class Server
+    {
+        public readonly List<Account> Accounts = new List<Account>();
+        readonly Dictionary<string, string> defaults = new Dictionary<string, string>();
+        readonly Dictionary<string, Battle> battles = new Dictionary<string, Battle>();
+        readonly List<KeyValuePair<Account, int>> waiting = new List<KeyValuePair<Account, int>>();
+        int battleCount;
+
+        public static void Log(string line)
+        {
+            Console.WriteLine("[server] " + line);
+            Console.Out.Flush();
+        }
+
+        public static long Now { get { return DateTime.Now.Ticks; } }
+
+        /// <summary>Reads the accounts file: tab-separated key=value fields a line; the "*" line is a new account's fields.</summary>
+        public void Load(string file)
+        {
+            if (!File.Exists(file))
+            {
+                Log("no accounts file " + file);
+                return;
+            }
+            foreach (string raw in File.ReadAllLines(file))
+            {
+                string line = raw.TrimEnd('\r');
+                if (line.Length == 0 || line[0] == '#') continue;
+                string[] parts = line.Split('\t');
+                Dictionary<string, string> target = defaults;
+                if (parts[0] != "*")
+                {
+                    Account a = new Account();
+                    Accounts.Add(a);
+                    target = a.V;
+                }
+                foreach (string p in parts)
+                {
+                    int eq = p.IndexOf('=');
+                    if (eq > 0) target[p.Substring(0, eq)] = p.Substring(eq + 1);
+                }
+            }
+        }
+
+        public Account ById(int id)
+        {
+            return Accounts.FirstOrDefault(a => a.Id == id);
+        }
+
+        public Account ByField(string key, string value)
+        {
+            if (string.IsNullOrEmpty(value)) return null;
+            return Accounts.FirstOrDefault(a => a.S(key) == value);
+        }
+
+        /// <summary>A new account with the default fields, the next user id, and the given fields.</summary>
+        public Account Create(params string[] fields)
+        {
+            Account a = new Account();
+            foreach (KeyValuePair<string, string> kv in defaults) a.V[kv.Key] = kv.Value;
+            int id = Accounts.Count == 0 ? 10001 : Accounts.Max(x => x.Id) + 1;
+            a.Set("user_id", id);
+            if (a.S("name") == "Guest") a.Set("name", "Guest" + id);
+            for (int i = 0; i + 1 < fields.Length; i += 2) a.Set(fields[i], fields[i + 1]);
+            Accounts.Add(a);
+            Log("new account " + id);
+            return a;
+        }
+
+        /// <summary>Binds the game connection to an account; another connection logged in as it is kicked to login (push 2016).</summary>
+        public void Bind(Conn c, Account a)
+        {
+            if (a.Game != null && a.Game != c)
+            {
+                a.Game.Send(0, null, 2016, 0, new Body());
+                a.Game.Account = null;
+            }
+            a.Game = c;
+            c.Account = a;
+        }
+
+        public IEnumerable<Account> Online { get { return Accounts.Where(a => a.Game != null); } }
+
+        /// <summary>A push to an account's game connection, or, for a battle message, its battle connection when open.</summary>
+        public void Push(Account a, int actionId, Body b, bool battle = false)
+        {
+            Conn c = a == null ? null : a.PushConn(battle);
+            if (c != null) c.Send(0, null, actionId, 0, b);
+        }
+
+        public void Handle(Req r)
+        {
+            Log(string.Format("<- {0} #{1} conn {2}{3} {4}", r.Id, r.MsgId, r.C.N, r.A == null ? string.Empty : " (" + r.A.Id + ")", r));
+            Func<Req, Body> h;
+            if (!handlers.TryGetValue(r.Id, out h))
+            {
+                r.C.Send(1, "no handler for action " + r.Id, r.Id, r.MsgId, null);
+                return;
+            }
+            Body b;
+            try
+            {
+                if (r.A == null && !open.Contains(r.Id)) throw new Refused("not logged in");
+                b = h(r);
+            }
+            catch (Exception e)
+            {
+                r.C.Send(1, e is Refused ? e.Message : "server error: " + e.Message, r.Id, r.MsgId, null);
+                return;
+            }
+            if (b != null) r.C.Send(0, null, r.Id, r.MsgId, b);
+            foreach (Action after in r.After) after();
+        }
+
+        public void Closed(Conn c)
+        {
+            Account a = c.Account;
+            if (a == null) return;
+            if (a.Game == c)
+            {
+                a.Game = null;
+                waiting.RemoveAll(w => w.Key == a);
+            }
+            if (a.Battle == c) a.Battle = null;
+        }
+
+        // ---- matches and battles ----
+
+        /// <summary>Starts a battle between two accounts and pushes the match (1001) to each, first attacks first.</summary>
+        public void Pair(Account first, Account second, int type)
+        {
+            Battle bt = new Battle();
+            bt.Key = "B" + (++battleCount).ToString(CultureInfo.InvariantCulture) + "_" + first.Id + "_" + second.Id;
+            bt.Type = type;
+            bt.First = first;
+            bt.Second = second;
+            battles[bt.Key] = bt;
+            foreach (Account a in new Account[] { first, second })
+            {
+                Account e = bt.Enemy(a);
+                a.Set("battle_key", bt.Key);
+                Push(a, 1001, new Body().I(0).F(1f).S(e.S("name")).I(0).I(e.I("score")).S(e.S("icon")).I(e.Id).I(e.I("head_frame")).I(0)
+                    .I(Math.Max(1, e.I("grade"))).S(e.S("province")).S(e.S("formation_str1")).S(bt.Key).I(type).B(a == first)
+                    .S("127.0.0.1:" + Port).I(0).B(false).I(Math.Max(1, e.I("level"))).S("1").F(0f).I(0).I(0).I(0).I(0).F(0f).F(0f));
+            }
+        }
+
+        public Battle BattleOf(Account a)
+        {
+            Battle bt;
+            return a != null && battles.TryGetValue(a.S("battle_key"), out bt) ? bt : null;
+        }
+
+        /// <summary>A battle message: the sender gets its own copy (from_id = its id), its enemy the same as a push.</summary>
+        public Body Relay(Req r, Body b)
+        {
+            Battle bt = BattleOf(r.A);
+            if (bt != null)
+            {
+                Account e = bt.Enemy(r.A);
+                r.After.Add(() => Push(e, r.Id, b, true));
+            }
+            return b;
+        }
+
+        public static int Port
+        {
+            get
+            {
+                int port;
+                return int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out port) ? port : 9001;
+            }
+        }
+    }
+}
