@@ -1,35 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// The values count up from 0 without explicit numbers, so inserting a member renumbers every
-/// member after it.
-/// </summary>
-public enum GameType
-{
-    Arcade = 0,
-    CrusadeNormal,
-    CrusadeElite,
-    CrusadeBoss,
-    FriendBattle,
-    FairBattle,
-    Practice,
-    Rank,
-    Guild,
-    Guild_OneByOne,
-    LeagueR1,
-    LeagueR2,
-    QuestionAndAnswer,
-}
-
-public enum LanguageType
-{
-    CHINA = 0,
-    BRAZIL,
-    RUSSIAN,
-    ENGLISH,
-}
-
 public enum StageType
 {
     Tradition = 1,
@@ -40,6 +11,7 @@ public enum StageType
     MainThreeBranches_Hard = 6,
     MainRoadFifthBranches = 7,
     MainRoadFifthBranches_Hard = 8,
+    Tutorial = 9,
 }
 
 public static class GameConfige
@@ -149,6 +121,16 @@ public static class GameConfige
     public static bool UI_Main_Options_Open = false;
 
     public static bool isReplay = false;
+    //从战斗返回时要打开的界面
+    public static EUIResID BackUI = EUIResID.UIID_None;
+    public static bool _ShowMissionShopNote = false;
+    //天梯挑战：再次挑战与从战报再次挑战的对手
+    public static bool chanlengeIsAgin = false;
+    public static int chanlengeEnemyId = 0;
+    public static bool challengeLogAgain = false;
+    public static int chanlengeLogEnemyId = 0;
+    //购买界面的A/B测试分组：为真时用B组（不显示战斗VIP入口）
+    public static bool bPurchaseAbB = false;
     public static string myReplayBattleKey = string.Empty;
     public static string worldReplayBattleKey = string.Empty;
     public static int worldReplayType = 0;
