@@ -1882,7 +1882,7 @@ public class NetManager
         }
     }
 
-    public void SendBattleResult(bool bWon, int money_get, int diamond_get, string actor_changes, string board_changes, int exp_change, Action<ActionResult> callback)
+    public void SendBattleResult(bool bWon, int money_get, int diamond_get, string actor_changes, string board_changes, int exp_change, Action<ActionResult> callback = null)
     {
         if (GameConfige._isPVP && (PlayerData.Instance.CurRecordData != null))
         {
