@@ -386,14 +386,14 @@ namespace GameServer
 
             // ---- shop, awards, events and the rest: stored, then answered from the account ----
             Spec(2007, "shop_items,=$id | i:1 i:$id");
-            Spec(2029, "formation_unlock_str,=$id | s:@formation_unlock_str");
+            Spec(2029, "unlock_maps,=$id unlock_map_count+=1 | s:@unlock_map_count");
             Spec(2085, "invite_from=$str_id | i:@invate_count");
             Spec(2086, "deleted_missions,=$id | i:$id");
             Spec(2089, "* |");
             Spec(2094, "newbee,=$id | s:@newbee");
             Spec(2073, "newbee,=$id | i:1");
             Spec(2099, "gift_id=$id gift_time=now | i:@gift_id l:@gift_time");
-            Spec(2100, "gift_times+=1 gift_ids,=$id | i:@gift_id s:@gift_ids i:@gift_times");
+            Spec(2100, "gift_times+=1 gift_id=$id | i:@gift_id s:@gift_ids i:@gift_times");
             Spec(2107, "| i:@gift_id s:@gift_ids");
             Spec(2102, "shared+=1 | i:@shared");
             Spec(2105, "other_mode_rest+=$add_count other_mode_time=now | i:@other_mode_rest l:@other_mode_time");
@@ -404,7 +404,7 @@ namespace GameServer
             Spec(2129, "unit_chest_id_str,=$index | s:@unit_chest_timedata_str s:@unit_chest_id_str s:@unit_chest_watch_video_str");
             Spec(2131, "* | i:$is_actor s:$key_id i:$type_id");
             Spec(2133, "* |");
-            Spec(2134, "shop_buy,=$id | s:@shop_random_str s:@shop_buy");
+            Spec(2134, "shop_buy,=$id | s:@shop_random_str s:@shop_buy_times");
             Spec(2135, "* | i:@sum_chest_r i:@sum_chest_sr i:@sum_chest_ssr s:@sum_chest_str s:@sum_chest_times_str");
             Spec(2136, "total_purchase_str,=$id | i:@today_purchase_RMB i:0 i:@total_month_purchase_RMB i:@total_purchase_RMB s:@total_purchase_str l:0");
             Spec(2137, "grow_fund,=$id | s:@grow_fund");
@@ -419,10 +419,10 @@ namespace GameServer
             Spec(2147, "| i:1");
             Spec(2148, "festival_buy,=$id | s:@festival_buy i:$counts");
             Spec(2149, "| i:0 i:0 s:@festival_buy l:now");
-            Spec(2150, "group_gift,=$select_id | s:@group_gift i:$select_id");
+            Spec(2150, "group_gift_select=$select_id group_gift_index=$select_index | s:@group_gift_str i:$select_id");
             Spec(2151, "| i:@luck_refresh i:0");
             Spec(2152, "medal_times+=$times |");
-            Spec(2153, "video_times,=nowms | s:@video_times");
+            Spec(2153, "video_times,=now | s:@video_times");
             Spec(2154, "* |");
             Spec(2158, "bella_times+=1 | i:@bella_times");
             Spec(5001, "| b:0 b:0");
