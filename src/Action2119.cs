@@ -1,5 +1,8 @@
+using System;
+
 /// <summary>
-/// Handler for message 2119: the server's time, in milliseconds since 1970 (UTC).
+/// Handler for message 2119: the server's time in DateTime ticks: the offset from this machine's UTC clock becomes
+/// Util.ServerToLocalTimeDelta, which Util.GetCurrentDateTime adds.
 /// </summary>
 public class Action2119 : GameAction
 {
@@ -22,6 +25,7 @@ public class Action2119 : GameAction
 
 	public override ActionResult GetResponseData()
 	{
+		Util.ServerToLocalTimeDelta = this.actionResult.Get<long>("server_time") - DateTime.UtcNow.Ticks;
 		return this.actionResult;
 	}
 }

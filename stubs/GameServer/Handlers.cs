@@ -3,7 +3,7 @@
 // Simple handlers are a spec "STORE | REPLY": STORE tokens are key=SRC (set), key+=SRC (add), key,=SRC (append to a
 // comma list) or * (keep every parameter as "ID.key"); REPLY tokens are TYPE:SRC with TYPE one of i l h b f d s (the
 // decoder's getInt, getLong, getShort, getByte, getFloat, getDouble, readString); SRC is $param (the request's),
-// @key (the account's), now (DateTime.Now ticks), nowms (Unix milliseconds) or a literal.
+// @key (the account's), now (DateTime.Now ticks, the clock the client's time fields use) or a literal.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -192,7 +192,7 @@ namespace GameServer
                 Account u = ById(r.I("user_id"));
                 return new Body().S(u == null ? string.Empty : u.S("icon"));
             });
-            Spec(2119, "| l:nowms");
+            Spec(2119, "| l:now");
 
             // ---- friends and chat ----
             H(2010, r =>
@@ -498,7 +498,6 @@ namespace GameServer
             if (src.StartsWith("$")) return r.S(src.Substring(1));
             if (src.StartsWith("@")) return r.A.S(src.Substring(1));
             if (src == "now") return Now.ToString(CultureInfo.InvariantCulture);
-            if (src == "nowms") return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString(CultureInfo.InvariantCulture);
             return src;
         }
 
