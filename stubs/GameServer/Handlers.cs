@@ -434,6 +434,11 @@ namespace GameServer
             });
             Spec(2161, "sprint_open,=$index | i:1 i:$index");
             Spec(2162, "sprint_award,=$index | i:1 i:$index");
+            H(3002, r =>
+            {
+                r.After.Add(() => RobotMatch(r.A, r.I("battle_type")));
+                return new Body().I(1);
+            });
             Spec(3003, "| i:$pak_index");
             Spec(3005, "| i:1");
             Spec(3001, "| i:1");
@@ -441,7 +446,7 @@ namespace GameServer
             Spec(4005, "* | s:$request_buy_key");
             Spec(4006, "* | s:$request_buy_key");
             foreach (int id in new int[] { 2037, 2039, 2041, 2042, 2043, 2046, 2047, 2048, 2052, 2053, 2054, 2056, 2059, 2063, 2064, 2067, 2068,
-                2070, 2071, 2079, 2080, 2096, 2106, 2112, 2117, 2159, 2160, 2163, 2164, 2165, 2168, 2200, 2201, 2202, 2204, 2205, 3002,
+                2070, 2071, 2079, 2080, 2096, 2106, 2112, 2117, 2159, 2160, 2163, 2164, 2165, 2168, 2200, 2201, 2202, 2204, 2205,
                 4001, 4002, 4003, 4004, 4007 })
                 Spec(id, "* | i:1");
         }
@@ -576,7 +581,8 @@ namespace GameServer
         }
 
         /// <summary>GM commands (action 2000): "kick", "notice TEXT", "reward ITEM NUM", "diamond N", "money N", "mail TITLE",
-        /// "winlose", "talks IDS", "all CMD" (every online player); the pushes they trigger follow the reply.</summary>
+        /// "winlose", "talks IDS", "robot [TYPE]" (a match against the AI), "all CMD" (every online player);
+        /// the pushes they trigger follow the reply.</summary>
         Body Gm(Req r)
         {
             string cmd = r.S("str_gm_command").Trim();
@@ -619,6 +625,9 @@ namespace GameServer
                         break;
                     case "winlose":
                         r.After.Add(() => Push(t, 2032, new Body().I(t.I("win_times")).I(t.I("lose_times"))));
+                        break;
+                    case "robot":
+                        r.After.Add(() => RobotMatch(t, args.Length > 0 ? ToInt(args[0]) : 1));
                         break;
                     case "talks":
                         r.After.Add(() => Push(t, 2033, new Body().S(arg)));

@@ -177,6 +177,16 @@ namespace GameServer
             }
         }
 
+        /// <summary>A match against the client's own AI (1001 with enemy_is_robot 1): the AI's fields follow the player's own.</summary>
+        public void RobotMatch(Account a, int type)
+        {
+            string key = "R" + (++battleCount).ToString(CultureInfo.InvariantCulture) + "_" + a.Id;
+            a.Set("battle_key", key);
+            Push(a, 1001, new Body().I(1).F(1f).S("Robot").I(0).I(a.I("score")).S("1").I(0).I(1000).I(0).I(1).S(string.Empty).S(string.Empty).S(key)
+                .I(type).B(true).S("127.0.0.1:" + Port).I(0).B(false).I(1).S("1").F(1f).I(Math.Max(110, a.I("power"))).I(100).I(1)
+                .I(a.I("score")).F(0f).F(0f));
+        }
+
         public Battle BattleOf(Account a)
         {
             Battle bt;
