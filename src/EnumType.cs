@@ -339,4 +339,6 @@ public enum AudioFile
     story_44_1,
     story_44_2,
     story_44_3,
+    武器爆炸,
+    武器_狮子_锁定,
 };

@@ -107,6 +107,38 @@ public class GameRoot : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Compares the tables on disk with the md5 that the last update's index gave them; a table that
+	/// differs drops the local asset index, so the next start's update fetches the tables again.
+	/// </summary>
+	public void CheckMD5()
+	{
+		string list = Path.Combine(Application.persistentDataPath, DateTableManager.kTablesMD5File);
+		if (!File.Exists(list))
+		{
+			return;
+		}
+		foreach (string line in File.ReadAllLines(list))
+		{
+			string[] pair = line.Split('|');
+			string file = Path.Combine(Application.persistentDataPath, pair[0]);
+			if (pair.Length < 2 || !File.Exists(file))
+			{
+				continue;
+			}
+			using (System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create())
+			{
+				string hash = BitConverter.ToString(md5.ComputeHash(File.ReadAllBytes(file))).Replace("-", string.Empty);
+				if (!string.Equals(hash, pair[1], StringComparison.OrdinalIgnoreCase))
+				{
+					Debug.LogWarning("table changed on disk: " + pair[0]);
+					File.Delete(ResourceManager.StreamingAssetsPath + "/asset.idx");
+					return;
+				}
+			}
+		}
+	}
+
+	/// <summary>
 	/// Pings a host and answers "ip,milliseconds"; a host that does not answer within the timeout
 	/// (in seconds) answers with the timeout.
 	/// </summary>

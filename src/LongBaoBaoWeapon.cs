@@ -60,7 +60,7 @@ public class LongBaoBaoWeapon : Weapon
                     }
                 }
                 SystemBasis<ParticleManager>.Instance.CreateParticleEffect(this.transform, (int)ParticleManager.ParticleName.武器消失);
-                SystemBasis<AudioManager>.Instance.play((int)AudioManager.AudioFile.武器爆炸);
+                SystemBasis<AudioManager>.Instance.play((int)AudioFile.武器爆炸);
                 // Moving every child transform, not just the root, keeps child colliders and
                 // renderers from acting after the blast.
                 Transform[] all = this.gameObject.GetComponentsInChildren<Transform>();
@@ -91,7 +91,7 @@ public class LongBaoBaoWeapon : Weapon
                     }
                 }
                 SystemBasis<ParticleManager>.Instance.CreateParticleEffect(this.transform, (int)ParticleManager.ParticleName.武器消失);
-                SystemBasis<AudioManager>.Instance.play((int)AudioManager.AudioFile.武器爆炸);
+                SystemBasis<AudioManager>.Instance.play((int)AudioFile.武器爆炸);
                 Transform[] all = this.gameObject.GetComponentsInChildren<Transform>();
                 foreach (var trans in all)
                 {

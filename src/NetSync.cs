@@ -532,10 +532,10 @@ public class NetSync : MonoBehaviour
     /// root. Bodies that died in the snapshot are hidden by moving them to the unseen layer, unless
     /// the whole structure is being rebuilt.
     /// </summary>
-    public void ReceiveReconnectionNetSet(string info)
+    public void ReceiveReconnectionNetSet(string infoStr)
     {
         
-        AttackOverNetInfo _attackOverNetInfo = Util.ConvertToInfo_SyncAttackInfo(info,',');
+        AttackOverNetInfo _attackOverNetInfo = Util.ConvertToInfo_SyncAttackInfo(infoStr,',');
         // Indexes the first object without a check, so an empty object list throws here. CheckList
         // then drops the string.
         LogManager.LogError("ReceiveReconnectionInfoPosID: " + _attackOverNetInfo._objList[0]._psoID);

@@ -121,7 +121,7 @@ public class ShiZiWeapon : Weapon
     void DelayPlayLockAudio()
     {
         if(weaponState == WeaponState.WaitForShot)
-            SystemBasis<AudioManager>.Instance.play(AudioManager.AudioFile.武器_狮子_锁定);
+            SystemBasis<AudioManager>.Instance.play(AudioFile.武器_狮子_锁定);
     }
 
     public override void OnFly()

@@ -40,7 +40,7 @@ public class UI_Get : UI_BasicObj
                 // callback again.
                 _close_act = null;
             }
-            SystemBasis<EventManager>.Instance.SendEvent((int)EventID.EID_GetUIOkButtonBeClicked, null, false);
+            SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_GetUIOkButtonBeClicked, null, false);
         }
     }
 

@@ -31,12 +31,10 @@ public class Player
 
     public Player(TextWriter output) { this.output = output; }
 
-    public GameObject Root { get; private set; }
-
     /// <summary>The first scene: its root object, then the first frame.</summary>
     public void Start()
     {
-        Root = Placeholders.Make("GameRoot");
+        Placeholders.Make("GameRoot");
         Frames(1);
     }
 
@@ -50,45 +48,88 @@ public class Player
     {
         line = line.Trim();
         if (line.Length == 0 || line.StartsWith("#")) return true;
+        output.WriteLine("> " + line);
         string[] parts = line.Split(new[] { ' ' }, 2);
         string arg = parts.Length > 1 ? parts[1].Trim() : "";
+        GameObject go;
         switch (parts[0])
         {
             case "wait": Frames(int.Parse(arg)); break;
             case "dump": Dump(arg); break;
+            case "tap":
+                if ((go = Find(arg)) != null) UICamera.Tap(go);
+                Frames(1);
+                break;
+            case "type":
+                string[] pt = arg.Split(new[] { ' ' }, 2);
+                UIInput field = (go = Find(pt[0])) == null ? null : go.GetComponent<UIInput>();
+                if (field == null) output.WriteLine("Player: no input at " + pt[0]);
+                else { field.value = pt.Length > 1 ? pt[1] : ""; field.Submit(); }
+                Frames(1);
+                break;
+            case "gui": GUIInput.Press(arg); Frames(1); break;
+            // Stand in for the buttons on the missing main-screen art.
+            case "open": SystemBasis<UIFactory>.Instance.PushGamePanel((EUIResID)Enum.Parse(typeof(EUIResID), arg)); Frames(1); break;
+            case "pop": SystemBasis<UIFactory>.Instance.PopGamePanel((EUIResID)Enum.Parse(typeof(EUIResID), arg)); Frames(1); break;
             case "quit": return false;
             default: output.WriteLine("Player: unknown command: " + line); break;
         }
         return true;
     }
 
-    /// <summary>Prints the active hierarchy under a path, a line an object: its path and its components.</summary>
+    /// <summary>The active object at a hierarchy path from a root, as dump prints it; nothing is made on the way.</summary>
+    public GameObject Find(string path)
+    {
+        string[] names = path.Split('/');
+        foreach (Transform root in Engine.Roots)
+        {
+            Transform t = root.name == names[0] && root.gameObject.activeInHierarchy ? root : null;
+            for (int i = 1; t != null && i < names.Length; i++) t = child(t, names[i]);
+            if (t != null) return t.gameObject;
+        }
+        output.WriteLine("Player: no object at " + path);
+        return null;
+    }
+
+    static Transform child(Transform t, string name)
+    {
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Transform c = t.GetChild(i);
+            if (c.name == name && c.gameObject.activeInHierarchy) return c;
+        }
+        return null;
+    }
+
+    /// <summary>Prints the active hierarchy under a path, a line an object: its path, its components and what it shows.</summary>
     public void Dump(string path)
     {
         List<Transform> start = new List<Transform>();
         if (path.Length == 0) start.AddRange(Engine.Roots);
         else
         {
-            GameObject go = GameObject.Find(path);
-            if (go == null) { output.WriteLine("Player: no object at " + path); return; }
+            GameObject go = Find(path);
+            if (go == null) return;
             start.Add(go.transform);
         }
         foreach (Transform t in start) dump(t);
+        if (GUIInput.LastButtons.Count > 0) output.WriteLine("gui: " + string.Join(" | ", GUIInput.LastButtons));
     }
 
     void dump(Transform t)
     {
         if (!t.gameObject.activeInHierarchy) return;
-        StringBuilder sb = new StringBuilder(PathOf(t));
-        sb.Append(" [");
-        bool first = true;
+        StringBuilder sb = new StringBuilder(PathOf(t)).Append(" [");
+        List<string> names = new List<string>();
         foreach (Component c in t.GetComponents<Component>())
         {
             if (c is Transform) continue;
-            sb.Append(first ? "" : ", ").Append(c.GetType().Name);
-            first = false;
+            names.Add(c.GetType().Name);
         }
-        sb.Append("]");
+        sb.Append(string.Join(", ", names)).Append("]");
+        foreach (UILabel l in t.GetComponents<UILabel>()) sb.Append(" \"").Append(l.text).Append("\"");
+        foreach (UISprite s in t.GetComponents<UISprite>()) sb.Append(" sprite=").Append(s.spriteName);
+        foreach (UIInput i in t.GetComponents<UIInput>()) sb.Append(" input=\"").Append(i.value).Append("\"");
         output.WriteLine(sb.ToString());
         for (int i = 0; i < t.childCount; i++) dump(t.GetChild(i));
     }
