@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The battle HUD (UIID_BattleMain): this half holds the panel's fields and its open, close and
+/// per-frame hooks; the emote picker, night mode and PvP arm preview are in UI_BattleScene.cs.
+/// </summary>
+public partial class UI_BattleScene : UIBasicPanel
+{
+    private const float DRAG_TIME = 0.5f;
+
+    private OpenParamterBattleEnemyInfo _enemyInfo;
+    private Transform tEmotion;
+    private UINewbeeMask _opAreaMask;
+    // Screen pixels per UI unit.
+    private float ratio = 1f;
+
+    private int night_mode_lastState;
+    private float night_mode_timer;
+    private Vector3 night_mode_lastTargetPos;
+    private Vector3 night_mode_targetPos;
+    private Vector3 night_mode_currentPos;
+
+    private DragState _dragState = DragState.Null;
+    private int _curDragAniID;
+    private int _nextDragAniID;
+    private Transform _curDragArm;
+    private GameObject _curDragWeapon;
+    private float stateTimer;
+
+    public override void OnPanelOpen(UIPanelOpenParamter param)
+    {
+        base.OnPanelOpen(param);
+        _enemyInfo = param as OpenParamterBattleEnemyInfo;
+        UIRoot root = SystemBasis<UIFactory>.Instance.root.GetComponent<UIRoot>();
+        ratio = (float)Screen.height / (float)root.activeHeight;
+        tEmotion = transform.Find("Emotion");
+        tEmotion.gameObject.SetActive(false);
+        _opAreaMask = transform.Find("OpAreaMask").GetComponent<UINewbeeMask>();
+        _opAreaMask.gameObject.SetActive(false);
+        if (_enemyInfo != null)
+        {
+            transform.Find("Enemy/LB_Name").GetComponent<UILabel>().text = _enemyInfo.name;
+            transform.Find("Enemy/LB_Score").GetComponent<UILabel>().text = _enemyInfo.score.ToString();
+        }
+        UIEventListener.Get(transform.Find("BTN_Emotion").gameObject).onClick = (go) => RefreshEmotionList();
+        UIEventListener.Get(transform.Find("BTN_TuoGuan").gameObject).onClick = (go) =>
+        {
+            GameManager.Instance.isTuoGuan = !GameManager.Instance.isTuoGuan;
+        };
+        SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_GetDargArmInfo, new EventCallBack(EventGetDragArmInfo), false);
+    }
+
+    public override void OnPanelClose()
+    {
+        base.OnPanelClose();
+        SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_GetDargArmInfo, new EventCallBack(EventGetDragArmInfo), false);
+        SetDragState(DragState.Null);
+    }
+
+    public override void Update()
+    {
+        base.Update();
+        DrageManagerUpdate();
+        UpdateNightMode();
+    }
+
+    // Unlocked emotes first, then by id.
+    private int sortEmtionList(DataEmotion a, DataEmotion b)
+    {
+        bool ua = Util.IsEmotionUnlock((int)a.id);
+        bool ub = Util.IsEmotionUnlock((int)b.id);
+        if (ua != ub)
+        {
+            return ua ? -1 : 1;
+        }
+        return a.id.CompareTo(b.id);
+    }
+
+    private void ClickedSendTalk(GameObject go)
+    {
+        int id = int.Parse(go.name) - 100;
+        NetManager.Instance.SendBattleTalk(id, _enemyInfo != null ? _enemyInfo.id : -1);
+    }
+}
