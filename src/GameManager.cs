@@ -1,0 +1,1367 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The battle controller. Init builds both sides' trees from their formations (the left one from
+/// PlayerData.GetLeftFormationData, the right one from GetRightFormationData: the opponent, the AI's
+/// formation or the stage) and then runs the turns: even turns belong to the left side, odd turns
+/// to the right. A turn waits for input (AttackManage drives the pull and the release), follows the
+/// weapon while it flies, settles the damage, and hands over to the other side, until one side has
+/// no animal left; the result then goes to the server and the game returns to the main scene.
+/// </summary>
+public class GameManager : MonoBehaviour, ILocalAI
+{
+    // Seconds a side has for its shot; the AI shoots once fewer than 5 remain (AttackManage).
+    public const float TURN_TIME = 15f;
+    public const float AI_TURN_TIME = 8f;
+    // Longest flight before the turn is settled anyway, and the pause after the last weapon.
+    public const float MAX_FLY_TIME = 12f;
+    public const float SETTLE_TIME = 1f;
+
+    private static GameManager _instance;
+    public static GameManager Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<GameManager>();
+                if (_instance == null)
+                {
+                    _instance = new GameObject("GameManager").AddComponent<GameManager>();
+                }
+            }
+            return _instance;
+        }
+    }
+
+    private GameState _gameState = GameState.Null;
+    public GameState GameState
+    {
+        get { return _gameState; }
+        set
+        {
+            if (_gameState != value)
+            {
+                Debug.Log(string.Format("[Battle] turn {0}: {1} -> {2}", Turns, _gameState, value));
+                _stateTimer = 0;
+            }
+            _gameState = value;
+        }
+    }
+
+    public int Turns;
+    public bool _isLeftTurn;
+    public bool _isRightTurn;
+
+    public GameObject _leftRoot;
+    public GameObject _rightRoot;
+    public List<GameObject> _leftList = new List<GameObject>();
+    public List<GameObject> _rightList = new List<GameObject>();
+    public List<GameObject> _leftAnimalList = new List<GameObject>();
+    public List<GameObject> _rightAnimalList = new List<GameObject>();
+
+    public GameObject CurrentWeapon;
+    public GameObject _lastAttacker;
+    public int _lastAttackerID;
+    public Dictionary<int, int> animalAttackDic = new Dictionary<int, int>();
+    public Vector3 armLongLocalScaleCurPulling = Vector3.zero;
+
+    public List<GameObject> CurrentPropList = new List<GameObject>();
+    public List<int> _propIDList = new List<int>();
+    public float _propTimer = -1f;
+    public bool _forceInsProp;
+    public int _forceNotInsProp;
+    public int GetPropCounts;
+
+    public float _inputTimer;
+    public bool canAttack;
+    public bool isTuoGuan;
+    public bool teachMode;
+    public bool newbeeHelpAttack;
+    public bool isLeftWinGame;
+    public bool bInitAnimalFace;
+    public bool CanAnimalsLaugh = true;
+
+    public bool _canStartGame;
+    public bool _canGoToNextTurn;
+    public int _nextGoToTurn;
+
+    public int _ThisTurnTuZiDeathState;
+    public bool _getOneMoreTurnThisRound;
+    public bool _getOneMoreTurnAIFlag;
+    public bool _getFireRainThisRound;
+    public bool _getInvisibleThisRound;
+    public bool _getRecoverHpPropThisRound;
+    public bool _getReboundThisRound;
+    public bool _isWeaponAttackedSth;
+    public int _leftJuJiTimes;
+    public int _rightJuJiTimes;
+
+    public int _currentballoonLose;
+    public int _stageInitDeathAnimal;
+
+    // Ten digits shared by both clients (from the battle key) that seed the per-turn random picks.
+    public int[] _laoShuStr = new int[10];
+    public string LastNetInfoStr_Self = string.Empty;
+    public float CurrentTurnSumDamage;
+    // TableUnityPower row that scales the float-damage font.
+    public int DamageFontSizeCOE = 1;
+
+    public Dictionary<ObjType, int> leftBattleEventCountsDic = new Dictionary<ObjType, int>();
+    public Dictionary<ObjType, int> rightBattleEventCountsDic = new Dictionary<ObjType, int>();
+
+    private List<AnimalATKAndDamage> _currentTurnKills = new List<AnimalATKAndDamage>();
+    private int _leftKills;
+    private int _rightKills;
+    private bool _battleFinished;
+    private bool _resultSent;
+    private float _stateTimer;
+    private float _settleTimer;
+    private bool _laughed;
+    private bool _turnAccounted;
+    private GameObject _weaponTemplates;
+    private Dictionary<int, GameObject> _weaponPrefabs = new Dictionary<int, GameObject>();
+
+    // Weapon id (DataAnimals.weapon_id, the same number as DamageType) -> weapon class; the prefab
+    // under Prefabs/Weapons/ is named after the class. Ids with no class of their own throw stones.
+    private static readonly Dictionary<int, string> WeaponClassNames = new Dictionary<int, string>
+    {
+        { 1, "Stone" }, { 2, "FeiBiao" }, { 3, "Stone" }, { 4, "ZhangLang" }, { 5, "HuiXuanBiao" },
+        { 6, "HuoDan" }, { 7, "XueQiu" }, { 8, "LaoShuWeapon" }, { 9, "CangShuWeapon" },
+        { 10, "MaoNiuWeapon" }, { 11, "WuGuiWeapon" }, { 12, "BaiLangWeapon" }, { 14, "HeMaWeapon" },
+        { 15, "ChangJingLuWeapon" }, { 16, "HuoQiu" }, { 17, "LiuXingHuoYu" }, { 18, "BingKuai" },
+        { 26, "ShiZiWeapon" }, { 27, "DuSheWeapon" }, { 28, "KaoLaWeapon" }, { 29, "YeZhuWeapon" },
+        { 30, "XiongMaoWeapon" }, { 31, "ZongXiongWeapon" }, { 32, "XiaoZhuWeapon" },
+        { 36, "LongBaoBaoWeapon" }, { 37, "HuoLongWeapon" }, { 38, "BangQiu" }, { 99, "HuoLieNiaoWeapon" },
+    };
+
+    // Formation slots: board slots hang under a board end of their parent slot (0 = the root),
+    // animal slots hang from a board end. The same tree serves every formation id; the formation
+    // table gives the rope and board lengths of each layer.
+    private static readonly Dictionary<int, int[]> SlotParents = new Dictionary<int, int[]>
+    {
+        // slot, { parent slot, end: -1 left / 1 right / 0 middle }
+        { 3, new int[] { 0, 0 } },
+        { 1, new int[] { 3, -1 } }, { 2, new int[] { 3, 1 } },
+        { 7, new int[] { 3, -1 } }, { 11, new int[] { 3, 1 } },
+        { 5, new int[] { 7, -1 } }, { 14, new int[] { 7, 1 } },
+        { 8, new int[] { 11, 1 } }, { 16, new int[] { 11, -1 } },
+        { 9, new int[] { 14, -1 } }, { 12, new int[] { 16, 1 } },
+    };
+    private const int ROPE_POS_OFFSET = 50;
+    private const float LEFT_ROOT_X = 10f;
+    private const float RIGHT_ROOT_X = 46f;
+    private const float ROOT_Y = 40f;
+
+    public int LeftAliveAnimalCount
+    {
+        get { return CountAlive(_leftAnimalList); }
+    }
+
+    public int RightAliveAnimalCount
+    {
+        get { return CountAlive(_rightAnimalList); }
+    }
+
+    #region INIT
+    /// <summary>
+    /// Builds the battle: clears the last battle's state, makes both trees and the scene's managers,
+    /// then starts with the opening camera sweep (or at once when the stage skips it).
+    /// </summary>
+    public void Init()
+    {
+        ResetBattleState();
+        EnsureSceneObjects();
+        LocalAIManager.init(this, false);
+        if (GameConfige._isPVP && !GameConfige.isReplay && !GameConfige._isPlayWithAI)
+        {
+            _canStartGame = false;
+        }
+        else
+        {
+            _canStartGame = true;
+        }
+        FillLaoShuStr();
+        DamageFontSizeCOE = Mathf.Clamp(PlayerData.Instance.Level, 1, Mathf.Max(1, TableUnityPower.Instance.Count));
+
+        _leftRoot = BuildSide(PlayerData.Instance.GetLeftFormationData(), true);
+        _rightRoot = BuildSide(PlayerData.Instance.GetRightFormationData(), false);
+        InitPieces(_leftRoot);
+        InitPieces(_rightRoot);
+        _stageInitDeathAnimal = 0;
+        bInitAnimalFace = true;
+        Debug.Log(string.Format("[Battle] start: left {0} animals, right {1} animals", _leftAnimalList.Count, _rightAnimalList.Count));
+
+        bool playAni = TableStage.Instance.HasData(GameConfige.stageID) && TableStage.Instance.GetData(GameConfige.stageID).play_start_animation == 1;
+        if (GameConfige._isPVP || playAni)
+        {
+            GameState = GameState.PlayingStartAnimation;
+        }
+        else
+        {
+            OnGameStart();
+        }
+    }
+
+    private void ResetBattleState()
+    {
+        Turns = 0;
+        _isLeftTurn = _isRightTurn = false;
+        _leftList.Clear();
+        _rightList.Clear();
+        _leftAnimalList.Clear();
+        _rightAnimalList.Clear();
+        if (_leftRoot != null)
+        {
+            Destroy(_leftRoot);
+        }
+        if (_rightRoot != null)
+        {
+            Destroy(_rightRoot);
+        }
+        CurrentWeapon = null;
+        _lastAttacker = null;
+        _lastAttackerID = 0;
+        animalAttackDic.Clear();
+        CurrentPropList.Clear();
+        _propIDList.Clear();
+        _propTimer = -1f;
+        _forceInsProp = false;
+        _forceNotInsProp = 0;
+        GetPropCounts = 0;
+        _inputTimer = 0;
+        canAttack = false;
+        isTuoGuan = false;
+        isLeftWinGame = false;
+        _canGoToNextTurn = false;
+        _nextGoToTurn = 0;
+        _ThisTurnTuZiDeathState = 0;
+        _leftJuJiTimes = _rightJuJiTimes = 0;
+        _currentballoonLose = 0;
+        CurrentTurnSumDamage = 0;
+        LastNetInfoStr_Self = string.Empty;
+        leftBattleEventCountsDic.Clear();
+        rightBattleEventCountsDic.Clear();
+        _currentTurnKills.Clear();
+        _leftKills = _rightKills = 0;
+        _battleFinished = false;
+        _resultSent = false;
+        ResetRoundFlags();
+        _gameState = GameState.Null;
+    }
+
+    private void ResetRoundFlags()
+    {
+        _getOneMoreTurnThisRound = false;
+        _getOneMoreTurnAIFlag = false;
+        _getFireRainThisRound = false;
+        _getInvisibleThisRound = false;
+        _getRecoverHpPropThisRound = false;
+        _getReboundThisRound = false;
+        _isWeaponAttackedSth = false;
+        CanAnimalsLaugh = true;
+        _laughed = false;
+        _turnAccounted = false;
+        _settleTimer = 0;
+        _stateTimer = 0;
+    }
+
+    /// <summary>
+    /// The battle scene's manager objects, as the scene file would carry them.
+    /// </summary>
+    private void EnsureSceneObjects()
+    {
+        if (FindObjectOfType<AttackManage>() == null)
+        {
+            new GameObject("AttackManage").AddComponent<AttackManage>();
+        }
+        if (FindObjectOfType<EnemyAI>() == null)
+        {
+            new GameObject("EnemyAI").AddComponent<EnemyAI>();
+        }
+        if (FindObjectOfType<NetSync>() == null)
+        {
+            new GameObject("NetSync").AddComponent<NetSync>();
+        }
+    }
+
+    // Ten digits from the battle key, so both clients of a match draw the same numbers.
+    private void FillLaoShuStr()
+    {
+        string key = GameConfige.BattleKey ?? string.Empty;
+        int seed = 17;
+        foreach (char c in key)
+        {
+            seed = unchecked(seed * 31 + c);
+        }
+        System.Random r = new System.Random(seed);
+        for (int i = 0; i < _laoShuStr.Length; i++)
+        {
+            _laoShuStr[i] = r.Next(1, 100);
+        }
+    }
+    #endregion
+
+    #region BUILD
+    /// <summary>
+    /// Makes one side's tree under a new root: each board slot is a board (woodL, woodM knot, woodR,
+    /// counterweights) with its rope, hung under its parent slot; each animal slot is an animal
+    /// hung from a board end. Left-side slot ids are offset by 100, as the game keeps them.
+    /// </summary>
+    private GameObject BuildSide(FormationData data, bool isLeft)
+    {
+        GameObject root = new GameObject(isLeft ? "LeftRoot" : "RightRoot");
+        root.transform.position = new Vector3(isLeft ? LEFT_ROOT_X : RIGHT_ROOT_X, ROOT_Y, 0);
+        int layer = LayerMask.NameToLayer(isLeft ? Layers._left : Layers._right);
+        root.layer = layer;
+        if (data == null)
+        {
+            return root;
+        }
+        DataFormation shape = TableFormation.Instance.HasData(data.formationID) ? TableFormation.Instance.GetData(data.formationID) : null;
+        int posOffset = isLeft ? 100 : 0;
+        Dictionary<int, Transform> boards = new Dictionary<int, Transform>();
+
+        List<int> boardSlots = new List<int>(data.boardsDic.Keys);
+        boardSlots.Sort((a, b) => SlotDepth(a).CompareTo(SlotDepth(b)));
+        foreach (int slot in boardSlots)
+        {
+            NewBoardData board = data.boardsDic[slot];
+            int depth = SlotDepth(slot);
+            float ropeLength = LayerValue(shape != null ? shape.rope_length : null, depth, 1.2f) * 3f;
+            float boardLength = LayerValue(shape != null ? shape.board_length : null, depth, 1.8f) * 3f;
+            Transform parentEnd = FindSlotParent(slot, boards, root.transform);
+            Vector3 top = parentEnd.position;
+            GameObject go = BuildBoard(board, slot + posOffset, layer, top, ropeLength, boardLength, isLeft);
+            go.transform.SetParent(parentEnd, true);
+            boards[slot] = go.transform;
+        }
+        foreach (KeyValuePair<int, NewActorData> kv in data.actorsDic)
+        {
+            Transform parentEnd = FindSlotParent(kv.Key, boards, root.transform);
+            GameObject go = BuildAnimal(kv.Value, kv.Key + posOffset, layer, parentEnd, isLeft);
+            go.transform.SetParent(parentEnd, true);
+        }
+        return root;
+    }
+
+    private static int SlotDepth(int slot)
+    {
+        int depth = 0;
+        int[] p;
+        while (SlotParents.TryGetValue(slot, out p) && p[0] != 0)
+        {
+            depth++;
+            slot = p[0];
+        }
+        return depth;
+    }
+
+    private static float LayerValue(float[] values, int depth, float fallback)
+    {
+        if (values == null || values.Length == 0)
+        {
+            return fallback;
+        }
+        return values[Mathf.Min(depth, values.Length - 1)];
+    }
+
+    // The board end a slot hangs from; a missing parent board passes the slot up to its own parent.
+    private static Transform FindSlotParent(int slot, Dictionary<int, Transform> boards, Transform root)
+    {
+        int[] p;
+        int end = 0;
+        while (SlotParents.TryGetValue(slot, out p))
+        {
+            if (end == 0)
+            {
+                end = p[1];
+            }
+            Transform board;
+            if (p[0] != 0 && boards.TryGetValue(p[0], out board))
+            {
+                return board.Find(end < 0 ? "woodL" : (end > 0 ? "woodR" : "woodM"));
+            }
+            slot = p[0];
+        }
+        return root;
+    }
+
+    private GameObject LoadPiece(string className)
+    {
+        GameObject go = SystemBasis<ResourceManager>.Instance.GetResource<GameObject>("Prefabs/Battle/" + className, true, ResPath.NULL);
+        if (go == null)
+        {
+            go = new GameObject(className);
+        }
+        return go;
+    }
+
+    private GameObject BuildBoard(NewBoardData data, int posID, int layer, Vector3 top, float ropeLength, float boardLength, bool isLeft)
+    {
+        GameObject board = LoadPiece("BoardMassManage");
+        board.name = "Board_" + posID;
+        board.layer = layer;
+        ObjIndex index = GetOrAdd<ObjIndex>(board);
+        index.typeID = data.TypeID;
+        index.posID = posID;
+        Vector3 center = top + Vector3.down * ropeLength;
+        board.transform.position = center;
+
+        // The rope from the hanging point down to the knot.
+        GameObject rope = LoadPiece("StringATKAndDamage");
+        rope.name = "rope";
+        rope.layer = layer;
+        rope.transform.position = top + Vector3.down * (ropeLength / 2f);
+        rope.transform.SetParent(board.transform, true);
+        ObjIndex ropeIndex = GetOrAdd<ObjIndex>(rope);
+        ropeIndex.typeID = data.TypeID;
+        ropeIndex.posID = posID + ROPE_POS_OFFSET;
+        StringATKAndDamage ropeAtk = GetOrAdd<StringATKAndDamage>(rope);
+        ropeAtk.ATKID = ropeIndex.posID;
+        ropeAtk.Level = data.Level;
+        if (ropeAtk.bonePos == null)
+        {
+            ropeAtk.bonePos = rope.transform;
+        }
+        if (ropeAtk.bonePosFlags == null)
+        {
+            ropeAtk.bonePosFlags = new Transform[0];
+        }
+        AddBody(rope, new Vector2(0.3f, ropeLength));
+        GameObject up = new GameObject("up");
+        up.layer = layer;
+        up.transform.position = top;
+        up.transform.SetParent(rope.transform, true);
+        AddBody(up, new Vector2(0.3f, 0.3f));
+
+        BoardMassManage mass = GetOrAdd<BoardMassManage>(board);
+        mass._left = BuildWood(board, "woodL", center + Vector3.left * (boardLength / 4f), new Vector2(boardLength / 2f, 0.5f), layer, data, false);
+        mass._right = BuildWood(board, "woodR", center + Vector3.right * (boardLength / 4f), new Vector2(boardLength / 2f, 0.5f), layer, data, false);
+        mass._mid = BuildWood(board, "woodM", center, new Vector2(0.6f, 0.6f), layer, data, true);
+        mass._leftmassObj = BuildMass(board, "massL", center + Vector3.left * (boardLength / 2f), layer);
+        mass._rightmassObj = BuildMass(board, "massR", center + Vector3.right * (boardLength / 2f), layer);
+
+        // The knot turns on the rope's end and holds both halves of the board.
+        HingeJoint2D hinge = mass._mid.gameObject.AddComponent<HingeJoint2D>();
+        hinge.connectedBody = up.GetComponent<Rigidbody2D>();
+        FixedJoint2D fixL = mass._mid.gameObject.AddComponent<FixedJoint2D>();
+        fixL.connectedBody = mass._left.GetComponent<Rigidbody2D>();
+        FixedJoint2D fixR = mass._mid.gameObject.AddComponent<FixedJoint2D>();
+        fixR.connectedBody = mass._right.GetComponent<Rigidbody2D>();
+        return board;
+    }
+
+    private Transform BuildWood(GameObject board, string name, Vector3 pos, Vector2 size, int layer, NewBoardData data, bool isKnot)
+    {
+        GameObject wood = LoadPiece(isKnot ? "knotATKAndDamage" : "BoardATKAndDamage");
+        wood.name = name;
+        wood.layer = layer;
+        wood.transform.position = pos;
+        wood.transform.SetParent(board.transform, true);
+        ATKAndDamage atk = isKnot ? (ATKAndDamage)GetOrAdd<knotATKAndDamage>(wood) : GetOrAdd<BoardATKAndDamage>(wood);
+        atk.ATKID = board.GetComponent<ObjIndex>().posID * 10 + (name == "woodL" ? 1 : (name == "woodR" ? 2 : 3));
+        atk.Level = data.Level;
+        AddBody(wood, size);
+        return wood.transform;
+    }
+
+    private Transform BuildMass(GameObject board, string name, Vector3 pos, int layer)
+    {
+        GameObject mass = new GameObject(name);
+        mass.layer = layer;
+        mass.transform.position = pos;
+        mass.transform.SetParent(board.transform, true);
+        Rigidbody2D body = mass.AddComponent<Rigidbody2D>();
+        body.isKinematic = true;
+        body.mass = 0;
+        return mass.transform;
+    }
+
+    private GameObject BuildAnimal(NewActorData data, int posID, int layer, Transform hangFrom, bool isLeft)
+    {
+        GameObject animal = LoadPiece("AnimalATKAndDamage");
+        animal.name = "Animal_" + posID;
+        animal.layer = layer;
+        Vector3 hangPos = hangFrom.position;
+        animal.transform.position = hangPos + Vector3.down * 2f;
+        ObjIndex index = GetOrAdd<ObjIndex>(animal);
+        index.typeID = data.TypeID;
+        index.posID = posID;
+        AnimalATKAndDamage atk = GetOrAdd<AnimalATKAndDamage>(animal);
+        atk.ATKID = posID;
+        atk.Level = data.Level;
+
+        Transform body = FindOrMake(animal.transform, "monkeyBody", animal.transform.position, layer);
+        AddBody(body.gameObject, new Vector2(1.6f, 1.6f));
+        Transform armLong = FindOrMake(body, "arm_long", body.position, layer);
+        FindOrMake(armLong, "arm_long", body.position, layer).gameObject.SetActive(false);
+        Vector3 handDir = isLeft ? Vector3.right : Vector3.left;
+        Transform armShot = FindOrMake(animal.transform, "arm_shot", body.position + handDir, layer);
+        AddBody(armShot.gameObject, new Vector2(0.3f, 0.3f));
+        Transform armHang = FindOrMake(animal.transform, "arm_hang", hangPos, layer);
+        AddBody(armHang.gameObject, new Vector2(0.3f, 0.3f));
+
+        // The board end holds the animal by its hanging arm.
+        atk._hangTrans = hangFrom;
+        HingeJoint2D hang = hangFrom.gameObject.AddComponent<HingeJoint2D>();
+        hang.connectedBody = armHang.GetComponent<Rigidbody2D>();
+
+        atk._weapon = GetWeaponPrefab(data.TypeID);
+        return animal;
+    }
+
+    private static Transform FindOrMake(Transform parent, string name, Vector3 pos, int layer)
+    {
+        Transform t = parent.Find(name);
+        if (t == null)
+        {
+            t = new GameObject(name).transform;
+            t.SetParent(parent, false);
+        }
+        t.position = pos;
+        t.gameObject.layer = layer;
+        return t;
+    }
+
+    // Tree pieces keep their place (kinematic) until a death lets them fall.
+    private static void AddBody(GameObject go, Vector2 size)
+    {
+        Rigidbody2D body = GetOrAdd<Rigidbody2D>(go);
+        body.isKinematic = true;
+        BoxCollider2D box = GetOrAdd<BoxCollider2D>(go);
+        box.size = size;
+    }
+
+    private static T GetOrAdd<T>(GameObject go) where T : Component
+    {
+        T c = go.GetComponent<T>();
+        if (c == null)
+        {
+            c = go.AddComponent<T>();
+        }
+        return c;
+    }
+
+    /// <summary>
+    /// The weapon prefab an animal throws: its class from the weapon id, its id and damage type
+    /// set on a per-id copy kept under an inactive holder (AttackManage instantiates it).
+    /// </summary>
+    public GameObject GetWeaponPrefab(int animalTypeID)
+    {
+        int typeID = animalTypeID % 10000 + 10000;
+        int weaponID = 1;
+        if (TableAnimals.Instance.HasData(typeID))
+        {
+            weaponID = TableAnimals.Instance.GetData(typeID).weapon_id;
+        }
+        GameObject prefab;
+        if (_weaponPrefabs.TryGetValue(weaponID, out prefab) && prefab != null)
+        {
+            return prefab;
+        }
+        if (_weaponTemplates == null)
+        {
+            _weaponTemplates = new GameObject("WeaponPrefabs");
+            _weaponTemplates.SetActive(false);
+        }
+        string className;
+        if (!WeaponClassNames.TryGetValue(weaponID, out className))
+        {
+            className = "Stone";
+        }
+        string prefabName = char.ToLowerInvariant(className[0]) + className.Substring(1);
+        prefab = SystemBasis<ResourceManager>.Instance.GetResource<GameObject>("Prefabs/Weapons/" + prefabName, true, ResPath.NULL);
+        if (prefab == null)
+        {
+            prefab = new GameObject(prefabName);
+            prefab.AddComponent(Type.GetType(className) ?? typeof(Stone));
+        }
+        prefab.name = prefabName + "_" + weaponID;
+        prefab.transform.SetParent(_weaponTemplates.transform, false);
+        Weapon weapon = prefab.GetComponent<Weapon>();
+        if (weapon != null)
+        {
+            weapon.WeaponID = weaponID;
+            weapon._damageType = Enum.IsDefined(typeof(DamageType), weaponID) ? (DamageType)weaponID : DamageType.石头;
+            if (TableWeapons.Instance.HasData(weaponID))
+            {
+                weapon._destoryTime = TableWeapons.Instance.GetData(weaponID).destory_time;
+            }
+        }
+        GetOrAdd<Rigidbody2D>(prefab);
+        GetOrAdd<CircleCollider2D>(prefab);
+        _weaponPrefabs[weaponID] = prefab;
+        return prefab;
+    }
+
+    /// <summary>
+    /// Fills the side lists from the tree and sets every piece's HP (FindParent before Init, which
+    /// reads the layer).
+    /// </summary>
+    private void InitPieces(GameObject root)
+    {
+        bool isLeft = root == _leftRoot;
+        List<GameObject> list = isLeft ? _leftList : _rightList;
+        List<GameObject> animals = isLeft ? _leftAnimalList : _rightAnimalList;
+        foreach (ObjIndex index in root.GetComponentsInChildren<ObjIndex>(true))
+        {
+            list.Add(index.gameObject);
+            if (index.GetComponent<AnimalATKAndDamage>())
+            {
+                animals.Add(index.gameObject);
+            }
+        }
+        ATKAndDamage[] pieces = root.GetComponentsInChildren<ATKAndDamage>(true);
+        foreach (ATKAndDamage atk in pieces)
+        {
+            atk._layer = 0;
+            atk.FindParent();
+        }
+        foreach (ATKAndDamage atk in pieces)
+        {
+            atk.isInBattle = true;
+            atk.Init();
+        }
+    }
+    #endregion
+
+    #region TURN LOOP
+    /// <summary>
+    /// The opening is over (the camera calls this every frame once its sweep ends, so only the
+    /// first call counts): the first turn begins once the match may start.
+    /// </summary>
+    public void OnGameStart()
+    {
+        if (_gameState != GameState.Null && _gameState != GameState.PlayingStartAnimation && _gameState != GameState.PlayingPvPBattleInfo)
+        {
+            return;
+        }
+        if (!_canStartGame)
+        {
+            GameState = GameState.WaitingForEmReady;
+            return;
+        }
+        StartTurn(0);
+    }
+
+    private void StartTurn(int turn)
+    {
+        Turns = turn;
+        _isLeftTurn = Turns % 2 == 0;
+        _isRightTurn = !_isLeftTurn;
+        ResetRoundFlags();
+        CurrentWeapon = null;
+        CurrentTurnSumDamage = 0;
+        _currentTurnKills.Clear();
+        _ThisTurnTuZiDeathState = 0;
+        canAttack = true;
+        bool aiTurn = IsAITurn();
+        _inputTimer = aiTurn ? AI_TURN_TIME : TURN_TIME;
+        SystemBasis<AITacticManager>.Instance.ResetAttacker();
+        if (AttackManage.Instance != null)
+        {
+            AttackManage.Instance.hasAttack = false;
+            AttackManage.Instance.startDragTime = aiTurn ? 1f : 0f;
+        }
+        if (_forceNotInsProp > 0)
+        {
+            _forceNotInsProp--;
+        }
+        LocalAIManager.getInstance().StartTurn(aiTurn ? LocalAIManager.TurnType.AI : LocalAIManager.TurnType.Player, aiTurn ? TURN_TIME - AI_TURN_TIME : -1);
+        Debug.Log(string.Format("[Battle] turn {0}: {1} side ({2}), alive {3}:{4}", Turns, _isLeftTurn ? "left" : "right", aiTurn ? "AI" : "player", LeftAliveAnimalCount, RightAliveAnimalCount));
+        GameState = _isLeftTurn ? GameState.WaitingForLeftInput : GameState.WaitingForRightInput;
+    }
+
+    // The AI's side: the right one when the player is at the left, in battles against the AI and
+    // in stages.
+    private bool IsAITurn()
+    {
+        if (GameConfige._isPVP && !GameConfige._isPlayWithAI)
+        {
+            return false;
+        }
+        bool aiAtRight = !GameConfige._isPVP || GameConfige._isPlayWithAIAtLeft;
+        return aiAtRight ? _isRightTurn : _isLeftTurn;
+    }
+
+    public void Update()
+    {
+        if (bInitAnimalFace)
+        {
+            bInitAnimalFace = false;
+            InitAnimalFaces();
+        }
+        if (_gameState == GameState.Pause || _gameState == GameState.Null)
+        {
+            return;
+        }
+        UpdatePropTimer();
+        switch (_gameState)
+        {
+            case GameState.WaitingForEmReady:
+                if (_canStartGame)
+                {
+                    StartTurn(0);
+                }
+                break;
+            case GameState.WaitingForLeftInput:
+            case GameState.WaitingForRightInput:
+                UpdateWaitForInput();
+                break;
+            case GameState.LeftPullingStone:
+            case GameState.RightPullingStone:
+                // A shot being pulled still runs out of time.
+                _inputTimer -= Time.deltaTime;
+                if (_inputTimer <= 0)
+                {
+                    AttackManage.Instance.SystemCancelAttack();
+                    GoToDamageAccount();
+                }
+                break;
+            case GameState.StoneFlying:
+                UpdateStoneFlying();
+                break;
+            case GameState.DamageAccount:
+                UpdateDamageAccount();
+                break;
+            case GameState.CheckGotoNextTurn:
+                UpdateCheckGotoNextTurn();
+                break;
+            default:
+                UpdateCameraFallback();
+                break;
+        }
+    }
+
+    // The camera ends the opening, the laugh, the prop transitions and the end shot; these limits
+    // move the battle on should it not.
+    private void UpdateCameraFallback()
+    {
+        _stateTimer += Time.deltaTime;
+        if (_stateTimer < 10f)
+        {
+            return;
+        }
+        _stateTimer = 0;
+        switch (_gameState)
+        {
+            case GameState.PlayingStartAnimation:
+            case GameState.PlayingPvPBattleInfo:
+                OnGameStart();
+                break;
+            case GameState.AnimalsLaugh:
+                GameState = GameState.StoneFlying;
+                break;
+            case GameState.FireRainTransition:
+            case GameState.InvisiableTransition:
+                CheckPropWhenCamLookAt();
+                break;
+            case GameState.FormationDestory:
+                bool localIsLeft = GameConfige._isPlayWithAI || !GameConfige._isPVP ? GameConfige._isPlayWithAIAtLeft : GameConfige._isClient;
+                FinishBattle(isLeftWinGame == localIsLeft);
+                break;
+        }
+    }
+
+    private void UpdateWaitForInput()
+    {
+        _inputTimer -= Time.deltaTime;
+        if (_inputTimer <= 0)
+        {
+            // Time is up: the side passes its turn.
+            Debug.Log(string.Format("[Battle] turn {0}: time is up", Turns));
+            canAttack = false;
+            AttackManage.Instance.SystemCancelAttack();
+            GoToDamageAccount();
+        }
+    }
+
+    private void UpdateStoneFlying()
+    {
+        _stateTimer += Time.deltaTime;
+        bool flying = CurrentWeapon != null || FindObjectsOfType<Weapon>().Length > 0 && HasFlyingWeapon();
+        if (flying && _stateTimer < MAX_FLY_TIME)
+        {
+            _settleTimer = 0;
+            return;
+        }
+        // A miss makes the other side laugh once before the turn is settled.
+        if (!_isWeaponAttackedSth && CanAnimalsLaugh && !_laughed)
+        {
+            _laughed = true;
+            List<GameObject> laughers = _isLeftTurn ? _rightAnimalList : _leftAnimalList;
+            foreach (GameObject go in laughers)
+            {
+                AnimalATKAndDamage animal = go.GetComponent<AnimalATKAndDamage>();
+                if (animal != null && animal.Hp > 0 && animal._face != null && animal.Canlaugh)
+                {
+                    animal._face.Laugh(animal.LaughAudioID);
+                }
+            }
+            GameState = GameState.AnimalsLaugh;
+            return;
+        }
+        _settleTimer += Time.deltaTime;
+        if (_settleTimer >= SETTLE_TIME)
+        {
+            GoToDamageAccount();
+        }
+    }
+
+    private bool HasFlyingWeapon()
+    {
+        foreach (Weapon w in FindObjectsOfType<Weapon>())
+        {
+            if (w.weaponState == WeaponState.Flying && w.transform.root != WeaponHolder)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    private Transform WeaponHolder
+    {
+        get { return _weaponTemplates != null ? _weaponTemplates.transform : null; }
+    }
+
+    private void GoToDamageAccount()
+    {
+        _stateTimer = 0;
+        GameState = GameState.DamageAccount;
+    }
+
+    /// <summary>
+    /// Settles the turn once: transitions for the props taken this round, the kill count, the end
+    /// check, the sync of the turn's result, and the buffs and healing of the side to play next.
+    /// </summary>
+    private void UpdateDamageAccount()
+    {
+        if (_turnAccounted)
+        {
+            return;
+        }
+        _turnAccounted = true;
+        CurrentWeapon = null;
+        SetCheckMass();
+        if (CurrentTurnSumDamage != 0 || _currentTurnKills.Count > 0)
+        {
+            Debug.Log(string.Format("[Battle] turn {0}: damage {1:0.#}, kills {2}, alive {3}:{4}", Turns, CurrentTurnSumDamage, _currentTurnKills.Count, LeftAliveAnimalCount, RightAliveAnimalCount));
+        }
+        if (GameConfige._isPVP && !GameConfige.isReplay && IsLocalTurn())
+        {
+            NetSync.Instance.SendSyncOnAttackOver();
+        }
+        if (CheckGameEnd())
+        {
+            return;
+        }
+        if (_getFireRainThisRound)
+        {
+            GameState = GameState.FireRainTransition;
+            return;
+        }
+        if (_getInvisibleThisRound)
+        {
+            GameState = GameState.InvisiableTransition;
+            return;
+        }
+        GameState = GameState.CheckGotoNextTurn;
+        _canGoToNextTurn = !(GameConfige._isPVP && !GameConfige._isPlayWithAI && !GameConfige.isReplay);
+        _nextGoToTurn = _getOneMoreTurnThisRound ? Turns + 2 : Turns + 1;
+    }
+
+    // The side that the local client plays (or runs the AI for) is on turn.
+    private bool IsLocalTurn()
+    {
+        if (GameConfige._isPlayWithAI)
+        {
+            return true;
+        }
+        return (_isLeftTurn && GameConfige._isClient) || (_isRightTurn && !GameConfige._isClient);
+    }
+
+    /// <summary>
+    /// The camera has shown the fire rain or the invisibility: the turn goes on.
+    /// </summary>
+    public void CheckPropWhenCamLookAt()
+    {
+        if (_gameState != GameState.FireRainTransition && _gameState != GameState.InvisiableTransition)
+        {
+            return;
+        }
+        if (_gameState == GameState.FireRainTransition)
+        {
+            _getFireRainThisRound = false;
+        }
+        else
+        {
+            _getInvisibleThisRound = false;
+        }
+        if (CheckGameEnd())
+        {
+            return;
+        }
+        _nextGoToTurn = _getOneMoreTurnThisRound ? Turns + 2 : Turns + 1;
+        _canGoToNextTurn = !(GameConfige._isPVP && !GameConfige._isPlayWithAI && !GameConfige.isReplay);
+        GameState = GameState.CheckGotoNextTurn;
+    }
+
+    private void UpdateCheckGotoNextTurn()
+    {
+        if (!_canGoToNextTurn)
+        {
+            return;
+        }
+        _canGoToNextTurn = false;
+        if (CheckGameEnd())
+        {
+            return;
+        }
+        int next = _nextGoToTurn > Turns ? _nextGoToTurn : Turns + 1;
+        List<GameObject> nextSide = next % 2 == 0 ? _leftList : _rightList;
+        foreach (GameObject go in nextSide)
+        {
+            if (go == null)
+            {
+                continue;
+            }
+            foreach (ATKAndDamage atk in go.GetComponentsInChildren<ATKAndDamage>())
+            {
+                if (atk.Hp > 0)
+                {
+                    atk.CheckContinueDamage();
+                    atk.RecoverHpWhenTurnsOver(_getRecoverHpPropThisRound);
+                }
+            }
+        }
+        if (next % 2 == 0 && _leftJuJiTimes > 0 && !_getOneMoreTurnThisRound)
+        {
+            _leftJuJiTimes--;
+        }
+        else if (next % 2 != 0 && _rightJuJiTimes > 0 && !_getOneMoreTurnThisRound)
+        {
+            _rightJuJiTimes--;
+        }
+        StartTurn(next);
+    }
+
+    // The turn ends the battle when a side has no animal left.
+    private bool CheckGameEnd()
+    {
+        int left = LeftAliveAnimalCount;
+        int right = RightAliveAnimalCount;
+        if (left > 0 && right > 0)
+        {
+            return false;
+        }
+        isLeftWinGame = left > 0;
+        Debug.Log(string.Format("[Battle] turn {0}: {1} side wins ({2}:{3})", Turns, isLeftWinGame ? "left" : "right", left, right));
+        GameState = GameState.FormationDestory;
+        return true;
+    }
+
+    /// <summary>
+    /// The server's word on the result: isLeftWin is the winning side.
+    /// </summary>
+    public void OnBattleFinish(bool isLeftWin)
+    {
+        if (_battleFinished)
+        {
+            return;
+        }
+        isLeftWinGame = isLeftWin;
+        GameState = GameState.FormationDestory;
+    }
+
+    /// <summary>
+    /// The opponent left the match: the local side wins.
+    /// </summary>
+    public void EnemyRun()
+    {
+        if (_battleFinished)
+        {
+            return;
+        }
+        Debug.Log("[Battle] the opponent ran away");
+        bool localIsLeft = GameConfige._isPlayWithAI ? GameConfige._isPlayWithAIAtLeft : GameConfige._isClient;
+        OnBattleFinish(localIsLeft);
+    }
+
+    /// <summary>
+    /// A replayed or remote turn had nothing to play: the turn passes.
+    /// </summary>
+    public void ClientTurnOver()
+    {
+        if (_gameState == GameState.GameOver || _gameState == GameState.Victory || _gameState == GameState.FormationDestory)
+        {
+            return;
+        }
+        AttackManage.Instance.SystemCancelAttack();
+        GoToDamageAccount();
+    }
+
+    public void CheckBalloonGameOver()
+    {
+        if (_currentballoonLose >= 3 && !_battleFinished)
+        {
+            OnBattleFinish(false);
+        }
+    }
+
+    public void OnVictory()
+    {
+        FinishBattle(true);
+    }
+
+    public void OnGameOver()
+    {
+        FinishBattle(false);
+    }
+
+    // Runs once: the result and the statistics go to the server, then back to the main scene.
+    private void FinishBattle(bool won)
+    {
+        if (_battleFinished)
+        {
+            return;
+        }
+        _battleFinished = true;
+        GameState = won ? GameState.Victory : GameState.GameOver;
+        Debug.Log(string.Format("[Battle] battle over after {0} turns: {1}", Turns + 1, won ? "victory" : "defeat"));
+        LocalAIManager.getInstance().GameOver();
+        int localKills = (GameConfige._isPlayWithAI ? GameConfige._isPlayWithAIAtLeft : GameConfige._isClient) ? _leftKills : _rightKills;
+        if (GameConfige._isPVP && !GameConfige.isReplay)
+        {
+            NetManager.Instance.SendBattleStatistics(BuildStatistics(won), GameConfige._isPlayWithAI);
+            NetManager.Instance.SendBattleResult(won, won ? 100 + 10 * localKills : 20, 0, string.Empty, string.Empty, won ? 20 : 5, OnResultSent);
+        }
+        else
+        {
+            OnResultSent(null);
+        }
+    }
+
+    private string BuildStatistics(bool won)
+    {
+        List<string> parts = new List<string>();
+        parts.Add("win:" + (won ? 1 : 0));
+        parts.Add("turns:" + (Turns + 1));
+        foreach (KeyValuePair<int, int> kv in animalAttackDic)
+        {
+            parts.Add(kv.Key + ":" + kv.Value);
+        }
+        return string.Join(",", parts.ToArray());
+    }
+
+    private void OnResultSent(ActionResult result)
+    {
+        if (_resultSent)
+        {
+            return;
+        }
+        _resultSent = true;
+        new MainScene().Load();
+    }
+    #endregion
+
+    #region QUERIES
+    private static int CountAlive(List<GameObject> animals)
+    {
+        int count = 0;
+        foreach (GameObject go in animals)
+        {
+            if (go == null)
+            {
+                continue;
+            }
+            ATKAndDamage atk = go.GetComponent<ATKAndDamage>();
+            if (atk != null && atk.Hp > 0)
+            {
+                count++;
+            }
+        }
+        return count;
+    }
+
+    public bool IsObjGetBuff(GameObject obj, BuffType type)
+    {
+        return GetBuffRest(obj, type) > 0;
+    }
+
+    /// <summary>
+    /// Turns left on the object's buff of that type (0 when it has none).
+    /// </summary>
+    public int GetBuffRest(GameObject obj, BuffType type)
+    {
+        if (obj == null)
+        {
+            return 0;
+        }
+        ATKAndDamage atk = obj.GetComponent<ATKAndDamage>();
+        if (atk == null)
+        {
+            return 0;
+        }
+        foreach (ContinueDamageInfo info in atk._continueDamageList)
+        {
+            if (info._buffType == (int)type && info._damageCounts > 0)
+            {
+                return info._damageCounts;
+            }
+        }
+        return 0;
+    }
+
+    /// <summary>
+    /// An animal may shoot when it lives and is neither frozen nor asleep.
+    /// </summary>
+    public bool CanAniamlAttack(GameObject obj)
+    {
+        if (obj == null)
+        {
+            return false;
+        }
+        AnimalATKAndDamage animal = obj.GetComponent<AnimalATKAndDamage>();
+        if (animal == null || animal.Hp <= 0)
+        {
+            return false;
+        }
+        return !IsObjGetBuff(obj, BuffType.冰块) && !IsObjGetBuff(obj, BuffType.睡眠);
+    }
+
+    /// <summary>
+    /// A rabbit killed last turn enrages its side: 1.5 times the attack for the side that lost it.
+    /// </summary>
+    public float GetTuZiATNCOE(bool isLeft, AnimalATKAndDamage attacker)
+    {
+        if ((isLeft && _ThisTurnTuZiDeathState == -1) || (!isLeft && _ThisTurnTuZiDeathState == 1))
+        {
+            return 1.5f;
+        }
+        return 1f;
+    }
+
+    public void AddCurrentTurnKill(AnimalATKAndDamage animal)
+    {
+        if (animal == null || _currentTurnKills.Contains(animal))
+        {
+            return;
+        }
+        _currentTurnKills.Add(animal);
+        bool leftDied = _leftAnimalList.Contains(animal.gameObject);
+        if (leftDied)
+        {
+            _rightKills++;
+        }
+        else
+        {
+            _leftKills++;
+        }
+        Debug.Log(string.Format("[Battle] turn {0}: {1} animal {2} ({3}) dies", Turns, leftDied ? "left" : "right", animal.GetObjRealID(), animal.GetComponent<ObjIndex>() != null ? animal.GetComponent<ObjIndex>().posID : 0));
+    }
+    #endregion
+
+    #region BOARDS
+    /// <summary>
+    /// Rebalances every board after delay seconds (hits and deaths change the weights).
+    /// </summary>
+    public void SetCheckMass(float delay = 0f)
+    {
+        CancelInvoke("CheckMass");
+        Invoke("CheckMass", delay);
+    }
+
+    private void CheckMass()
+    {
+        foreach (GameObject root in new GameObject[] { _leftRoot, _rightRoot })
+        {
+            if (root == null)
+            {
+                continue;
+            }
+            foreach (BoardMassManage board in root.GetComponentsInChildren<BoardMassManage>())
+            {
+                board.SetMass();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The local side's tree left the field: it is rebuilt from its formation with the pieces' HP
+    /// and buffs kept.
+    /// </summary>
+    public void ReSetFormation()
+    {
+        bool isLeft = GameConfige._isPlayWithAI ? GameConfige._isPlayWithAIAtLeft : GameConfige._isClient;
+        GameObject oldRoot = isLeft ? _leftRoot : _rightRoot;
+        if (oldRoot == null)
+        {
+            return;
+        }
+        Dictionary<int, ATKAndDamage> old = new Dictionary<int, ATKAndDamage>();
+        foreach (ATKAndDamage atk in oldRoot.GetComponentsInChildren<ATKAndDamage>(true))
+        {
+            old[atk.ATKID] = atk;
+        }
+        (isLeft ? _leftList : _rightList).Clear();
+        (isLeft ? _leftAnimalList : _rightAnimalList).Clear();
+        GameObject root = BuildSide(isLeft ? PlayerData.Instance.GetLeftFormationData() : PlayerData.Instance.GetRightFormationData(), isLeft);
+        if (isLeft)
+        {
+            _leftRoot = root;
+        }
+        else
+        {
+            _rightRoot = root;
+        }
+        InitPieces(root);
+        foreach (ATKAndDamage atk in root.GetComponentsInChildren<ATKAndDamage>(true))
+        {
+            ATKAndDamage before;
+            if (old.TryGetValue(atk.ATKID, out before))
+            {
+                atk.Hp = before.Hp;
+                atk._continueDamageList = before._continueDamageList;
+                AnimalATKAndDamage a = before as AnimalATKAndDamage;
+                if (a != null && a._face != null)
+                {
+                    Destroy(a._face.gameObject);
+                }
+            }
+        }
+        Destroy(oldRoot);
+        bInitAnimalFace = true;
+        SetCheckMass();
+        Debug.Log("[Battle] formation reset: " + (isLeft ? "left" : "right"));
+    }
+
+    // Every living animal without a face gets one on the UI.
+    private void InitAnimalFaces()
+    {
+        List<GameObject> all = new List<GameObject>(_leftAnimalList);
+        all.AddRange(_rightAnimalList);
+        foreach (GameObject go in all)
+        {
+            if (go == null)
+            {
+                continue;
+            }
+            AnimalATKAndDamage animal = go.GetComponent<AnimalATKAndDamage>();
+            if (animal == null || animal._face != null)
+            {
+                continue;
+            }
+            int realID = animal.GetObjRealID();
+            DataAnimalFace faceData = TableAnimalFace.Instance.HasData(realID) ? TableAnimalFace.Instance.GetData(realID) : null;
+            if (faceData == null)
+            {
+                continue;
+            }
+            GameObject face = SystemBasis<ResourceManager>.Instance.GetResource<GameObject>("Prefabs/Battle/AnimalFaces", true, ResPath.NULL);
+            if (face == null)
+            {
+                continue;
+            }
+            face.name = "Face_" + go.name;
+            face.transform.SetParent(SystemBasis<UIFactory>.Instance.root.transform, false);
+            animal._face = face.GetComponent<AnimalFaces>();
+            float hpPercent = (float)animal.InitialHp > 0 ? (float)animal.Hp / (float)animal.InitialHp : 1f;
+            animal._face.InitAnimal(realID, (int)animal._layer, hpPercent, go.transform.Find("monkeyBody"), faceData);
+            animal._face.IsEnemy(_rightAnimalList.Contains(go));
+        }
+    }
+    #endregion
+
+    #region PROPS
+    private void UpdatePropTimer()
+    {
+        if (_propTimer > 0)
+        {
+            _propTimer -= Time.deltaTime;
+            if (_propTimer <= 0 && _propIDList.Count > 0 && CurrentPropList.Count == 0)
+            {
+                InstantiateProp(_propIDList[0], true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Puts prop id (a TableProps row) over the middle of the field, where shots pass.
+    /// showEffect plays its appearing effect.
+    /// </summary>
+    public GameObject InstantiateProp(int propID, bool showEffect)
+    {
+        GameObject prop = SystemBasis<ResourceManager>.Instance.GetResource<GameObject>("Prefabs/Props/PropItem", true, ResPath.NULL);
+        if (prop == null)
+        {
+            prop = new GameObject("PropItem");
+            prop.AddComponent<PropItem>();
+        }
+        prop.name = "Prop_" + propID;
+        PropItem item = GetOrAdd<PropItem>(prop);
+        if (TableProps.Instance.HasData(propID))
+        {
+            item.type = (PropType)TableProps.Instance.GetData(propID).type;
+        }
+        float y = ROOT_Y - 6f + (_laoShuStr[Turns % _laoShuStr.Length] % 10);
+        prop.transform.position = new Vector3(GameDefines._centerLineX, y, 0);
+        Rigidbody2D body = GetOrAdd<Rigidbody2D>(prop);
+        body.isKinematic = true;
+        CircleCollider2D circle = GetOrAdd<CircleCollider2D>(prop);
+        circle.isTrigger = true;
+        CurrentPropList.Add(prop);
+        if (showEffect)
+        {
+            CreatePropEff(prop.transform, item.type);
+        }
+        Debug.Log(string.Format("[Battle] turn {0}: prop {1} ({2}) appears", Turns, propID, item.type));
+        return prop;
+    }
+
+    /// <summary>
+    /// The effect of a prop of that type at trans (TableParticle rows 200 + the type).
+    /// </summary>
+    public void CreatePropEff(Transform trans, PropType type)
+    {
+        if (trans == null || type == PropType.Null)
+        {
+            return;
+        }
+        SystemBasis<ParticleManager>.Instance.CreateParticleEffect(trans, 200 + (int)type);
+    }
+    #endregion
+
+    #region ILocalAI
+    public void cbSend(int i)
+    {
+        LocalAIManager.getInstance().onReceivePackage(i);
+    }
+
+    public void cbAI攻击()
+    {
+        AttackManage.Instance.AIAttackCallBack(true);
+    }
+
+    public void cb切回合()
+    {
+        ClientTurnOver();
+    }
+
+    public void cb网络异常()
+    {
+        EnemyRun();
+    }
+
+    public void cb出道具()
+    {
+        if (_forceNotInsProp <= 0 && _propIDList.Count > 0 && CurrentPropList.Count == 0)
+        {
+            InstantiateProp(_propIDList[0], true);
+        }
+    }
+    #endregion
+}
