@@ -50,12 +50,14 @@ public partial class UI_BattleScene : UIBasicPanel
             GameManager.Instance.isTuoGuan = !GameManager.Instance.isTuoGuan;
         };
         SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_GetDargArmInfo, new EventCallBack(EventGetDragArmInfo), false);
+        SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_InitHpBar, new EventCallBack(EventInitHpBar), false);
     }
 
     public override void OnPanelClose()
     {
         base.OnPanelClose();
         SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_GetDargArmInfo, new EventCallBack(EventGetDragArmInfo), false);
+        SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_InitHpBar, new EventCallBack(EventInitHpBar), false);
         SetDragState(DragState.Null);
     }
 
@@ -64,6 +66,50 @@ public partial class UI_BattleScene : UIBasicPanel
         base.Update();
         DrageManagerUpdate();
         UpdateNightMode();
+    }
+
+    /// <summary>
+    /// Gives a battle piece its HP bar: one fill (with the back fill under it) per tree layer, of
+    /// which the piece's own is shown, and the number frames of both sides. Hidden until hit.
+    /// </summary>
+    private void EventInitHpBar(EventParam param)
+    {
+        Event_InitHpBar e = param as Event_InitHpBar;
+        if (e == null || e.atk == null || e.atk._hpBar != null)
+        {
+            return;
+        }
+        GameObject bar = new GameObject("HpBar_" + e.atk.name);
+        bar.transform.SetParent(transform, false);
+        UIWidget widget = bar.AddComponent<UIWidget>();
+        widget.alpha = 0;
+        int shown = e.atk.GetComponent<AnimalATKAndDamage>() ? Mathf.Max(0, e.layer - 1) : e.layer;
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject layer = new GameObject("HP_" + i);
+            layer.transform.SetParent(bar.transform, false);
+            GameObject front = new GameObject("BarFT");
+            front.transform.SetParent(layer.transform, false);
+            UISprite frontSprite = front.AddComponent<UISprite>();
+            frontSprite.spriteName = "battle_hp_" + i;
+            frontSprite.fillAmount = 1f;
+            GameObject back = new GameObject("BarBk");
+            back.transform.SetParent(front.transform, false);
+            UISprite backSprite = back.AddComponent<UISprite>();
+            backSprite.spriteName = "battle_hp_bk";
+            backSprite.fillAmount = 1f;
+            layer.SetActive(i == shown);
+        }
+        foreach (string frame in new string[] { "FR_MyHP", "FR_EnemyHP" })
+        {
+            GameObject fr = new GameObject(frame);
+            fr.transform.SetParent(bar.transform, false);
+            GameObject label = new GameObject("LB_HP");
+            label.transform.SetParent(fr.transform, false);
+            label.AddComponent<UILabel>();
+            fr.SetActive(false);
+        }
+        e.atk._hpBar = bar.transform;
     }
 
     // Unlocked emotes first, then by id.
