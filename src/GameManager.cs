@@ -174,6 +174,7 @@ public class GameManager : MonoBehaviour, ILocalAI
     {
         ResetBattleState();
         EnsureSceneObjects();
+        SetLayerCollisions();
         LocalAIManager.init(this, false);
         if (GameConfige._isPVP && !GameConfige.isReplay && !GameConfige._isPlayWithAI)
         {
@@ -284,6 +285,33 @@ public class GameManager : MonoBehaviour, ILocalAI
         if (FindObjectOfType<NetSync>() == null)
         {
             new GameObject("NetSync").AddComponent<NetSync>();
+        }
+    }
+
+    /// <summary>
+    /// The battle's layer matrix, as the project settings keep it: a side's stones pass through
+    /// that side's own tree and hit the other one; the trees, the stones among themselves and the
+    /// hidden layers do not meet.
+    /// </summary>
+    private static void SetLayerCollisions()
+    {
+        int left = LayerMask.NameToLayer(Layers._left);
+        int right = LayerMask.NameToLayer(Layers._right);
+        int leftStone = LayerMask.NameToLayer(Layers._leftStone);
+        int rightStone = LayerMask.NameToLayer(Layers._rightStone);
+        int[] hidden = new int[] { LayerMask.NameToLayer(Layers._cannotSee), LayerMask.NameToLayer(Layers._armHang), LayerMask.NameToLayer(Layers._death) };
+        Physics2D.IgnoreLayerCollision(leftStone, left, true);
+        Physics2D.IgnoreLayerCollision(rightStone, right, true);
+        Physics2D.IgnoreLayerCollision(leftStone, right, false);
+        Physics2D.IgnoreLayerCollision(rightStone, left, false);
+        Physics2D.IgnoreLayerCollision(leftStone, rightStone, true);
+        Physics2D.IgnoreLayerCollision(leftStone, leftStone, true);
+        Physics2D.IgnoreLayerCollision(rightStone, rightStone, true);
+        Physics2D.IgnoreLayerCollision(left, right, true);
+        foreach (int h in hidden)
+        {
+            Physics2D.IgnoreLayerCollision(leftStone, h, true);
+            Physics2D.IgnoreLayerCollision(rightStone, h, true);
         }
     }
 
