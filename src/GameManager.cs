@@ -308,6 +308,8 @@ public class GameManager : MonoBehaviour, ILocalAI
         Physics2D.IgnoreLayerCollision(leftStone, leftStone, true);
         Physics2D.IgnoreLayerCollision(rightStone, rightStone, true);
         Physics2D.IgnoreLayerCollision(left, right, true);
+        Physics2D.IgnoreLayerCollision(left, left, true);
+        Physics2D.IgnoreLayerCollision(right, right, true);
         foreach (int h in hidden)
         {
             Physics2D.IgnoreLayerCollision(leftStone, h, true);
@@ -361,9 +363,7 @@ public class GameManager : MonoBehaviour, ILocalAI
             float ropeLength = LayerValue(shape != null ? shape.rope_length : null, depth, 1.2f) * 3f;
             float boardLength = LayerValue(shape != null ? shape.board_length : null, depth, 1.8f) * 3f;
             Transform parentEnd = FindSlotParent(slot, boards, root.transform);
-            Vector3 top = parentEnd.position;
-            GameObject go = BuildBoard(board, slot + posOffset, layer, top, ropeLength, boardLength, isLeft);
-            go.transform.SetParent(parentEnd, true);
+            GameObject go = BuildBoard(board, slot + posOffset, layer, parentEnd, ropeLength, boardLength);
             boards[slot] = go.transform;
         }
         foreach (KeyValuePair<int, NewActorData> kv in data.actorsDic)
@@ -427,8 +427,14 @@ public class GameManager : MonoBehaviour, ILocalAI
         return go;
     }
 
-    private GameObject BuildBoard(NewBoardData data, int posID, int layer, Vector3 top, float ropeLength, float boardLength, bool isLeft)
+    /// <summary>
+    /// A board: the rope (with its "up" end held by hangFrom), the knot (woodM) turning on the
+    /// rope's end and holding woodL and woodR, and the two counterweights.
+    /// </summary>
+    private GameObject BuildBoard(NewBoardData data, int posID, int layer, Transform hangFrom, float ropeLength, float boardLength)
     {
+        // Boards hang from the inner part of a board half, animals from its outer end.
+        Vector3 top = hangFrom.position - EndDirection(hangFrom) * 1.5f;
         GameObject board = LoadPiece("BoardMassManage");
         board.name = "Board_" + posID;
         board.layer = layer;
@@ -437,8 +443,8 @@ public class GameManager : MonoBehaviour, ILocalAI
         index.posID = posID;
         Vector3 center = top + Vector3.down * ropeLength;
         board.transform.position = center;
+        board.transform.SetParent(hangFrom, true);
 
-        // The rope from the hanging point down to the knot.
         GameObject rope = LoadPiece("StringATKAndDamage");
         rope.name = "rope";
         rope.layer = layer;
@@ -450,50 +456,89 @@ public class GameManager : MonoBehaviour, ILocalAI
         StringATKAndDamage ropeAtk = GetOrAdd<StringATKAndDamage>(rope);
         ropeAtk.ATKID = ropeIndex.posID;
         ropeAtk.Level = data.Level;
-        if (ropeAtk.bonePos == null)
+        ropeAtk.bonePos = rope.transform;
+        ropeAtk.bonePosFlags = new Transform[0];
+        ropeAtk._damageSprite = LoadSprites(ropeAtk._damageSprite, "rope_" + data.TypeID);
+        AddBody(rope, new Vector2(0.3f, ropeLength), false);
+        GameObject up = FindOrMake(rope.transform, "up", top, layer).gameObject;
+        AddBody(up, new Vector2(0.3f, 0.3f), false);
+        ropeAtk._hangTrans = hangFrom;
+        HingeJoint2D hold = hangFrom.gameObject.AddComponent<HingeJoint2D>();
+        hold.connectedBody = up.GetComponent<Rigidbody2D>();
+        if (ropeAtk._currentDisplayGameObj == null)
         {
-            ropeAtk.bonePos = rope.transform;
+            GameObject display = UnityEngine.Object.Instantiate(Resources.Load("RopeDisplayPrefab"), rope.transform.position, Quaternion.identity) as GameObject;
+            if (display != null)
+            {
+                display.name = "0";
+                display.layer = layer;
+                display.transform.SetParent(rope.transform, true);
+                ropeAtk._currentDisplayGameObj = display;
+            }
         }
-        if (ropeAtk.bonePosFlags == null)
-        {
-            ropeAtk.bonePosFlags = new Transform[0];
-        }
-        AddBody(rope, new Vector2(0.3f, ropeLength));
-        GameObject up = new GameObject("up");
-        up.layer = layer;
-        up.transform.position = top;
-        up.transform.SetParent(rope.transform, true);
-        AddBody(up, new Vector2(0.3f, 0.3f));
 
         BoardMassManage mass = GetOrAdd<BoardMassManage>(board);
-        mass._left = BuildWood(board, "woodL", center + Vector3.left * (boardLength / 4f), new Vector2(boardLength / 2f, 0.5f), layer, data, false);
-        mass._right = BuildWood(board, "woodR", center + Vector3.right * (boardLength / 4f), new Vector2(boardLength / 2f, 0.5f), layer, data, false);
-        mass._mid = BuildWood(board, "woodM", center, new Vector2(0.6f, 0.6f), layer, data, true);
+        mass._mid = BuildWood(board, "woodM", center, layer, data, true);
+        mass._left = BuildWood(board, "woodL", center + Vector3.left * (boardLength / 4f), layer, data, false);
+        mass._right = BuildWood(board, "woodR", center + Vector3.right * (boardLength / 4f), layer, data, false);
         mass._leftmassObj = BuildMass(board, "massL", center + Vector3.left * (boardLength / 2f), layer);
         mass._rightmassObj = BuildMass(board, "massR", center + Vector3.right * (boardLength / 2f), layer);
 
-        // The knot turns on the rope's end and holds both halves of the board.
-        HingeJoint2D hinge = mass._mid.gameObject.AddComponent<HingeJoint2D>();
-        hinge.connectedBody = up.GetComponent<Rigidbody2D>();
-        FixedJoint2D fixL = mass._mid.gameObject.AddComponent<FixedJoint2D>();
-        fixL.connectedBody = mass._left.GetComponent<Rigidbody2D>();
-        FixedJoint2D fixR = mass._mid.gameObject.AddComponent<FixedJoint2D>();
-        fixR.connectedBody = mass._right.GetComponent<Rigidbody2D>();
+        // The knot turns on the rope and holds both halves; each half turns on the knot.
+        Rigidbody2D mid = mass._mid.GetComponent<Rigidbody2D>();
+        mass._mid.gameObject.AddComponent<HingeJoint2D>().connectedBody = rope.GetComponent<Rigidbody2D>();
+        mass._mid.gameObject.AddComponent<FixedJoint2D>().connectedBody = mass._left.GetComponent<Rigidbody2D>();
+        mass._mid.gameObject.AddComponent<FixedJoint2D>().connectedBody = mass._right.GetComponent<Rigidbody2D>();
+        mass._left.gameObject.AddComponent<HingeJoint2D>().connectedBody = mid;
+        mass._right.gameObject.AddComponent<HingeJoint2D>().connectedBody = mid;
         return board;
     }
 
-    private Transform BuildWood(GameObject board, string name, Vector3 pos, Vector2 size, int layer, NewBoardData data, bool isKnot)
+    private Transform BuildWood(GameObject board, string name, Vector3 pos, int layer, NewBoardData data, bool isKnot)
     {
         GameObject wood = LoadPiece(isKnot ? "knotATKAndDamage" : "BoardATKAndDamage");
         wood.name = name;
         wood.layer = layer;
         wood.transform.position = pos;
         wood.transform.SetParent(board.transform, true);
-        ATKAndDamage atk = isKnot ? (ATKAndDamage)GetOrAdd<knotATKAndDamage>(wood) : GetOrAdd<BoardATKAndDamage>(wood);
-        atk.ATKID = board.GetComponent<ObjIndex>().posID * 10 + (name == "woodL" ? 1 : (name == "woodR" ? 2 : 3));
-        atk.Level = data.Level;
-        AddBody(wood, size);
+        int atkID = board.GetComponent<ObjIndex>().posID * 10 + (name == "woodL" ? 1 : (name == "woodR" ? 2 : 3));
+        if (isKnot)
+        {
+            knotATKAndDamage knot = GetOrAdd<knotATKAndDamage>(wood);
+            knot.ATKID = atkID;
+            knot.Level = data.Level;
+            knot._damageSprite = LoadSprites(knot._damageSprite, "knot_" + data.TypeID);
+            GetOrAdd<SpriteRenderer>(wood);
+            AddBody(wood, new Vector2(0.6f, 0.6f), true);
+        }
+        else
+        {
+            BoardATKAndDamage plank = GetOrAdd<BoardATKAndDamage>(wood);
+            plank.ATKID = atkID;
+            plank.Level = data.Level;
+            plank._damageSprite = LoadSprites(plank._damageSprite, "board_" + data.TypeID);
+            GetOrAdd<MeshFilter>(wood);
+            GetOrAdd<MeshRenderer>(wood);
+            GetOrAdd<Rigidbody2D>(wood).isKinematic = true;
+            // RefreshBoard gives the outline from the board shape table.
+            GetOrAdd<PolygonCollider2D>(wood);
+        }
         return wood.transform;
+    }
+
+    // The four wear stages of a piece (placeholders named after the piece's icon).
+    private static Sprite[] LoadSprites(Sprite[] current, string icon)
+    {
+        if (current != null && current.Length >= 4)
+        {
+            return current;
+        }
+        Sprite[] sprites = new Sprite[4];
+        for (int i = 0; i < 4; i++)
+        {
+            sprites[i] = Resources.Load<Sprite>("Textures/Battle/" + icon + "_" + i);
+        }
+        return sprites;
     }
 
     private Transform BuildMass(GameObject board, string name, Vector3 pos, int layer)
@@ -513,7 +558,7 @@ public class GameManager : MonoBehaviour, ILocalAI
         GameObject animal = LoadPiece("AnimalATKAndDamage");
         animal.name = "Animal_" + posID;
         animal.layer = layer;
-        Vector3 hangPos = hangFrom.position;
+        Vector3 hangPos = hangFrom.position + EndDirection(hangFrom) * 1.5f;
         animal.transform.position = hangPos + Vector3.down * 2f;
         ObjIndex index = GetOrAdd<ObjIndex>(animal);
         index.typeID = data.TypeID;
@@ -523,14 +568,14 @@ public class GameManager : MonoBehaviour, ILocalAI
         atk.Level = data.Level;
 
         Transform body = FindOrMake(animal.transform, "monkeyBody", animal.transform.position, layer);
-        AddBody(body.gameObject, new Vector2(1.6f, 1.6f));
+        AddBody(body.gameObject, new Vector2(1.6f, 1.6f), true);
         Transform armLong = FindOrMake(body, "arm_long", body.position, layer);
         FindOrMake(armLong, "arm_long", body.position, layer).gameObject.SetActive(false);
         Vector3 handDir = isLeft ? Vector3.right : Vector3.left;
         Transform armShot = FindOrMake(animal.transform, "arm_shot", body.position + handDir, layer);
-        AddBody(armShot.gameObject, new Vector2(0.3f, 0.3f));
+        AddBody(armShot.gameObject, new Vector2(0.3f, 0.3f), true);
         Transform armHang = FindOrMake(animal.transform, "arm_hang", hangPos, layer);
-        AddBody(armHang.gameObject, new Vector2(0.3f, 0.3f));
+        AddBody(armHang.gameObject, new Vector2(0.3f, 0.3f), true);
 
         // The board end holds the animal by its hanging arm.
         atk._hangTrans = hangFrom;
@@ -538,7 +583,18 @@ public class GameManager : MonoBehaviour, ILocalAI
         hang.connectedBody = armHang.GetComponent<Rigidbody2D>();
 
         atk._weapon = GetWeaponPrefab(data.TypeID);
+        // Awake looked for the body parts before they were made.
+        atk.Awake();
         return animal;
+    }
+
+    private static Vector3 EndDirection(Transform boardEnd)
+    {
+        if (boardEnd.name == "woodL")
+        {
+            return Vector3.left;
+        }
+        return boardEnd.name == "woodR" ? Vector3.right : Vector3.zero;
     }
 
     private static Transform FindOrMake(Transform parent, string name, Vector3 pos, int layer)
@@ -554,13 +610,19 @@ public class GameManager : MonoBehaviour, ILocalAI
         return t;
     }
 
-    // Tree pieces keep their place (kinematic) until a death lets them fall.
-    private static void AddBody(GameObject go, Vector2 size)
+    // Tree pieces keep their place (kinematic): the joints that hold them are data here.
+    private static void AddBody(GameObject go, Vector2 size, bool round)
     {
         Rigidbody2D body = GetOrAdd<Rigidbody2D>(go);
         body.isKinematic = true;
-        BoxCollider2D box = GetOrAdd<BoxCollider2D>(go);
-        box.size = size;
+        if (round)
+        {
+            GetOrAdd<CircleCollider2D>(go).radius = size.x / 2f;
+        }
+        else
+        {
+            GetOrAdd<BoxCollider2D>(go).size = size;
+        }
     }
 
     private static T GetOrAdd<T>(GameObject go) where T : Component
