@@ -8,5 +8,6 @@ public class ChallengeBattle
         None,
         Failed,//失败
         Success,//成功
+        Error,
     }
 }

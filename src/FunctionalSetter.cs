@@ -5,6 +5,8 @@ using UnityEngine;
 /// Writes values under generated keys v_1, v_2, ... in call order, so the receiver reads them by
 /// position.
 /// </summary>
+namespace Monkey
+{
 class FunctionalSetter : ActionSetter
 {
     private int _index;
@@ -69,4 +71,5 @@ class FunctionalSetter : ActionSetter
         _index++;
         SetString(string.Format(DEFAULTNAME, _index), value);
     }
+}
 }

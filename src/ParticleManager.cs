@@ -67,6 +67,11 @@ public class ParticleManager : SystemBasis<ParticleManager>
         return go;
     }
 
+    public GameObject CreateParticleEffect(Vector3 position, Vector3 eulerAngles, int id, bool follow, bool loop, bool alignRotation)
+    {
+        return CreateParticleEffect(position, eulerAngles, id, loop);
+    }
+
     public GameObject GetParticleByID(int handle)
     {
         GameObject go;

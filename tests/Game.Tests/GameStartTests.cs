@@ -1,0 +1,30 @@
+using UnityEngine;
+using Xunit;
+
+public class GameStartTests
+{
+    [Fact]
+    public void StartReachesTheRegisterScreenWithTheTablesLoaded()
+    {
+        TestGame.Start();
+        Assert.True(TestGame.RunUntil(() => SystemBasis<UIFactory>.Instance.GetTopPanel() is UI_Register));
+        // A row of the shipped animals table, parsed by DataParser into its Data class.
+        DataAnimals monkey = TableAnimals.Instance.GetData(10001);
+        Assert.Equal(3, monkey.weapon_id);
+        Assert.Equal(1, monkey.quality);
+    }
+
+    [Fact]
+    public void QueuedEventIsDeliveredOnGameRootsFrame()
+    {
+        TestGame.Start();
+        int delivered = 0;
+        EventCallBack handler = p => delivered++;
+        SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_RefreshEvent, handler);
+        SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_RefreshEvent);
+        Assert.Equal(0, delivered);
+        Engine.Frame();
+        Assert.Equal(1, delivered);
+        SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_RefreshEvent, handler);
+    }
+}
