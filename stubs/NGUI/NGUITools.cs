@@ -41,10 +41,27 @@ public static class NGUITools
         if (go == null) return null;
         for (Transform t = go.transform; t != null; t = t.parent)
         {
-            T comp = t.GetComponent<T>();
+            T comp = Existing<T>(t.gameObject);
             if (comp != null) return comp;
         }
         return null;
+    }
+
+    /// <summary>The first component of the type on the object, or null: a lookup that never adds one
+    /// (GetComponent on a placeholder adds what is missing, as the game's own lookups expect).</summary>
+    internal static T Existing<T>(GameObject go) where T : class
+    {
+        if (go == null) return null;
+        T[] found = go.GetComponents<T>();
+        return found.Length > 0 ? found[0] : null;
+    }
+
+    /// <summary>The first component of the type on the object or its active children, never adding one.</summary>
+    internal static T ExistingInChildren<T>(GameObject go) where T : class
+    {
+        if (go == null) return null;
+        T[] found = go.GetComponentsInChildren<T>(false);
+        return found.Length > 0 ? found[0] : null;
     }
 
     public static T FindInParents<T>(Transform trans) where T : Component

@@ -12,7 +12,7 @@ public class TweenAlpha : UITweener
     {
         get
         {
-            if (mRect == null) mRect = GetComponent<UIRect>() ?? GetComponentInChildren<UIRect>();
+            if (mRect == null) mRect = NGUITools.ExistingInChildren<UIRect>(gameObject);
             return mRect;
         }
     }

@@ -12,7 +12,7 @@ public class TweenColor : UITweener
     {
         get
         {
-            if (mWidget == null) mWidget = GetComponent<UIWidget>() ?? GetComponentInChildren<UIWidget>();
+            if (mWidget == null) mWidget = NGUITools.ExistingInChildren<UIWidget>(gameObject);
             return mWidget;
         }
     }

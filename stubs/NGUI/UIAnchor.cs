@@ -19,7 +19,7 @@ public class UIAnchor : MonoBehaviour
     protected virtual void Update()
     {
         UIRoot root = NGUITools.FindInParents<UIRoot>(gameObject);
-        UIWidget widget = container != null ? container.GetComponent<UIWidget>() : null;
+        UIWidget widget = container != null ? NGUITools.Existing<UIWidget>(container) : null;
         float px = root != null ? root.pixelSizeAdjustment : 1f;
         Vector3 point;
         if (widget != null)

@@ -57,18 +57,18 @@ public class UIButton : MonoBehaviour
         get
         {
             if (!enabled) return false;
-            Collider c = GetComponent<Collider>();
+            Collider c = NGUITools.Existing<Collider>(gameObject);
             if (c != null) return c.enabled;
-            Collider2D c2 = GetComponent<Collider2D>();
+            Collider2D c2 = NGUITools.Existing<Collider2D>(gameObject);
             if (c2 != null) return c2.enabled;
             return true;
         }
         set
         {
             if (isEnabled == value) return;
-            Collider c = GetComponent<Collider>();
+            Collider c = NGUITools.Existing<Collider>(gameObject);
             if (c != null) c.enabled = value;
-            Collider2D c2 = GetComponent<Collider2D>();
+            Collider2D c2 = NGUITools.Existing<Collider2D>(gameObject);
             if (c2 != null) c2.enabled = value;
             if (c == null && c2 == null) enabled = value;
             SetState(value ? State.Normal : State.Disabled, false);
@@ -79,8 +79,8 @@ public class UIButton : MonoBehaviour
     {
         mInit = true;
         if (tweenTarget == null) tweenTarget = gameObject;
-        mWidget = tweenTarget.GetComponent<UIWidget>();
-        mSprite = tweenTarget.GetComponent<UISprite>();
+        mWidget = NGUITools.Existing<UIWidget>(tweenTarget);
+        mSprite = NGUITools.Existing<UISprite>(tweenTarget);
         if (mWidget != null) mDefaultColor = mWidget.color;
         if (mSprite != null && string.IsNullOrEmpty(mNormalSprite)) mNormalSprite = mSprite.spriteName;
     }

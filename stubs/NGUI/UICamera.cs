@@ -41,7 +41,7 @@ public class UICamera : MonoBehaviour
     /// <summary>Layers that receive events besides the camera's own (the newbee guide sets it).</summary>
     public LayerMask eventReceiveMaskOR = 0;
 
-    public Camera cachedCamera { get { return GetComponent<Camera>(); } }
+    public Camera cachedCamera { get { return NGUITools.Existing<Camera>(gameObject); } }
 
     /// <summary>The layers whose objects this camera sends events to.</summary>
     public int eventsMask
@@ -114,7 +114,7 @@ public class UICamera : MonoBehaviour
             }
         }
         // A widget's hit check may let the touch pass through it.
-        UIWidget w = go.GetComponent<UIWidget>();
+        UIWidget w = NGUITools.Existing<UIWidget>(go);
         if (w != null && w.hitCheck != null && !w.hitCheck(lastWorldPosition)) { current = null; return; }
         currentTouchID = -1;
         currentTouch = new MouseOrTouch();

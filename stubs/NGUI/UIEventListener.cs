@@ -42,7 +42,7 @@ public class UIEventListener : MonoBehaviour
     /// <summary>The object's listener, added if it has none.</summary>
     public static UIEventListener Get(GameObject go)
     {
-        UIEventListener listener = go.GetComponent<UIEventListener>();
+        UIEventListener listener = NGUITools.Existing<UIEventListener>(go);
         if (listener == null) listener = go.AddComponent<UIEventListener>();
         return listener;
     }

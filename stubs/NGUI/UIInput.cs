@@ -25,7 +25,7 @@ public class UIInput : MonoBehaviour
     {
         if (mDefaultInit) return;
         mDefaultInit = true;
-        if (label == null) label = GetComponentInChildren<UILabel>();
+        if (label == null) label = NGUITools.ExistingInChildren<UILabel>(gameObject);
         if (mDefaultText == null) mDefaultText = label != null ? label.text : "";
     }
 

@@ -101,8 +101,8 @@ public abstract class UIRect : MonoBehaviour
         mAnchorsCached = true;
         foreach (AnchorPoint a in new AnchorPoint[] { leftAnchor, rightAnchor, bottomAnchor, topAnchor })
         {
-            a.rect = a.target != null ? a.target.GetComponent<UIRect>() : null;
-            a.targetCam = a.target != null ? a.target.GetComponent<Camera>() : null;
+            a.rect = a.target != null ? NGUITools.Existing<UIRect>(a.target.gameObject) : null;
+            a.targetCam = a.target != null ? NGUITools.Existing<Camera>(a.target.gameObject) : null;
         }
     }
 

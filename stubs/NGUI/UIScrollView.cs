@@ -2,6 +2,7 @@
 // here: the code places the view with SetDragAmount, ResetPosition and MoveRelative.
 using UnityEngine;
 
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
     public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
@@ -22,7 +23,7 @@ public class UIScrollView : MonoBehaviour
     UIPanel mPanel;
     bool mIgnoreCallbacks;
 
-    public UIPanel panel { get { if (mPanel == null) mPanel = GetComponent<UIPanel>(); return mPanel; } }
+    public UIPanel panel { get { if (mPanel == null) mPanel = NGUITools.Existing<UIPanel>(gameObject); return mPanel; } }
 
     /// <summary>The content's bounds in the panel's local space.</summary>
     public Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); } }

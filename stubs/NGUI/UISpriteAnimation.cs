@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+[RequireComponent(typeof(UISprite))]
 public class UISpriteAnimation : MonoBehaviour
 {
     [SerializeField] protected int mFPS = 30;
@@ -46,7 +47,7 @@ public class UISpriteAnimation : MonoBehaviour
     /// <summary>Collects the frame names from the sprite's atlas.</summary>
     public void RebuildSpriteList()
     {
-        if (mSprite == null) mSprite = GetComponent<UISprite>();
+        if (mSprite == null) mSprite = NGUITools.Existing<UISprite>(gameObject);
         mSpriteNames.Clear();
         if (mSprite == null || mSprite.atlas == null) return;
         foreach (UISpriteData sd in mSprite.atlas.spriteList)

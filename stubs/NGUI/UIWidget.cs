@@ -189,14 +189,14 @@ public class UIWidget : UIRect
         Vector4 d = drawingDimensions;
         Vector3 center = new Vector3((d.x + d.z) * 0.5f, (d.y + d.w) * 0.5f);
         Vector3 size = new Vector3(d.z - d.x, d.w - d.y);
-        BoxCollider box = GetComponent<BoxCollider>();
+        BoxCollider box = NGUITools.Existing<BoxCollider>(gameObject);
         if (box != null)
         {
             box.center = center;
             box.size = new Vector3(size.x, size.y, box.size.z);
             return;
         }
-        BoxCollider2D box2 = GetComponent<BoxCollider2D>();
+        BoxCollider2D box2 = NGUITools.Existing<BoxCollider2D>(gameObject);
         if (box2 != null)
         {
             box2.offset = center;

@@ -62,7 +62,8 @@ namespace UnityEngine
         {
             get
             {
-                MeshFilter f = GetComponent<MeshFilter>();
+                MeshFilter[] fs = GetComponents<MeshFilter>();
+                MeshFilter f = fs.Length > 0 ? fs[0] : null;
                 if (f == null || f.sharedMesh == null) return base.bounds;
                 Bounds b = f.sharedMesh.bounds;
                 return new Bounds(transform.position + b.center, Vector3.Scale(b.size, transform.lossyScale));
