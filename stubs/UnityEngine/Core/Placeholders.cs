@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -149,6 +150,44 @@ namespace UnityEngine
             if (o == null) o = (Object)RuntimeHelpers.GetUninitializedObject(type);
             o.name = name;
             return o;
+        }
+
+        /// <summary>Sets on a placeholder prefab the saved values that its code reads and cannot make up (a tag, a
+        /// label's string id), from a text file beside it in Resources (NAME.prefab): a line "path TAB Type TAB
+        /// member=value..." each, the path from the prefab's root ("." is the root), Type GameObject or a
+        /// component class (found or added); lines starting with # are notes.</summary>
+        internal static void Saved(GameObject prefab, string file)
+        {
+            foreach (string line in File.ReadAllLines(file))
+            {
+                if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
+                string[] cols = line.Split('\t');
+                Transform t = cols[0] == "." ? prefab.transform : Engine.FindChild(prefab.transform, cols[0]);
+                object target = cols[1] == "GameObject" ? t.gameObject : (object)Engine.GetComponent(t.gameObject, Behaviour(cols[1]));
+                if (target == null) throw new InvalidDataException(file + ": no component " + cols[1]);
+                for (int i = 2; i < cols.Length; i++)
+                {
+                    int eq = cols[i].IndexOf('=');
+                    set(target, cols[i].Substring(0, eq), cols[i].Substring(eq + 1));
+                }
+            }
+        }
+
+        static void set(object target, string member, string text)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                PropertyInfo p = t.GetProperty(member, AnyInstance | BindingFlags.DeclaredOnly);
+                if (p != null && p.CanWrite) { p.SetValue(target, value(text, p.PropertyType)); return; }
+                FieldInfo f = t.GetField(member, AnyInstance | BindingFlags.DeclaredOnly);
+                if (f != null) { f.SetValue(target, value(text, f.FieldType)); return; }
+            }
+            throw new MissingMemberException(target.GetType().Name, member);
+        }
+
+        static object value(string text, Type type)
+        {
+            return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 
         /// <summary>The game's MonoBehaviour class with this name (case aside), or null.</summary>

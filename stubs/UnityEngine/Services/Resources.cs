@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Resources (PLAN.md). Text files under the output's Resources/ (copied from
 // src/Resources) load as TextAssets; any other asset, being missing art, loads as a blank placeholder of the
-// asked type, held outside the scene: a GameObject is a placeholder prefab that Instantiate copies.
+// asked type, held outside the scene: a GameObject is a placeholder prefab that Instantiate copies, with the saved
+// values that a NAME.prefab text file beside it gives (Placeholders.Saved).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,6 +39,8 @@ namespace UnityEngine
             if (o == null) return null;
             o.name = name;
             GameObject prefab = o as GameObject ?? (o as Component)?.gameObject;
+            string saved = prefab == null ? null : find(key + ".prefab");
+            if (saved != null) Placeholders.Saved(prefab, saved);
             assets.Add(prefab ?? o);
             return o;
         }
