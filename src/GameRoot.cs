@@ -33,6 +33,9 @@ public class GameRoot : MonoBehaviour
 		SystemBasis<ResourceManager>.Instance.Init();
 		SystemBasis<AudioManager>.Instance.Init();
 		SystemBasis<UIFactory>.Instance.Init();
+		// Helpshift is installed on the UI root's object, so after the UI stack.
+		SystemBasis<HelpshiftManager>.Instance.Init();
+		SystemBasis<AdManager>.Instance.Init();
 		SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_LoadScene, OnLoadScene);
 		SystemBasis<SceneLoadManager>.Instance.Init();
 	}
@@ -42,6 +45,8 @@ public class GameRoot : MonoBehaviour
 		SystemBasis<EventManager>.Instance.Update();
 		SystemBasis<TimeEventManager>.Instance.Update();
 		SystemBasis<AudioManager>.Instance.Update();
+		SystemBasis<AchievementManager>.Instance.Update();
+		SystemBasis<AdManager>.Instance.Update();
 		SystemBasis<SceneLoadManager>.Instance.Update();
 	}
 
