@@ -1088,11 +1088,11 @@ public partial class Util
 
     /// <summary>
     /// The percentage a unit of that level gains over its base values: TableUnityPower's value for
-    /// its level plus its quality points, 0 when the table has no such row.
+    /// its level plus its quality points (past the table's last row, that row), 0 when the table is empty.
     /// </summary>
     public static float GetObjLevelValue(int id, int level, bool isAnimal = true)
     {
-        int pointLevel = Mathf.Max(1, level + GetQualityLevelAdd(id, isAnimal));
+        int pointLevel = Mathf.Clamp(level + GetQualityLevelAdd(id, isAnimal), 1, Mathf.Max(1, TableUnityPower.Instance.Count));
         DataUnityPower data;
         return TableUnityPower.Instance.GetMap().TryGetValue((uint)pointLevel, out data) ? data.value : 0f;
     }
