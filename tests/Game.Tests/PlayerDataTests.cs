@@ -135,4 +135,15 @@ public class PlayerDataTests : IDisposable
         pd.InitStages();
         Assert.Null(pd.GetStage(501));
     }
+
+    [Fact]
+    public void RandomNamesOfTheRegisterScreenComeFromTheNameTable()
+    {
+        // UI_Register names a new player with TableRandomName, which indexes its parts with Util.RandomRange(count).
+        for (int i = 0; i < 30; i++)
+        {
+            string name = TableRandomName.Instance.GetRandomName(true);
+            Assert.Contains(TableRandomName.Instance.GetMap().Values, d => name.StartsWith(d.name_1));
+        }
+    }
 }
