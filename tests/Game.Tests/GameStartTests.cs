@@ -8,6 +8,10 @@ public class GameStartTests
     {
         TestGame.Start();
         Assert.True(TestGame.RunUntil(() => SystemBasis<UIFactory>.Instance.GetTopPanel() is UI_Register));
+        // Its tagged labels show their text from the language table.
+        UI_Register register = (UI_Register)SystemBasis<UIFactory>.Instance.GetTopPanel();
+        UILabel guest = register.bt_Guest.GetComponentsInChildren<UILabel>()[0];
+        Assert.True(TestGame.RunUntil(() => guest.text == TableMutiLanguage.Instance.GetData(2501).value));
         // A row of the shipped animals table, parsed by DataParser into its Data class.
         DataAnimals monkey = TableAnimals.Instance.GetData(10001);
         Assert.Equal(3, monkey.weapon_id);
