@@ -1,8 +1,24 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
 public class GameStartTests
 {
+    /// <summary>Before any test: the game's server is a port nobody listens on (unless set), so a server that
+    /// runs on this machine cannot log the tests' game in and move it past the register screen.</summary>
+    [ModuleInitializer]
+    internal static void NoServer()
+    {
+        if (Environment.GetEnvironmentVariable("GAME_SERVER_PORT") != null) return;
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", ((IPEndPoint)free.LocalEndpoint).Port.ToString());
+        free.Stop();
+    }
+
     [Fact]
     public void StartReachesTheRegisterScreenWithTheTablesLoaded()
     {
