@@ -5,9 +5,9 @@ using UnityEngine;
 
 /// <summary>
 /// Hands every table its file, then tells the login scene that the tables are ready
-/// (EID_LoadTableComplete). Tables read their rows on first use. With local tables, the files
+/// (EID_LoadTableComplete). Tables read their rows on first use. The files
 /// shipped under Resources/Tables are first copied to where ResourceManager reads them
-/// (persistentDataPath/Tables).
+/// (persistentDataPath/Tables); with the resource update, those it brought there stay.
 /// </summary>
 public static class DateTableManager
 {
@@ -17,10 +17,7 @@ public static class DateTableManager
     {
         _count = 0;
         _blank.Clear();
-        if (GameDefines.USE_LOCAL_TABLE)
-        {
-            CopyTable("mutiLanguageTable_EN");
-        }
+        CopyTable("mutiLanguageTable_EN");
         Set(NewBeeTable.Instance, "newbee", force);
         Set(SoundTable.Instance, "sound", force);
         Set(TableAITactic.Instance, "aitactic", force);
@@ -128,10 +125,7 @@ public static class DateTableManager
 
     private static void Set<T>(DataTableBase<T> table, string name, bool force) where T : class, new()
     {
-        if (GameDefines.USE_LOCAL_TABLE)
-        {
-            CopyTable(name);
-        }
+        CopyTable(name);
         table.Init(name + ".zip", force);
         _count++;
     }
@@ -145,6 +139,11 @@ public static class DateTableManager
     {
         string dir = Application.persistentDataPath + ResourceManager.strTablePath;
         Directory.CreateDirectory(dir);
+        // With the resource update (no local tables), a table it brought stays; the shipped ones fill in the rest.
+        if (!GameDefines.USE_LOCAL_TABLE && File.Exists(dir + name + ".txt"))
+        {
+            return;
+        }
         TextAsset asset = Resources.Load<TextAsset>("Tables/" + name);
         if (asset == null)
         {

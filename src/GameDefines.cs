@@ -17,7 +17,8 @@ public static class GameDefines
     }
 
     //构建开关
-    public const bool USE_LOCAL_TABLE = true;
+    // Tables from Resources and no resource update; GAME_LOCAL_TABLES=0 runs the update against the update server.
+    public static readonly bool USE_LOCAL_TABLE = Environment.GetEnvironmentVariable("GAME_LOCAL_TABLES") != "0";
     public static bool IS_RELEASE_BUILD = false;
     public static bool USE_GM = false;
     public static bool GM_CMD_SEND = false;

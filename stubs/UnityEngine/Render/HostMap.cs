@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's web requests: the setting that points every address the code names at this machine.
+// Stand-in for the Unity engine's web requests: the setting that points every address the code names at this machine,
+// and the sending: a request waits for its reply, which the frame loop hands back on the next frame.
 // GAME_HOST_MAP="a.example.com=127.0.0.1:8081;*=127.0.0.1": a host is looked up by name, then "*"; a target without
 // a port keeps the URL's port. With no entry for a host (or no setting at all) the host becomes 127.0.0.1.
 using System;
@@ -50,8 +51,9 @@ namespace UnityEngine
             public string error;
         }
 
-        /// <summary>Sends the request on a background task (to the mapped host, or reads a file:// URL) and hands the
-        /// reply to done on the frame loop (Engine.Post).</summary>
+        /// <summary>Sends the request (to the mapped host, or reads a file:// URL) and waits for its reply, then hands it
+        /// to done on the next frame (Engine.Post): frames run faster than real time, so a reply comes a fixed frame
+        /// after its request, as the frame loop is deterministic.</summary>
         internal static void Send(string method, string url, byte[] body, string contentType, Dictionary<string, string> headers, int timeoutSeconds, Action<Reply> done)
         {
             Task.Run(async () =>
@@ -87,7 +89,7 @@ namespace UnityEngine
                 }
                 catch (Exception e) { r.error = e is OperationCanceledException ? "Request timeout" : e.GetBaseException().Message; r.code = 0; }
                 Engine.Post(() => done(r));
-            });
+            }).Wait();
         }
     }
 }
