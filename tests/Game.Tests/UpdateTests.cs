@@ -1,0 +1,95 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The resource update against the update server stand-in. The tests' own game runs on local tables, so the
+/// update runs in a Player started with the non-local setting (GAME_LOCAL_TABLES=0), as by hand.</summary>
+public class UpdateTests
+{
+    const string Folder = "monkey_busy_path_mobile_android2.2.2_10000";
+    const string Accept = "UIRoot/UIL_Level3/TipPanel/AN_CENTER/FR_Privacy/BT_Accept";
+
+    [Fact]
+    public void UpdateShowsTheBulletinDownloadsTheChangedTableAndGoesOnToRegister()
+    {
+        string dir;
+        string output = RunPlayer("data", "wait 60\ndump UIRoot/UIL_Level0/ResourceUpdateCabinet/_bulletin_msg_2\ntap " + Accept + "\nwait 30\ndump UIRoot/UIL_Level0\n", out dir);
+        Assert.Contains("_bulletin_msg_2 [UILabel] \"Welcome back! Version 2.2.2 brings new guest names.", output);
+        Assert.Contains("UIRoot/UIL_Level0/UI_Register [UI_Register", output);
+        // The changed table lands where the tables read it, and the start's table copy leaves it.
+        string served = Path.Combine(AppContext.BaseDirectory, "data", Folder, "resources", "Tables", "randomname.txt");
+        Assert.Equal(File.ReadAllText(served), File.ReadAllText(Path.Combine(dir, "persistent", "Tables", "randomname.txt")));
+        Assert.True(File.Exists(Path.Combine(dir, "persistent", "AssetsBundles", "ANDROID", "atlas", "festival")));
+    }
+
+    [Fact]
+    public void NewerVersionOnTheServerShowsTheUpdatePrompt()
+    {
+        string dir;
+        string output = RunPlayer("newer", "wait 60\ndump UIRoot\n", out dir);
+        Assert.Contains("LB_Content [UILabel] \"A new update is available!", output);
+        Assert.DoesNotContain("UI_Register", output);
+        Assert.False(File.Exists(Path.Combine(dir, "persistent", "asset.idx")));
+    }
+
+    [Fact]
+    public void FestivalBundleLoadsThroughTheAssetBundleAndCallsBack()
+    {
+        TestGame.Start();
+        string from = Path.Combine(AppContext.BaseDirectory, "data", Folder, "resources", "AssetsBundles", "ANDROID");
+        string to = Path.Combine(Application.persistentDataPath, "AssetsBundles", "ANDROID");
+        Directory.CreateDirectory(Path.Combine(to, "atlas"));
+        File.Copy(Path.Combine(from, "ANDROID"), Path.Combine(to, "ANDROID"), true);
+        File.Copy(Path.Combine(from, "atlas", "festival"), Path.Combine(to, "atlas", "festival"), true);
+        bool called = false;
+        try
+        {
+            GameRoot.Root.GetComponent<DownloadAssetBundle>().StartDownLoadFestival(() => called = true);
+            Assert.True(TestGame.RunUntil(() => called));
+            Assert.NotNull(GameRoot.Root.festivalAtlas);
+        }
+        finally
+        {
+            // The flag would send the other tests' main scene through the download too.
+            DownloadAssetBundle.USE_ASSET_DATA = false;
+            GameRoot.Root.festivalAtlas = null;
+        }
+    }
+
+    /// <summary>Serves the folder of test data and runs the Player on it with the commands; returns its output.</summary>
+    static string RunPlayer(string data, string commands, out string dir)
+    {
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        int port = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        dir = Path.Combine(Path.GetTempPath(), "game-update-" + Environment.ProcessId + "-" + data);
+        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        HttpListener server = UpdateServer.Program.Start(Path.Combine(AppContext.BaseDirectory, data), port);
+        try
+        {
+            ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\"");
+            start.RedirectStandardInput = start.RedirectStandardOutput = true;
+            start.Environment["GAME_LOCAL_TABLES"] = "0";
+            start.Environment["GAME_HOST_MAP"] = "en.updates.example=127.0.0.1:" + port;
+            start.Environment["GAME_PERSISTENT_PATH"] = Path.Combine(dir, "persistent");
+            start.Environment["GAME_CACHE_PATH"] = Path.Combine(dir, "cache");
+            using (Process player = Process.Start(start))
+            {
+                player.StandardInput.Write(commands + "quit\n");
+                player.StandardInput.Close();
+                string output = player.StandardOutput.ReadToEnd();
+                Assert.True(player.WaitForExit(60000));
+                return output;
+            }
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+}
