@@ -121,6 +121,7 @@ public class GameManager : MonoBehaviour, ILocalAI
     private float _settleTimer;
     private bool _laughed;
     private bool _turnAccounted;
+    private int _juJiAtTurnStart;
     private GameObject _weaponTemplates;
     private Dictionary<int, GameObject> _weaponPrefabs = new Dictionary<int, GameObject>();
 
@@ -748,6 +749,7 @@ public class GameManager : MonoBehaviour, ILocalAI
         _currentTurnKills.Clear();
         _ThisTurnTuZiDeathState = 0;
         canAttack = true;
+        _juJiAtTurnStart = _isLeftTurn ? _leftJuJiTimes : _rightJuJiTimes;
         bool aiTurn = IsAITurn();
         _inputTimer = aiTurn ? AI_TURN_TIME : TURN_TIME;
         SystemBasis<AITacticManager>.Instance.ResetAttacker();
@@ -1012,31 +1014,35 @@ public class GameManager : MonoBehaviour, ILocalAI
             return;
         }
         int next = _nextGoToTurn > Turns ? _nextGoToTurn : Turns + 1;
-        List<GameObject> nextSide = next % 2 == 0 ? _leftList : _rightList;
-        foreach (GameObject go in nextSide)
-        {
-            if (go == null)
-            {
-                continue;
-            }
-            foreach (ATKAndDamage atk in go.GetComponentsInChildren<ATKAndDamage>())
-            {
-                if (atk.Hp > 0)
-                {
-                    atk.CheckContinueDamage();
-                    atk.RecoverHpWhenTurnsOver(_getRecoverHpPropThisRound);
-                }
-            }
-        }
-        if (next % 2 == 0 && _leftJuJiTimes > 0 && !_getOneMoreTurnThisRound)
+        // The side that played heals (the turn's healing, and the healing prop); the side to play
+        // feels its buffs, which the camera shows one by one.
+        ForEachPiece(_isLeftTurn ? _leftRoot : _rightRoot, atk => atk.RecoverHpWhenTurnsOver(_getRecoverHpPropThisRound));
+        ForEachPiece(next % 2 == 0 ? _leftRoot : _rightRoot, atk => atk.CheckContinueDamage());
+        // A sniper charge is spent by each shot after the one that took it.
+        if (_isLeftTurn && _juJiAtTurnStart > 0 && _leftJuJiTimes > 0)
         {
             _leftJuJiTimes--;
         }
-        else if (next % 2 != 0 && _rightJuJiTimes > 0 && !_getOneMoreTurnThisRound)
+        else if (_isRightTurn && _juJiAtTurnStart > 0 && _rightJuJiTimes > 0)
         {
             _rightJuJiTimes--;
         }
         StartTurn(next);
+    }
+
+    private static void ForEachPiece(GameObject root, Action<ATKAndDamage> action)
+    {
+        if (root == null)
+        {
+            return;
+        }
+        foreach (ATKAndDamage atk in root.GetComponentsInChildren<ATKAndDamage>())
+        {
+            if (atk.Hp > 0)
+            {
+                action(atk);
+            }
+        }
     }
 
     // The turn ends the battle when a side has no animal left.
