@@ -122,6 +122,7 @@ public class GameManager : MonoBehaviour, ILocalAI
     private bool _laughed;
     private bool _turnAccounted;
     private int _juJiAtTurnStart;
+    private int _tuZiStateAtTurnStart;
     private GameObject _weaponTemplates;
     private Dictionary<int, GameObject> _weaponPrefabs = new Dictionary<int, GameObject>();
 
@@ -747,7 +748,12 @@ public class GameManager : MonoBehaviour, ILocalAI
         CurrentWeapon = null;
         CurrentTurnSumDamage = 0;
         _currentTurnKills.Clear();
-        _ThisTurnTuZiDeathState = 0;
+        // A rabbit's death counts for the turn after it; then it is forgotten.
+        if (_ThisTurnTuZiDeathState == _tuZiStateAtTurnStart)
+        {
+            _ThisTurnTuZiDeathState = 0;
+        }
+        _tuZiStateAtTurnStart = _ThisTurnTuZiDeathState;
         canAttack = true;
         _juJiAtTurnStart = _isLeftTurn ? _leftJuJiTimes : _rightJuJiTimes;
         bool aiTurn = IsAITurn();
@@ -850,6 +856,11 @@ public class GameManager : MonoBehaviour, ILocalAI
             case GameState.FireRainTransition:
             case GameState.InvisiableTransition:
                 CheckPropWhenCamLookAt();
+                break;
+            case GameState.Victory:
+            case GameState.GameOver:
+                // The server did not answer the result in time.
+                OnResultSent(null);
                 break;
             case GameState.FormationDestory:
                 bool localIsLeft = GameConfige._isPlayWithAI || !GameConfige._isPVP ? GameConfige._isPlayWithAIAtLeft : GameConfige._isClient;
@@ -1160,6 +1171,25 @@ public class GameManager : MonoBehaviour, ILocalAI
             return;
         }
         _resultSent = true;
+        AttackManage.Instance.SystemCancelAttack();
+        SystemBasis<ParticleManager>.Instance.Clear();
+        foreach (GameObject go in new GameObject[] { _leftRoot, _rightRoot, _weaponTemplates })
+        {
+            if (go != null)
+            {
+                Destroy(go);
+            }
+        }
+        foreach (GameObject prop in CurrentPropList)
+        {
+            if (prop != null)
+            {
+                Destroy(prop);
+            }
+        }
+        CurrentPropList.Clear();
+        _weaponPrefabs.Clear();
+        Debug.Log("[Battle] back to the main scene");
         new MainScene().Load();
     }
     #endregion
