@@ -1173,6 +1173,16 @@ public class GameManager : MonoBehaviour, ILocalAI
         _resultSent = true;
         AttackManage.Instance.SystemCancelAttack();
         SystemBasis<ParticleManager>.Instance.Clear();
+        List<GameObject> animals = new List<GameObject>(_leftAnimalList);
+        animals.AddRange(_rightAnimalList);
+        foreach (GameObject go in animals)
+        {
+            AnimalATKAndDamage animal = go != null ? go.GetComponent<AnimalATKAndDamage>() : null;
+            if (animal != null && animal._face != null)
+            {
+                Destroy(animal._face.gameObject);
+            }
+        }
         foreach (GameObject go in new GameObject[] { _leftRoot, _rightRoot, _weaponTemplates })
         {
             if (go != null)
