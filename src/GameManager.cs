@@ -768,6 +768,7 @@ public class GameManager : MonoBehaviour, ILocalAI
         {
             _forceNotInsProp--;
         }
+        ScheduleProp();
         LocalAIManager.getInstance().StartTurn(aiTurn ? LocalAIManager.TurnType.AI : LocalAIManager.TurnType.Player, aiTurn ? TURN_TIME - AI_TURN_TIME : -1);
         Debug.Log(string.Format("[Battle] turn {0}: {1} side ({2}), alive {3}:{4}", Turns, _isLeftTurn ? "left" : "right", aiTurn ? "AI" : "player", LeftAliveAnimalCount, RightAliveAnimalCount));
         GameState = _isLeftTurn ? GameState.WaitingForLeftInput : GameState.WaitingForRightInput;
@@ -1103,7 +1104,8 @@ public class GameManager : MonoBehaviour, ILocalAI
     /// </summary>
     public void ClientTurnOver()
     {
-        if (_gameState == GameState.GameOver || _gameState == GameState.Victory || _gameState == GameState.FormationDestory)
+        if (_gameState != GameState.WaitingForLeftInput && _gameState != GameState.WaitingForRightInput
+            && _gameState != GameState.LeftPullingStone && _gameState != GameState.RightPullingStone)
         {
             return;
         }
@@ -1413,6 +1415,33 @@ public class GameManager : MonoBehaviour, ILocalAI
     #endregion
 
     #region PROPS
+    /// <summary>
+    /// Against the AI and in stages the client deals the props itself (the server does it between
+    /// two players): every third turn, or when forced, one prop from TableProps appears a second
+    /// into the turn, picked with the battle's shared digits.
+    /// </summary>
+    private void ScheduleProp()
+    {
+        if (GameConfige._isPVP && !GameConfige._isPlayWithAI || GameConfige.isReplay)
+        {
+            return;
+        }
+        if (_forceNotInsProp > 0 || CurrentPropList.Count > 0 || !(_forceInsProp || Turns % 3 == 2))
+        {
+            return;
+        }
+        List<uint> ids = new List<uint>(TableProps.Instance.GetMap().Keys);
+        if (ids.Count == 0)
+        {
+            return;
+        }
+        ids.Sort();
+        _forceInsProp = false;
+        _propIDList.Clear();
+        _propIDList.Add((int)ids[_laoShuStr[Turns % _laoShuStr.Length] % ids.Count]);
+        _propTimer = 1f;
+    }
+
     private void UpdatePropTimer()
     {
         if (_propTimer > 0)
