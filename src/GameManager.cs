@@ -1408,8 +1408,18 @@ public class GameManager : MonoBehaviour, ILocalAI
             face.transform.SetParent(SystemBasis<UIFactory>.Instance.root.transform, false);
             animal._face = face.GetComponent<AnimalFaces>();
             float hpPercent = (float)animal.InitialHp > 0 ? (float)animal.Hp / (float)animal.InitialHp : 1f;
-            animal._face.InitAnimal(realID, (int)animal._layer, hpPercent, go.transform.Find("monkeyBody"), faceData);
-            animal._face.IsEnemy(_rightAnimalList.Contains(go));
+            try
+            {
+                animal._face.InitAnimal(realID, (int)animal._layer, hpPercent, go.transform.Find("monkeyBody"), faceData);
+                animal._face.IsEnemy(_rightAnimalList.Contains(go));
+            }
+            catch (Exception e)
+            {
+                // A face is only looks: the battle goes on without it.
+                Debug.LogError(e);
+                Destroy(face);
+                animal._face = null;
+            }
         }
     }
     #endregion
