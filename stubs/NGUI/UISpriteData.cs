@@ -1,0 +1,13 @@
+// Stand-in for NGUI: UISpriteData, one sprite's rectangle and padding in its atlas (pixels).
+public class UISpriteData
+{
+    public string name = "Sprite";
+    public int x = 0;
+    public int y = 0;
+    public int width = 0;
+    public int height = 0;
+    public int paddingLeft = 0;
+    public int paddingRight = 0;
+    public int paddingTop = 0;
+    public int paddingBottom = 0;
+}
