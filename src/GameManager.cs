@@ -144,13 +144,14 @@ public class GameManager : MonoBehaviour, ILocalAI
     // table gives the rope and board lengths of each layer.
     private static readonly Dictionary<int, int[]> SlotParents = new Dictionary<int, int[]>
     {
-        // slot, { parent slot, end: -1 left / 1 right / 0 middle }
+        // slot, { parent slot, end: -1 left / 1 right / 0 middle }. The top board holds boards
+        // only: animals stand on the second and third layers, as the HP rules by layer expect.
         { 3, new int[] { 0, 0 } },
-        { 1, new int[] { 3, -1 } }, { 2, new int[] { 3, 1 } },
         { 7, new int[] { 3, -1 } }, { 11, new int[] { 3, 1 } },
-        { 5, new int[] { 7, -1 } }, { 14, new int[] { 7, 1 } },
-        { 8, new int[] { 11, 1 } }, { 16, new int[] { 11, -1 } },
-        { 9, new int[] { 14, -1 } }, { 12, new int[] { 16, 1 } },
+        { 14, new int[] { 7, 1 } }, { 16, new int[] { 11, -1 } },
+        { 1, new int[] { 7, -1 } }, { 2, new int[] { 11, 1 } },
+        { 5, new int[] { 14, -1 } }, { 9, new int[] { 14, 1 } },
+        { 12, new int[] { 16, -1 } }, { 8, new int[] { 16, 1 } },
     };
     private const int ROPE_POS_OFFSET = 50;
     private const float LEFT_ROOT_X = 10f;
@@ -276,6 +277,20 @@ public class GameManager : MonoBehaviour, ILocalAI
     /// </summary>
     private void EnsureSceneObjects()
     {
+        if (FindObjectOfType<CameraManager>() == null && Camera.main == null)
+        {
+            // The battle camera under its shaking root; the shake curve keeps the root's rest
+            // height (0) at both ends.
+            GameObject cameraRoot = new GameObject("BattleCamera");
+            GameObject cameraObj = new GameObject("Main Camera");
+            cameraObj.tag = "MainCamera";
+            cameraObj.transform.SetParent(cameraRoot.transform, false);
+            cameraObj.transform.localPosition = new Vector3(GameDefines._centerLineX, 10f, -10f);
+            Camera cam = cameraObj.AddComponent<Camera>();
+            cam.orthographic = true;
+            CameraManager manager = cameraObj.AddComponent<CameraManager>();
+            manager.shakeCameraCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.1f, 0.4f), new Keyframe(0.25f, -0.3f), new Keyframe(0.5f, 0.15f), new Keyframe(1f, 0f));
+        }
         if (FindObjectOfType<AttackManage>() == null)
         {
             new GameObject("AttackManage").AddComponent<AttackManage>();
@@ -419,13 +434,13 @@ public class GameManager : MonoBehaviour, ILocalAI
         return root;
     }
 
-    private GameObject LoadPiece(string className)
+    // A tree piece carrying the component class it is named after. Pieces are made as plain
+    // objects, not from placeholders: the pieces tell each other's kinds by GetComponent, which a
+    // placeholder would answer by adding the component.
+    private static GameObject LoadPiece(string className)
     {
-        GameObject go = SystemBasis<ResourceManager>.Instance.GetResource<GameObject>("Prefabs/Battle/" + className, true, ResPath.NULL);
-        if (go == null)
-        {
-            go = new GameObject(className);
-        }
+        GameObject go = new GameObject(className);
+        go.AddComponent(Type.GetType(className));
         return go;
     }
 
@@ -665,12 +680,9 @@ public class GameManager : MonoBehaviour, ILocalAI
             className = "Stone";
         }
         string prefabName = char.ToLowerInvariant(className[0]) + className.Substring(1);
-        prefab = SystemBasis<ResourceManager>.Instance.GetResource<GameObject>("Prefabs/Weapons/" + prefabName, true, ResPath.NULL);
-        if (prefab == null)
-        {
-            prefab = new GameObject(prefabName);
-            prefab.AddComponent(Type.GetType(className) ?? typeof(Stone));
-        }
+        // A plain object, as the tree pieces are (the weapons tell kinds apart by GetComponent).
+        prefab = new GameObject(prefabName);
+        prefab.AddComponent(Type.GetType(className) ?? typeof(Stone));
         prefab.name = prefabName + "_" + weaponID;
         prefab.transform.SetParent(_weaponTemplates.transform, false);
         Weapon weapon = prefab.GetComponent<Weapon>();
@@ -1470,13 +1482,7 @@ public class GameManager : MonoBehaviour, ILocalAI
     /// </summary>
     public GameObject InstantiateProp(int propID, bool showEffect)
     {
-        GameObject prop = SystemBasis<ResourceManager>.Instance.GetResource<GameObject>("Prefabs/Props/PropItem", true, ResPath.NULL);
-        if (prop == null)
-        {
-            prop = new GameObject("PropItem");
-            prop.AddComponent<PropItem>();
-        }
-        prop.name = "Prop_" + propID;
+        GameObject prop = new GameObject("Prop_" + propID);
         PropItem item = GetOrAdd<PropItem>(prop);
         if (TableProps.Instance.HasData(propID))
         {

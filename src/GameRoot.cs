@@ -56,6 +56,11 @@ public class GameRoot : MonoBehaviour
 	{
 		LoadSceneParam p = param as LoadSceneParam;
 		SceneManager.LoadScene(p._scene_file);
+		StartCoroutine(SendLoadedNextFrame());
+	}
+	System.Collections.IEnumerator SendLoadedNextFrame()
+	{
+		yield return null;
 		SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_LoadScene_Complete);
 	}
 
