@@ -48,10 +48,21 @@ public class GameManager : MonoBehaviour, ILocalAI
                 _stateTimer = 0;
             }
             _gameState = value;
+            // A side's turn flag is up only while it may aim and shoot: once the shot is away
+            // (or the turn is being settled) nothing may start another one.
+            bool input = value == GameState.WaitingForLeftInput || value == GameState.WaitingForRightInput
+                || value == GameState.LeftPullingStone || value == GameState.RightPullingStone;
+            _isLeftTurn = input && LeftPlays;
+            _isRightTurn = input && !LeftPlays;
         }
     }
 
     public int Turns;
+    // Even turns are the left side's, odd ones the right side's.
+    private bool LeftPlays
+    {
+        get { return Turns % 2 == 0; }
+    }
     public bool _isLeftTurn;
     public bool _isRightTurn;
 
@@ -188,6 +199,15 @@ public class GameManager : MonoBehaviour, ILocalAI
             _canStartGame = true;
         }
         FillLaoShuStr();
+        if (!GameConfige.isReplay)
+        {
+            // The two sides' levels, which scale each shot (Weapon.GetLevelCOE).
+            bool playerLeft = !GameConfige._isPVP || (GameConfige._isPlayWithAI ? GameConfige._isPlayWithAIAtLeft : GameConfige._isClient);
+            int playerLevel = Mathf.Max(1, PlayerData.Instance.Level);
+            int enemyLevel = Mathf.Max(1, GameConfige._isPVP ? PlayerData.Instance.enemyLevel : playerLevel);
+            PlayerData.Instance._leftLevel = playerLeft ? playerLevel : enemyLevel;
+            PlayerData.Instance._rightLevel = playerLeft ? enemyLevel : playerLevel;
+        }
         DamageFontSizeCOE = Mathf.Clamp(PlayerData.Instance.Level, 1, Mathf.Max(1, TableUnityPower.Instance.Count));
 
         _leftRoot = BuildSide(PlayerData.Instance.GetLeftFormationData(), true);
@@ -474,25 +494,34 @@ public class GameManager : MonoBehaviour, ILocalAI
         ropeAtk.ATKID = ropeIndex.posID;
         ropeAtk.Level = data.Level;
         ropeAtk.bonePos = rope.transform;
-        ropeAtk.bonePosFlags = new Transform[0];
         ropeAtk._damageSprite = LoadSprites(ropeAtk._damageSprite, "rope_" + data.TypeID);
         AddBody(rope, new Vector2(0.3f, ropeLength), false);
+        // The rope's flags from top to bottom (its bones follow them), then its display at child
+        // 4, where the highlight looks for it, then the "up" end.
+        Transform[] flags = new Transform[4];
+        for (int i = 0; i < flags.Length; i++)
+        {
+            flags[i] = FindOrMake(rope.transform, "flag" + i, top + Vector3.down * (ropeLength * i / 3f), layer);
+        }
+        ropeAtk.bonePosFlags = flags;
+        GameObject display = UnityEngine.Object.Instantiate(Resources.Load("RopeDisplayPrefab"), rope.transform.position, Quaternion.identity) as GameObject;
+        if (display != null)
+        {
+            display.name = "0";
+            display.layer = layer;
+            display.transform.SetParent(rope.transform, true);
+            DisplayRopeObj bones = display.GetComponent<DisplayRopeObj>();
+            if (bones != null && (bones.bones == null || bones.bones.Length < flags.Length - 1))
+            {
+                bones.bones = new Transform[] { display.transform.Find("bone1"), display.transform.Find("bone2"), display.transform.Find("bone3") };
+            }
+            ropeAtk._currentDisplayGameObj = display;
+        }
         GameObject up = FindOrMake(rope.transform, "up", top, layer).gameObject;
         AddBody(up, new Vector2(0.3f, 0.3f), false);
         ropeAtk._hangTrans = hangFrom;
         HingeJoint2D hold = hangFrom.gameObject.AddComponent<HingeJoint2D>();
         hold.connectedBody = up.GetComponent<Rigidbody2D>();
-        if (ropeAtk._currentDisplayGameObj == null)
-        {
-            GameObject display = UnityEngine.Object.Instantiate(Resources.Load("RopeDisplayPrefab"), rope.transform.position, Quaternion.identity) as GameObject;
-            if (display != null)
-            {
-                display.name = "0";
-                display.layer = layer;
-                display.transform.SetParent(rope.transform, true);
-                ropeAtk._currentDisplayGameObj = display;
-            }
-        }
 
         BoardMassManage mass = GetOrAdd<BoardMassManage>(board);
         mass._mid = BuildWood(board, "woodM", center, layer, data, true);
@@ -689,6 +718,10 @@ public class GameManager : MonoBehaviour, ILocalAI
         if (weapon != null)
         {
             weapon.WeaponID = weaponID;
+            if (weapon._weaponATN == null)
+            {
+                weapon._weaponATN = new WeaponATN();
+            }
             weapon._damageType = Enum.IsDefined(typeof(DamageType), weaponID) ? (DamageType)weaponID : DamageType.石头;
             if (TableWeapons.Instance.HasData(weaponID))
             {
@@ -754,8 +787,6 @@ public class GameManager : MonoBehaviour, ILocalAI
     private void StartTurn(int turn)
     {
         Turns = turn;
-        _isLeftTurn = Turns % 2 == 0;
-        _isRightTurn = !_isLeftTurn;
         ResetRoundFlags();
         CurrentWeapon = null;
         CurrentTurnSumDamage = 0;
@@ -767,7 +798,7 @@ public class GameManager : MonoBehaviour, ILocalAI
         }
         _tuZiStateAtTurnStart = _ThisTurnTuZiDeathState;
         canAttack = true;
-        _juJiAtTurnStart = _isLeftTurn ? _leftJuJiTimes : _rightJuJiTimes;
+        _juJiAtTurnStart = LeftPlays ? _leftJuJiTimes : _rightJuJiTimes;
         bool aiTurn = IsAITurn();
         _inputTimer = aiTurn ? AI_TURN_TIME : TURN_TIME;
         SystemBasis<AITacticManager>.Instance.ResetAttacker();
@@ -782,8 +813,8 @@ public class GameManager : MonoBehaviour, ILocalAI
         }
         ScheduleProp();
         LocalAIManager.getInstance().StartTurn(aiTurn ? LocalAIManager.TurnType.AI : LocalAIManager.TurnType.Player, aiTurn ? TURN_TIME - AI_TURN_TIME : -1);
-        Debug.Log(string.Format("[Battle] turn {0}: {1} side ({2}), alive {3}:{4}", Turns, _isLeftTurn ? "left" : "right", aiTurn ? "AI" : "player", LeftAliveAnimalCount, RightAliveAnimalCount));
-        GameState = _isLeftTurn ? GameState.WaitingForLeftInput : GameState.WaitingForRightInput;
+        Debug.Log(string.Format("[Battle] turn {0}: {1} side ({2}), alive {3}:{4}", Turns, LeftPlays ? "left" : "right", aiTurn ? "AI" : "player", LeftAliveAnimalCount, RightAliveAnimalCount));
+        GameState = LeftPlays ? GameState.WaitingForLeftInput : GameState.WaitingForRightInput;
     }
 
     // The AI's side: the right one when the player is at the left, in battles against the AI and
@@ -795,7 +826,7 @@ public class GameManager : MonoBehaviour, ILocalAI
             return false;
         }
         bool aiAtRight = !GameConfige._isPVP || GameConfige._isPlayWithAIAtLeft;
-        return aiAtRight ? _isRightTurn : _isLeftTurn;
+        return aiAtRight ? !LeftPlays : LeftPlays;
     }
 
     public void Update()
@@ -908,7 +939,7 @@ public class GameManager : MonoBehaviour, ILocalAI
         if (!_isWeaponAttackedSth && CanAnimalsLaugh && !_laughed)
         {
             _laughed = true;
-            List<GameObject> laughers = _isLeftTurn ? _rightAnimalList : _leftAnimalList;
+            List<GameObject> laughers = LeftPlays ? _rightAnimalList : _leftAnimalList;
             foreach (GameObject go in laughers)
             {
                 AnimalATKAndDamage animal = go.GetComponent<AnimalATKAndDamage>();
@@ -997,7 +1028,7 @@ public class GameManager : MonoBehaviour, ILocalAI
         {
             return true;
         }
-        return (_isLeftTurn && GameConfige._isClient) || (_isRightTurn && !GameConfige._isClient);
+        return LeftPlays == GameConfige._isClient;
     }
 
     /// <summary>
@@ -1040,14 +1071,14 @@ public class GameManager : MonoBehaviour, ILocalAI
         int next = _nextGoToTurn > Turns ? _nextGoToTurn : Turns + 1;
         // The side that played heals (the turn's healing, and the healing prop); the side to play
         // feels its buffs, which the camera shows one by one.
-        ForEachPiece(_isLeftTurn ? _leftRoot : _rightRoot, atk => atk.RecoverHpWhenTurnsOver(_getRecoverHpPropThisRound));
+        ForEachPiece(LeftPlays ? _leftRoot : _rightRoot, atk => atk.RecoverHpWhenTurnsOver(_getRecoverHpPropThisRound));
         ForEachPiece(next % 2 == 0 ? _leftRoot : _rightRoot, atk => atk.CheckContinueDamage());
         // A sniper charge is spent by each shot after the one that took it.
-        if (_isLeftTurn && _juJiAtTurnStart > 0 && _leftJuJiTimes > 0)
+        if (LeftPlays && _juJiAtTurnStart > 0 && _leftJuJiTimes > 0)
         {
             _leftJuJiTimes--;
         }
-        else if (_isRightTurn && _juJiAtTurnStart > 0 && _rightJuJiTimes > 0)
+        else if (!LeftPlays && _juJiAtTurnStart > 0 && _rightJuJiTimes > 0)
         {
             _rightJuJiTimes--;
         }
