@@ -33,6 +33,9 @@ public class GameRoot : MonoBehaviour
 		SystemBasis<ResourceManager>.Instance.Init();
 		SystemBasis<AudioManager>.Instance.Init();
 		SystemBasis<UIFactory>.Instance.Init();
+		// Helpshift is installed on the UI root's object, so after the UI stack.
+		SystemBasis<HelpshiftManager>.Instance.Init();
+		SystemBasis<AdManager>.Instance.Init();
 		SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_LoadScene, OnLoadScene);
 		SystemBasis<SceneLoadManager>.Instance.Init();
 	}
@@ -42,6 +45,8 @@ public class GameRoot : MonoBehaviour
 		SystemBasis<EventManager>.Instance.Update();
 		SystemBasis<TimeEventManager>.Instance.Update();
 		SystemBasis<AudioManager>.Instance.Update();
+		SystemBasis<AchievementManager>.Instance.Update();
+		SystemBasis<AdManager>.Instance.Update();
 		SystemBasis<SceneLoadManager>.Instance.Update();
 	}
 
@@ -56,11 +61,6 @@ public class GameRoot : MonoBehaviour
 	{
 		LoadSceneParam p = param as LoadSceneParam;
 		SceneManager.LoadScene(p._scene_file);
-		StartCoroutine(SendLoadedNextFrame());
-	}
-	System.Collections.IEnumerator SendLoadedNextFrame()
-	{
-		yield return null;
 		SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_LoadScene_Complete);
 	}
 
