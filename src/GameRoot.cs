@@ -56,11 +56,18 @@ public class GameRoot : MonoBehaviour
 		SystemBasis<SceneLoadManager>.Instance.LateUpdate();
 	}
 
-	// Nothing else handles EID_LoadScene: the named scene is loaded here, then its completion is sent.
+	// Nothing else handles EID_LoadScene: the named scene is loaded here, and its completion is sent
+	// on the next frame, once the old scene's objects are gone.
 	void OnLoadScene(EventParam param)
 	{
 		LoadSceneParam p = param as LoadSceneParam;
 		SceneManager.LoadScene(p._scene_file);
+		StartCoroutine(SceneLoaded());
+	}
+
+	IEnumerator SceneLoaded()
+	{
+		yield return null;
 		SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_LoadScene_Complete);
 	}
 
