@@ -1,6 +1,7 @@
 // Stand-in for the game's server: a console program on 127.0.0.1 (port: env GAME_SERVER_PORT, default 9001) that
 // speaks stubs/Net's frames (layout in stubs/Net/Net.cs), keeps each account's state in memory (seeded from
-// accounts.txt beside the program, or the file named by env GAME_SERVER_ACCOUNTS), answers each action with the
+// accounts.txt beside the program, or the file named by env GAME_SERVER_ACCOUNTS; kept across restarts in the data
+// folder, env GAME_SERVER_DATA, default "data" beside the program), answers each action with the
 // fields its decoder in src reads (Handlers.cs), sends the pushes, pairs players for battle and relays their
 // battle messages. Each request and reply is logged to standard output.
 using System;
@@ -21,23 +22,41 @@ namespace GameServer
         {
             int port;
             if (!int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out port)) port = 9001;
+            Start(port, Environment.GetEnvironmentVariable("GAME_SERVER_DATA"));
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
+        }
+
+        /// <summary>Loads the accounts (the data file in dataDir, else the seed file) and serves port on a background thread.</summary>
+        public static Server Start(int port, string dataDir)
+        {
+            if (string.IsNullOrEmpty(dataDir)) dataDir = Path.Combine(AppContext.BaseDirectory, "data");
             string file = Environment.GetEnvironmentVariable("GAME_SERVER_ACCOUNTS");
             if (string.IsNullOrEmpty(file)) file = Path.Combine(AppContext.BaseDirectory, "accounts.txt");
+            Server.Port = port;
             Server server = new Server();
+            server.DataFile = Path.Combine(dataDir, "accounts.txt");
+            if (File.Exists(server.DataFile)) file = server.DataFile;
             server.Load(file);
             TcpListener listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             Server.Log("listening on 127.0.0.1:" + port + ", " + server.Accounts.Count + " accounts from " + file);
-            int n = 0;
-            while (true)
+            Thread accept = new Thread(() =>
             {
-                TcpClient client = listener.AcceptTcpClient();
-                client.NoDelay = true;
-                Conn c = new Conn(server, client, ++n);
-                Thread t = new Thread(c.ReadLoop);
-                t.IsBackground = true;
-                t.Start();
-            }
+                int n = 0;
+                while (true)
+                {
+                    TcpClient client = listener.AcceptTcpClient();
+                    client.NoDelay = true;
+                    Conn c = new Conn(server, client, ++n);
+                    Thread t = new Thread(c.ReadLoop);
+                    t.IsBackground = true;
+                    t.Start();
+                }
+            });
+            accept.IsBackground = true;
+            accept.Start();
+            return server;
         }
     }
 

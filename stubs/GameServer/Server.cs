@@ -37,16 +37,25 @@ namespace GameServer
         readonly Dictionary<string, Battle> battles = new Dictionary<string, Battle>();
         readonly List<KeyValuePair<Account, int>> waiting = new List<KeyValuePair<Account, int>>();
         int battleCount;
+        string saved;
+        /// <summary>Where the accounts are saved on each change (the seed file's format, a "+" line a list item).</summary>
+        public string DataFile;
+        /// <summary>Where the log goes (standard output unless the host sets another).</summary>
+        public static TextWriter Output = Console.Out;
 
         public static void Log(string line)
         {
-            Console.WriteLine("[server] " + line);
-            Console.Out.Flush();
+            lock (Output)
+            {
+                Output.WriteLine("[server] " + line);
+                Output.Flush();
+            }
         }
 
         public static long Now { get { return DateTime.Now.Ticks; } }
 
-        /// <summary>Reads the accounts file: tab-separated key=value fields a line; the "*" line is a new account's fields.</summary>
+        /// <summary>Reads the accounts file: tab-separated key=value fields a line; the "*" line is a new account's fields,
+        /// a "+" line (tab, list name, fields) an item of the previous account's list.</summary>
         public void Load(string file)
         {
             if (!File.Exists(file))
@@ -60,7 +69,12 @@ namespace GameServer
                 if (line.Length == 0 || line[0] == '#') continue;
                 string[] parts = line.Split('\t');
                 Dictionary<string, string> target = defaults;
-                if (parts[0] != "*")
+                if (parts[0] == "+" && Accounts.Count > 0 && parts.Length > 1)
+                {
+                    target = new Dictionary<string, string>();
+                    Accounts[Accounts.Count - 1].List(parts[1]).Add(target);
+                }
+                else if (parts[0] != "*")
                 {
                     Account a = new Account();
                     Accounts.Add(a);
@@ -69,9 +83,59 @@ namespace GameServer
                 foreach (string p in parts)
                 {
                     int eq = p.IndexOf('=');
-                    if (eq > 0) target[p.Substring(0, eq)] = p.Substring(eq + 1);
+                    if (eq > 0) target[p.Substring(0, eq)] = Unescape(p.Substring(eq + 1));
                 }
+                string mail;
+                if (parts[0] == "+" && target.TryGetValue("mail_id", out mail)) mailCount = Math.Max(mailCount, ToInt(mail));
             }
+            saved = Text();
+        }
+
+        /// <summary>Writes the accounts to DataFile when they changed since the last save.</summary>
+        public void Save()
+        {
+            string text = Text();
+            if (DataFile == null || text == saved) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(DataFile));
+            File.WriteAllText(DataFile + ".new", text);
+            File.Move(DataFile + ".new", DataFile, true);
+            saved = text;
+        }
+
+        string Text()
+        {
+            StringWriter w = new StringWriter();
+            w.WriteLine("# Accounts of the game server stand-in, saved on each change (format: see the seed file accounts.txt).");
+            w.WriteLine("*" + Fields(defaults));
+            foreach (Account a in Accounts)
+            {
+                w.WriteLine(Fields(a.V).Substring(1));
+                foreach (KeyValuePair<string, List<Dictionary<string, string>>> l in a.Lists)
+                    foreach (Dictionary<string, string> item in l.Value) w.WriteLine("+\t" + l.Key + Fields(item));
+            }
+            return w.ToString();
+        }
+
+        static string Fields(Dictionary<string, string> d)
+        {
+            return string.Concat(d.Select(kv => "\t" + kv.Key + "=" + kv.Value.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r")));
+        }
+
+        static string Unescape(string v)
+        {
+            if (v.IndexOf('\\') < 0) return v;
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            for (int i = 0; i < v.Length; i++)
+            {
+                char c = v[i];
+                if (c == '\\' && i + 1 < v.Length)
+                {
+                    c = v[++i];
+                    c = c == 't' ? '\t' : c == 'n' ? '\n' : c == 'r' ? '\r' : c;
+                }
+                sb.Append(c);
+            }
+            return sb.ToString();
         }
 
         public Account ById(int id)
@@ -142,6 +206,7 @@ namespace GameServer
             }
             if (b != null) r.C.Send(0, null, r.Id, r.MsgId, b);
             foreach (Action after in r.After) after();
+            Save();
         }
 
         public void Closed(Conn c)
@@ -205,13 +270,6 @@ namespace GameServer
             return b;
         }
 
-        public static int Port
-        {
-            get
-            {
-                int port;
-                return int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out port) ? port : 9001;
-            }
-        }
+        public static int Port = 9001;
     }
 }
