@@ -1,9 +1,13 @@
 // Stand-in for the Unity player (PLAN.md): makes the first scene's root object, a placeholder GameObject
 // named GameRoot (so it carries the game's GameRoot component), and runs the frame loop while it reads
-// commands, one a line, from standard input or from the file named as its argument.
+// commands, one a line, from standard input or from the file named as its argument. When nothing answers on
+// 127.0.0.1:GAME_SERVER_PORT (default 9001) it starts the server stand-in beside it (GameServer.dll from its own
+// folder, its log in the server's data folder) and stops it when it exits.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Net.Sockets;
 using System.Text;
 using UnityEngine;
 
@@ -12,15 +16,84 @@ public static class Program
     public static int Main(string[] args)
     {
         TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
-        Player player = new Player(Console.Out);
-        player.Start();
-        string line;
-        while ((line = input.ReadLine()) != null)
+        Process server = StartServer();
+        try
         {
-            if (!player.Run(line)) break;
+            Player player = new Player(Console.Out);
+            player.Start();
+            string line;
+            while ((line = input.ReadLine()) != null)
+            {
+                if (!player.Run(line)) break;
+            }
+            player.Frames(5);
         }
-        player.Frames(5);
+        finally
+        {
+            StopServer(server);
+        }
         return 0;
+    }
+
+    /// <summary>Starts the server stand-in unless one answers on its port; null when one already runs.</summary>
+    static Process StartServer()
+    {
+        int port;
+        if (!int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out port)) port = 9001;
+        if (Answers(port))
+        {
+            Console.WriteLine("Player: a game server answers on 127.0.0.1:" + port + "; using it");
+            return null;
+        }
+        string data = Environment.GetEnvironmentVariable("GAME_SERVER_DATA");
+        if (string.IsNullOrEmpty(data)) data = Path.Combine(AppContext.BaseDirectory, "data");
+        Directory.CreateDirectory(data);
+        string logFile = Path.Combine(data, "server.log");
+        StreamWriter log = new StreamWriter(logFile, true);
+        log.AutoFlush = true;
+        string dotnet = Environment.GetEnvironmentVariable("DOTNET_HOST_PATH");
+        ProcessStartInfo psi = new ProcessStartInfo(string.IsNullOrEmpty(dotnet) ? "dotnet" : dotnet);
+        psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameServer.dll"));
+        psi.Environment["GAME_SERVER_PORT"] = port.ToString();
+        psi.Environment["GAME_SERVER_DATA"] = data;
+        psi.UseShellExecute = false;
+        psi.RedirectStandardOutput = true;
+        psi.RedirectStandardError = true;
+        Process p = Process.Start(psi);
+        DataReceivedEventHandler write = (sender, e) => { if (e.Data != null) lock (log) log.WriteLine(e.Data); };
+        p.OutputDataReceived += write;
+        p.ErrorDataReceived += write;
+        p.BeginOutputReadLine();
+        p.BeginErrorReadLine();
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => StopServer(p);
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!p.HasExited && !Answers(port) && watch.ElapsedMilliseconds < 20000) System.Threading.Thread.Sleep(100);
+        if (p.HasExited) Console.WriteLine("Player: the game server stopped at its start; see " + logFile);
+        else Console.WriteLine("Player: started the game server on 127.0.0.1:" + port + " (process " + p.Id + ", log " + logFile + ")");
+        return p;
+    }
+
+    static void StopServer(Process p)
+    {
+        if (p == null || p.HasExited) return;
+        p.Kill();
+        p.WaitForExit(5000);
+        Console.WriteLine("Player: stopped the game server (process " + p.Id + ")");
+    }
+
+    static bool Answers(int port)
+    {
+        using (TcpClient c = new TcpClient())
+        {
+            try
+            {
+                return c.ConnectAsync("127.0.0.1", port).Wait(1000) && c.Connected;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
     }
 }
 

@@ -7,7 +7,7 @@ public class GameStartTests
     public void StartReachesTheRegisterScreenWithTheTablesLoaded()
     {
         TestGame.Start();
-        Assert.True(TestGame.RunUntil(() => SystemBasis<UIFactory>.Instance.GetTopPanel() is UI_Register));
+        Assert.True(TestGame.RegisterScreenAtStart);
         // A row of the shipped animals table, parsed by DataParser into its Data class.
         DataAnimals monkey = TableAnimals.Instance.GetData(10001);
         Assert.Equal(3, monkey.weapon_id);

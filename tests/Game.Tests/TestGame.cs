@@ -32,13 +32,32 @@ public static class TestGame
         Directory.CreateDirectory(dir);
         GameServer.Server.Output = TextWriter.Synchronized(new StreamWriter(Path.Combine(dir, "server.log")));
         Server = GameServer.Program.Start(port, Path.Combine(dir, "server"));
-        // The register screen waits for a choice, as when the game comes back to it (IS_RELOGIN_NOW), instead of
-        // the first start's own guest login: each test picks its login (LogIn: the guest button).
-        PlayerPrefs.SetInt("IS_RELOGIN_NOW", 1);
+        WaitAtRegisterScreen();
         player = new Player(TextWriter.Null);
         player.Start();
         player.Frames(30);
+        RegisterScreenAtStart = RunUntil(() => SystemBasis<UIFactory>.Instance.GetTopPanel() is UI_Register);
         return player;
+    }
+
+    /// <summary>Whether the start reached the register screen (later tests may have logged in since).</summary>
+    public static bool RegisterScreenAtStart { get; private set; }
+
+    /// <summary>The register screen waits for a choice instead of logging in by itself (the first start's guest login,
+    /// or a later one's stored login mode): a login mode it does not know (-1) takes its default branch.</summary>
+    static void WaitAtRegisterScreen()
+    {
+        PlayerPrefs.SetInt("login_mode", -1);
+    }
+
+    /// <summary>Back to the register screen, waiting for a choice: the game's own relogin (NetManager.RequestRelogin).</summary>
+    public static void ToRegisterScreen()
+    {
+        Start();
+        if (SystemBasis<UIFactory>.Instance.GetTopPanel() is UI_Register && !Action10002.LOGIN_OKAY) return;
+        WaitAtRegisterScreen();
+        NetManager.Instance.RequestRelogin();
+        Assert.True(RunUntil(() => SystemBasis<UIFactory>.Instance.GetTopPanel() is UI_Register), "no register screen");
     }
 
     /// <summary>Runs frames until the condition holds (at most max frames); returns whether it held.</summary>
@@ -54,14 +73,14 @@ public static class TestGame
     }
 
     /// <summary>Logs in as the Player would (the register screen's guest button) and runs frames until the main
-    /// scene shows UI_Main; does nothing when already there.</summary>
+    /// scene shows UI_Main; does nothing when already there (logged in, PlayerData not released since).</summary>
     public static void LogIn()
     {
         Start();
-        if (InMainScene) return;
-        Assert.True(RunUntil(() => SystemBasis<UIFactory>.Instance.GetTopPanel() is UI_Register), "no register screen");
+        if (InMainScene && PlayerData.Instance.ID != 0) return;
+        ToRegisterScreen();
         player.Run("tap UIRoot/UIL_Level0/UI_Register/bt_Guest");
-        Assert.True(Await(() => InMainScene), "no main scene after the guest login");
+        Assert.True(Await(() => InMainScene && PlayerData.Instance.ID != 0), "no main scene after the guest login");
     }
 
     /// <summary>Runs frames until the condition holds, a millisecond apart so the server's replies come in (at most
