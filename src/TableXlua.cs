@@ -24,6 +24,7 @@ public class TableXlua : DataTableBase<DataXluaNode>
 
         //预先执行
         LuaEnv env = new LuaEnv();
+        XLua.CSObjectWrap.PlayerDataWrap.__Register(env.L);
         foreach (var dataXlua in _data_dummy.Values)
         {
             env.DoString(dataXlua.code);

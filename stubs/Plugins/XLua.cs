@@ -1,5 +1,6 @@
-// Stand-in for XLua (the Lua bridge): Hotfix attributes (inert: no IL injection), LuaEnv, the LuaDLL.Lua calls the
-// generated wraps make, ObjectTranslator and its pool, handing the Lua itself on to the KeraLua package (Lua 5.4).
+// Stand-in for XLua (the Lua bridge): Hotfix attributes (inert: no IL injection), LuaEnv (a global CS table of the
+// registered classes, print to the log), the LuaDLL.Lua calls the generated wraps make, Utils' registration of a
+// wrap's getters and setters, ObjectTranslator and its pool, handing the Lua itself on to the KeraLua package (Lua 5.4).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -55,6 +56,17 @@ namespace XLua
             state = new KLua();
             translator = new ObjectTranslator(this, state.Handle);
             ObjectTranslatorPool.Instance.Add(state.Handle, translator);
+            state.NewTable();
+            state.SetGlobal("CS");
+            translator.PushCSFunction(state.Handle, log);
+            state.SetGlobal("__xlua_log");
+            state.DoString("local log = __xlua_log __xlua_log = nil print = function(...) local t = table.pack(...) for i = 1, t.n do t[i] = tostring(t[i]) end log(table.concat(t, '\t')) end");
+        }
+
+        static int log(IntPtr L)
+        {
+            UnityEngine.Debug.Log("LUA: " + LuaDLL.Lua.lua_tostring(L, 1));
+            return 0;
         }
 
         /// <summary>The Lua state, for the LuaDLL.Lua calls.</summary>
@@ -130,19 +142,19 @@ namespace XLua
         readonly Stack<int> free = new Stack<int>();
         readonly Dictionary<object, int> ids = new Dictionary<object, int>(ReferenceComparer.Instance);
         readonly List<LuaFunction> keep = new List<LuaFunction>();
+        readonly Dictionary<Type, int> typeMetaRefs = new Dictionary<Type, int>();
+        readonly LuaFunction collectFunction, tostringFunction;
         readonly int metaRef, cacheRef, errorMarkRef, wrapRef;
+        internal readonly int bindRef;
 
         public ObjectTranslator(LuaEnv env, IntPtr L)
         {
             this.env = env;
             KLua l = KLua.FromIntPtr(L);
+            collectFunction = collect;
+            tostringFunction = tostring;
             l.NewTable();
-            l.PushBoolean(true);
-            l.SetField(-2, Marker);
-            l.PushCFunction(keepAlive(collect));
-            l.SetField(-2, "__gc");
-            l.PushCFunction(keepAlive(tostring));
-            l.SetField(-2, "__tostring");
+            markMeta(l);
             metaRef = l.Ref(LuaRegistry.Index);
             l.NewTable();
             l.NewTable();
@@ -155,6 +167,44 @@ namespace XLua
             l.DoString("local mark = {} return mark, function(f) local function pass(ok, ...) if ok == mark then error((...), 0) end return ... end return function(...) return pass(f(...)) end end");
             wrapRef = l.Ref(LuaRegistry.Index);
             errorMarkRef = l.Ref(LuaRegistry.Index);
+            // Utils' registration: a metatable whose __index/__newindex find the member's getter/setter by name and call
+            // it with the object (none for a class table) and the value.
+            l.DoString("return function(mt, getters, setters, name, static) " +
+                "mt.__index = function(o, k) local g = getters[k] if g == nil then return nil elseif static then return g() end return g(o) end " +
+                "mt.__newindex = function(o, k, v) local s = setters[k] if s == nil then error('no settable member ' .. tostring(k) .. ' in ' .. name, 2) " +
+                "elseif static then s(v) else s(o, v) end end end");
+            bindRef = l.Ref(LuaRegistry.Index);
+        }
+
+        // What every object metatable holds: the marker FastGetCSObj checks, __gc and __tostring.
+        void markMeta(KLua l)
+        {
+            l.PushBoolean(true);
+            l.SetField(-2, Marker);
+            l.PushCFunction(collectFunction);
+            l.SetField(-2, "__gc");
+            l.PushCFunction(tostringFunction);
+            l.SetField(-2, "__tostring");
+        }
+
+        /// <summary>Takes the table on top of the stack as the metatable of the type's objects pushed from now on (and of subclasses').</summary>
+        internal void SetTypeMetatable(IntPtr L, Type type)
+        {
+            KLua l = KLua.FromIntPtr(L);
+            markMeta(l);
+            int old;
+            if (typeMetaRefs.TryGetValue(type, out old)) l.Unref(LuaRegistry.Index, old);
+            typeMetaRefs[type] = l.Ref(LuaRegistry.Index);
+        }
+
+        int metaFor(Type type)
+        {
+            int meta;
+            for (Type t = type; t != null; t = t.BaseType)
+            {
+                if (typeMetaRefs.TryGetValue(t, out meta)) return meta;
+            }
+            return metaRef;
         }
 
         LuaFunction keepAlive(LuaFunction f) { keep.Add(f); return f; }
@@ -270,7 +320,7 @@ namespace XLua
                 ids[o] = id;
             }
             Marshal.WriteInt32(l.NewUserData(4), id);
-            l.RawGetInteger(LuaRegistry.Index, metaRef);
+            l.RawGetInteger(LuaRegistry.Index, metaFor(o.GetType()));
             l.SetMetaTable(-2);
             l.PushCopy(-1);
             l.RawSetInteger(-3, id);
@@ -381,6 +431,93 @@ namespace XLua
             public static readonly ReferenceComparer Instance = new ReferenceComparer();
             public new bool Equals(object a, object b) { return ReferenceEquals(a, b); }
             public int GetHashCode(object o) { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(o); }
+        }
+    }
+}
+
+namespace XLua
+{
+    /// <summary>
+    /// How a generated wrap's __Register hands its functions to Lua. Between BeginObjectRegister and EndObjectRegister
+    /// (or BeginClassRegister and EndClassRegister) the stack holds a metatable, its getters and its setters;
+    /// RegisterFunc puts a function by name into the getters (GETTER_IDX) or the setters (SETTER_IDX). The object
+    /// metatable then serves every object of the type that goes to Lua; the class table goes into CS by the type's name.
+    /// </summary>
+    public static class Utils
+    {
+        public const int GETTER_IDX = -2;
+        public const int SETTER_IDX = -1;
+        public const int CLS_GETTER_IDX = -2;
+        public const int CLS_SETTER_IDX = -1;
+
+        public static void BeginObjectRegister(Type type, IntPtr L, ObjectTranslator translator)
+        {
+            begin(L);
+        }
+
+        public static void EndObjectRegister(Type type, IntPtr L, ObjectTranslator translator)
+        {
+            bind(L, translator, type, false);
+            KLua.FromIntPtr(L).Pop(2);
+            translator.SetTypeMetatable(L, type);
+        }
+
+        public static void BeginClassRegister(Type type, IntPtr L, ObjectTranslator translator)
+        {
+            begin(L);
+        }
+
+        public static void EndClassRegister(Type type, IntPtr L, ObjectTranslator translator)
+        {
+            KLua l = KLua.FromIntPtr(L);
+            bind(L, translator, type, true);
+            l.Pop(2);
+            l.NewTable();
+            l.Insert(-2);
+            l.SetMetaTable(-2);
+            // CS.Namespace.Name = the class table
+            l.GetGlobal("CS");
+            string[] path = type.FullName.Replace('+', '.').Split('.');
+            for (int i = 0; i < path.Length - 1; i++)
+            {
+                if (l.GetField(-1, path[i]) != LuaType.Table)
+                {
+                    l.Pop(1);
+                    l.NewTable();
+                    l.PushCopy(-1);
+                    l.SetField(-3, path[i]);
+                }
+                l.Remove(-2);
+            }
+            l.Insert(-2);
+            l.SetField(-2, path[path.Length - 1]);
+            l.Pop(1);
+        }
+
+        public static void RegisterFunc(IntPtr L, int idx, string name, LuaDLL.lua_CSFunction func)
+        {
+            LuaDLL.Lua.lua_pushstdcallcfunction(L, func);
+            KLua.FromIntPtr(L).SetField(idx - 1, name);
+        }
+
+        static void begin(IntPtr L)
+        {
+            KLua l = KLua.FromIntPtr(L);
+            l.NewTable();
+            l.NewTable();
+            l.NewTable();
+        }
+
+        static void bind(IntPtr L, ObjectTranslator translator, Type type, bool isStatic)
+        {
+            KLua l = KLua.FromIntPtr(L);
+            l.RawGetInteger(LuaRegistry.Index, translator.bindRef);
+            l.PushCopy(-4);
+            l.PushCopy(-4);
+            l.PushCopy(-4);
+            l.PushString(type.Name);
+            l.PushBoolean(isStatic);
+            l.Call(5, 0);
         }
     }
 }
