@@ -137,8 +137,6 @@ public class ResourceUpdateHelper : SystemBasis<ResourceUpdateHelper>
 	{
 		Reset();
 		GameObject reqHelper = new GameObject("Download Tool");
-		// Made in the frame of the login scene's load, which unloads the scene's objects at its end; Reset destroys it.
-		GameObject.DontDestroyOnLoad(reqHelper);
 		_download_tool = reqHelper.AddComponent<URLRequest>();
 		ChangeToNext(EBootstrapStep.EBS_VerifyAppVersion);
 	}

@@ -1,6 +1,6 @@
 // Stand-in for the game's resource update server (the addresses in src/VersionInfo.cs): a plain static file server
 // on 127.0.0.1 (port: env GAME_UPDATE_PORT, default 8180) answering each GET with the file at that path under a
-// folder of test data (the first argument, default data/ beside the program): the version file, the asset index,
+// folder of test data (the first argument, default files/ beside the program): the version file, the asset index,
 // and the files the index lists under resources/. A path that names no file gets 404. Each request is logged.
 using System;
 using System.IO;
@@ -15,7 +15,7 @@ namespace UpdateServer
         {
             int port;
             if (!int.TryParse(Environment.GetEnvironmentVariable("GAME_UPDATE_PORT"), out port)) port = 8180;
-            string folder = args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "data");
+            string folder = args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "files");
             HttpListener listener = Start(folder, port);
             Console.WriteLine("update server on 127.0.0.1:" + port + ", serving " + Path.GetFullPath(folder));
             Thread.Sleep(Timeout.Infinite);

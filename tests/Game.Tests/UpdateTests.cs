@@ -3,61 +3,41 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using UnityEngine;
 using Xunit;
 
 /// <summary>The resource update against the update server stand-in. The tests' own game runs on local tables, so the
-/// update runs in a Player started with the non-local setting (GAME_LOCAL_TABLES=0), as by hand.</summary>
+/// update runs in a Player started with the non-local setting (GAME_LOCAL_TABLES=0), as by hand, with the game server
+/// that the Player starts beside it.</summary>
 public class UpdateTests
 {
     const string Folder = "monkey_busy_path_mobile_android2.2.2_10000";
     const string Accept = "UIRoot/UIL_Level3/TipPanel/AN_CENTER/FR_Privacy/BT_Accept";
 
     [Fact]
-    public void UpdateShowsTheBulletinDownloadsTheChangedTableAndGoesOnToRegister()
+    public void UpdateShowsTheBulletinDownloadsTheChangedFilesAndGoesOnToRegisterAndTheFestivalBundle()
     {
         string dir;
-        string output = RunPlayer("data", "wait 60\ndump UIRoot/UIL_Level0/ResourceUpdateCabinet/_bulletin_msg_2\ntap " + Accept + "\nwait 30\ndump UIRoot/UIL_Level0\n", out dir);
+        string output = RunPlayer("files", "wait 60\ndump UIRoot/UIL_Level0/ResourceUpdateCabinet/_bulletin_msg_2\ntap " + Accept + "\nwait 90\n", out dir);
         Assert.Contains("_bulletin_msg_2 [UILabel] \"Welcome back! Version 2.2.2 brings new guest names.", output);
-        Assert.Contains("UIRoot/UIL_Level0/UI_Register [UI_Register", output);
         // The changed table lands where the tables read it, and the start's table copy leaves it.
-        string served = Path.Combine(AppContext.BaseDirectory, "data", Folder, "resources", "Tables", "randomname.txt");
+        string served = Path.Combine(AppContext.BaseDirectory, "files", Folder, "resources", "Tables", "randomname.txt");
         Assert.Equal(File.ReadAllText(served), File.ReadAllText(Path.Combine(dir, "persistent", "Tables", "randomname.txt")));
-        Assert.True(File.Exists(Path.Combine(dir, "persistent", "AssetsBundles", "ANDROID", "atlas", "festival")));
+        // The register screen, then (the Player's game server logs the new guest in) the main screen, opened once
+        // the festival bundle that the update brought has loaded.
+        int register = output.IndexOf("UIFactory: open UIID_Register");
+        int festival = output.IndexOf("\nfestival\n");
+        Assert.True(register > 0 && festival > register, output);
+        Assert.True(output.IndexOf("UIFactory: open UIID_Main") > festival, output);
     }
 
     [Fact]
     public void NewerVersionOnTheServerShowsTheUpdatePrompt()
     {
         string dir;
-        string output = RunPlayer("newer", "wait 60\ndump UIRoot\n", out dir);
+        string output = RunPlayer("files-newer", "wait 60\ndump UIRoot\n", out dir);
         Assert.Contains("LB_Content [UILabel] \"A new update is available!", output);
         Assert.DoesNotContain("UI_Register", output);
         Assert.False(File.Exists(Path.Combine(dir, "persistent", "asset.idx")));
-    }
-
-    [Fact]
-    public void FestivalBundleLoadsThroughTheAssetBundleAndCallsBack()
-    {
-        TestGame.Start();
-        string from = Path.Combine(AppContext.BaseDirectory, "data", Folder, "resources", "AssetsBundles", "ANDROID");
-        string to = Path.Combine(Application.persistentDataPath, "AssetsBundles", "ANDROID");
-        Directory.CreateDirectory(Path.Combine(to, "atlas"));
-        File.Copy(Path.Combine(from, "ANDROID"), Path.Combine(to, "ANDROID"), true);
-        File.Copy(Path.Combine(from, "atlas", "festival"), Path.Combine(to, "atlas", "festival"), true);
-        bool called = false;
-        try
-        {
-            GameRoot.Root.GetComponent<DownloadAssetBundle>().StartDownLoadFestival(() => called = true);
-            Assert.True(TestGame.RunUntil(() => called));
-            Assert.NotNull(GameRoot.Root.festivalAtlas);
-        }
-        finally
-        {
-            // The flag would send the other tests' main scene through the download too.
-            DownloadAssetBundle.USE_ASSET_DATA = false;
-            GameRoot.Root.festivalAtlas = null;
-        }
     }
 
     /// <summary>Serves the folder of test data and runs the Player on it with the commands; returns its output.</summary>
@@ -78,6 +58,7 @@ public class UpdateTests
             start.Environment["GAME_HOST_MAP"] = "en.updates.example=127.0.0.1:" + port;
             start.Environment["GAME_PERSISTENT_PATH"] = Path.Combine(dir, "persistent");
             start.Environment["GAME_CACHE_PATH"] = Path.Combine(dir, "cache");
+            start.Environment["GAME_SERVER_DATA"] = Path.Combine(dir, "server");
             using (Process player = Process.Start(start))
             {
                 player.StandardInput.Write(commands + "quit\n");
