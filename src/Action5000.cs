@@ -27,6 +27,9 @@ protected override void DecodePackage(NetReader reader)
             data.Add(reader.ReadInt32());//[2] change
             data.Add(reader.ReadString());//[3] 购买渠道 或者 赠送理由
             break;
+        case "SyncLevelPackage":
+            data.Add(reader.ReadString());//[1] id,state,onsale_end_time;...
+            break;
     }
 
 }
@@ -38,9 +41,26 @@ protected override ActionResult Response()
         case "SyncRMBDiamond":
             SyncRMBDiamond((int)data[1], (int)data[2], (string)data[3]);
             break;
+        case "SyncLevelPackage":
+            SyncLevelPackage((string)data[1]);
+            break;
     }
 
     return null;
+}
+
+/// <summary>
+/// The level packs: state 0 locked, 1 on sale (discounted until onsale_end_time), 2 bought.
+/// </summary>
+public void SyncLevelPackage(string str)
+{
+    PlayerData.Instance.LevelEventList.Clear();
+    foreach (string pack in str.Split(new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries))
+    {
+        string[] fields = pack.Split(',');
+        PlayerData.Instance.LevelEventList.Add(new PlayerData.LevelEvent { id = int.Parse(fields[0]), state = int.Parse(fields[1]), onsale_end_time = long.Parse(fields[2]) });
+    }
+    SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_LevelPackageInfoChanged, null, false);
 }
 
 /// <summary>

@@ -494,6 +494,7 @@ public class NetManager
     public void ReceivePlayerScore(int score)
     {
         PlayerData.Instance.Score_normal = score;
+        PlayerData.Instance.Group = (int)TableChampionConfig.Instance.GetGradeByScore(score).id;
     }
 
     public void ReceivePrivateTalk(string str_name, string str_msg)

@@ -1036,9 +1036,13 @@ public partial class Util
 
     #region 货币
 
+    // A shortfall shows the game's own message: a float word for coins, the tip panel's lack window for premium
+    // diamonds and bananas (the windows that Action5000 hides once a purchase arrives).
     public static bool MoneyEnough(int price)
     {
-        return PlayerData.Instance.Money >= price;
+        if (PlayerData.Instance.Money >= price) return true;
+        FloatWord.text = GetLanguageStr(20036);
+        return false;
     }
 
     public static bool DiamondEnough(int price)
@@ -1048,7 +1052,10 @@ public partial class Util
 
     public static bool RMBDiamondEnough(int price)
     {
-        return (int)PlayerData.Instance.RmbDiamond >= price;
+        if ((int)PlayerData.Instance.RmbDiamond >= price) return true;
+        UI_Tips tips = SystemBasis<UIFactory>.Instance.TipPanel.GetComponent<UI_Tips>();
+        (GameConfige.bPurchaseAbB ? tips.tRmbDiamondLackB : tips.tRmbDiamondLackA).gameObject.SetActive(true);
+        return false;
     }
 
     public static bool LolipopEnough(int price)
@@ -1058,7 +1065,9 @@ public partial class Util
 
     public static bool SeedEoungh(int price)
     {
-        return (int)PlayerData.Instance.Seed >= price;
+        if ((int)PlayerData.Instance.Seed >= price) return true;
+        SystemBasis<UIFactory>.Instance.TipPanel.GetComponent<UI_Tips>().tBananaLack.gameObject.SetActive(true);
+        return false;
     }
 
     #endregion

@@ -58,6 +58,7 @@ namespace GameServer
             {
                 Account a = r.A;
                 r.After.Add(() => r.C.Send(0, null, 10002, 0, new Body()));
+                r.After.Add(() => ShopState(a));
                 return new Body().I(a.Id).S(a.S("name")).S(a.S("icon")).I(a.I("money")).I(a.I("diamond")).I(a.I("exp")).I(a.I("score"))
                     .S(a.S("province")).I(a.I("win_times")).I(a.I("lose_times")).S(a.S("formation_str1")).S(a.S("formation_str2"))
                     .S(a.S("formation_str3")).I(a.I("formation_id"));
@@ -393,7 +394,6 @@ namespace GameServer
             Spec(2094, "newbee,=$id | s:@newbee");
             Spec(2073, "newbee,=$id | i:1");
             Spec(2099, "gift_id=$id gift_time=now | i:@gift_id l:@gift_time");
-            Spec(2100, "gift_times+=1 gift_id=$id | i:@gift_id s:@gift_ids i:@gift_times");
             Spec(2107, "| i:@gift_id s:@gift_ids");
             Spec(2102, "shared+=1 | i:@shared");
             Spec(2105, "other_mode_rest+=$add_count other_mode_time=now | i:@other_mode_rest l:@other_mode_time");
@@ -403,8 +403,6 @@ namespace GameServer
             Spec(2126, "* |");
             Spec(2129, "unit_chest_id_str,=$index | s:@unit_chest_timedata_str s:@unit_chest_id_str s:@unit_chest_watch_video_str");
             Spec(2131, "* | i:$is_actor s:$key_id i:$type_id");
-            Spec(2133, "* |");
-            Spec(2134, "shop_buy,=$id | s:@shop_random_str s:@shop_buy_times");
             Spec(2135, "* | i:@sum_chest_r i:@sum_chest_sr i:@sum_chest_ssr s:@sum_chest_str s:@sum_chest_times_str");
             Spec(2136, "total_purchase_str,=$id | i:@today_purchase_RMB i:0 i:@total_month_purchase_RMB i:@total_purchase_RMB s:@total_purchase_str l:0");
             Spec(2137, "grow_fund,=$id | s:@grow_fund");
@@ -445,6 +443,7 @@ namespace GameServer
             Spec(4000, "| s:local");
             Spec(4005, "* | s:$request_buy_key");
             Spec(4006, "* | s:$request_buy_key");
+            ShopHandlers();
             foreach (int id in new int[] { 2037, 2039, 2041, 2042, 2043, 2046, 2047, 2048, 2052, 2053, 2054, 2056, 2059, 2063, 2064, 2067, 2068,
                 2070, 2071, 2079, 2080, 2096, 2106, 2112, 2117, 2159, 2160, 2163, 2164, 2165, 2168, 2200, 2201, 2202, 2204, 2205,
                 4001, 4002, 4003, 4004, 4007 })

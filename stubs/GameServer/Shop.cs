@@ -1,0 +1,125 @@
+// Stand-in for the game's server: the shop. Chests, goods and the free gift are paid for and granted from the account's
+// fields, at the prices of the tables that the client ships (copied beside the server: championconfig, shoprandom, gift);
+// the shop's state goes to the client in the pushes whose decoders src holds, after login and after each purchase.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        /// <summary>The chests in the client's order (UI_ShopNewB.chestIdOrderArr): index i prices at priceArr_ABB[i], six at i + 4.</summary>
+        static readonly int[] chestOrder = { 1008, 1003, 1004, 1002 };
+        readonly Dictionary<string, List<Dictionary<string, string>>> tables = new Dictionary<string, List<Dictionary<string, string>>>();
+
+        void ShopHandlers()
+        {
+            H(2133, r =>
+            {
+                int index = Array.IndexOf(chestOrder, r.I("id"));
+                if (index < 0) throw new Refused("no chest " + r.S("id"));
+                int count = r.I("counts") == 6 ? 6 : 1;
+                string[] prices = Grade(r.A)["priceArr_ABB"].Split(',');
+                int price = ToInt(prices[index + (count == 6 ? 4 : 0) + (r.A.I("chest_vip_days") > 0 ? 8 : 0)]);
+                Pay(r, r.I("id") == 1002 ? "seed" : "rmb_diamond", price, "chest_" + r.S("id"));
+                Add(r.A, "seed", 50 * count);
+                Add(r.A, "piece_50003", count);
+                r.After.Add(() => Push(r.A, 2031, new Body().I(50003).I(count)));
+                r.After.Add(() => Push(r.A, 2031, new Body().I(70000).I(50 * count)));
+                return new Body();
+            });
+            H(2134, r =>
+            {
+                List<string> ids = r.A.S("shop_random_str").Split(',').ToList();
+                List<string> times = r.A.S("shop_buy_times").Split(',').ToList();
+                int slot = r.I("id");
+                if (slot < 0 || slot >= ids.Count || times[slot] != "0") throw new Refused("goods " + slot + " not on sale");
+                Dictionary<string, string> goods = Row("shoprandom", ids[slot]);
+                if (goods == null) throw new Refused("no goods " + ids[slot]);
+                string[] multi = { "R_award_multi", "SR_award_multi", "SSR_award_multi" };
+                int price = (int)Math.Ceiling(ToDouble(goods["price"]) * ToInt(Grade(r.A)[multi[Math.Max(0, Math.Min(2, ToInt(goods["rarity"]) - 1))]]));
+                Pay(r, goods["priceType"] == "10000" ? "money" : "rmb_diamond", price, "goods_" + ids[slot]);
+                times[slot] = "1";
+                r.A.Set("shop_buy_times", string.Join(",", times));
+                return new Body().S(r.A.S("shop_random_str")).S(r.A.S("shop_buy_times"));
+            });
+            H(2100, r =>
+            {
+                Dictionary<string, string> gift = Row("gift", r.S("id"));
+                if (r.A.I("gift_id") <= 0 || gift == null) throw new Refused("no gift to claim");
+                r.A.Set("gift_id", -1);
+                Add(r.A, "gift_times", 1);
+                Grant(r, ToInt(gift["item_id"]), ToInt(gift["counts"]));
+                return new Body().I(r.A.I("gift_id")).S(r.A.S("gift_ids")).I(r.A.I("gift_times"));
+            });
+        }
+
+        /// <summary>Takes the price from the account's currency, or refuses; a currency change is pushed as the client reads it.</summary>
+        void Pay(Req r, string currency, int price, string reason)
+        {
+            Account a = r.A;
+            if (a.I(currency) < price) throw new Refused("not enough " + currency);
+            Add(a, currency, -price);
+            if (currency == "rmb_diamond") r.After.Add(() => Push(a, 5000, new Body().S("SyncRMBDiamond").I(a.I("rmb_diamond")).I(-price).S(reason)));
+            if (currency == "money") r.After.Add(() => Push(a, 2035, new Body().I(a.I("exp")).I(a.I("money"))));
+        }
+
+        /// <summary>An item into the account (coins and premium diamonds as their fields) and its reward push.</summary>
+        void Grant(Req r, int item, int num)
+        {
+            Account a = r.A;
+            string field = item == 10000 ? "money" : item == 30000 ? "rmb_diamond" : item == 70000 ? "seed" : "item_" + item;
+            Add(a, field, num);
+            r.After.Add(() => Push(a, 2031, new Body().I(item).I(num)));
+            if (item == 10000) r.After.Add(() => Push(a, 2035, new Body().I(a.I("exp")).I(a.I("money"))));
+            if (item == 30000) r.After.Add(() => Push(a, 5000, new Body().S("SyncRMBDiamond").I(a.I("rmb_diamond")).I(num).S("gift")));
+        }
+
+        /// <summary>The shop's state after login: premium diamonds, the free gift, the goods, group gifts, month cards,
+        /// purchase totals and VIP level, and the level packs (their sale ends two days after the first login).</summary>
+        void ShopState(Account a)
+        {
+            if (a.S("level_sale_end") == string.Empty) a.Set("level_sale_end", Now + TimeSpan.FromDays(2).Ticks);
+            string packs = string.Join(";", a.S("level_packs").Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(p => p + "," + a.S("level_sale_end")));
+            Push(a, 5000, new Body().S("SyncRMBDiamond").I(a.I("rmb_diamond")).I(a.I("rmb_diamond")).S("login"));
+            Push(a, 2107, new Body().I(a.I("gift_id")).S(a.S("gift_ids")));
+            Push(a, 2134, new Body().S(a.S("shop_random_str")).S(a.S("shop_buy_times")));
+            Push(a, 2150, new Body().S(a.S("group_gift_str")).I(a.I("group_gift_select")));
+            Push(a, 2138, new Body().I(a.I("month_card_1")).I(a.I("month_card_2")));
+            Push(a, 2136, new Body().I(a.I("today_purchase_RMB")).I(0).I(a.I("total_month_purchase_RMB")).I(a.I("total_purchase_RMB")).S(a.S("total_purchase_str")).L(0));
+            Push(a, 2140, new Body().S(a.S("vip_award")).I(a.I("vip_level")));
+            Push(a, 5000, new Body().S("SyncLevelPackage").S(packs));
+        }
+
+        /// <summary>The league grade of the account's score, as the client works it out (TableChampionConfig.GetGradeByScore).</summary>
+        Dictionary<string, string> Grade(Account a)
+        {
+            List<Dictionary<string, string>> rows = Table("championconfig").OrderBy(x => ToInt(x["need_score"])).ToList();
+            return rows.LastOrDefault(x => ToInt(x["need_score"]) <= a.I("score")) ?? rows.First();
+        }
+
+        Dictionary<string, string> Row(string table, string id)
+        {
+            return Table(table).FirstOrDefault(x => x["id"] == id);
+        }
+
+        /// <summary>A table of the client's (tab-separated, a header line), from GAME_SERVER_TABLES or the Tables folder beside the server.</summary>
+        List<Dictionary<string, string>> Table(string name)
+        {
+            List<Dictionary<string, string>> rows;
+            if (tables.TryGetValue(name, out rows)) return rows;
+            string dir = Environment.GetEnvironmentVariable("GAME_SERVER_TABLES");
+            if (string.IsNullOrEmpty(dir)) dir = Path.Combine(AppContext.BaseDirectory, "Tables");
+            string[] lines = File.ReadAllLines(Path.Combine(dir, name + ".txt"));
+            string[] head = lines[0].TrimEnd('\r').Split('\t');
+            rows = lines.Skip(1).Where(l => l.Trim().Length > 0).Select(l => l.TrimEnd('\r').Split('\t'))
+                .Select(f => Enumerable.Range(0, head.Length).ToDictionary(i => head[i], i => i < f.Length ? f[i] : string.Empty)).ToList();
+            tables[name] = rows;
+            return rows;
+        }
+    }
+}
