@@ -153,7 +153,8 @@ public class UIFactory : SystemBasis<UIFactory>
                 blank.SetResID(id);
                 panel = blank;
             }
-            item = new StackItem { _resID = id, _config = config, _panel = panel, _shown = true };
+            // Not shown yet: Restack shows it (OnShow), as a screen coming back is shown.
+            item = new StackItem { _resID = id, _config = config, _panel = panel, _shown = false };
         }
         _stack.Add(item);
         Restack();

@@ -79,7 +79,7 @@ namespace GameServer
         }
 
         /// <summary>The shop's state after login: premium diamonds, the free gift, the goods, group gifts, month cards,
-        /// purchase totals and VIP level, and the level packs (their sale ends two days after the first login).</summary>
+        /// purchase totals and VIP level, and the level packs (group gifts and level-pack sales end two days after the first login).</summary>
         void ShopState(Account a)
         {
             if (a.S("level_sale_end") == string.Empty) a.Set("level_sale_end", Now + TimeSpan.FromDays(2).Ticks);
@@ -88,7 +88,9 @@ namespace GameServer
             Push(a, 5000, new Body().S("SyncRMBDiamond").I(a.I("rmb_diamond")).I(a.I("rmb_diamond")).S("login"));
             Push(a, 2107, new Body().I(a.I("gift_id")).S(a.S("gift_ids")));
             Push(a, 2134, new Body().S(a.S("shop_random_str")).S(a.S("shop_buy_times")));
-            Push(a, 2150, new Body().S(a.S("group_gift_str")).I(a.I("group_gift_select")));
+            string groups = string.Join(";", a.S("group_gifts").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(g => g + "," + a.S("level_sale_end")));
+            Push(a, 2150, new Body().S(groups).I(a.I("group_gift_select")));
             Push(a, 2138, new Body().I(a.I("month_card_1")).I(a.I("month_card_2")));
             Push(a, 2136, new Body().I(a.I("today_purchase_RMB")).I(0).I(a.I("total_month_purchase_RMB")).I(a.I("total_purchase_RMB")).S(a.S("total_purchase_str")).L(0));
             Push(a, 2140, new Body().S(a.S("vip_award")).I(a.I("vip_level")));
