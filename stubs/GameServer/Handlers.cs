@@ -417,7 +417,6 @@ namespace GameServer
             Spec(2147, "| i:1");
             Spec(2148, "festival_buy,=$id | s:@festival_buy i:$counts");
             Spec(2149, "| i:0 i:0 s:@festival_buy l:now");
-            Spec(2150, "group_gift_select=$select_id group_gift_index=$select_index | s:@group_gift_str i:$select_id");
             Spec(2151, "| i:@luck_refresh i:0");
             Spec(2152, "medal_times+=$times |");
             Spec(2153, "video_times,=now | s:@video_times");

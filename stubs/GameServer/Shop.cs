@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the shop. Chests, goods and the free gift are paid for and granted from the account's
-// fields, at the prices of the tables that the client ships (copied beside the server: championconfig, shoprandom, gift);
+// fields, at the prices of the tables that the client ships (copied beside the server: championconfig, shoprandom, gift, groupgift);
 // the shop's state goes to the client in the pushes whose decoders src holds, after login and after each purchase.
 using System;
 using System.Collections.Generic;
@@ -46,6 +46,15 @@ namespace GameServer
                 r.A.Set("shop_buy_times", string.Join(",", times));
                 return new Body().S(r.A.S("shop_random_str")).S(r.A.S("shop_buy_times"));
             });
+            H(2150, r =>
+            {
+                Dictionary<string, string> gift = Row("groupgift", r.S("select_id"));
+                if (gift == null || r.A.I("group_gift_select") != r.I("select_id")) throw new Refused("no group gift " + r.S("select_id") + " to choose from");
+                string[] award = gift["item" + (Math.Max(0, Math.Min(4, r.I("select_index"))) + 1)].Split(',');
+                r.A.Set("group_gift_select", 0);
+                Grant(r, ToInt(award[0]), ToInt(award[1]));
+                return new Body().S(GroupGifts(r.A)).I(0);
+            });
             H(2100, r =>
             {
                 Dictionary<string, string> gift = Row("gift", r.S("id"));
@@ -55,6 +64,13 @@ namespace GameServer
                 Grant(r, ToInt(gift["item_id"]), ToInt(gift["counts"]));
                 return new Body().I(r.A.I("gift_id")).S(r.A.S("gift_ids")).I(r.A.I("gift_times"));
             });
+        }
+
+        /// <summary>The group gifts on sale as Action2150 reads them: id,end;... (they end when the level-pack sale does).</summary>
+        static string GroupGifts(Account a)
+        {
+            return string.Join(";", a.S("group_gifts").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(g => g + "," + a.S("level_sale_end")));
         }
 
         /// <summary>Takes the price from the account's currency, or refuses; a currency change is pushed as the client reads it.</summary>
@@ -88,9 +104,7 @@ namespace GameServer
             Push(a, 5000, new Body().S("SyncRMBDiamond").I(a.I("rmb_diamond")).I(a.I("rmb_diamond")).S("login"));
             Push(a, 2107, new Body().I(a.I("gift_id")).S(a.S("gift_ids")));
             Push(a, 2134, new Body().S(a.S("shop_random_str")).S(a.S("shop_buy_times")));
-            string groups = string.Join(";", a.S("group_gifts").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
-                .Select(g => g + "," + a.S("level_sale_end")));
-            Push(a, 2150, new Body().S(groups).I(a.I("group_gift_select")));
+            Push(a, 2150, new Body().S(GroupGifts(a)).I(a.I("group_gift_select")));
             Push(a, 2138, new Body().I(a.I("month_card_1")).I(a.I("month_card_2")));
             Push(a, 2136, new Body().I(a.I("today_purchase_RMB")).I(0).I(a.I("total_month_purchase_RMB")).I(a.I("total_purchase_RMB")).S(a.S("total_purchase_str")).L(0));
             Push(a, 2140, new Body().S(a.S("vip_award")).I(a.I("vip_level")));
