@@ -1,8 +1,13 @@
+using System;
 using UnityEngine;
 using Xunit;
 
+/// <summary>Login and the actions' decoding, through NetManager, stubs/Net and the server stand-in in this process.</summary>
 public class NetTests
 {
+    static GameServer.Account Me { get { return TestGame.Server.ById(PlayerData.Instance.ID); } }
+
+
     [Fact]
     public void GuestLoginReachesTheMainSceneWithTheServersPlayerData()
     {
@@ -24,8 +29,91 @@ public class NetTests
         player.Run("type UIRoot/UIL_Level0/UI_Register/lb_pwd wrong");
         player.Run("tap UIRoot/UIL_Level0/UI_Register/bt_User");
         string message = Util.GetLanguageStr(20004);
-        Assert.True(TestGame.Await(() => System.Array.Exists(Object.FindObjectsOfType<FloatWordItem>(), w => w.GetComponent<UILabel>().text == message)));
+        Assert.True(TestGame.Await(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<FloatWordItem>(), w => w.GetComponent<UILabel>().text == message)));
         Assert.IsType<UI_Register>(SystemBasis<UIFactory>.Instance.GetTopPanel());
         Assert.False(Action10002.LOGIN_OKAY);
+    }
+
+    [Fact]
+    public void ALaterStartLogsInAgainAsTheSameGuest()
+    {
+        TestGame.LogIn();
+        int id = PlayerData.Instance.ID;
+        NetManager.Instance.RequestRelogin();
+        Assert.True(TestGame.Await(() => !TestGame.InMainScene));
+        Assert.True(TestGame.Await(() => TestGame.InMainScene && PlayerData.Instance.ID != 0));
+        Assert.Equal(id, PlayerData.Instance.ID);
+    }
+
+    [Fact]
+    public void FriendsAreAddedListedAndDeleted()
+    {
+        TestGame.LogIn();
+        NetManager.Instance.AddFriend(10001);
+        Assert.True(TestGame.Await(() => PlayerData.Instance.IsFriend(10001)));
+        PlayerData.Instance.server_friends.Clear();
+        NetManager.Instance.RequestFriendsList();
+        Assert.True(TestGame.Await(() => PlayerData.Instance.IsFriend(10001)));
+        PlayerData.FriendData f = PlayerData.Instance.server_friends.Find(x => x.id == 10001);
+        Assert.Equal(("Tester", 12, 7, 1350), (f.name, f.win, f.lose, f.score));
+        NetManager.Instance.RequestDeleteFriend(10001);
+        Assert.True(TestGame.Await(() => !PlayerData.Instance.IsFriend(10001)));
+        Assert.DoesNotContain("10001", Me.S("friends"));
+    }
+
+    [Fact]
+    public void MailIsListedReadAndDeleted()
+    {
+        TestGame.LogIn();
+        NetManager.Instance.RequstGM("mail Welcome");
+        NetManager.Instance.RequestMailList();
+        Assert.True(TestGame.Await(() => PlayerData.Instance.mailList.Exists(m => m.mailTitle == "Welcome")));
+        PlayerData.MailData mail = PlayerData.Instance.mailList.Find(m => m.mailTitle == "Welcome");
+        Assert.Equal(("GM", false), (mail.mailFrom, mail.mailReaded));
+        NetManager.Instance.RequestReadedMail(mail.mailID);
+        Assert.True(TestGame.Await(() => mail.mailReaded));
+        NetManager.Instance.RequestDeleteMail(mail.mailID);
+        Assert.True(TestGame.Await(() => !PlayerData.Instance.mailList.Exists(m => m.mailID == mail.mailID)));
+        Assert.Empty(Me.List("mail"));
+    }
+
+    [Fact]
+    public void BattleAndStageResultsSetWealthAndRecordFromTheReply()
+    {
+        TestGame.LogIn();
+        int wins = Me.I("win_times");
+        ActionResult battle = null, stage = null;
+        NetManager.Instance.SendBattleResult(true, 30, 0, string.Empty, string.Empty, 10, r => battle = r);
+        Assert.True(TestGame.Await(() => battle != null && PlayerData.Instance.SumWin == wins + 1));
+        Assert.Equal((Me.I("money"), Me.I("exp")), (PlayerData.Instance.Money, PlayerData.Instance.Exp));
+        int money = Me.I("money");
+        NetManager.Instance.RequestStageEnd(1, 300, 5, 20, r => stage = r);
+        Assert.True(TestGame.Await(() => stage != null));
+        Assert.Equal(money + 20, PlayerData.Instance.Money);
+        Assert.Equal(Me.I("exp"), PlayerData.Instance.Exp);
+    }
+
+    [Fact]
+    public void RenameAndIconChangeComeBackFromTheServer()
+    {
+        TestGame.LogIn();
+        string shown = null;
+        ActionResult renamed = null;
+        NetManager.Instance.RequestRename("Acorn", ref shown, r => renamed = r);
+        NetManager.Instance.RequestChangeIcon("7", 1002);
+        Assert.True(TestGame.Await(() => renamed != null && PlayerData.Instance.Icon == "7"));
+        Assert.Equal(("Acorn", 1002), (PlayerData.Instance.Name, PlayerData.Instance.Headframe_ID));
+        Assert.Equal("Acorn", Me.S("name"));
+    }
+
+    [Fact]
+    public void PrivateChatIsKeptAsTheServerEchoesIt()
+    {
+        TestGame.LogIn();
+        NetManager.Instance.SendPrivateChat(10001, "hello");
+        Assert.True(TestGame.Await(() => PlayerData.Instance.privateTalkDic.ContainsKey(PlayerData.Instance.ID)));
+        PrivateTalkInfo said = PlayerData.Instance.privateTalkDic[PlayerData.Instance.ID].Find(t => t.content == "hello");
+        Assert.True(said.isSelf);
+        Assert.Equal(PlayerData.Instance.Name, said.name);
     }
 }
