@@ -196,6 +196,7 @@ namespace GameServer
             Body b;
             try
             {
+                if (r.A == null && r.Id >= 1000 && r.Id <= 1999) BindBattle(r);
                 if (r.A == null && !open.Contains(r.Id)) throw new Refused("not logged in");
                 b = h(r);
             }
@@ -207,6 +208,16 @@ namespace GameServer
             if (b != null) r.C.Send(0, null, r.Id, r.MsgId, b);
             foreach (Action after in r.After) after();
             Save();
+        }
+
+        /// <summary>A battle request on a connection of no account: its account, by the request's user_id or battle key,
+        /// takes the connection as its battle connection (the client opens it on its first battle request).</summary>
+        void BindBattle(Req r)
+        {
+            Account a = ById(r.I("user_id")) ?? ByField("battle_key", r.S("battle_key"));
+            if (a == null || a.Game == null) return;
+            r.C.Account = a;
+            a.Battle = r.C;
         }
 
         public void Closed(Conn c)
