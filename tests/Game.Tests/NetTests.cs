@@ -119,4 +119,30 @@ public class NetTests
         Assert.True(said.isSelf);
         Assert.Equal(PlayerData.Instance.Name, said.name);
     }
+
+    [Fact]
+    public void SignInAndMissionAwardsAreCountedByTheServer()
+    {
+        TestGame.LogIn();
+        int days = Me.I("signin_days");
+        NetManager.Instance.Signin(1);
+        NetManager.Instance.RequestSignInInfo();
+        NetManager.Instance.GetMissionCountAward(3);
+        Assert.True(TestGame.Await(() => PlayerData.Instance.MissionAwardCount > 0));
+        Assert.True(PlayerData.Instance.IsSignInToday);
+        Assert.Equal((days + 1, Me.I("signin_total")), (PlayerData.Instance.SignInDays, PlayerData.Instance.CumulativeSigninDays));
+        Assert.Equal((Me.I("mission_award_count"), Me.S("mission_award")), (PlayerData.Instance.MissionAwardCount, PlayerData.Instance.MissionAwardStr));
+    }
+
+    [Fact]
+    public void ShopPurchaseAndGiftChoiceAreAnswered()
+    {
+        TestGame.LogIn();
+        ActionResult bought = null;
+        NetManager.Instance.BuyShopItem(5, 100, 1, 0, r => bought = r);
+        NetManager.Instance.ChooseGift(2);
+        Assert.True(TestGame.Await(() => bought != null && PlayerData.Instance.CurrtenGiftID == 2));
+        Assert.Equal((1, 5), (bought.Get<int>("result"), bought.Get<int>("id")));
+        Assert.Equal(Me.S("gift_time"), PlayerData.Instance.LastChooseGiftTimedate.ToString());
+    }
 }

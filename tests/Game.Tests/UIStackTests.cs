@@ -7,8 +7,7 @@ public class UIStackTests
 
     static UIBasicPanel Register()
     {
-        TestGame.Start();
-        Assert.True(TestGame.RunUntil(() => Stack.GetTopPanel() is UI_Register));
+        TestGame.ToRegisterScreen();
         return Stack.GetTopPanel();
     }
 
