@@ -7,7 +7,6 @@ public class NetTests
 {
     static GameServer.Account Me { get { return TestGame.Server.ById(PlayerData.Instance.ID); } }
 
-
     [Fact]
     public void GuestLoginReachesTheMainSceneWithTheServersPlayerData()
     {
@@ -21,7 +20,7 @@ public class NetTests
     }
 
     [Fact]
-    public void WrongPasswordShowsTheGamesMessageAndStaysAtTheRegisterScreen()
+    public void AccountLoginRefusesAWrongPasswordWithTheGamesMessageThenEnters()
     {
         TestGame.ToRegisterScreen();
         Player player = TestGame.Start();
@@ -31,7 +30,10 @@ public class NetTests
         string message = Util.GetLanguageStr(20004);
         Assert.True(TestGame.Await(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<FloatWordItem>(), w => w.GetComponent<UILabel>().text == message)));
         Assert.IsType<UI_Register>(SystemBasis<UIFactory>.Instance.GetTopPanel());
-        Assert.False(Action10002.LOGIN_OKAY);
+        player.Run("type UIRoot/UIL_Level0/UI_Register/lb_pwd secret1");
+        player.Run("tap UIRoot/UIL_Level0/UI_Register/bt_User");
+        Assert.True(TestGame.Await(() => TestGame.InMainScene && PlayerData.Instance.ID != 0));
+        Assert.Equal(("Tester", 10001, 5000), (PlayerData.Instance.Name, PlayerData.Instance.ID, PlayerData.Instance.Money));
     }
 
     [Fact]

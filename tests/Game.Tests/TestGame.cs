@@ -73,11 +73,11 @@ public static class TestGame
     }
 
     /// <summary>Logs in as the Player would (the register screen's guest button) and runs frames until the main
-    /// scene shows UI_Main; does nothing when already there (logged in, PlayerData not released since).</summary>
+    /// scene shows UI_Main; does nothing when already there (logged in as the guest, PlayerData not released since).</summary>
     public static void LogIn()
     {
         Start();
-        if (InMainScene && PlayerData.Instance.ID != 0) return;
+        if (InMainScene && PlayerData.Instance.ID != 0 && PlayerPrefs.GetInt("login_mode") == (int)UI_Register.LoginMode.guest) return;
         ToRegisterScreen();
         player.Run("tap UIRoot/UIL_Level0/UI_Register/bt_Guest");
         Assert.True(Await(() => InMainScene && PlayerData.Instance.ID != 0), "no main scene after the guest login");
