@@ -35,11 +35,14 @@ public static class Program
         return 0;
     }
 
-    /// <summary>Starts the server stand-in unless one answers on its port; null when one already runs.</summary>
+    /// <summary>Starts the server stand-in unless one answers on its port (or the game's server is set to another host);
+    /// null when none was started.</summary>
     static Process StartServer()
     {
         int port;
         if (!int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out port)) port = 9001;
+        string host = Environment.GetEnvironmentVariable("GAME_SERVER_HOST");
+        if (!string.IsNullOrEmpty(host) && host != "127.0.0.1") return null;
         if (Answers(port))
         {
             Console.WriteLine("Player: a game server answers on 127.0.0.1:" + port + "; using it");
