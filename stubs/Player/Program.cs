@@ -130,7 +130,8 @@ public class Player
         GameObject go;
         switch (parts[0])
         {
-            case "wait": Frames(int.Parse(arg)); break;
+            // A millisecond of real time a frame, so the server's replies come in over the waited frames.
+            case "wait": for (int i = int.Parse(arg); i > 0; i--) { Frames(1); System.Threading.Thread.Sleep(1); } break;
             case "dump": Dump(arg); break;
             case "tap":
                 if ((go = Find(arg)) != null) UICamera.Tap(go);
