@@ -19,6 +19,10 @@ public static class Program
         Process server = StartServer();
         try
         {
+            // Each install (its own persistent folder) draws its own random numbers, so two Players get two guest ids.
+            int seed = 17;
+            foreach (char c in Application.persistentDataPath) seed = seed * 31 + c;
+            UnityEngine.Random.InitState(seed);
             Player player = new Player(Console.Out);
             player.Start();
             string line;
@@ -35,11 +39,14 @@ public static class Program
         return 0;
     }
 
-    /// <summary>Starts the server stand-in unless one answers on its port; null when one already runs.</summary>
+    /// <summary>Starts the server stand-in unless one answers on its port (or the game's server is set to another host);
+    /// null when none was started.</summary>
     static Process StartServer()
     {
         int port;
         if (!int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out port)) port = 9001;
+        string host = Environment.GetEnvironmentVariable("GAME_SERVER_HOST");
+        if (!string.IsNullOrEmpty(host) && host != "127.0.0.1") return null;
         if (Answers(port))
         {
             Console.WriteLine("Player: a game server answers on 127.0.0.1:" + port + "; using it");
@@ -127,7 +134,8 @@ public class Player
         GameObject go;
         switch (parts[0])
         {
-            case "wait": Frames(int.Parse(arg)); break;
+            // A millisecond of real time a frame, so the server's replies come in over the waited frames.
+            case "wait": for (int i = int.Parse(arg); i > 0; i--) { Frames(1); System.Threading.Thread.Sleep(1); } break;
             case "dump": Dump(arg); break;
             case "tap":
                 if ((go = Find(arg)) != null) UICamera.Tap(go);
