@@ -19,7 +19,7 @@ public static class GameDefines
     //构建开关
     public const bool USE_LOCAL_TABLE = true;
     public static bool IS_RELEASE_BUILD = false;
-    public static bool USE_GM = false;
+    public static bool USE_GM = Environment.GetEnvironmentVariable("GAME_USE_GM") == "1";
     public static bool GM_CMD_SEND = false;
     public static bool SHOW_LOG_ON_SCREEN = false;
     public static bool BAN_HELPSHIFT = false;

@@ -12,6 +12,7 @@ public class StressRobotBehavior : MonoBehaviour
     private List<Action> actions;
 
     private int index;
+    private int sent;
 
     #region test case
 
@@ -36,6 +37,13 @@ public class StressRobotBehavior : MonoBehaviour
 
     void InvokeRepeat()
     {
+        // Bounded like the load test: it stops by itself after GAME_STRESS_SECONDS requests.
+        if (++sent > role_entity.StressSeconds)
+        {
+            CancelInvoke("InvokeRepeat");
+            Debug.Log(string.Format("[Stress] robot stopped after {0} requests", sent - 1));
+            return;
+        }
         // Wraps before the call, so index stays within actions.
         if (index == actions.Count)
         {

@@ -58,6 +58,9 @@ namespace GameServer
             {
                 Account a = r.A;
                 r.After.Add(() => r.C.Send(0, null, 10002, 0, new Body()));
+                // The hidden switch of the GM box (Action2024): for accounts marked gm=1, or all with env GAME_SERVER_GM=1.
+                if (a.I("gm") > 0 || Environment.GetEnvironmentVariable("GAME_SERVER_GM") == "1")
+                    r.After.Add(() => Push(a, 2024, new Body().S("crazymonkey_opengm").I(0)));
                 return new Body().I(a.Id).S(a.S("name")).S(a.S("icon")).I(a.I("money")).I(a.I("diamond")).I(a.I("exp")).I(a.I("score"))
                     .S(a.S("province")).I(a.I("win_times")).I(a.I("lose_times")).S(a.S("formation_str1")).S(a.S("formation_str2"))
                     .S(a.S("formation_str3")).I(a.I("formation_id"));
@@ -586,6 +589,8 @@ namespace GameServer
         Body Gm(Req r)
         {
             string cmd = r.S("str_gm_command").Trim();
+            string[] f = cmd.Split(';');
+            if (f.Length == 3) return GmOf(r, ById(ToInt(f[0])) ?? r.A, f[1].Trim(), ToInt(f[2]));
             List<Account> to = new List<Account> { r.A };
             if (cmd.StartsWith("all "))
             {
@@ -638,6 +643,38 @@ namespace GameServer
                 }
             }
             return new Body().S("gm: " + cmd);
+        }
+
+        /// <summary>The GM box's commands "PLAYER_ID;VERB;N": candyadd/diamondadd N (diamonds, pushed as 5000), purchase ITEM
+        /// (a recharge recorded), addallequip (every unit given: the account's flag), scoreadd_normal N (score); the reply
+        /// tells the new value.</summary>
+        Body GmOf(Req r, Account t, string verb, int n)
+        {
+            string done;
+            switch (verb)
+            {
+                case "candyadd":
+                case "diamondadd":
+                    Add(t, "diamond", n);
+                    r.After.Add(() => Push(t, 5000, new Body().S("SyncRMBDiamond").I(t.I("diamond")).I(n).S("gm")));
+                    done = "diamond " + t.I("diamond");
+                    break;
+                case "purchase":
+                    t.Set("total_purchase_str", t.S("total_purchase_str") == string.Empty ? n.ToString(CultureInfo.InvariantCulture) : t.S("total_purchase_str") + "," + n);
+                    done = "purchases " + t.S("total_purchase_str");
+                    break;
+                case "addallequip":
+                    t.Set("all_equip", 1);
+                    done = "all units given";
+                    break;
+                case "scoreadd_normal":
+                    Add(t, "score", n);
+                    done = "score " + t.I("score");
+                    break;
+                default:
+                    throw new Refused("unknown GM command " + verb);
+            }
+            return new Body().S(string.Format("gm {0}: {1} {2}: {3}", t.Id, verb, n, done));
         }
     }
 }

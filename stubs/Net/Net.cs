@@ -236,7 +236,8 @@ public static class SocketConnect
     /// <summary>Mean seconds from a request to its reply.</summary>
     public static float AverageTimeOut { get; private set; }
 
-    internal static void Record(float seconds)
+    /// <summary>One reply time (also the load test's own connections, role_entity).</summary>
+    public static void Record(float seconds)
     {
         count++;
         AverageTimeOut += (seconds - AverageTimeOut) / count;

@@ -107,7 +107,9 @@ public class Player
     /// <summary>The first scene: its root object, then the first frame.</summary>
     public void Start()
     {
-        Placeholders.Make("GameRoot");
+        // With env GAME_STRESS_TEST=1 the first scene is the load test's own (its object, ServerStressTest), as nothing
+        // in the game reaches it.
+        Placeholders.Make(Environment.GetEnvironmentVariable("GAME_STRESS_TEST") == "1" ? "ServerStressTest" : "GameRoot");
         Frames(1);
     }
 
@@ -141,6 +143,9 @@ public class Player
                 Frames(1);
                 break;
             case "gui": GUIInput.Press(arg); Frames(1); break;
+            case "guitype": GUIInput.Type(arg); Frames(1); break;
+            // The game's own client as a load-test robot (nothing in the game starts it).
+            case "robot": GameRoot.Root.gameObject.AddComponent<StressRobotBehavior>().InitStressRobot(); Frames(1); break;
             // Stand in for the buttons on the missing main-screen art.
             case "open": SystemBasis<UIFactory>.Instance.PushGamePanel((EUIResID)Enum.Parse(typeof(EUIResID), arg)); Frames(1); break;
             case "pop": SystemBasis<UIFactory>.Instance.PopGamePanel((EUIResID)Enum.Parse(typeof(EUIResID), arg)); Frames(1); break;
