@@ -24,7 +24,7 @@ public class role_entity
     public static int RobotCount { get { return Setting("GAME_STRESS_ROBOTS", 5); } }
     /// <summary>Seconds the test runs before it stops by itself (env GAME_STRESS_SECONDS, default 30).</summary>
     public static int StressSeconds { get { return Setting("GAME_STRESS_SECONDS", 30); } }
-    /// <summary>Battles a role plays at most.</summary>
+    /// <summary>Battles a role plays at most (lost, then won).</summary>
     public const int MaxBattles = 2;
     /// <summary>Seconds a battle lasts before its result is sent.</summary>
     public const int BattleSeconds = 3;
@@ -121,6 +121,7 @@ public class role_entity
             _matchAsked = false;
             Send(1005, "battle_result", (_battles % 2).ToString(), "money_get", "10", "diamond_get", "0",
                 "changed_actor_infos", string.Empty, "changed_board_infos", string.Empty, "exp_changed", "20", "battle_key", string.Empty);
+            _battles++;
         }
     }
 
@@ -216,7 +217,6 @@ public class role_entity
                 _battleTime = 0;
                 break;
             case 1005:
-                _battles++;
                 TotalBattles++;
                 break;
         }
