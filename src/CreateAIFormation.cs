@@ -365,7 +365,9 @@ public class CreateAIFormation : MonoBehaviour
 
         string str = Util.GetFormationToJson(fdata);
         // The file is opened and closed once for every formation written.
-        StreamWriter sr = File.AppendText("C://Res.txt");
+        // The folder is a setting (env GAME_AI_FORMATION_DIR, default persistentDataPath).
+        string dir = System.Environment.GetEnvironmentVariable("GAME_AI_FORMATION_DIR");
+        StreamWriter sr = File.AppendText(Path.Combine(string.IsNullOrEmpty(dir) ? Application.persistentDataPath : dir, "Res.txt"));
         sr.WriteLine(str);
         sr.Close();
     }
