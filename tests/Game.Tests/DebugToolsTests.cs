@@ -21,6 +21,7 @@ public class DebugToolsTests
         Assert.True(TestGame.Await(() => PlayerData.Instance.Exp == before + 100), "exp " + PlayerData.Instance.Exp);
         Assert.Equal(before + 100, a.I("exp"));
         player.Run("gui GM");
+        TestGame.ToRegisterScreen();
     }
 
     [Fact]
