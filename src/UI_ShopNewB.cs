@@ -328,11 +328,6 @@ public class UI_ShopNewB : UIBasicPanel
 	public override void Awake()
 	{
 		base.Awake();
-		// The wealth bar of the shop's prefab, at its top right.
-		base.transform.Find("an_tr/PlayerWealthBarWidget").GetComponent<PlayerWealthBarWidget>();
-		// The pop-ups start hidden, as in the prefab.
-		this._tDetails.gameObject.SetActive(false);
-		this._tUnitInformation.gameObject.SetActive(false);
 		UIEventListener.Get(this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free").gameObject).onClick = new UIEventListener.VoidDelegate(this.OnClickGetFreeAward);
 		// Chest buttons are looked up by 1-based suffix, so the scene needs one FR_ChestPerfab_N
 		// for each entry of chestIdOrderArr.

@@ -614,9 +614,9 @@ namespace GameServer
                         r.After.Add(() => Push(t, 2031, new Body().I(args.Length > 0 ? ToInt(args[0]) : 0).I(args.Length > 1 ? ToInt(args[1]) : 1)));
                         break;
                     case "diamond":
-                        int change = ToInt(arg) - t.I("diamond");
-                        t.Set("diamond", ToInt(arg));
-                        r.After.Add(() => Push(t, 5000, new Body().S("SyncRMBDiamond").I(t.I("diamond")).I(change).S("gm")));
+                        int change = ToInt(arg) - t.I("rmb_diamond");
+                        t.Set("rmb_diamond", ToInt(arg));
+                        r.After.Add(() => Push(t, 5000, new Body().S("SyncRMBDiamond").I(t.I("rmb_diamond")).I(change).S("gm")));
                         break;
                     case "money":
                         t.Set("money", ToInt(arg));

@@ -64,6 +64,7 @@ public class ShopTests : IDisposable
         Assert.Equal("$2.99", Label(Shop + "_tGrid/Others/FR_LevelPackPerfab_1/FR_Discount/LB_Price"));
         Assert.Equal("Reach level 10 to unlock", Label(Shop + "_tGrid/Others/FR_LevelPackPerfab_2/FR_Locked/LB_Rule"));
         Assert.Equal("Monkey x5", Label(Shop + "_tGoodsParent/0/FR_Open/LB_Name"));
+        Assert.Equal("100", Label(Shop + "_tGrid/Others/FR_BananaPerfab_1/LB_Num"));
         Assert.Equal("0 / 300", Label(Shop + "_tEXP/LB_EXP"));
     }
 
@@ -76,6 +77,7 @@ public class ShopTests : IDisposable
         Tap(Shop + "_tGrid/FR_Chests/FR_ChestPerfab_2");
         GameObject reward = SystemBasis<UIFactory>.Instance.RewardPanel;
         UILabel shown = shop.GetComponentsInChildren<PlayerWealthBar>(true)[0].Label_RMBDiamond;
+        Assert.True(shown.gameObject.activeInHierarchy, "the wealth bar is hidden");
         Assert.True(TestGame.Await(() => shown.text == (diamonds - 260).ToString() && reward.activeSelf && PlayerData.Instance.rewardQueue.Count == 1));
         Assert.Equal(diamonds - 260, (int)PlayerData.Instance.RmbDiamond);
         // The piece shows first; OK shows the queued bananas.
@@ -84,6 +86,39 @@ public class ShopTests : IDisposable
         Assert.Equal("x50", reward.GetComponent<UI_Get>().lb_num.text);
         UICamera.Tap(reward.GetComponent<UI_Get>().bt_Okay.gameObject);
         Assert.False(reward.activeSelf);
+    }
+
+    [Fact]
+    public void SixChestsFromTheDetailsPopUpPayTheSixPrice()
+    {
+        OpenShop();
+        // Past the tutorial (NewbeeGuidePanel marks it so), a chest opens its details instead of buying one at once.
+        PlayerPrefs.SetInt("NEWBEE_IS_DONE", 1);
+        try
+        {
+            NetManager.Instance.RequstGM("diamond 1000");
+            Assert.True(TestGame.Await(() => PlayerData.Instance.RmbDiamond == 1000), "the GM's diamonds are not the shop's");
+            Tap(Shop + "_tGrid/FR_Chests/FR_ChestPerfab_2");
+            Assert.Equal("660", Label(Shop + "_tDetails/_tChestBuyParent/BT_Buy_2/LB_Price"));
+            Tap(Shop + "_tDetails/_tChestBuyParent/BT_Buy_2/SP_Button");
+            UI_Get reward = SystemBasis<UIFactory>.Instance.RewardPanel.GetComponent<UI_Get>();
+            Assert.True(TestGame.Await(() => PlayerData.Instance.RmbDiamond == 340 && reward.gameObject.activeSelf));
+            Assert.Equal("x6", reward.lb_num.text);
+            for (int i = 0; i < 5 && reward.gameObject.activeSelf; i++) UICamera.Tap(reward.bt_Okay.gameObject);
+        }
+        finally
+        {
+            PlayerPrefs.SetInt("NEWBEE_IS_DONE", 0);
+        }
+    }
+
+    [Fact]
+    public void GoodsDetailsHangTheUnitsPreview()
+    {
+        OpenShop();
+        Tap(Shop + "_tGoodsParent/0");
+        Assert.Equal("Monkey x5", Label(Shop + "_tDetails/FR_Bg/LB_Name"));
+        Assert.Equal(10001, TestGame.Start().Find(Shop + "_tDisAnimal(Clone)").GetComponentInChildren<AnimalFaces>().animal_id);
     }
 
     [Fact]
@@ -110,7 +145,7 @@ public class ShopTests : IDisposable
         int money = PlayerData.Instance.Money;
         Assert.True(PlayerData.Instance.CurrtenGiftID > 0, "the gift was claimed already");
         Tap(Shop + "_tGrid/FR_Unit/FR_UnitPerfab_Free");
-        Tap(Shop + "_tReceive/Receive/SP_Button");
+        Tap(Shop + "_tDetails/_tReceive/Receive/SP_Button");
         Assert.True(TestGame.Await(() => PlayerData.Instance.Money == money + 500));
         Assert.Equal(-1, PlayerData.Instance.CurrtenGiftID);
         Assert.Equal("x500", SystemBasis<UIFactory>.Instance.RewardPanel.GetComponent<UI_Get>().lb_num.text);
@@ -139,6 +174,9 @@ public class ShopTests : IDisposable
         Tap(Shop + "_tGrid/FR_Specials/FR_GiftGroup/FR_Buy/BT_Buy");
         Assert.Equal("Pick one reward (bonus: 100 bananas)", Label("UIRoot/UIL_Level1/UI_GroupGift/_tChooseLabel"));
         Assert.Equal("Rabbit", Label("UIRoot/UIL_Level1/UI_GroupGift/_tItemParent/FR_Item_3/LB_Name"));
+        // Gift 101: its hundreds digit picks the first title.
+        Transform title = TestGame.Start().Find("UIRoot/UIL_Level1/UI_GroupGift/_tTitle").transform;
+        Assert.True(title.GetChild(0).gameObject.activeSelf && !title.GetChild(1).gameObject.activeSelf);
         SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_GroupGift);
         Tap(Shop + "_tGrid/FR_Specials/FR_GiftLevel/FR_Buy/BT_Buy");
         Assert.Equal("Reach level 5 to buy", Label("UIRoot/UIL_Level1/UI_LevelGift/_tGroupGift/LB_Choose"));

@@ -47,7 +47,7 @@ namespace UnityEngine
         static GameObject copyTree(GameObject src, Dictionary<Object, Object> map)
         {
             GameObject dst = new GameObject(src.name, false);
-            dst.tag = src.tag; dst.layer = src.layer; dst.placeholder = src.placeholder;
+            dst.tag = src.tag; dst.layer = src.layer; dst.placeholder = src.placeholder; dst.absent = src.absent;
             dst.activeSelfFlag = src.activeSelfFlag;
             map[src] = dst; map[src.transform] = dst.transform;
             dst.transform.localPosition = src.transform.localPosition;

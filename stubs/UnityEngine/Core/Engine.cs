@@ -273,7 +273,7 @@ namespace UnityEngine
                 Transform next = null;
                 if (part == "..") next = cur.parentT;
                 else foreach (Transform c in cur.children) if (c.name == part && !c.gameObject.destroyed) { next = c; break; }
-                if (next == null && cur.gameObject.placeholder && part != "..") next = Placeholders.MakeChild(cur, part);
+                if (next == null && cur.gameObject.placeholder && part != ".." && Array.IndexOf(cur.gameObject.absent.Split(','), part) < 0) next = Placeholders.MakeChild(cur, part);
                 if (next == null) return null;
                 cur = next;
             }

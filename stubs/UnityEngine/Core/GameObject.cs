@@ -11,6 +11,8 @@ namespace UnityEngine
         // Placeholder objects (missing art): lookups make what is missing (PLAN.md). An asset is a prefab
         // held by Resources, outside the scene: never active in the hierarchy, so never awake.
         internal bool placeholder, asset;
+        // A placeholder's children that its prefab lacks (names, comma-separated): Find does not make them.
+        internal string absent = "";
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }

@@ -153,9 +153,11 @@ namespace UnityEngine
         }
 
         /// <summary>Sets on a placeholder prefab the saved values that its code reads and cannot make up (a tag, a
-        /// label's string id), from a text file beside it in Resources (NAME.prefab): a line "path TAB Type TAB
-        /// member=value..." each, the path from the prefab's root ("." is the root), Type GameObject or a
-        /// component class (found or added); lines starting with # are notes.</summary>
+        /// label's string id, where a field's object sits, a child it lacks), from a text file beside it in Resources
+        /// (NAME.prefab): a line "path TAB Type TAB member=value..." each, the path from the prefab's root ("." is the
+        /// root), Type GameObject or a component class (found or added); an object's value is its path from the root
+        /// (the placeholder child that stood for it goes) or @ and an asset's Resources path; GameObject's member "absent" names children (a,b) that Find
+        /// does not make; lines starting with # are notes.</summary>
         internal static void Saved(GameObject prefab, string file)
         {
             foreach (string line in File.ReadAllLines(file))
@@ -168,26 +170,38 @@ namespace UnityEngine
                 for (int i = 2; i < cols.Length; i++)
                 {
                     int eq = cols[i].IndexOf('=');
-                    set(target, cols[i].Substring(0, eq), cols[i].Substring(eq + 1));
+                    set(target, cols[i].Substring(0, eq), cols[i].Substring(eq + 1), prefab);
                 }
             }
         }
 
-        static void set(object target, string member, string text)
+        static void set(object target, string member, string text, GameObject prefab)
         {
             for (Type t = target.GetType(); t != null; t = t.BaseType)
             {
                 PropertyInfo p = t.GetProperty(member, AnyInstance | BindingFlags.DeclaredOnly);
-                if (p != null && p.CanWrite) { p.SetValue(target, value(text, p.PropertyType)); return; }
+                if (p != null && p.CanWrite) { p.SetValue(target, value(text, p.PropertyType, prefab)); return; }
                 FieldInfo f = t.GetField(member, AnyInstance | BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value(text, f.FieldType)); return; }
+                if (f == null) continue;
+                Transform was = f.GetValue(target) is Object o && o ? (o as GameObject)?.transform ?? (o as Component)?.transform : null;
+                f.SetValue(target, value(text, f.FieldType, prefab));
+                if (was != null && was.name == f.Name && was.gameObject.placeholder && was.parentT != null && was.parentT.gameObject == (target as Component)?.gameObject)
+                {
+                    was.parentT.children.Remove(was);
+                    was.parentT = null;
+                }
+                return;
             }
             throw new MissingMemberException(target.GetType().Name, member);
         }
 
-        static object value(string text, Type type)
+        static object value(string text, Type type, GameObject prefab)
         {
-            return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+            if (!typeof(Object).IsAssignableFrom(type))
+                return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+            if (text.StartsWith("@")) return Resources.Load(text.Substring(1), type);
+            Transform t = Engine.FindChild(prefab.transform, text);
+            return type == typeof(GameObject) ? t.gameObject : type == typeof(Transform) ? t : (object)Engine.GetComponent(t.gameObject, type);
         }
 
         /// <summary>The game's MonoBehaviour class with this name (case aside), or null.</summary>
