@@ -35,6 +35,7 @@ public class GameRoot : MonoBehaviour
 		SystemBasis<UIFactory>.Instance.Init();
 		SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_LoadScene, OnLoadScene);
 		SystemBasis<SceneLoadManager>.Instance.Init();
+		SystemBasis<AdManager>.Instance.Init();
 	}
 
 	void Update()
@@ -43,6 +44,7 @@ public class GameRoot : MonoBehaviour
 		SystemBasis<TimeEventManager>.Instance.Update();
 		SystemBasis<AudioManager>.Instance.Update();
 		SystemBasis<SceneLoadManager>.Instance.Update();
+		SystemBasis<AdManager>.Instance.Update();
 	}
 
 	void LateUpdate()

@@ -53,6 +53,11 @@ public class ShareManager : SystemBasis<ShareManager>
     public void NativeShare(string text, Texture2D texture = null)
     {
         Debug.Log("NativeShare");
+        ShareContent content = new ShareContent();
+        content.SetText(text);
+        ShareSDK ss = GameRoot.Root.GetComponent<ShareSDK>();
+        ss.shareHandler = ShareResultHandler;
+        ss.ShowShareContentEditor(PlatformType.Unknown, content);
     }
 
     public void Share(PlatformType type)

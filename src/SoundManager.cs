@@ -245,6 +245,8 @@ public class AudioManager : SystemBasis<AudioManager>
         {
             PlayerPrefs.SetInt("SFX Enable", 1);
         }
+        GameConfige.MUSIC_ENABLE = _BGMEnable;
+        GameConfige.SOUND_ENABLE = _SFXEnable;
 		SystemBasis<EventManager>.Instance.RegisterEvent (EventID.EID_LoadScene_Complete, OnSceneLoadComplete, false);
     }
 

@@ -279,6 +279,7 @@ public partial class Util
 			SystemBasis<AudioManager>.Instance.PlayerBGMClip(AudioFile.Miss_Attack, 1, true);
 		}
 		PlayerPrefs.SetInt("MUSIC_ENABLE", GameConfige.MUSIC_ENABLE ? 1 : 0);
+		SystemBasis<AudioManager>.Instance.SavePlayerPrefs();
 	}
 
 	/// <summary>
@@ -289,6 +290,7 @@ public partial class Util
 		GameConfige.SOUND_ENABLE = isopen;
 		SystemBasis<AudioManager>.Instance._SFXEnable = GameConfige.SOUND_ENABLE;
 		PlayerPrefs.SetInt("SOUND_ENABLE", GameConfige.SOUND_ENABLE ? 1 : 0);
+		SystemBasis<AudioManager>.Instance.SavePlayerPrefs();
 	}
 
 	/// <summary>

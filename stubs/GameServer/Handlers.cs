@@ -434,6 +434,7 @@ namespace GameServer
             });
             Spec(2161, "sprint_open,=$index | i:1 i:$index");
             Spec(2162, "sprint_award,=$index | i:1 i:$index");
+            Spec(2164, "sprint_video_awards+=1 | i:1");
             H(3002, r =>
             {
                 r.After.Add(() => RobotMatch(r.A, r.I("battle_type")));
@@ -445,9 +446,17 @@ namespace GameServer
             Spec(4000, "| s:local");
             Spec(4005, "* | s:$request_buy_key");
             Spec(4006, "* | s:$request_buy_key");
+            H(4007, r =>
+            {
+                // A store receipt ends the purchase once: a SyncRMBDiamond push with no change is the client's "charge done".
+                if (r.S("purchaseData") == string.Empty || r.A.S("receipts").Split('\n').Contains(r.S("purchaseData"))) return new Body().I(0);
+                r.A.Set("receipts", r.A.S("receipts") + "\n" + r.S("purchaseData"));
+                r.After.Add(() => Push(r.A, 5000, new Body().S("SyncRMBDiamond").I(r.A.I("diamond")).I(0).S(r.A.S("4006.request_buy_key"))));
+                return new Body().I(1);
+            });
             foreach (int id in new int[] { 2037, 2039, 2041, 2042, 2043, 2046, 2047, 2048, 2052, 2053, 2054, 2056, 2059, 2063, 2064, 2067, 2068,
-                2070, 2071, 2079, 2080, 2096, 2106, 2112, 2117, 2159, 2160, 2163, 2164, 2165, 2168, 2200, 2201, 2202, 2204, 2205,
-                4001, 4002, 4003, 4004, 4007 })
+                2070, 2071, 2079, 2080, 2096, 2106, 2112, 2117, 2159, 2160, 2163, 2165, 2168, 2200, 2201, 2202, 2204, 2205,
+                4001, 4002, 4003, 4004 })
                 Spec(id, "* | i:1");
         }
 

@@ -1,5 +1,6 @@
-// Stand-in for ShareSDK (cn.sharesdk.unity3d): no share platforms here. ShowShareContentEditor reports back through
-// shareHandler on the next frame, as cancelled unless a test's own call has set the next state (NextStateForTest).
+// Stand-in for ShareSDK (cn.sharesdk.unity3d): no share platforms here. ShowShareContentEditor logs the content as
+// shared and reports Success through shareHandler on the next frame, unless a test's own call has set the next state
+// (NextStateForTest: Cancel or Fail).
 using System.Collections;
 using System.Text;
 using UnityEngine;
@@ -40,7 +41,7 @@ namespace cn.sharesdk.unity3d
     public class ShareSDK : MonoBehaviour
     {
         /// <summary>For tests only: how the next share ends (reset after it).</summary>
-        public static ResponseState NextStateForTest = ResponseState.Cancel;
+        public static ResponseState NextStateForTest = ResponseState.Success;
 
         public EventHandler shareHandler;
         int reqID;
@@ -49,7 +50,7 @@ namespace cn.sharesdk.unity3d
         {
             int id = ++reqID;
             ResponseState state = NextStateForTest;
-            NextStateForTest = ResponseState.Cancel;
+            NextStateForTest = ResponseState.Success;
             Debug.Log("ShareSDK share to " + platform + ": " + MiniJSON.jsonEncode(content.GetContent()));
             Engine.Post(() =>
             {
