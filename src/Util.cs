@@ -1418,11 +1418,11 @@ public partial class Util
     }
 
     /// <summary>
-    /// A whole number from 0 up to and including max.
+    /// A whole number from 0 up to but not including max (callers index lists of max items with it).
     /// </summary>
     public static int RandomRange(int max)
     {
-        return UnityEngine.Random.Range(0, max + 1);
+        return UnityEngine.Random.Range(0, max);
     }
 
     public static string ConcatString(params object[] args)

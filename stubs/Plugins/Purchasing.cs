@@ -150,7 +150,7 @@ namespace UnityEngine.Purchasing
                     listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                     return;
                 }
-                product.transactionID = "test-" + (++transactions);
+                product.transactionID = "test-" + System.DateTime.UtcNow.Ticks + "-" + (++transactions);
                 product.receipt = "{\"Store\":\"fake\",\"TransactionID\":\"" + product.transactionID + "\"}";
                 listener.ProcessPurchase(new PurchaseEventArgs(product));
             });

@@ -1,0 +1,160 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using cn.sharesdk.unity3d;
+using Facebook.Unity;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+/// <summary>Purchases, ads, sharing, analytics, sign-in and sound, each from where the game calls it.</summary>
+public class PlatformTests
+{
+    static T Open<T>(EUIResID id) where T : UIBasicPanel
+    {
+        return (T)SystemBasis<UIFactory>.Instance.PushGamePanel(id);
+    }
+
+    /// <summary>Runs frames until the condition holds, giving the server stand-in's answers up to five seconds.</summary>
+    static bool Until(Func<bool> condition)
+    {
+        Stopwatch sw = Stopwatch.StartNew();
+        while (!TestGame.RunUntil(condition, 10) && sw.ElapsedMilliseconds < 5000) Thread.Sleep(5);
+        return condition();
+    }
+
+    static void Tap(Transform t)
+    {
+        UIEventListener.Get(t.gameObject).onClick(t.gameObject);
+    }
+
+    static string TipText()
+    {
+        return SystemBasis<UIFactory>.Instance.TipPanel.transform.Find("AN_CENTER/FR_Msg/LB_Content").GetComponent<UILabel>().text;
+    }
+
+    [Fact]
+    public void RealMoneyPurchaseEndsUnpaidAndTheTipSaysSo()
+    {
+        TestGame.LogIn();
+        UI_1RMB panel = Open<UI_1RMB>(EUIResID.UIID_OneYuanPay);
+        Tap(panel.transform.Find("FR_Main/BT_Buy"));
+        Assert.True(Until(() => TipText() == Util.GetLanguageStr(440077)));
+    }
+
+    [Fact]
+    public void ApprovedPurchaseIsEndedByTheServerAndTheNextOneMayStart()
+    {
+        TestGame.LogIn();
+        int done = 0;
+        EventCallBack handler = p => done++;
+        SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_PurchaseSucceed, handler);
+        FakeStore.ApproveNextPurchaseForTest();
+        SystemBasis<PurchaseManager>.Instance.Purchase(101);
+        Assert.True(Until(() => done == 1));
+        // The store declines the next one again: the purchase check holds without the test's approval.
+        SystemBasis<PurchaseManager>.Instance.Purchase(102);
+        Assert.True(Until(() => TipText() == Util.GetLanguageStr(440077)));
+        Assert.Equal(1, done);
+        SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_PurchaseSucceed, handler);
+    }
+
+    [Fact]
+    public void RewardedVideoGivesItsRewardThroughTheServer()
+    {
+        TestGame.LogIn();
+        UI_SpringEvent panel = Open<UI_SpringEvent>(EUIResID.UIID_SpringEvent);
+        Assert.True(Until(() => panel._tVideo.gameObject.activeSelf));
+        // The screen hides the video button once the server's award answer finds two videos rewarded today.
+        PlayerData.Instance.TodayAdsGetSprintMoneyCounts = 2;
+        Tap(panel._tVideo);
+        Assert.True(Until(() => !panel._tVideo.gameObject.activeSelf));
+        PlayerData.Instance.TodayAdsGetSprintMoneyCounts = 0;
+        panel.Close();
+    }
+
+    [Fact]
+    public void ShareReportsBackToTheScreenThatAskedAndIsLogged()
+    {
+        TestGame.LogIn();
+        UI_ChoosePhoto panel = Open<UI_ChoosePhoto>(EUIResID.UIID_ChoosePhoto);
+        Transform share = panel.transform.Find("bt_Share");
+        StringWriter log = new StringWriter();
+        TextWriter stdout = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            Tap(share);
+            Assert.False(share.gameObject.activeSelf);
+            // Back once the share stand-in reported success and the server counted the share.
+            Assert.True(Until(() => share.gameObject.activeSelf));
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+        }
+        Assert.Contains("Analytics: " + RYDataAnalyticsManager.Point.Battle_End_Click_JingCai_Share, log.ToString());
+        Assert.Contains("Analytics: " + RYDataAnalyticsManager.Point.UI_Share_Begin, log.ToString());
+        panel.Close();
+    }
+
+    [Fact]
+    public void CancelledShareDropsThePendingAction()
+    {
+        TestGame.Start();
+        int shared = 0;
+        ShareSDK.NextStateForTest = ResponseState.Cancel;
+        SystemBasis<ShareManager>.Instance.OpenSharePanelPic("pic.png", () => shared++);
+        Engine.Frame();
+        Engine.Frame();
+        SystemBasis<ShareManager>.Instance.OnShareBack();
+        Assert.Equal(0, shared);
+    }
+
+    [Fact]
+    public void FacebookSignInGoesThroughItsStandInToTheGamesLogin()
+    {
+        TestGame.LogIn();
+        int guest = PlayerData.Instance.ID;
+        // Back to the register screen as the game's relogin takes it; with no known login mode it waits for a choice.
+        PlayerPrefs.SetInt("login_mode", -1);
+        NetManager.Instance.RequestRelogin();
+        UI_Register register = null;
+        Assert.True(Until(() => (register = SystemBasis<UIFactory>.Instance.GetTopPanel() as UI_Register) != null));
+        try
+        {
+            FB.SetLoginResultForTest("4242");
+            Tap(register.faceBook_login);
+            Assert.True(Until(() => PlayerData.Instance.ID > 0 && PlayerData.Instance.ID != guest
+                && !(SystemBasis<UIFactory>.Instance.GetTopPanel() is UI_Register)));
+            Assert.Equal((int)PLATFORM_ID_ENUM.PID_FB, PlayerData.Instance.PlatformID);
+        }
+        finally
+        {
+            PlayerPrefs.SetInt("login_mode", (int)UI_Register.LoginMode.guest);
+        }
+    }
+
+    [Fact]
+    public void SoundSettingsPersistAcrossARestart()
+    {
+        TestGame.Start();
+        Util.SetMuice(false);
+        Util.SetSound(false);
+        try
+        {
+            AudioManager restarted = new AudioManager();
+            GameConfige.MUSIC_ENABLE = GameConfige.SOUND_ENABLE = true;
+            restarted.Init();
+            Assert.False(restarted._BGMEnable);
+            Assert.False(restarted._SFXEnable);
+            Assert.False(GameConfige.MUSIC_ENABLE);
+        }
+        finally
+        {
+            Util.SetMuice(true);
+            Util.SetSound(true);
+        }
+    }
+}
