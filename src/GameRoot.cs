@@ -36,6 +36,7 @@ public class GameRoot : MonoBehaviour
 		SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_LoadScene, OnLoadScene);
 		SystemBasis<SceneLoadManager>.Instance.Init();
 		SystemBasis<AdManager>.Instance.Init();
+		SystemBasis<HelpshiftManager>.Instance.Init();
 	}
 
 	void Update()
