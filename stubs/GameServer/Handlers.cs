@@ -15,7 +15,7 @@ namespace GameServer
     {
         readonly Dictionary<int, Func<Req, Body>> handlers = new Dictionary<int, Func<Req, Body>>();
         /// <summary>Ids answered without a login.</summary>
-        readonly HashSet<int> open = new HashSet<int> { 9999, 10001, 10011, 10012, 10013, 10015, 10016, 10017, 2119, 1000, 1014 };
+        readonly HashSet<int> open = new HashSet<int> { 9999, 10001, 10011, 10012, 10013, 10015, 10016, 10017, 2119, 1000, 1014, 4000 };
         readonly List<Dictionary<string, string>> records = new List<Dictionary<string, string>>();
         readonly Dictionary<string, string> languageCache = new Dictionary<string, string>();
         readonly List<string> worldTalks = new List<string>();
