@@ -29,9 +29,9 @@ public class PlatformTests
         UIEventListener.Get(t.gameObject).onClick(t.gameObject);
     }
 
-    static string TipText()
+    static UILabel Tip()
     {
-        return SystemBasis<UIFactory>.Instance.TipPanel.transform.Find("AN_CENTER/FR_Msg/LB_Content").GetComponent<UILabel>().text;
+        return SystemBasis<UIFactory>.Instance.TipPanel.transform.Find("AN_CENTER/FR_Msg/LB_Content").GetComponent<UILabel>();
     }
 
     [Fact]
@@ -39,8 +39,9 @@ public class PlatformTests
     {
         TestGame.LogIn();
         UI_1RMB panel = Open<UI_1RMB>(EUIResID.UIID_OneYuanPay);
+        Tip().text = string.Empty;
         Tap(panel.transform.Find("FR_Main/BT_Buy"));
-        Assert.True(Until(() => TipText() == Util.GetLanguageStr(440077)));
+        Assert.True(Until(() => Tip().text == Util.GetLanguageStr(440077)));
     }
 
     [Fact]
@@ -54,8 +55,9 @@ public class PlatformTests
         SystemBasis<PurchaseManager>.Instance.Purchase(101);
         Assert.True(Until(() => done == 1));
         // The store declines the next one again: the purchase check holds without the test's approval.
+        Tip().text = string.Empty;
         SystemBasis<PurchaseManager>.Instance.Purchase(102);
-        Assert.True(Until(() => TipText() == Util.GetLanguageStr(440077)));
+        Assert.True(Until(() => Tip().text == Util.GetLanguageStr(440077)));
         Assert.Equal(1, done);
         SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_PurchaseSucceed, handler);
     }
