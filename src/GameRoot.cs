@@ -38,7 +38,6 @@ public class GameRoot : MonoBehaviour
 		SystemBasis<AdManager>.Instance.Init();
 		SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_LoadScene, OnLoadScene);
 		SystemBasis<SceneLoadManager>.Instance.Init();
-		SystemBasis<AdManager>.Instance.Init();
 		SystemBasis<HelpshiftManager>.Instance.Init();
 	}
 
@@ -50,7 +49,6 @@ public class GameRoot : MonoBehaviour
 		SystemBasis<AchievementManager>.Instance.Update();
 		SystemBasis<AdManager>.Instance.Update();
 		SystemBasis<SceneLoadManager>.Instance.Update();
-		SystemBasis<AdManager>.Instance.Update();
 	}
 
 	void LateUpdate()
