@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using cn.sharesdk.unity3d;
 using Facebook.Unity;
 using UnityEngine;
@@ -9,19 +7,17 @@ using UnityEngine.Purchasing;
 using Xunit;
 
 /// <summary>Purchases, ads, sharing, analytics, sign-in and sound, each from where the game calls it.</summary>
-public class PlatformTests
+public class PlatformTests : IClassFixture<PlatformTests.BackAtRegisterScreen>
 {
+    /// <summary>The tests after these find the register screen that the start leaves them.</summary>
+    public class BackAtRegisterScreen : IDisposable
+    {
+        public void Dispose() { TestGame.ToRegisterScreen(); }
+    }
+
     static T Open<T>(EUIResID id) where T : UIBasicPanel
     {
         return (T)SystemBasis<UIFactory>.Instance.PushGamePanel(id);
-    }
-
-    /// <summary>Runs frames until the condition holds, giving the server stand-in's answers up to five seconds.</summary>
-    static bool Until(Func<bool> condition)
-    {
-        Stopwatch sw = Stopwatch.StartNew();
-        while (!TestGame.RunUntil(condition, 10) && sw.ElapsedMilliseconds < 5000) Thread.Sleep(5);
-        return condition();
     }
 
     static void Tap(Transform t)
@@ -41,7 +37,7 @@ public class PlatformTests
         UI_1RMB panel = Open<UI_1RMB>(EUIResID.UIID_OneYuanPay);
         Tip().text = string.Empty;
         Tap(panel.transform.Find("FR_Main/BT_Buy"));
-        Assert.True(Until(() => Tip().text == Util.GetLanguageStr(440077)));
+        Assert.True(TestGame.Await(() => Tip().text == Util.GetLanguageStr(440077)));
     }
 
     [Fact]
@@ -53,11 +49,11 @@ public class PlatformTests
         SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_PurchaseSucceed, handler);
         FakeStore.ApproveNextPurchaseForTest();
         SystemBasis<PurchaseManager>.Instance.Purchase(101);
-        Assert.True(Until(() => done == 1));
+        Assert.True(TestGame.Await(() => done == 1));
         // The store declines the next one again: the purchase check holds without the test's approval.
         Tip().text = string.Empty;
         SystemBasis<PurchaseManager>.Instance.Purchase(102);
-        Assert.True(Until(() => Tip().text == Util.GetLanguageStr(440077)));
+        Assert.True(TestGame.Await(() => Tip().text == Util.GetLanguageStr(440077)));
         Assert.Equal(1, done);
         SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_PurchaseSucceed, handler);
     }
@@ -67,11 +63,11 @@ public class PlatformTests
     {
         TestGame.LogIn();
         UI_SpringEvent panel = Open<UI_SpringEvent>(EUIResID.UIID_SpringEvent);
-        Assert.True(Until(() => panel._tVideo.gameObject.activeSelf));
+        Assert.True(TestGame.Await(() => panel._tVideo.gameObject.activeSelf));
         // The screen hides the video button once the server's award answer finds two videos rewarded today.
         PlayerData.Instance.TodayAdsGetSprintMoneyCounts = 2;
         Tap(panel._tVideo);
-        Assert.True(Until(() => !panel._tVideo.gameObject.activeSelf));
+        Assert.True(TestGame.Await(() => !panel._tVideo.gameObject.activeSelf));
         PlayerData.Instance.TodayAdsGetSprintMoneyCounts = 0;
         panel.Close();
     }
@@ -90,7 +86,7 @@ public class PlatformTests
             Tap(share);
             Assert.False(share.gameObject.activeSelf);
             // Back once the share stand-in reported success and the server counted the share.
-            Assert.True(Until(() => share.gameObject.activeSelf));
+            Assert.True(TestGame.Await(() => share.gameObject.activeSelf));
         }
         finally
         {
@@ -119,23 +115,12 @@ public class PlatformTests
     {
         TestGame.LogIn();
         int guest = PlayerData.Instance.ID;
-        // Back to the register screen as the game's relogin takes it; with no known login mode it waits for a choice.
-        PlayerPrefs.SetInt("login_mode", -1);
-        NetManager.Instance.RequestRelogin();
-        UI_Register register = null;
-        Assert.True(Until(() => (register = SystemBasis<UIFactory>.Instance.GetTopPanel() as UI_Register) != null));
-        try
-        {
-            FB.SetLoginResultForTest("4242");
-            Tap(register.faceBook_login);
-            Assert.True(Until(() => PlayerData.Instance.ID > 0 && PlayerData.Instance.ID != guest
-                && !(SystemBasis<UIFactory>.Instance.GetTopPanel() is UI_Register)));
-            Assert.Equal((int)PLATFORM_ID_ENUM.PID_FB, PlayerData.Instance.PlatformID);
-        }
-        finally
-        {
-            PlayerPrefs.SetInt("login_mode", (int)UI_Register.LoginMode.guest);
-        }
+        TestGame.ToRegisterScreen();
+        UI_Register register = (UI_Register)SystemBasis<UIFactory>.Instance.GetTopPanel();
+        FB.SetLoginResultForTest("4242");
+        Tap(register.faceBook_login);
+        Assert.True(TestGame.Await(() => TestGame.InMainScene && PlayerData.Instance.ID != 0 && PlayerData.Instance.ID != guest));
+        Assert.Equal((int)PLATFORM_ID_ENUM.PID_FB, PlayerData.Instance.PlatformID);
     }
 
     [Fact]
