@@ -38,7 +38,6 @@ public class GameRoot : MonoBehaviour
 		SystemBasis<AdManager>.Instance.Init();
 		SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_LoadScene, OnLoadScene);
 		SystemBasis<SceneLoadManager>.Instance.Init();
-		SystemBasis<HelpshiftManager>.Instance.Init();
 	}
 
 	void Update()
