@@ -66,11 +66,12 @@ namespace GameServer
             });
         }
 
-        /// <summary>The group gifts on sale as Action2150 reads them: id,end;... (they end when the level-pack sale does).</summary>
-        static string GroupGifts(Account a)
+        /// <summary>The group gifts on sale as Action2150 reads them: id,end;... (they end when the level-pack sale does); only
+        /// those of the table (an account saved with older ids has none).</summary>
+        string GroupGifts(Account a)
         {
             return string.Join(";", a.S("group_gifts").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
-                .Select(g => g + "," + a.S("level_sale_end")));
+                .Where(g => Row("groupgift", g) != null).Select(g => g + "," + a.S("level_sale_end")));
         }
 
         /// <summary>Takes the price from the account's currency, or refuses; a currency change is pushed as the client reads it.</summary>
