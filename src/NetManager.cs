@@ -494,6 +494,8 @@ public class NetManager
     public void ReceivePlayerScore(int score)
     {
         PlayerData.Instance.Score_normal = score;
+        PlayerData.Instance.Group = (int)TableChampionConfig.Instance.GetGradeByScore(score).id;
+        PlayerData.Instance.my_areaData.grade_id = PlayerData.Instance.Group;
     }
 
     public void ReceivePrivateTalk(string str_name, string str_msg)
