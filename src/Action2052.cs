@@ -1,5 +1,5 @@
 /// <summary>
-/// Handler for message 2052: use a red packet.
+/// Handler for message 2052: use a red packet; the reply holds the player's packets left.
 /// </summary>
 public class Action2052 : GameAction
 {
@@ -19,10 +19,12 @@ public class Action2052 : GameAction
 	{
 		this.actionResult = new ActionResult();
 		this.actionResult["result"] = reader.getInt();
+		Action2117.ReadPackets(reader);
 	}
 
 	public override ActionResult GetResponseData()
 	{
+		SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_UpdateRedPacket, null, false);
 		return this.actionResult;
 	}
 }

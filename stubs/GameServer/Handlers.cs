@@ -20,6 +20,8 @@ namespace GameServer
         readonly Dictionary<string, string> languageCache = new Dictionary<string, string>();
         readonly List<string> worldTalks = new List<string>();
         int mailCount;
+        /// <summary>The client's friend limit (GameDefines.MAX_FRIEND_COUNTS).</summary>
+        const int MaxFriends = 50;
 
         public Server()
         {
@@ -58,6 +60,8 @@ namespace GameServer
             {
                 Account a = r.A;
                 r.After.Add(() => r.C.Send(0, null, 10002, 0, new Body()));
+                r.After.Add(() => Push(a, 5000, new Body().S("SyncRMBDiamond").I(a.I("rmb_diamond")).I(a.I("rmb_diamond")).S("login")));
+                if (Ids(a, "friend_requests").Count > 0) r.After.Add(() => Push(a, 2087, RoleList(Ids(a, "friend_requests").Select(ById))));
                 return new Body().I(a.Id).S(a.S("name")).S(a.S("icon")).I(a.I("money")).I(a.I("diamond")).I(a.I("exp")).I(a.I("score"))
                     .S(a.S("province")).I(a.I("win_times")).I(a.I("lose_times")).S(a.S("formation_str1")).S(a.S("formation_str2"))
                     .S(a.S("formation_str3")).I(a.I("formation_id"));
@@ -206,7 +210,8 @@ namespace GameServer
             H(2011, r =>
             {
                 Account t = ById(r.I("role_id"));
-                if (t == null || t == r.A) return new Body().I(0).S(string.Empty).B(false).I(0).I(0).I(0).I(0).I(0);
+                if (t == null || t == r.A || Ids(r.A, "friends").Count >= MaxFriends || Ids(t, "friends").Count >= MaxFriends)
+                    return new Body().I(0).S(string.Empty).B(false).I(0).I(0).I(0).I(0).I(0);
                 MakeFriends(r.A, t);
                 r.After.Add(() => Push(t, 2011, FriendBody(r.A)));
                 return FriendBody(t);
@@ -292,6 +297,24 @@ namespace GameServer
             Spec(2118, "| i:1");
             Spec(2206, "chat_section=$change_to_section chat_channel=$change_to_channel | i:1 i:$change_to_section i:$change_to_channel");
             Spec(2104, "give_money,=$target_role_id | s:@give_money");
+
+            // ---- red packets: bought for 60 RMB diamonds (pushed back as 5000), used when shared to world chat ----
+            H(2117, r =>
+            {
+                List<Dictionary<string, string>> l = r.A.List("redpackets");
+                if (r.A.I("rmb_diamond") < 60) return Packets(new Body().I(0), l);
+                Add(r.A, "rmb_diamond", -60);
+                Add(r.A, "redpacket_count", 1);
+                l.Add(new Dictionary<string, string> { { "id", r.A.S("redpacket_count") }, { "logic_id", "1" } });
+                r.After.Add(() => Push(r.A, 5000, new Body().S("SyncRMBDiamond").I(r.A.I("rmb_diamond")).I(-60).S("redpacket")));
+                return Packets(new Body().I(1), l);
+            });
+            H(2052, r =>
+            {
+                List<Dictionary<string, string>> l = r.A.List("redpackets");
+                int n = l.RemoveAll(x => x["id"] == r.S("use_packet_id"));
+                return Packets(new Body().I(n), l);
+            });
 
             // ---- mail ----
             H(2018, r =>
@@ -445,8 +468,8 @@ namespace GameServer
             Spec(4000, "| s:local");
             Spec(4005, "* | s:$request_buy_key");
             Spec(4006, "* | s:$request_buy_key");
-            foreach (int id in new int[] { 2037, 2039, 2041, 2042, 2043, 2046, 2047, 2048, 2052, 2053, 2054, 2056, 2059, 2063, 2064, 2067, 2068,
-                2070, 2071, 2079, 2080, 2096, 2106, 2112, 2117, 2159, 2160, 2163, 2164, 2165, 2168, 2200, 2201, 2202, 2204, 2205,
+            foreach (int id in new int[] { 2037, 2039, 2041, 2042, 2043, 2046, 2047, 2048, 2053, 2054, 2056, 2059, 2063, 2064, 2067, 2068,
+                2070, 2071, 2079, 2080, 2096, 2106, 2112, 2159, 2160, 2163, 2164, 2165, 2168, 2200, 2201, 2202, 2204, 2205,
                 4001, 4002, 4003, 4004, 4007 })
                 Spec(id, "* | i:1");
         }
@@ -562,6 +585,13 @@ namespace GameServer
             List<Account> l = roles.Where(x => x != null).ToList();
             Body b = new Body().I(l.Count);
             foreach (Account a in l) b.I(a.Id).I(a.I("sex")).S(a.S("icon")).S(a.S("name"));
+            return b;
+        }
+
+        static Body Packets(Body b, List<Dictionary<string, string>> l)
+        {
+            b.I(l.Count);
+            foreach (Dictionary<string, string> x in l) b.I(ToInt(x["id"])).I(ToInt(x["logic_id"]));
             return b;
         }
 
