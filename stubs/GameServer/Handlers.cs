@@ -266,6 +266,8 @@ namespace GameServer
             H(2051, r =>
             {
                 Account t = ByField("name", r.S("str_rolename"));
+                if (t != null && t.Game == null)
+                    t.List("talks").Add(new Dictionary<string, string> { { "from", r.A.S("name") }, { "msg", r.S("str_msg") } });
                 if (t != null) r.After.Add(() => Push(t, 2051, new Body().I(r.A.Id).S(r.A.S("name")).S(r.S("str_msg"))));
                 return new Body().I(r.A.Id).S(r.S("str_rolename")).S(r.S("str_msg"));
             });

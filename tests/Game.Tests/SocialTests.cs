@@ -1,0 +1,85 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Friends, chat and red packets, each through its screen, NetManager and the server stand-in.</summary>
+public class SocialTests
+{
+    const string Friends = "UIRoot/UIL_Level0/UI_Friends/";
+
+    static bool Shows(string text)
+    {
+        return Object.FindObjectsOfType<UILabel>().Any(l => l.text == text);
+    }
+
+    [Fact]
+    public void AddingAFriendRequestsARecommendedPlayerAndAnAcceptedOneShowsInTheList()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_Friends);
+        player.Run("tap " + Friends + "tAddFriendParent/FR_Functions/FR_AddBySearch/FR_List/BT_Change");
+        string grid = Friends + "tAddFriendParent/FR_Functions/FR_AddBySearch/FR_Grid/";
+        Assert.True(TestGame.Await(() => player.Find(grid + "9001") != null));
+        player.Run("tap " + grid + "9001/BT_Send");
+        GameServer.Account kiwi = TestGame.Server.ById(9001);
+        Assert.True(TestGame.Await(() => kiwi.S("friend_requests").Split(',').Contains(PlayerData.Instance.ID.ToString())));
+
+        // Kiwi's side accepts: the row's BT_Yes calls AddFriend (2011).
+        NetManager.Instance.AddFriend(9001);
+        Assert.True(TestGame.Await(() => player.Find(Friends + "tGrid/9001") != null));
+        Assert.Equal("Kiwi", player.Find(Friends + "tGrid/9001/SP_GroupIcon/LB_Name").GetComponent<UILabel>().text);
+        Assert.Contains(PlayerData.Instance.ID.ToString(), kiwi.S("friends").Split(','));
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Friends);
+    }
+
+    [Fact]
+    public void AddingAFriendPastTheLimitGetsTheGamesMessageAndSendsNothing()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        int had = PlayerData.Instance.server_friends.Count;
+        for (int i = had; i < GameDefines.MAX_FRIEND_COUNTS; i++) PlayerData.Instance.AddFriend(100000 + i, "F" + i, 1, 0, 0, 0, false, 1, 0);
+        NetManager.Instance.AddFriend(9002);
+        Assert.True(Shows(Util.GetLanguageStr(20111)));
+        TestGame.RunUntil(() => false, 30);
+        Assert.DoesNotContain("9002", TestGame.Server.ById(PlayerData.Instance.ID).S("friends").Split(','));
+        PlayerData.Instance.server_friends.RemoveAll(f => f.id >= 100000);
+    }
+
+    [Fact]
+    public void AChatLineToAFriendGoesFromTheTalkBoxToTheServer()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        UI_Tips tips = SystemBasis<UIFactory>.Instance.TipPanel.GetComponent<UI_Tips>();
+        NetManager.Instance.RequestPrivateTalk(9003, 0, r =>
+        {
+            if (r.Get<int>("isSuccess") > 0) tips.OnClickAt(9003, "Pepper");
+        });
+        string chat = "UIRoot/UIL_Level3/TipPanel/AN_CENTER/FR_Chat/";
+        Assert.True(TestGame.Await(() => player.Find(chat + "LB_Name") != null));
+        Assert.Equal("@Pepper", player.Find(chat + "LB_Name").GetComponent<UILabel>().text);
+        player.Find(chat + "IP_Input").GetComponent<UIInput>().value = "hello";
+        player.Run("tap " + chat + "BT_Send");
+        Assert.Null(player.Find(chat + "LB_Name"));
+        GameServer.Account pepper = TestGame.Server.ById(9003);
+        Assert.True(TestGame.Await(() => pepper.List("talks").Any(t => t["msg"] == "hello")));
+    }
+
+    [Fact]
+    public void BuyingARedPacketCostsSixtyRmbDiamondsAndListsIt()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        Assert.True(TestGame.Await(() => PlayerData.Instance.RmbDiamond >= 60));
+        int rmb = PlayerData.Instance.RmbDiamond;
+        SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_RedpacketList);
+        player.Run("tap UIRoot/UIL_Level0/UI_Redpacket/bt_get_redpacket");
+        string row = "UIRoot/UIL_Level0/UI_Redpacket/t_packets_scrollview_parent/1/";
+        Assert.True(TestGame.Await(() => player.Find(row + "Label_price") != null && PlayerData.Instance.RmbDiamond == rmb - 60));
+        Assert.Equal("60", player.Find(row + "Label_price").GetComponent<UILabel>().text);
+        Assert.Equal("5", player.Find(row + "Label_num").GetComponent<UILabel>().text);
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_RedpacketList);
+    }
+}
