@@ -1040,6 +1040,13 @@ public class NetManager
         }, param2, false);
     }
 
+    public void RequestCancelNewBee(int id, Action<ActionResult> callback = null)
+    {
+        ActionParam param = new ActionParam();
+        param["id"] = id;
+        Net.Instance.Send(0x82e, callback, param, false);
+    }
+
     public void RequestChangeProvince(string province)
     {
         ActionParam param = new ActionParam();

@@ -390,7 +390,12 @@ namespace GameServer
             Spec(2085, "invite_from=$str_id | i:@invate_count");
             Spec(2086, "deleted_missions,=$id | i:$id");
             Spec(2089, "* |");
-            Spec(2094, "newbee,=$id | s:@newbee");
+            H(2094, r =>
+            {
+                // id 0 only asks for the finished steps; the client splits them on ';'.
+                if (r.I("id") > 0) r.A.Set("newbee", r.A.S("newbee") == string.Empty ? r.S("id") : r.A.S("newbee") + "," + r.S("id"));
+                return new Body().S(r.A.S("newbee").Replace(',', ';'));
+            });
             Spec(2073, "newbee,=$id | i:1");
             Spec(2099, "gift_id=$id gift_time=now | i:@gift_id l:@gift_time");
             Spec(2100, "gift_times+=1 gift_id=$id | i:@gift_id s:@gift_ids i:@gift_times");
