@@ -1,5 +1,5 @@
 /// <summary>
-/// Handler for message 2080: check for added missions.
+/// Handler for message 2080: check for added missions; the reply holds the player's missions (as 2042's).
 /// </summary>
 public class Action2080 : GameAction
 {
@@ -18,10 +18,12 @@ public class Action2080 : GameAction
 	{
 		this.actionResult = new ActionResult();
 		this.actionResult["result"] = reader.getInt();
+		Action2042.ReadMissions(reader, this.actionResult);
 	}
 
 	public override ActionResult GetResponseData()
 	{
+		Action2042.UpdateMissions(this.actionResult);
 		return this.actionResult;
 	}
 }

@@ -61,6 +61,7 @@ namespace GameServer
                 Account a = r.A;
                 r.After.Add(() => r.C.Send(0, null, 10002, 0, new Body()));
                 r.After.Add(() => Push(a, 5000, new Body().S("SyncRMBDiamond").I(a.I("rmb_diamond")).I(a.I("rmb_diamond")).S("login")));
+                r.After.Add(() => Push(a, 2080, Missions(a, new Body().I(1))));
                 if (Ids(a, "friend_requests").Count > 0) r.After.Add(() => Push(a, 2087, RoleList(Ids(a, "friend_requests").Select(ById))));
                 return new Body().I(a.Id).S(a.S("name")).S(a.S("icon")).I(a.I("money")).I(a.I("diamond")).I(a.I("exp")).I(a.I("score"))
                     .S(a.S("province")).I(a.I("win_times")).I(a.I("lose_times")).S(a.S("formation_str1")).S(a.S("formation_str2"))
@@ -318,6 +319,35 @@ namespace GameServer
                 return Packets(new Body().I(n), l);
             });
 
+            // ---- daily missions: parallel comma lists (ids, progress, states, award types, targets); state 1 ready, 99 claimed ----
+            H(2080, r => Missions(r.A, new Body().I(1)));
+            H(2042, r =>
+            {
+                Account a = r.A;
+                List<string>[] m = MissionLists(a);
+                int i = m[0].IndexOf(r.I("mission_id").ToString(CultureInfo.InvariantCulture));
+                if (i >= 0 && r.I("counts") > 0 && m[2][i] == "0")
+                {
+                    m[1][i] = (ToInt(m[1][i]) + r.I("counts")).ToString(CultureInfo.InvariantCulture);
+                    if (ToInt(m[1][i]) >= ToInt(m[4][i])) m[2][i] = "1";
+                }
+                else if (i >= 0 && r.I("counts") == 0 && m[2][i] == "1")
+                {
+                    m[2][i] = "99";
+                    Add(a, "mission_award_count", 1);
+                }
+                for (int k = 0; k < m.Length; k++) a.Set(MissionKeys[k], string.Join(",", m[k]));
+                return Missions(a, new Body().I(i >= 0 ? 1 : 0));
+            });
+            H(2139, r =>
+            {
+                List<string> flags = r.A.S("mission_award").Split(',').ToList();
+                int j = r.I("_id");
+                if (j >= 0 && j < flags.Count && flags[j] == "0" && r.A.I("mission_award_count") >= 2 * (j + 1)) flags[j] = "1";
+                r.A.Set("mission_award", string.Join(",", flags));
+                return new Body().I(r.A.I("mission_award_count")).S(r.A.S("mission_award"));
+            });
+
             // ---- mail ----
             H(2018, r =>
             {
@@ -439,7 +469,6 @@ namespace GameServer
             Spec(2136, "total_purchase_str,=$id | i:@today_purchase_RMB i:0 i:@total_month_purchase_RMB i:@total_purchase_RMB s:@total_purchase_str l:0");
             Spec(2137, "grow_fund,=$id | s:@grow_fund");
             Spec(2138, "* | i:@month_card_1 i:@month_card_2");
-            Spec(2139, "mission_award_count+=1 mission_award,=$_id | i:@mission_award_count s:@mission_award");
             Spec(2140, "vip_award,=$index | s:@vip_award i:$index");
             Spec(2141, "* |");
             Spec(2142, "|");
@@ -475,8 +504,8 @@ namespace GameServer
             Spec(4000, "| s:local");
             Spec(4005, "* | s:$request_buy_key");
             Spec(4006, "* | s:$request_buy_key");
-            foreach (int id in new int[] { 2037, 2039, 2041, 2042, 2043, 2046, 2047, 2048, 2053, 2054, 2056, 2059, 2063, 2064, 2067, 2068,
-                2070, 2071, 2079, 2080, 2096, 2106, 2112, 2159, 2160, 2163, 2164, 2165, 2168, 2200, 2201, 2202, 2204, 2205,
+            foreach (int id in new int[] { 2037, 2039, 2041, 2043, 2046, 2047, 2048, 2053, 2054, 2056, 2059, 2063, 2064, 2067, 2068,
+                2070, 2071, 2079, 2096, 2106, 2112, 2159, 2160, 2163, 2164, 2165, 2168, 2200, 2201, 2202, 2204, 2205,
                 4001, 4002, 4003, 4004, 4007 })
                 Spec(id, "* | i:1");
         }
@@ -593,6 +622,19 @@ namespace GameServer
             Body b = new Body().I(l.Count);
             foreach (Account a in l) b.I(a.Id).I(a.I("sex")).S(a.S("icon")).S(a.S("name"));
             return b;
+        }
+
+        static readonly string[] MissionKeys = { "mission_ids", "mission_progress", "mission_states", "mission_types", "mission_targets" };
+
+        static List<string>[] MissionLists(Account a)
+        {
+            return MissionKeys.Select(k => a.S(k).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList()).ToArray();
+        }
+
+        static Body Missions(Account a, Body b)
+        {
+            for (int k = 0; k < 4; k++) b.S(a.S(MissionKeys[k]));
+            return b.I(a.I("mission_award_count")).S(a.S("mission_award") == string.Empty ? "0,0,0" : a.S("mission_award"));
         }
 
         static Body Packets(Body b, List<Dictionary<string, string>> l)
