@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Friends, chat and red packets, each through its screen, NetManager and the server stand-in.</summary>
+/// <summary>Friends, chat, red packets and missions, each through its screen, NetManager and the server stand-in.</summary>
 public class SocialTests
 {
     const string Friends = "UIRoot/UIL_Level0/UI_Friends/";
@@ -81,5 +81,22 @@ public class SocialTests
         Assert.Equal("60", player.Find(row + "Label_price").GetComponent<UILabel>().text);
         Assert.Equal("5", player.Find(row + "Label_num").GetComponent<UILabel>().text);
         SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_RedpacketList);
+    }
+
+    [Fact]
+    public void ClaimingAFinishedMissionRemovesItAndCountsAChestStep()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        string mission = "UIRoot/UIL_Level0/UI_Mission/";
+        Assert.True(TestGame.Await(() => SystemBasis<MissionManager>.Instance.missionDic.Count == 3));
+        SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_Mission);
+        Assert.Equal("3/3", player.Find(mission + "_tMissionsParent/1/progress/Label").GetComponent<UILabel>().text);
+        Assert.NotNull(player.Find(mission + "_tMissionsParent/2/bt_unable"));
+        player.Run("tap " + mission + "_tMissionsParent/1/bt_able");
+        Assert.True(TestGame.Await(() => player.Find(mission + "_tMissionsParent/1") == null));
+        Assert.False(SystemBasis<MissionManager>.Instance.missionDic.ContainsKey(1));
+        Assert.Equal(string.Format(Util.GetLanguageStr(20479), 1, 6), player.Find(mission + "_tGiftParent/FR_Progress/SP_LabelBg/LB_Title").GetComponent<UILabel>().text);
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Mission);
     }
 }
