@@ -530,6 +530,22 @@ public class NetManager
             }
         }
         PlayerData.Instance.SetRoleInfo(str_formation1, str_formation2, str_formation3, formationID);
+        // The units the formations hold are the player's own: the collection holds at least them.
+        foreach (FormationData formation in PlayerData.Instance.playerFormationsList)
+        {
+            foreach (NewActorData actor in formation.actorsDic.Values)
+            {
+                if (!PlayerData.Instance._newActorDic.ContainsKey(actor.TypeID))
+                    PlayerData.Instance._newActorDic[actor.TypeID] = new NewActorTypeData { typeID = actor.TypeID };
+                PlayerData.Instance._newActorDic[actor.TypeID].actorDic[actor.KeyID] = actor;
+            }
+            foreach (NewBoardData board in formation.boardsDic.Values)
+            {
+                if (!PlayerData.Instance._newBoardDic.ContainsKey(board.TypeID))
+                    PlayerData.Instance._newBoardDic[board.TypeID] = new NewBoardTypeData { typeID = board.TypeID };
+                PlayerData.Instance._newBoardDic[board.TypeID].boardDic[board.KeyID] = board;
+            }
+        }
     }
 
     public void ReceiveSocketClose()
