@@ -436,6 +436,8 @@ namespace GameServer
                 return b;
             });
 
+            H(2540, Challenge);
+
             // ---- GM commands and pushes ----
             H(2000, Gm);
 
