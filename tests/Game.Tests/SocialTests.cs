@@ -99,4 +99,34 @@ public class SocialTests
         Assert.Equal(string.Format(Util.GetLanguageStr(20479), 1, 6), player.Find(mission + "_tGiftParent/FR_Progress/SP_LabelBg/LB_Title").GetComponent<UILabel>().text);
         SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Mission);
     }
+
+    [Fact]
+    public void TheLadderShowsThePlayersGradeAndTheTicketsTheServerKeeps()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        string rank = "UIRoot/UIL_Level0/UI_RankMode/";
+        SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_RankMode);
+        Assert.True(TestGame.Await(() => ChallengeManager.Instance.TicketsCount == 5));
+        Assert.Equal("5/5", player.Find(rank + "_tFRChallengeTicket/FR_Item/LB_Num").GetComponent<UILabel>().text);
+        DataChampionConfig grade = TableChampionConfig.Instance.GetGradeByScore(PlayerData.Instance.Score_normal);
+        Assert.Equal(grade.grade_cup_icon, player.Find(rank + "tRight/SP_Group").GetComponent<UISprite>().spriteName);
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_RankMode);
+    }
+
+    [Fact]
+    public void TheFormationEditorCountsTheCollectionOfTheTabPicked()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        string room = "UIRoot/UIL_Level0/UI_MyroomNew/";
+        SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_MyRoomNew);
+        int boards = PlayerData.Instance._newBoardDic.Count;
+        int animals = PlayerData.Instance._newActorDic.Count;
+        Assert.Equal(string.Format(Util.GetLanguageStr(440193), animals + boards, TableAnimals.Instance.GetMap().Count + TableBoards.Instance.GetMap().Count),
+            player.Find(room + "_tTopLine/LB_Title").GetComponent<UILabel>().text);
+        player.Run("tap " + room + "FR_Selects/4");
+        Assert.Equal(string.Format(Util.GetLanguageStr(440193), boards, TableBoards.Instance.GetMap().Count), player.Find(room + "_tTopLine/LB_Title").GetComponent<UILabel>().text);
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_MyRoomNew);
+    }
 }
