@@ -1,5 +1,5 @@
 /// <summary>
-/// Handler for message 2041: the mission data.
+/// Handler for message 2041: the mission data (as 2042's reply), also pushed at login.
 /// </summary>
 public class Action2041 : GameAction
 {
@@ -18,10 +18,12 @@ public class Action2041 : GameAction
 	{
 		this.actionResult = new ActionResult();
 		this.actionResult["result"] = reader.getInt();
+		Action2042.ReadMissions(reader, this.actionResult);
 	}
 
 	public override ActionResult GetResponseData()
 	{
+		Action2042.UpdateMissions(this.actionResult);
 		return this.actionResult;
 	}
 }

@@ -1,6 +1,6 @@
 /// <summary>
 /// Handler for message 2042: mission progress (counts above 0) or a finished mission's reward (counts 0); the reply,
-/// as 2080's, holds the player's missions and mission chests.
+/// as 2041's and 2080's, holds the player's missions and mission chests.
 /// </summary>
 public class Action2042 : GameAction
 {

@@ -61,7 +61,8 @@ namespace GameServer
                 Account a = r.A;
                 r.After.Add(() => r.C.Send(0, null, 10002, 0, new Body()));
                 r.After.Add(() => Push(a, 5000, new Body().S("SyncRMBDiamond").I(a.I("rmb_diamond")).I(a.I("rmb_diamond")).S("login")));
-                r.After.Add(() => Push(a, 2080, Missions(a, new Body().I(1))));
+                r.After.Add(() => Push(a, 2041, Missions(a, new Body().I(1))));
+                foreach (Account f in Friends(a)) r.After.Add(() => Push(f, 2113, new Body().I(1).S(a.S("name"))));
                 if (Ids(a, "friend_requests").Count > 0) r.After.Add(() => Push(a, 2087, RoleList(Ids(a, "friend_requests").Select(ById))));
                 return new Body().I(a.Id).S(a.S("name")).S(a.S("icon")).I(a.I("money")).I(a.I("diamond")).I(a.I("exp")).I(a.I("score"))
                     .S(a.S("province")).I(a.I("win_times")).I(a.I("lose_times")).S(a.S("formation_str1")).S(a.S("formation_str2"))
@@ -320,6 +321,7 @@ namespace GameServer
             });
 
             // ---- daily missions: parallel comma lists (ids, progress, states, award types, targets); state 1 ready, 99 claimed ----
+            H(2041, r => Missions(r.A, new Body().I(1)));
             H(2080, r => Missions(r.A, new Body().I(1)));
             H(2042, r =>
             {
@@ -506,7 +508,7 @@ namespace GameServer
             Spec(4000, "| s:local");
             Spec(4005, "* | s:$request_buy_key");
             Spec(4006, "* | s:$request_buy_key");
-            foreach (int id in new int[] { 2037, 2039, 2041, 2043, 2046, 2047, 2048, 2053, 2054, 2056, 2059, 2063, 2064, 2067, 2068,
+            foreach (int id in new int[] { 2037, 2039, 2043, 2046, 2047, 2048, 2053, 2054, 2056, 2059, 2063, 2064, 2067, 2068,
                 2070, 2071, 2079, 2096, 2106, 2112, 2159, 2160, 2163, 2164, 2165, 2168, 2200, 2201, 2202, 2204, 2205,
                 4001, 4002, 4003, 4004, 4007 })
                 Spec(id, "* | i:1");

@@ -217,6 +217,7 @@ namespace GameServer
             {
                 a.Game = null;
                 waiting.RemoveAll(w => w.Key == a);
+                foreach (Account f in Friends(a)) Push(f, 2113, new Body().I(0).S(a.S("name")));
             }
             if (a.Battle == c) a.Battle = null;
         }
