@@ -20,6 +20,8 @@ namespace GameServer
         readonly Dictionary<string, string> languageCache = new Dictionary<string, string>();
         readonly List<string> worldTalks = new List<string>();
         int mailCount;
+        readonly List<SharedPacket> sharedPackets = new List<SharedPacket>();
+        int packetCount;
         /// <summary>The client's friend limit (GameDefines.MAX_FRIEND_COUNTS).</summary>
         const int MaxFriends = 50;
 
@@ -308,16 +310,37 @@ namespace GameServer
                 List<Dictionary<string, string>> l = r.A.List("redpackets");
                 if (r.A.I("rmb_diamond") < 60) return Packets(new Body().I(0), l);
                 Add(r.A, "rmb_diamond", -60);
-                Add(r.A, "redpacket_count", 1);
-                l.Add(new Dictionary<string, string> { { "id", r.A.S("redpacket_count") }, { "logic_id", "1" } });
+                l.Add(new Dictionary<string, string> { { "id", (++packetCount).ToString(CultureInfo.InvariantCulture) }, { "logic_id", "1" } });
                 r.After.Add(() => Push(r.A, 5000, new Body().S("SyncRMBDiamond").I(r.A.I("rmb_diamond")).I(-60).S("redpacket")));
                 return Packets(new Body().I(1), l);
             });
             H(2052, r =>
             {
                 List<Dictionary<string, string>> l = r.A.List("redpackets");
-                int n = l.RemoveAll(x => x["id"] == r.S("use_packet_id"));
-                return Packets(new Body().I(n), l);
+                Dictionary<string, string> used = l.FirstOrDefault(x => x["id"] == r.S("use_packet_id"));
+                if (used != null)
+                {
+                    l.Remove(used);
+                    sharedPackets.Add(new SharedPacket { Id = ToInt(used["id"]), LogicId = ToInt(used["logic_id"]), From = r.A.S("name") });
+                }
+                return Packets(new Body().I(used == null ? 0 : 1), l);
+            });
+            // A shared packet: the first grabs of it share its diamonds evenly, the first grabber also the rest.
+            H(2053, r =>
+            {
+                SharedPacket p = sharedPackets.FirstOrDefault(x => x.Id == r.I("packet_id"));
+                if (p == null) return new Body().I(0).I(0).I(0).S(string.Empty).I(0);
+                int[] kind = PacketKinds[p.LogicId];
+                bool got = p.Users.Any(u => u.Key == r.A);
+                if (!got && p.Users.Count < kind[0])
+                {
+                    int money = kind[1] / kind[0] + (p.Users.Count == 0 ? kind[1] % kind[0] : 0);
+                    p.Users.Add(new KeyValuePair<Account, int>(r.A, money));
+                    Add(r.A, "diamond", money);
+                }
+                Body b = new Body().I(got || p.Users.Last().Key == r.A ? 1 : 0).I(p.Id).I(p.LogicId).S(p.From).I(p.Users.Count);
+                foreach (KeyValuePair<Account, int> u in p.Users) b.I(u.Key.Id).S(u.Key.S("name")).I(u.Value);
+                return b;
             });
 
             // ---- daily missions: parallel comma lists (ids, progress, states, award types, targets); state 1 ready, 99 claimed ----
@@ -508,7 +531,7 @@ namespace GameServer
             Spec(4000, "| s:local");
             Spec(4005, "* | s:$request_buy_key");
             Spec(4006, "* | s:$request_buy_key");
-            foreach (int id in new int[] { 2037, 2039, 2043, 2046, 2047, 2048, 2053, 2054, 2056, 2059, 2063, 2064, 2067, 2068,
+            foreach (int id in new int[] { 2037, 2039, 2043, 2046, 2047, 2048, 2054, 2056, 2059, 2063, 2064, 2067, 2068,
                 2070, 2071, 2079, 2096, 2106, 2112, 2159, 2160, 2163, 2164, 2165, 2168, 2200, 2201, 2202, 2204, 2205,
                 4001, 4002, 4003, 4004, 4007 })
                 Spec(id, "* | i:1");
@@ -639,6 +662,17 @@ namespace GameServer
         {
             for (int k = 0; k < 4; k++) b.S(a.S(MissionKeys[k]));
             return b.I(a.I("mission_award_count")).S(a.S("mission_award") == string.Empty ? "0,0,0" : a.S("mission_award"));
+        }
+
+        /// <summary>The red packets sold: logic id to count and diamonds (the redpacket table's num and total_price).</summary>
+        static readonly Dictionary<int, int[]> PacketKinds = new Dictionary<int, int[]> { { 1, new int[] { 5, 60 } }, { 2, new int[] { 10, 120 } } };
+
+        class SharedPacket
+        {
+            public int Id;
+            public int LogicId;
+            public string From;
+            public readonly List<KeyValuePair<Account, int>> Users = new List<KeyValuePair<Account, int>>();
         }
 
         static Body Packets(Body b, List<Dictionary<string, string>> l)

@@ -67,20 +67,48 @@ public class SocialTests
         Assert.True(TestGame.Await(() => pepper.List("talks").Any(t => t["msg"] == "hello")));
     }
 
+    static string BuyRedPacket(Player player)
+    {
+        Assert.True(TestGame.Await(() => PlayerData.Instance.RmbDiamond >= 60));
+        int rmb = PlayerData.Instance.RmbDiamond;
+        int had = PlayerData.Instance.redPacketList.Count;
+        SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_RedpacketList);
+        player.Run("tap UIRoot/UIL_Level0/UI_Redpacket/bt_get_redpacket");
+        Assert.True(TestGame.Await(() => PlayerData.Instance.redPacketList.Count == had + 1 && PlayerData.Instance.RmbDiamond == rmb - 60));
+        return "UIRoot/UIL_Level0/UI_Redpacket/t_packets_scrollview_parent/" + PlayerData.Instance.redPacketList[had].id + "/";
+    }
+
     [Fact]
     public void BuyingARedPacketCostsSixtyRmbDiamondsAndListsIt()
     {
         TestGame.LogIn();
         Player player = TestGame.Start();
-        Assert.True(TestGame.Await(() => PlayerData.Instance.RmbDiamond >= 60));
-        int rmb = PlayerData.Instance.RmbDiamond;
-        SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_RedpacketList);
-        player.Run("tap UIRoot/UIL_Level0/UI_Redpacket/bt_get_redpacket");
-        string row = "UIRoot/UIL_Level0/UI_Redpacket/t_packets_scrollview_parent/1/";
-        Assert.True(TestGame.Await(() => player.Find(row + "Label_price") != null && PlayerData.Instance.RmbDiamond == rmb - 60));
+        string row = BuyRedPacket(player);
+        Assert.True(TestGame.Await(() => player.Find(row + "Label_price") != null));
         Assert.Equal("60", player.Find(row + "Label_price").GetComponent<UILabel>().text);
         Assert.Equal("5", player.Find(row + "Label_num").GetComponent<UILabel>().text);
         SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_RedpacketList);
+    }
+
+    [Fact]
+    public void ARedPacketSharedToWorldChatIsGrabbedAndItsScreenListsTheShare()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        string row = BuyRedPacket(player);
+        int id = PlayerData.Instance.redPacketList.Last().id;
+        Assert.True(TestGame.Await(() => player.Find(row + "BT_share") != null));
+        player.Run("tap " + row + "BT_share");
+        Assert.True(TestGame.Await(() => PlayerData.Instance.GetRedPacket(id) == null));
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_RedpacketList);
+
+        // The world chat's packet line grabs it and opens its screen.
+        NetManager.Instance.RequestGetRedPacket(id, r => SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_RedpacketGet));
+        string me = "UIRoot/UIL_Level1/UI_GetRedpacket/t_scrollview_parent/" + PlayerData.Instance.ID + "/";
+        Assert.True(TestGame.Await(() => player.Find(me + "Label_num") != null));
+        Assert.Equal("12", player.Find(me + "Label_num").GetComponent<UILabel>().text);
+        Assert.Equal(string.Format(Util.GetLanguageStr(10173), 1, 5), player.Find("UIRoot/UIL_Level1/UI_GetRedpacket/t_details/LB_totalnum").GetComponent<UILabel>().text);
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_RedpacketGet);
     }
 
     [Fact]
