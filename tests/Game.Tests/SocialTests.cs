@@ -7,6 +7,7 @@ public class SocialTests
 {
     const string Friends = "UIRoot/UIL_Level0/UI_Friends/";
 
+
     static bool Shows(string text)
     {
         return Object.FindObjectsOfType<UILabel>().Any(l => l.text == text);
@@ -67,14 +68,16 @@ public class SocialTests
         Assert.True(TestGame.Await(() => pepper.List("talks").Any(t => t["msg"] == "hello")));
     }
 
+    /// <summary>Gives the account 60 RMB diamonds, as a purchase would, and spends them on a red packet from its screen.</summary>
     static string BuyRedPacket(Player player)
     {
-        Assert.True(TestGame.Await(() => PlayerData.Instance.RmbDiamond >= 60));
         int rmb = PlayerData.Instance.RmbDiamond;
+        TestGame.Server.ById(PlayerData.Instance.ID).Set("rmb_diamond", rmb + 60);
+        PlayerData.Instance.RmbDiamond = rmb + 60;
         int had = PlayerData.Instance.redPacketList.Count;
         SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_RedpacketList);
         player.Run("tap UIRoot/UIL_Level0/UI_Redpacket/bt_get_redpacket");
-        Assert.True(TestGame.Await(() => PlayerData.Instance.redPacketList.Count == had + 1 && PlayerData.Instance.RmbDiamond == rmb - 60));
+        Assert.True(TestGame.Await(() => PlayerData.Instance.redPacketList.Count == had + 1 && PlayerData.Instance.RmbDiamond == rmb));
         return "UIRoot/UIL_Level0/UI_Redpacket/t_packets_scrollview_parent/" + PlayerData.Instance.redPacketList[had].id + "/";
     }
 
