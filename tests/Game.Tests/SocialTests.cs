@@ -2,11 +2,18 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Friends, chat, red packets and missions, each through its screen, NetManager and the server stand-in.</summary>
+/// <summary>Friends, chat, red packets, missions, the ladder and the formation editor, each through its screen, NetManager and the
+/// server stand-in.</summary>
 public class SocialTests
 {
     const string Friends = "UIRoot/UIL_Level0/UI_Friends/";
 
+
+    /// <summary>Reads or changes the server stand-in's state under its lock, as its connections do.</summary>
+    static T OnServer<T>(System.Func<T> f)
+    {
+        lock (TestGame.Server) return f();
+    }
 
     static bool Shows(string text)
     {
@@ -23,14 +30,13 @@ public class SocialTests
         string grid = Friends + "tAddFriendParent/FR_Functions/FR_AddBySearch/FR_Grid/";
         Assert.True(TestGame.Await(() => player.Find(grid + "9001") != null));
         player.Run("tap " + grid + "9001/BT_Send");
-        GameServer.Account kiwi = TestGame.Server.ById(9001);
-        Assert.True(TestGame.Await(() => kiwi.S("friend_requests").Split(',').Contains(PlayerData.Instance.ID.ToString())));
+        Assert.True(TestGame.Await(() => OnServer(() => TestGame.Server.ById(9001).S("friend_requests")).Split(',').Contains(PlayerData.Instance.ID.ToString())));
 
         // Kiwi's side accepts: the row's BT_Yes calls AddFriend (2011).
         NetManager.Instance.AddFriend(9001);
         Assert.True(TestGame.Await(() => player.Find(Friends + "tGrid/9001") != null));
         Assert.Equal("Kiwi", player.Find(Friends + "tGrid/9001/SP_GroupIcon/LB_Name").GetComponent<UILabel>().text);
-        Assert.Contains(PlayerData.Instance.ID.ToString(), kiwi.S("friends").Split(','));
+        Assert.Contains(PlayerData.Instance.ID.ToString(), OnServer(() => TestGame.Server.ById(9001).S("friends")).Split(','));
         SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Friends);
     }
 
@@ -44,8 +50,16 @@ public class SocialTests
         NetManager.Instance.AddFriend(9002);
         Assert.True(Shows(Util.GetLanguageStr(20111)));
         TestGame.RunUntil(() => false, 30);
-        Assert.DoesNotContain("9002", TestGame.Server.ById(PlayerData.Instance.ID).S("friends").Split(','));
+        Assert.DoesNotContain("9002", OnServer(() => TestGame.Server.ById(PlayerData.Instance.ID).S("friends")).Split(','));
         PlayerData.Instance.server_friends.RemoveAll(f => f.id >= 100000);
+    }
+
+    [Fact]
+    public void AFriendComingOnlineIsAnnounced()
+    {
+        TestGame.LogIn();
+        OnServer(() => { TestGame.Server.Push(TestGame.Server.ById(PlayerData.Instance.ID), 2113, new GameServer.Body().I(1).S("Mango")); return true; });
+        Assert.True(TestGame.Await(() => Shows(string.Format(Util.GetLanguageStr(20117), "Mango"))));
     }
 
     [Fact]
@@ -64,15 +78,14 @@ public class SocialTests
         player.Find(chat + "IP_Input").GetComponent<UIInput>().value = "hello";
         player.Run("tap " + chat + "BT_Send");
         Assert.Null(player.Find(chat + "LB_Name"));
-        GameServer.Account pepper = TestGame.Server.ById(9003);
-        Assert.True(TestGame.Await(() => pepper.List("talks").Any(t => t["msg"] == "hello")));
+        Assert.True(TestGame.Await(() => OnServer(() => TestGame.Server.ById(9003).List("talks").Any(t => t["msg"] == "hello"))));
     }
 
     /// <summary>Gives the account 60 RMB diamonds, as a purchase would, and spends them on a red packet from its screen.</summary>
     static string BuyRedPacket(Player player)
     {
         int rmb = PlayerData.Instance.RmbDiamond;
-        TestGame.Server.ById(PlayerData.Instance.ID).Set("rmb_diamond", rmb + 60);
+        OnServer(() => { TestGame.Server.ById(PlayerData.Instance.ID).Set("rmb_diamond", rmb + 60); return true; });
         PlayerData.Instance.RmbDiamond = rmb + 60;
         int had = PlayerData.Instance.redPacketList.Count;
         SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_RedpacketList);
