@@ -19,6 +19,10 @@ public static class Program
         Process server = StartServer();
         try
         {
+            // Each install (its own persistent folder) draws its own random numbers, so two Players get two guest ids.
+            int seed = 17;
+            foreach (char c in Application.persistentDataPath) seed = seed * 31 + c;
+            UnityEngine.Random.InitState(seed);
             Player player = new Player(Console.Out);
             player.Start();
             string line;
@@ -35,11 +39,14 @@ public static class Program
         return 0;
     }
 
-    /// <summary>Starts the server stand-in unless one answers on its port; null when one already runs.</summary>
+    /// <summary>Starts the server stand-in unless one answers on its port (or the game's server is set to another host);
+    /// null when none was started.</summary>
     static Process StartServer()
     {
         int port;
         if (!int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out port)) port = 9001;
+        string host = Environment.GetEnvironmentVariable("GAME_SERVER_HOST");
+        if (!string.IsNullOrEmpty(host) && host != "127.0.0.1") return null;
         if (Answers(port))
         {
             Console.WriteLine("Player: a game server answers on 127.0.0.1:" + port + "; using it");
@@ -107,7 +114,9 @@ public class Player
     /// <summary>The first scene: its root object, then the first frame.</summary>
     public void Start()
     {
-        Placeholders.Make("GameRoot");
+        // With env GAME_STRESS_TEST=1 the first scene is the load test's own (its object, ServerStressTest), as nothing
+        // in the game reaches it.
+        Placeholders.Make(Environment.GetEnvironmentVariable("GAME_STRESS_TEST") == "1" ? "ServerStressTest" : "GameRoot");
         Frames(1);
     }
 
@@ -127,7 +136,8 @@ public class Player
         GameObject go;
         switch (parts[0])
         {
-            case "wait": Frames(int.Parse(arg)); break;
+            // A millisecond of real time a frame, so the server's replies come in over the waited frames.
+            case "wait": for (int i = int.Parse(arg); i > 0; i--) { Frames(1); System.Threading.Thread.Sleep(1); } break;
             case "dump": Dump(arg); break;
             case "tap":
                 if ((go = Find(arg)) != null) UICamera.Tap(go);
@@ -141,6 +151,9 @@ public class Player
                 Frames(1);
                 break;
             case "gui": GUIInput.Press(arg); Frames(1); break;
+            case "guitype": GUIInput.Type(arg); Frames(1); break;
+            // The game's own client as a load-test robot (nothing in the game starts it).
+            case "robot": GameRoot.Root.gameObject.AddComponent<StressRobotBehavior>().InitStressRobot(); Frames(1); break;
             // Stand in for the buttons on the missing main-screen art.
             case "open": SystemBasis<UIFactory>.Instance.PushGamePanel((EUIResID)Enum.Parse(typeof(EUIResID), arg)); Frames(1); break;
             case "pop": SystemBasis<UIFactory>.Instance.PopGamePanel((EUIResID)Enum.Parse(typeof(EUIResID), arg)); Frames(1); break;

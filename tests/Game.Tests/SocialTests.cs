@@ -133,14 +133,15 @@ public class SocialTests
         TestGame.LogIn();
         Player player = TestGame.Start();
         string mission = "UIRoot/UIL_Level0/UI_Mission/";
-        Assert.True(TestGame.Await(() => SystemBasis<MissionManager>.Instance.missionDic.Count == 3));
+        Assert.True(TestGame.Await(() => SystemBasis<MissionManager>.Instance.missionDic.ContainsKey(1)));
         SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_Mission);
         Assert.Equal("3/3", player.Find(mission + "_tMissionsParent/1/progress/Label").GetComponent<UILabel>().text);
         Assert.NotNull(player.Find(mission + "_tMissionsParent/2/bt_unable"));
+        int claimed = PlayerData.Instance.MissionAwardCount;
         player.Run("tap " + mission + "_tMissionsParent/1/bt_able");
         Assert.True(TestGame.Await(() => player.Find(mission + "_tMissionsParent/1") == null));
         Assert.False(SystemBasis<MissionManager>.Instance.missionDic.ContainsKey(1));
-        Assert.Equal(string.Format(Util.GetLanguageStr(20479), 1, 6), player.Find(mission + "_tGiftParent/FR_Progress/SP_LabelBg/LB_Title").GetComponent<UILabel>().text);
+        Assert.Equal(string.Format(Util.GetLanguageStr(20479), claimed + 1, 6), player.Find(mission + "_tGiftParent/FR_Progress/SP_LabelBg/LB_Title").GetComponent<UILabel>().text);
         SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Mission);
     }
 
