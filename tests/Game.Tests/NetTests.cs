@@ -127,10 +127,12 @@ public class NetTests
     {
         TestGame.LogIn();
         int days = Me.I("signin_days");
+        int awards = PlayerData.Instance.MissionAwardCount;
         NetManager.Instance.Signin(1);
         NetManager.Instance.RequestSignInInfo();
-        NetManager.Instance.GetMissionCountAward(3);
-        Assert.True(TestGame.Await(() => PlayerData.Instance.MissionAwardCount > 0));
+        NetManager.Instance.RequestUpdateMissionProgress(3, 10);
+        NetManager.Instance.RequestUpdateMissionProgress(3, 0);
+        Assert.True(TestGame.Await(() => PlayerData.Instance.MissionAwardCount > awards));
         Assert.True(PlayerData.Instance.IsSignInToday);
         Assert.Equal((days + 1, Me.I("signin_total")), (PlayerData.Instance.SignInDays, PlayerData.Instance.CumulativeSigninDays));
         Assert.Equal((Me.I("mission_award_count"), Me.S("mission_award")), (PlayerData.Instance.MissionAwardCount, PlayerData.Instance.MissionAwardStr));
