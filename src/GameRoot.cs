@@ -33,6 +33,7 @@ public class GameRoot : MonoBehaviour
 		SystemBasis<ResourceManager>.Instance.Init();
 		SystemBasis<AudioManager>.Instance.Init();
 		SystemBasis<UIFactory>.Instance.Init();
+		SystemBasis<NewbeeGuide>.Instance.Init();
 		SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_LoadScene, OnLoadScene);
 		SystemBasis<SceneLoadManager>.Instance.Init();
 	}

@@ -111,6 +111,6 @@ class MainScene : Scene
 	
 	#region IMPLEMENTATION
 	private bool _init_system;
-	private EUIResID jump_ui;
+	private EUIResID jump_ui = EUIResID.UIID_None;
 	#endregion
 }

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class NewBeeManager : SystemBasis<NewBeeManager>
 {
-    public int MISSION_NEWBEE = 10;
+    public int MISSION_NEWBEE = 90000;
 
     public int DAILY_NEWBEE = 80000;
 

@@ -154,6 +154,8 @@ public class UIFactory : SystemBasis<UIFactory>
                 panel = blank;
             }
             item = new StackItem { _resID = id, _config = config, _panel = panel, _shown = true };
+            // A new screen opens shown, not through UIBasicPanel.Show: the tutorial is told here.
+            SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_NewbeeGuidance_OpenUI, new LoadUIEvent { _ui_id = id });
         }
         _stack.Add(item);
         Restack();

@@ -21,7 +21,12 @@ public class UICamera : MonoBehaviour
         public bool dragStarted;
     }
 
+    public delegate void VoidDelegate(GameObject go);
+
     public static BetterList<UICamera> list = new BetterList<UICamera>();
+
+    /// <summary>Told of every click before the clicked object is (NGUI's generic notification).</summary>
+    public static VoidDelegate onClick;
 
     public static UICamera current;
     public static Camera currentCamera;
@@ -131,6 +136,7 @@ public class UICamera : MonoBehaviour
         selectedObject = go;
         mTouches = 0;
         Notify(go, "OnPress", false);
+        if (onClick != null) onClick(go);
         Notify(go, "OnClick", null);
         currentTouch.clickTime = RealTime.time;
         currentTouch = null;
