@@ -19,10 +19,29 @@ public class Action2059 : GameAction
 	{
 		this.actionResult = new ActionResult();
 		this.actionResult["result"] = reader.getInt();
+		this.actionResult["sprint_money"] = reader.getInt();
 	}
 
+	/// <summary>
+	/// A good code shows the spring coins it gave in the reward panel (whose OK button lets the
+	/// spring event open its buff screen); a bad or used one shows why.
+	/// </summary>
 	public override ActionResult GetResponseData()
 	{
+		int result = this.actionResult.Get<int>("result");
+		if (result > 0)
+		{
+			int add = this.actionResult.Get<int>("sprint_money") - (int)PlayerData.Instance.SprintMoney;
+			PlayerData.Instance.SprintMoney = this.actionResult.Get<int>("sprint_money");
+			SystemBasis<UIFactory>.Instance.RewardPanel.SetActive(true);
+			SystemBasis<UIFactory>.Instance.RewardPanel.GetComponent<UI_Get>().ShowReward(SPRING_COIN_ITEM, add);
+		}
+		else
+		{
+			FloatWord.text = Util.GetLanguageStr(result < 0 ? 440705 : 440704);
+		}
 		return this.actionResult;
 	}
+
+	public const int SPRING_COIN_ITEM = 80001;
 }

@@ -20,6 +20,10 @@ public class Action2162 : GameAction
 		this.actionResult = new ActionResult();
 		this.actionResult["result"] = reader.getInt();
 		this.actionResult["index"] = reader.getInt();
+		if (this.actionResult.Get<int>("result") > 0 && !PlayerData.Instance.EventSpring_AwardList.Contains(this.actionResult.Get<int>("index")))
+		{
+			PlayerData.Instance.EventSpring_AwardList.Add(this.actionResult.Get<int>("index"));
+		}
 	}
 
 	public override ActionResult GetResponseData()

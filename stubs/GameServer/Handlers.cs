@@ -20,6 +20,12 @@ namespace GameServer
         readonly Dictionary<string, string> languageCache = new Dictionary<string, string>();
         readonly List<string> worldTalks = new List<string>();
         int mailCount;
+        /// <summary>The spring event as the client's GameDefines holds it, and the CD keys the stand-in honours (key: coins).</summary>
+        const int SpringOpenCost = 10;
+        static readonly int[] SpringAwardRequest = { 4, 8, 16 };
+        static readonly string[] SpringAwardPool = { "10000,100", "10000,200", "10000,300", "10000,500", "20000,5", "20000,10", "20000,20", "20000,30",
+            "10000,100", "10000,200", "10000,300", "10000,500", "20000,5", "20000,10", "20000,20", "20000,30" };
+        static readonly Dictionary<string, int> CdKeys = new Dictionary<string, int> { { "SPRING2019", 30 }, { "SAKURA", 20 } };
 
         public Server()
         {
@@ -437,8 +443,46 @@ namespace GameServer
                 string v;
                 return new Body().S(r.S("key")).S(languageCache.TryGetValue(r.S("key"), out v) ? v : string.Empty);
             });
-            Spec(2161, "sprint_open,=$index | i:1 i:$index");
-            Spec(2162, "sprint_award,=$index | i:1 i:$index");
+            // ---- the spring event: eggs bought with spring coins, coins from CD keys ----
+            H(2161, r =>
+            {
+                // An egg opens once, for SpringEventOpenCost coins; it holds an award pool entry drawn from the
+                // account and the egg, and its award goes to the account.
+                int index = r.I("index");
+                List<string> open = r.A.S("sprint_open").Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
+                bool ok = index >= 0 && index < 16 && !open.Any(o => o.StartsWith(index + ":")) && r.A.I("sprint_money") >= SpringOpenCost;
+                int pool = (index * 7 + r.A.Id) % 16;
+                if (ok)
+                {
+                    open.Add(index + ":" + pool);
+                    r.A.Set("sprint_open", string.Join(",", open));
+                    Add(r.A, "sprint_money", -SpringOpenCost);
+                    Add(r.A, "sprint_count", 1);
+                    string[] award = SpringAwardPool[pool].Split(',');
+                    Add(r.A, award[0] == "10000" ? "money" : "diamond", ToInt(award[1]));
+                }
+                return new Body().I(ok ? 1 : 0).I(index).I(pool).I(r.A.I("sprint_money")).I(r.A.I("sprint_count"));
+            });
+            H(2162, r =>
+            {
+                int index = r.I("index");
+                bool ok = index >= 0 && index < 3 && r.A.I("sprint_count") >= SpringAwardRequest[index]
+                    && !r.A.S("sprint_award").Split(',').Contains(index.ToString(CultureInfo.InvariantCulture));
+                if (ok) r.A.Set("sprint_award", r.A.S("sprint_award") == string.Empty ? index.ToString(CultureInfo.InvariantCulture) : r.A.S("sprint_award") + "," + index);
+                return new Body().I(ok ? 1 : 0).I(index);
+            });
+            H(2059, r =>
+            {
+                // A known key gives its coins once an account: 1 given, 0 unknown, -1 used already.
+                string key = r.S("key").Trim().ToUpperInvariant();
+                int result = !CdKeys.ContainsKey(key) ? 0 : r.A.S("cdkeys_used").Split(',').Contains(key) ? -1 : 1;
+                if (result == 1)
+                {
+                    r.A.Set("cdkeys_used", r.A.S("cdkeys_used") + "," + key);
+                    Add(r.A, "sprint_money", CdKeys[key]);
+                }
+                return new Body().I(result).I(r.A.I("sprint_money"));
+            });
             H(3002, r =>
             {
                 r.After.Add(() => RobotMatch(r.A, r.I("battle_type")));
@@ -450,7 +494,7 @@ namespace GameServer
             Spec(4000, "| s:local");
             Spec(4005, "* | s:$request_buy_key");
             Spec(4006, "* | s:$request_buy_key");
-            foreach (int id in new int[] { 2037, 2039, 2041, 2042, 2043, 2046, 2047, 2048, 2052, 2053, 2054, 2056, 2059, 2063, 2064, 2067, 2068,
+            foreach (int id in new int[] { 2037, 2039, 2041, 2042, 2043, 2046, 2047, 2048, 2052, 2053, 2054, 2056, 2063, 2064, 2067, 2068,
                 2070, 2071, 2079, 2080, 2096, 2106, 2112, 2117, 2159, 2160, 2163, 2164, 2165, 2168, 2200, 2201, 2202, 2204, 2205,
                 4001, 4002, 4003, 4004, 4007 })
                 Spec(id, "* | i:1");
