@@ -48,10 +48,21 @@ public class GameManager : MonoBehaviour, ILocalAI
                 _stateTimer = 0;
             }
             _gameState = value;
+            // A side's turn flag is up only while it may aim and shoot: once the shot is away
+            // (or the turn is being settled) nothing may start another one.
+            bool input = value == GameState.WaitingForLeftInput || value == GameState.WaitingForRightInput
+                || value == GameState.LeftPullingStone || value == GameState.RightPullingStone;
+            _isLeftTurn = input && LeftPlays;
+            _isRightTurn = input && !LeftPlays;
         }
     }
 
     public int Turns;
+    // Even turns are the left side's, odd ones the right side's.
+    private bool LeftPlays
+    {
+        get { return Turns % 2 == 0; }
+    }
     public bool _isLeftTurn;
     public bool _isRightTurn;
 
@@ -121,6 +132,8 @@ public class GameManager : MonoBehaviour, ILocalAI
     private float _settleTimer;
     private bool _laughed;
     private bool _turnAccounted;
+    private int _juJiAtTurnStart;
+    private int _tuZiStateAtTurnStart;
     private GameObject _weaponTemplates;
     private Dictionary<int, GameObject> _weaponPrefabs = new Dictionary<int, GameObject>();
 
@@ -142,13 +155,14 @@ public class GameManager : MonoBehaviour, ILocalAI
     // table gives the rope and board lengths of each layer.
     private static readonly Dictionary<int, int[]> SlotParents = new Dictionary<int, int[]>
     {
-        // slot, { parent slot, end: -1 left / 1 right / 0 middle }
+        // slot, { parent slot, end: -1 left / 1 right / 0 middle }. The top board holds boards
+        // only: animals stand on the second and third layers, as the HP rules by layer expect.
         { 3, new int[] { 0, 0 } },
-        { 1, new int[] { 3, -1 } }, { 2, new int[] { 3, 1 } },
         { 7, new int[] { 3, -1 } }, { 11, new int[] { 3, 1 } },
-        { 5, new int[] { 7, -1 } }, { 14, new int[] { 7, 1 } },
-        { 8, new int[] { 11, 1 } }, { 16, new int[] { 11, -1 } },
-        { 9, new int[] { 14, -1 } }, { 12, new int[] { 16, 1 } },
+        { 14, new int[] { 7, 1 } }, { 16, new int[] { 11, -1 } },
+        { 1, new int[] { 7, -1 } }, { 2, new int[] { 11, 1 } },
+        { 5, new int[] { 14, -1 } }, { 9, new int[] { 14, 1 } },
+        { 12, new int[] { 16, -1 } }, { 8, new int[] { 16, 1 } },
     };
     private const int ROPE_POS_OFFSET = 50;
     private const float LEFT_ROOT_X = 10f;
@@ -185,6 +199,15 @@ public class GameManager : MonoBehaviour, ILocalAI
             _canStartGame = true;
         }
         FillLaoShuStr();
+        if (!GameConfige.isReplay)
+        {
+            // The two sides' levels, which scale each shot (Weapon.GetLevelCOE).
+            bool playerLeft = !GameConfige._isPVP || (GameConfige._isPlayWithAI ? GameConfige._isPlayWithAIAtLeft : GameConfige._isClient);
+            int playerLevel = Mathf.Max(1, PlayerData.Instance.Level);
+            int enemyLevel = Mathf.Max(1, GameConfige._isPVP ? PlayerData.Instance.enemyLevel : playerLevel);
+            PlayerData.Instance._leftLevel = playerLeft ? playerLevel : enemyLevel;
+            PlayerData.Instance._rightLevel = playerLeft ? enemyLevel : playerLevel;
+        }
         DamageFontSizeCOE = Mathf.Clamp(PlayerData.Instance.Level, 1, Mathf.Max(1, TableUnityPower.Instance.Count));
 
         _leftRoot = BuildSide(PlayerData.Instance.GetLeftFormationData(), true);
@@ -274,6 +297,20 @@ public class GameManager : MonoBehaviour, ILocalAI
     /// </summary>
     private void EnsureSceneObjects()
     {
+        if (FindObjectOfType<CameraManager>() == null && Camera.main == null)
+        {
+            // The battle camera under its shaking root; the shake curve keeps the root's rest
+            // height (0) at both ends.
+            GameObject cameraRoot = new GameObject("BattleCamera");
+            GameObject cameraObj = new GameObject("Main Camera");
+            cameraObj.tag = "MainCamera";
+            cameraObj.transform.SetParent(cameraRoot.transform, false);
+            cameraObj.transform.localPosition = new Vector3(GameDefines._centerLineX, 10f, -10f);
+            Camera cam = cameraObj.AddComponent<Camera>();
+            cam.orthographic = true;
+            CameraManager manager = cameraObj.AddComponent<CameraManager>();
+            manager.shakeCameraCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.1f, 0.4f), new Keyframe(0.25f, -0.3f), new Keyframe(0.5f, 0.15f), new Keyframe(1f, 0f));
+        }
         if (FindObjectOfType<AttackManage>() == null)
         {
             new GameObject("AttackManage").AddComponent<AttackManage>();
@@ -417,13 +454,13 @@ public class GameManager : MonoBehaviour, ILocalAI
         return root;
     }
 
-    private GameObject LoadPiece(string className)
+    // A tree piece carrying the component class it is named after. Pieces are made as plain
+    // objects, not from placeholders: the pieces tell each other's kinds by GetComponent, which a
+    // placeholder would answer by adding the component.
+    private static GameObject LoadPiece(string className)
     {
-        GameObject go = SystemBasis<ResourceManager>.Instance.GetResource<GameObject>("Prefabs/Battle/" + className, true, ResPath.NULL);
-        if (go == null)
-        {
-            go = new GameObject(className);
-        }
+        GameObject go = new GameObject(className);
+        go.AddComponent(Type.GetType(className));
         return go;
     }
 
@@ -457,25 +494,34 @@ public class GameManager : MonoBehaviour, ILocalAI
         ropeAtk.ATKID = ropeIndex.posID;
         ropeAtk.Level = data.Level;
         ropeAtk.bonePos = rope.transform;
-        ropeAtk.bonePosFlags = new Transform[0];
         ropeAtk._damageSprite = LoadSprites(ropeAtk._damageSprite, "rope_" + data.TypeID);
         AddBody(rope, new Vector2(0.3f, ropeLength), false);
+        // The rope's flags from top to bottom (its bones follow them), then its display at child
+        // 4, where the highlight looks for it, then the "up" end.
+        Transform[] flags = new Transform[4];
+        for (int i = 0; i < flags.Length; i++)
+        {
+            flags[i] = FindOrMake(rope.transform, "flag" + i, top + Vector3.down * (ropeLength * i / 3f), layer);
+        }
+        ropeAtk.bonePosFlags = flags;
+        GameObject display = UnityEngine.Object.Instantiate(Resources.Load("RopeDisplayPrefab"), rope.transform.position, Quaternion.identity) as GameObject;
+        if (display != null)
+        {
+            display.name = "0";
+            display.layer = layer;
+            display.transform.SetParent(rope.transform, true);
+            DisplayRopeObj bones = display.GetComponent<DisplayRopeObj>();
+            if (bones != null && (bones.bones == null || bones.bones.Length < flags.Length - 1))
+            {
+                bones.bones = new Transform[] { display.transform.Find("bone1"), display.transform.Find("bone2"), display.transform.Find("bone3") };
+            }
+            ropeAtk._currentDisplayGameObj = display;
+        }
         GameObject up = FindOrMake(rope.transform, "up", top, layer).gameObject;
         AddBody(up, new Vector2(0.3f, 0.3f), false);
         ropeAtk._hangTrans = hangFrom;
         HingeJoint2D hold = hangFrom.gameObject.AddComponent<HingeJoint2D>();
         hold.connectedBody = up.GetComponent<Rigidbody2D>();
-        if (ropeAtk._currentDisplayGameObj == null)
-        {
-            GameObject display = UnityEngine.Object.Instantiate(Resources.Load("RopeDisplayPrefab"), rope.transform.position, Quaternion.identity) as GameObject;
-            if (display != null)
-            {
-                display.name = "0";
-                display.layer = layer;
-                display.transform.SetParent(rope.transform, true);
-                ropeAtk._currentDisplayGameObj = display;
-            }
-        }
 
         BoardMassManage mass = GetOrAdd<BoardMassManage>(board);
         mass._mid = BuildWood(board, "woodM", center, layer, data, true);
@@ -663,18 +709,19 @@ public class GameManager : MonoBehaviour, ILocalAI
             className = "Stone";
         }
         string prefabName = char.ToLowerInvariant(className[0]) + className.Substring(1);
-        prefab = SystemBasis<ResourceManager>.Instance.GetResource<GameObject>("Prefabs/Weapons/" + prefabName, true, ResPath.NULL);
-        if (prefab == null)
-        {
-            prefab = new GameObject(prefabName);
-            prefab.AddComponent(Type.GetType(className) ?? typeof(Stone));
-        }
+        // A plain object, as the tree pieces are (the weapons tell kinds apart by GetComponent).
+        prefab = new GameObject(prefabName);
+        prefab.AddComponent(Type.GetType(className) ?? typeof(Stone));
         prefab.name = prefabName + "_" + weaponID;
         prefab.transform.SetParent(_weaponTemplates.transform, false);
         Weapon weapon = prefab.GetComponent<Weapon>();
         if (weapon != null)
         {
             weapon.WeaponID = weaponID;
+            if (weapon._weaponATN == null)
+            {
+                weapon._weaponATN = new WeaponATN();
+            }
             weapon._damageType = Enum.IsDefined(typeof(DamageType), weaponID) ? (DamageType)weaponID : DamageType.石头;
             if (TableWeapons.Instance.HasData(weaponID))
             {
@@ -740,14 +787,18 @@ public class GameManager : MonoBehaviour, ILocalAI
     private void StartTurn(int turn)
     {
         Turns = turn;
-        _isLeftTurn = Turns % 2 == 0;
-        _isRightTurn = !_isLeftTurn;
         ResetRoundFlags();
         CurrentWeapon = null;
         CurrentTurnSumDamage = 0;
         _currentTurnKills.Clear();
-        _ThisTurnTuZiDeathState = 0;
+        // A rabbit's death counts for the turn after it; then it is forgotten.
+        if (_ThisTurnTuZiDeathState == _tuZiStateAtTurnStart)
+        {
+            _ThisTurnTuZiDeathState = 0;
+        }
+        _tuZiStateAtTurnStart = _ThisTurnTuZiDeathState;
         canAttack = true;
+        _juJiAtTurnStart = LeftPlays ? _leftJuJiTimes : _rightJuJiTimes;
         bool aiTurn = IsAITurn();
         _inputTimer = aiTurn ? AI_TURN_TIME : TURN_TIME;
         SystemBasis<AITacticManager>.Instance.ResetAttacker();
@@ -760,9 +811,10 @@ public class GameManager : MonoBehaviour, ILocalAI
         {
             _forceNotInsProp--;
         }
+        ScheduleProp();
         LocalAIManager.getInstance().StartTurn(aiTurn ? LocalAIManager.TurnType.AI : LocalAIManager.TurnType.Player, aiTurn ? TURN_TIME - AI_TURN_TIME : -1);
-        Debug.Log(string.Format("[Battle] turn {0}: {1} side ({2}), alive {3}:{4}", Turns, _isLeftTurn ? "left" : "right", aiTurn ? "AI" : "player", LeftAliveAnimalCount, RightAliveAnimalCount));
-        GameState = _isLeftTurn ? GameState.WaitingForLeftInput : GameState.WaitingForRightInput;
+        Debug.Log(string.Format("[Battle] turn {0}: {1} side ({2}), alive {3}:{4}", Turns, LeftPlays ? "left" : "right", aiTurn ? "AI" : "player", LeftAliveAnimalCount, RightAliveAnimalCount));
+        GameState = LeftPlays ? GameState.WaitingForLeftInput : GameState.WaitingForRightInput;
     }
 
     // The AI's side: the right one when the player is at the left, in battles against the AI and
@@ -774,7 +826,7 @@ public class GameManager : MonoBehaviour, ILocalAI
             return false;
         }
         bool aiAtRight = !GameConfige._isPVP || GameConfige._isPlayWithAIAtLeft;
-        return aiAtRight ? _isRightTurn : _isLeftTurn;
+        return aiAtRight ? !LeftPlays : LeftPlays;
     }
 
     public void Update()
@@ -849,6 +901,11 @@ public class GameManager : MonoBehaviour, ILocalAI
             case GameState.InvisiableTransition:
                 CheckPropWhenCamLookAt();
                 break;
+            case GameState.Victory:
+            case GameState.GameOver:
+                // The server did not answer the result in time.
+                OnResultSent(null);
+                break;
             case GameState.FormationDestory:
                 bool localIsLeft = GameConfige._isPlayWithAI || !GameConfige._isPVP ? GameConfige._isPlayWithAIAtLeft : GameConfige._isClient;
                 FinishBattle(isLeftWinGame == localIsLeft);
@@ -882,7 +939,7 @@ public class GameManager : MonoBehaviour, ILocalAI
         if (!_isWeaponAttackedSth && CanAnimalsLaugh && !_laughed)
         {
             _laughed = true;
-            List<GameObject> laughers = _isLeftTurn ? _rightAnimalList : _leftAnimalList;
+            List<GameObject> laughers = LeftPlays ? _rightAnimalList : _leftAnimalList;
             foreach (GameObject go in laughers)
             {
                 AnimalATKAndDamage animal = go.GetComponent<AnimalATKAndDamage>();
@@ -971,7 +1028,7 @@ public class GameManager : MonoBehaviour, ILocalAI
         {
             return true;
         }
-        return (_isLeftTurn && GameConfige._isClient) || (_isRightTurn && !GameConfige._isClient);
+        return LeftPlays == GameConfige._isClient;
     }
 
     /// <summary>
@@ -1012,31 +1069,35 @@ public class GameManager : MonoBehaviour, ILocalAI
             return;
         }
         int next = _nextGoToTurn > Turns ? _nextGoToTurn : Turns + 1;
-        List<GameObject> nextSide = next % 2 == 0 ? _leftList : _rightList;
-        foreach (GameObject go in nextSide)
-        {
-            if (go == null)
-            {
-                continue;
-            }
-            foreach (ATKAndDamage atk in go.GetComponentsInChildren<ATKAndDamage>())
-            {
-                if (atk.Hp > 0)
-                {
-                    atk.CheckContinueDamage();
-                    atk.RecoverHpWhenTurnsOver(_getRecoverHpPropThisRound);
-                }
-            }
-        }
-        if (next % 2 == 0 && _leftJuJiTimes > 0 && !_getOneMoreTurnThisRound)
+        // The side that played heals (the turn's healing, and the healing prop); the side to play
+        // feels its buffs, which the camera shows one by one.
+        ForEachPiece(LeftPlays ? _leftRoot : _rightRoot, atk => atk.RecoverHpWhenTurnsOver(_getRecoverHpPropThisRound));
+        ForEachPiece(next % 2 == 0 ? _leftRoot : _rightRoot, atk => atk.CheckContinueDamage());
+        // A sniper charge is spent by each shot after the one that took it.
+        if (LeftPlays && _juJiAtTurnStart > 0 && _leftJuJiTimes > 0)
         {
             _leftJuJiTimes--;
         }
-        else if (next % 2 != 0 && _rightJuJiTimes > 0 && !_getOneMoreTurnThisRound)
+        else if (!LeftPlays && _juJiAtTurnStart > 0 && _rightJuJiTimes > 0)
         {
             _rightJuJiTimes--;
         }
         StartTurn(next);
+    }
+
+    private static void ForEachPiece(GameObject root, Action<ATKAndDamage> action)
+    {
+        if (root == null)
+        {
+            return;
+        }
+        foreach (ATKAndDamage atk in root.GetComponentsInChildren<ATKAndDamage>())
+        {
+            if (atk.Hp > 0)
+            {
+                action(atk);
+            }
+        }
     }
 
     // The turn ends the battle when a side has no animal left.
@@ -1086,7 +1147,8 @@ public class GameManager : MonoBehaviour, ILocalAI
     /// </summary>
     public void ClientTurnOver()
     {
-        if (_gameState == GameState.GameOver || _gameState == GameState.Victory || _gameState == GameState.FormationDestory)
+        if (_gameState != GameState.WaitingForLeftInput && _gameState != GameState.WaitingForRightInput
+            && _gameState != GameState.LeftPullingStone && _gameState != GameState.RightPullingStone)
         {
             return;
         }
@@ -1154,6 +1216,35 @@ public class GameManager : MonoBehaviour, ILocalAI
             return;
         }
         _resultSent = true;
+        AttackManage.Instance.SystemCancelAttack();
+        SystemBasis<ParticleManager>.Instance.Clear();
+        List<GameObject> animals = new List<GameObject>(_leftAnimalList);
+        animals.AddRange(_rightAnimalList);
+        foreach (GameObject go in animals)
+        {
+            AnimalATKAndDamage animal = go != null ? go.GetComponent<AnimalATKAndDamage>() : null;
+            if (animal != null && animal._face != null)
+            {
+                Destroy(animal._face.gameObject);
+            }
+        }
+        foreach (GameObject go in new GameObject[] { _leftRoot, _rightRoot, _weaponTemplates })
+        {
+            if (go != null)
+            {
+                Destroy(go);
+            }
+        }
+        foreach (GameObject prop in CurrentPropList)
+        {
+            if (prop != null)
+            {
+                Destroy(prop);
+            }
+        }
+        CurrentPropList.Clear();
+        _weaponPrefabs.Clear();
+        Debug.Log("[Battle] back to the main scene");
         new MainScene().Load();
     }
     #endregion
@@ -1360,13 +1451,50 @@ public class GameManager : MonoBehaviour, ILocalAI
             face.transform.SetParent(SystemBasis<UIFactory>.Instance.root.transform, false);
             animal._face = face.GetComponent<AnimalFaces>();
             float hpPercent = (float)animal.InitialHp > 0 ? (float)animal.Hp / (float)animal.InitialHp : 1f;
-            animal._face.InitAnimal(realID, (int)animal._layer, hpPercent, go.transform.Find("monkeyBody"), faceData);
-            animal._face.IsEnemy(_rightAnimalList.Contains(go));
+            try
+            {
+                animal._face.InitAnimal(realID, (int)animal._layer, hpPercent, go.transform.Find("monkeyBody"), faceData);
+                animal._face.IsEnemy(_rightAnimalList.Contains(go));
+            }
+            catch (Exception e)
+            {
+                // A face is only looks: the battle goes on without it.
+                Debug.LogError(e);
+                Destroy(face);
+                animal._face = null;
+            }
         }
     }
     #endregion
 
     #region PROPS
+    /// <summary>
+    /// Against the AI and in stages the client deals the props itself (the server does it between
+    /// two players): every third turn, or when forced, one prop from TableProps appears a second
+    /// into the turn, picked with the battle's shared digits.
+    /// </summary>
+    private void ScheduleProp()
+    {
+        if (GameConfige._isPVP && !GameConfige._isPlayWithAI || GameConfige.isReplay)
+        {
+            return;
+        }
+        if (_forceNotInsProp > 0 || CurrentPropList.Count > 0 || !(_forceInsProp || Turns % 3 == 2))
+        {
+            return;
+        }
+        List<uint> ids = new List<uint>(TableProps.Instance.GetMap().Keys);
+        if (ids.Count == 0)
+        {
+            return;
+        }
+        ids.Sort();
+        _forceInsProp = false;
+        _propIDList.Clear();
+        _propIDList.Add((int)ids[_laoShuStr[Turns % _laoShuStr.Length] % ids.Count]);
+        _propTimer = 1f;
+    }
+
     private void UpdatePropTimer()
     {
         if (_propTimer > 0)
@@ -1385,13 +1513,7 @@ public class GameManager : MonoBehaviour, ILocalAI
     /// </summary>
     public GameObject InstantiateProp(int propID, bool showEffect)
     {
-        GameObject prop = SystemBasis<ResourceManager>.Instance.GetResource<GameObject>("Prefabs/Props/PropItem", true, ResPath.NULL);
-        if (prop == null)
-        {
-            prop = new GameObject("PropItem");
-            prop.AddComponent<PropItem>();
-        }
-        prop.name = "Prop_" + propID;
+        GameObject prop = new GameObject("Prop_" + propID);
         PropItem item = GetOrAdd<PropItem>(prop);
         if (TableProps.Instance.HasData(propID))
         {
