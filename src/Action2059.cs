@@ -19,6 +19,7 @@ public class Action2059 : GameAction
 	{
 		this.actionResult = new ActionResult();
 		this.actionResult["result"] = reader.getInt();
+		this.actionResult["add"] = reader.getInt();
 		this.actionResult["sprint_money"] = reader.getInt();
 	}
 
@@ -31,10 +32,9 @@ public class Action2059 : GameAction
 		int result = this.actionResult.Get<int>("result");
 		if (result > 0)
 		{
-			int add = this.actionResult.Get<int>("sprint_money") - (int)PlayerData.Instance.SprintMoney;
 			PlayerData.Instance.SprintMoney = this.actionResult.Get<int>("sprint_money");
 			SystemBasis<UIFactory>.Instance.RewardPanel.SetActive(true);
-			SystemBasis<UIFactory>.Instance.RewardPanel.GetComponent<UI_Get>().ShowReward(SPRING_COIN_ITEM, add);
+			SystemBasis<UIFactory>.Instance.RewardPanel.GetComponent<UI_Get>().ShowReward(SPRING_COIN_ITEM, this.actionResult.Get<int>("add"));
 		}
 		else
 		{

@@ -45,10 +45,19 @@ public class NewbeeGuide : SystemBasis<NewbeeGuide>
 	private void OnOpenUI(EventParam param)
 	{
 		LoadUIEvent e = param as LoadUIEvent;
-		if (e != null)
+		if (e == null)
 		{
-			CheckTrigger("open_ui", e._ui_id.ToString());
+			return;
 		}
+		// Back at the login, a running guide stops unfinished: the next login starts it again.
+		if (e._ui_id == EUIResID.UIID_Register && _guiding)
+		{
+			_guiding = false;
+			_curIdx = 0;
+			_panel.Hide();
+			return;
+		}
+		CheckTrigger("open_ui", e._ui_id.ToString());
 	}
 
 	private void OnCloseUI(EventParam param)

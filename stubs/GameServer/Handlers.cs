@@ -481,7 +481,7 @@ namespace GameServer
                     r.A.Set("cdkeys_used", r.A.S("cdkeys_used") + "," + key);
                     Add(r.A, "sprint_money", CdKeys[key]);
                 }
-                return new Body().I(result).I(r.A.I("sprint_money"));
+                return new Body().I(result).I(result == 1 ? CdKeys[key] : 0).I(r.A.I("sprint_money"));
             });
             H(3002, r =>
             {

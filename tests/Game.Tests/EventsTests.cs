@@ -1,0 +1,172 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class EventsTests : IDisposable
+{
+    // Other tests start at the register screen: each test here goes back there after it.
+    public void Dispose()
+    {
+        TestGame.ToRegisterScreen();
+    }
+
+    const string Guide = "UIRoot/NewbeeGuidePanel";
+    const string Spring = "UIRoot/UIL_Level0/UI_SpringEvent";
+    const string Feedback = "UIRoot/UIL_Level1/UI_Feedback";
+    const string Album = "UIRoot/UIL_Level0/UI_ChoosePhoto";
+
+    static string Text(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        return go == null ? null : go.GetComponent<UILabel>().text;
+    }
+
+    static bool Shown(string message)
+    {
+        return Array.Exists(UnityEngine.Object.FindObjectsOfType<FloatWordItem>(), w => w.GetComponent<UILabel>().text == message);
+    }
+
+    [Fact]
+    public void ANewAccountWalksTheTutorialsFirstSteps()
+    {
+        // From the login: a guide that an earlier login started stops there.
+        TestGame.ToRegisterScreen();
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        NewbeeGuide guide = SystemBasis<NewbeeGuide>.Instance;
+        Assert.True(TestGame.Await(() => guide.CurIdx == 10001 && Text(Guide + "/_talkObject_left/Label_Content") == "Welcome, " + PlayerData.Instance.Name + "! I am Chicken, and I will show you around."));
+        player.Run("wait 40");
+        player.Run("tap " + Guide + "/_opArea");
+        Assert.Equal(10002, guide.CurIdx);
+        // A talk takes no tap in its first second.
+        player.Run("wait 2");
+        player.Run("tap " + Guide + "/_opArea");
+        Assert.Equal(10002, guide.CurIdx);
+        player.Run("wait 40");
+        player.Run("tap " + Guide + "/_opArea");
+        Assert.True(TestGame.Await(() => guide.CurIdx == 10003 && GameObject.Find(Guide + "/_fingerObject") != null));
+        // A tap elsewhere does not end a click step.
+        player.Run("tap " + Guide + "/_opArea");
+        Assert.Equal(10003, guide.CurIdx);
+        player.Run("tap UIRoot/UIL_Level0/UI_Main/FR_Bottom/BT_Mission");
+        Assert.Equal(10004, guide.CurIdx);
+        player.Run("wait 40");
+        player.Run("tap " + Guide + "/_opArea");
+        Assert.False(guide.IsGuiding);
+        Assert.True(TestGame.Await(() => PlayerData.Instance.isNewbeeFinished(10000)));
+        Assert.Contains("10000", TestGame.Server.ById(PlayerData.Instance.ID).S("newbee"));
+        Assert.Null(GameObject.Find(Guide));
+    }
+
+    static void Redeem(Player player, string code)
+    {
+        player.Run("tap " + Spring + "/_tMain/FR_Resource/BT_Code");
+        GameObject.Find(Spring + "/_tCodeInput/LB_Input").GetComponent<UILabel>().text = code;
+        player.Run("tap " + Spring + "/_tCodeInput/BT_OK");
+    }
+
+    [Fact]
+    public void ACdKeyGivesSpringCoinsOnceAndItsReplyShows()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        player.Run("open UIID_SpringEvent");
+        // The server keeps the coins (the login does not bring them); each reply sets the client's.
+        int before = TestGame.Server.ById(PlayerData.Instance.ID).I("sprint_money");
+        Redeem(player, "spring2019");
+        Assert.True(TestGame.Await(() => PlayerData.Instance.SprintMoney == before + 30));
+        Assert.Equal("x30", Text("UIRoot/UIL_Level2/RewardPanel/lb_num"));
+        // The reward's OK opens the buff screen, as the coins went up.
+        player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
+        Assert.True(TestGame.RunUntil(() => SystemBasis<UIFactory>.Instance.GetUiPanel(EUIResID.UIID_Buff) != null, 5));
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Buff);
+
+        Redeem(player, "SPRING2019");
+        Assert.True(TestGame.Await(() => Shown(Util.GetLanguageStr(440705))));
+        Redeem(player, "NO-SUCH-CODE");
+        Assert.True(TestGame.Await(() => Shown(Util.GetLanguageStr(440704))));
+        Assert.Equal(before + 30, (int)PlayerData.Instance.SprintMoney);
+        player.Run("pop UIID_SpringEvent");
+    }
+
+    [Fact]
+    public void ASpringEggOpensThroughTheServer()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        player.Run("open UIID_SpringEvent");
+        GameServer.Account account = TestGame.Server.ById(PlayerData.Instance.ID);
+        int egg = 0;
+        while (PlayerData.Instance.EventSpring_OpenDic.ContainsKey(egg) || ("," + account.S("sprint_open")).Contains("," + egg + ":")) egg++;
+        // Without coins an egg stays shut and says so.
+        if (PlayerData.Instance.SprintMoney < GameDefines.SpringEventOpenCost)
+        {
+            player.Run("tap " + Spring + "/_tMain/FR_EggList/FR_Normal/FR_Eggs/" + egg);
+            Assert.True(Shown(Util.GetLanguageStr(440702)));
+        }
+        int before = account.I("sprint_money");
+        Redeem(player, "SAKURA");
+        Assert.True(TestGame.Await(() => PlayerData.Instance.SprintMoney == before + 20));
+        player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Buff);
+        int coins = PlayerData.Instance.SprintMoney;
+        int count = account.I("sprint_count");
+        int money = account.I("money") + account.I("diamond");
+        player.Run("tap " + Spring + "/_tMain/FR_EggList/FR_Normal/FR_Eggs/" + egg);
+        Assert.True(TestGame.Await(() => PlayerData.Instance.EventSpring_OpenDic.ContainsKey(egg)));
+        Assert.Equal(coins - GameDefines.SpringEventOpenCost, (int)PlayerData.Instance.SprintMoney);
+        Assert.Equal(count + 1, PlayerData.Instance.EventSprint_OpenCount);
+        string[] award = GameDefines.SpringEventAwardPool[PlayerData.Instance.EventSpring_OpenDic[egg]].Split(',');
+        Assert.Equal(money + int.Parse(award[1]), account.I("money") + account.I("diamond"));
+        // The cover empties, then the reward shows.
+        Assert.True(TestGame.RunUntil(() => Text("UIRoot/UIL_Level2/RewardPanel/lb_num") == "x" + award[1], 60));
+        player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
+        player.Run("pop UIID_SpringEvent");
+    }
+
+    [Fact]
+    public void TheFeedbackFormSendsItsTextAndABadFormGetsTheGamesMessage()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        string outbox = Path.Combine(Application.persistentDataPath, "Feedback", PlayerData.Instance.ID + ".txt");
+        if (File.Exists(outbox)) File.Delete(outbox);
+        player.Run("open UIID_Feedback");
+        player.Run("type " + Feedback + "/inputStr The ropes break too easily.");
+        player.Run("tap " + Feedback + "/bt_submit");
+        Assert.True(Shown(Util.GetLanguageStr(440480)));
+        player.Run("type " + Feedback + "/tName/LB_Input Ann");
+        player.Run("type " + Feedback + "/tMail/LB_Input ann-at-example.com");
+        player.Run("tap " + Feedback + "/bt_submit");
+        Assert.True(Shown(Util.GetLanguageStr(440481)));
+        Assert.False(File.Exists(outbox));
+        player.Run("type " + Feedback + "/tMail/LB_Input ann@example.com");
+        player.Run("tap " + Feedback + "/bt_submit");
+        Assert.True(Shown(Util.GetLanguageStr(440564)));
+        Assert.Null(SystemBasis<UIFactory>.Instance.GetUiPanel(EUIResID.UIID_Feedback));
+        string sent = File.ReadAllText(outbox);
+        Assert.Contains("Ann\nann@example.com\n", sent);
+        Assert.Contains("The ropes break too easily.", sent);
+    }
+
+    [Fact]
+    public void ThePhotoAlbumListsTheSavedScreenshots()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        string dir = Path.Combine(Application.persistentDataPath, "ScreenShot");
+        Directory.CreateDirectory(dir);
+        File.WriteAllBytes(Path.Combine(dir, "1.png"), new Texture2D(30, 20).EncodeToPNG());
+        File.WriteAllBytes(Path.Combine(dir, "2.png"), new Texture2D(40, 20).EncodeToPNG());
+        player.Run("open UIID_ChoosePhoto");
+        Func<Texture> photo = () => GameObject.Find(Album + "/pic1/SP_Photo").GetComponent<UITexture>().mainTexture;
+        Assert.True(TestGame.RunUntil(() => GameObject.Find(Album + "/bt_Next") != null && photo() != null, 60));
+        Assert.Equal(30, photo().width);
+        player.Run("tap " + Album + "/bt_Next");
+        Assert.Equal(40, photo().width);
+        player.Run("tap " + Album + "/bt_Next");
+        Assert.Equal(30, photo().width);
+        player.Run("pop UIID_ChoosePhoto");
+    }
+}
