@@ -19,6 +19,21 @@ public class Action2165 : GameAction
 	{
 		this.actionResult = new ActionResult();
 		this.actionResult["result"] = reader.getInt();
+		this.actionResult["id"] = reader.getInt();
+		// The claimed chameleon (10097 or 10098) joins the player's animals once.
+		int id = this.actionResult.Get<int>("id");
+		if (this.actionResult.Get<int>("result") > 0 && PlayerData.Instance.GetAnimalCount(id) == 0)
+		{
+			PlayerData.Instance.bGainChameleon = true;
+			NewActorTypeData type;
+			if (!PlayerData.Instance._newActorDic.TryGetValue(id, out type))
+			{
+				type = new NewActorTypeData();
+				type.typeID = id;
+				PlayerData.Instance._newActorDic[id] = type;
+			}
+			type.actorDic["chameleon-" + id] = new NewActorData { KeyID = "chameleon-" + id, TypeID = id, Level = 1 };
+		}
 	}
 
 	public override ActionResult GetResponseData()

@@ -468,6 +468,13 @@ namespace GameServer
                 if (ok) r.A.Set("sprint_award", r.A.S("sprint_award") == string.Empty ? index.ToString(CultureInfo.InvariantCulture) : r.A.S("sprint_award") + "," + index);
                 return new Body().I(ok ? 1 : 0).I(index);
             });
+            H(2165, r =>
+            {
+                // One chameleon an account, of the two the event offers.
+                bool ok = (r.I("id") == 10097 || r.I("id") == 10098) && r.A.S("chameleon") == string.Empty;
+                if (ok) r.A.Set("chameleon", r.S("id"));
+                return new Body().I(ok ? 1 : 0).I(r.I("id"));
+            });
             H(2059, r =>
             {
                 // A known key gives its coins once an account: 1 given, 0 unknown, -1 used already.
@@ -493,7 +500,7 @@ namespace GameServer
             Spec(4006, "* | s:$request_buy_key");
             ShopHandlers();
             foreach (int id in new int[] { 2037, 2039, 2041, 2042, 2043, 2046, 2047, 2048, 2052, 2053, 2054, 2056, 2063, 2064, 2067, 2068,
-                2070, 2071, 2079, 2080, 2096, 2106, 2112, 2117, 2159, 2160, 2163, 2164, 2165, 2168, 2200, 2201, 2202, 2204, 2205,
+                2070, 2071, 2079, 2080, 2096, 2106, 2112, 2117, 2159, 2160, 2163, 2164, 2168, 2200, 2201, 2202, 2204, 2205,
                 4001, 4002, 4003, 4004, 4007 })
                 Spec(id, "* | i:1");
         }

@@ -169,4 +169,26 @@ public class EventsTests : IDisposable
         Assert.Equal(30, photo().width);
         player.Run("pop UIID_ChoosePhoto");
     }
+
+    [Fact]
+    public void TheChameleonIsClaimedFromTheOfferOfItsABGroup()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        const string C = "UIRoot/UIL_Level0/UI_ChameleonEvent";
+        // The A/B service's group: "2" offers the chameleon 10098 (and "1" the 10097).
+        GameDefines.ABTestDic[ABTestStrings.chameleon_random_test] = "2";
+        player.Run("open UIID_ChameleonEvent");
+        player.Run("tap " + C + "/tGet");
+        Assert.Null(GameObject.Find(C + "/tGet97"));
+        player.Run("tap " + C + "/tGet98/BT_Get");
+        Assert.True(TestGame.Await(() => PlayerData.Instance.GetAnimalCount(10098) == 1));
+        Assert.Equal("10098", TestGame.Server.ById(PlayerData.Instance.ID).S("chameleon"));
+        // Claimed: the screen offers to put it in the formation instead.
+        player.Run("pop UIID_ChameleonEvent");
+        player.Run("open UIID_ChameleonEvent");
+        Assert.Null(GameObject.Find(C + "/tGet"));
+        Assert.NotNull(GameObject.Find(C + "/tEquip"));
+        player.Run("pop UIID_ChameleonEvent");
+    }
 }
