@@ -191,4 +191,40 @@ public class EventsTests : IDisposable
         Assert.NotNull(GameObject.Find(C + "/tEquip"));
         player.Run("pop UIID_ChameleonEvent");
     }
+
+    const string Register = "UIRoot/UIL_Level0/UI_Register";
+
+    [Fact]
+    public void AnAccountIsRegisteredAndLogsIn()
+    {
+        TestGame.ToRegisterScreen();
+        Player player = TestGame.Start();
+        player.Run("tap " + Register + "/bt_OpenRegist");
+        player.Run("type " + Register + "/lb_reg_pid new.player@example.com");
+        player.Run("type " + Register + "/lb_reg_pwd secret9");
+        player.Run("type " + Register + "/lb_reg_pwd_confirm secret8");
+        player.Run("tap " + Register + "/bt_Regist");
+        Assert.True(Shown(Util.GetLanguageStr(20032)));
+        player.Run("type " + Register + "/lb_reg_pwd_confirm secret9");
+        player.Run("tap " + Register + "/bt_Regist");
+        // A guest on this phone is asked whether the account takes the guest's progress: not here.
+        if (SystemBasis<UIFactory>.Instance.TipPanel.activeSelf)
+        {
+            player.Run("tap UIRoot/UIL_Level3/TipPanel/AN_CENTER/FR_Msg/BT_Cancel");
+        }
+        Assert.True(TestGame.Await(() => TestGame.InMainScene && PlayerData.Instance.ID != 0 && Action10002.LOGIN_OKAY));
+        Assert.Equal("new.player@example.com01", TestGame.Server.ById(PlayerData.Instance.ID).S("passport_id"));
+    }
+
+    [Fact]
+    public void AFacebookSignInLogsInThroughTheThirdPartyLogin()
+    {
+        TestGame.ToRegisterScreen();
+        Player player = TestGame.Start();
+        Facebook.Unity.FB.SetLoginResultForTest("4242");
+        player.Run("tap " + Register + "/faceBook_login");
+        Assert.True(TestGame.Await(() => TestGame.InMainScene && PlayerData.Instance.ID != 0 && Action10002.LOGIN_OKAY));
+        Assert.Equal("FB-424201", TestGame.Server.ById(PlayerData.Instance.ID).S("platform_userid_str"));
+        Facebook.Unity.FB.SetLoginResultForTest(null);
+    }
 }
