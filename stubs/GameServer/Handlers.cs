@@ -15,7 +15,7 @@ namespace GameServer
     {
         readonly Dictionary<int, Func<Req, Body>> handlers = new Dictionary<int, Func<Req, Body>>();
         /// <summary>Ids answered without a login.</summary>
-        readonly HashSet<int> open = new HashSet<int> { 9999, 10001, 10011, 10012, 10013, 10015, 10016, 10017, 2119, 1000, 1014 };
+        readonly HashSet<int> open = new HashSet<int> { 9999, 10001, 10011, 10012, 10013, 10015, 10016, 10017, 2119, 4000, 1000, 1014 };
         readonly List<Dictionary<string, string>> records = new List<Dictionary<string, string>>();
         readonly Dictionary<string, string> languageCache = new Dictionary<string, string>();
         readonly List<string> worldTalks = new List<string>();
@@ -65,6 +65,9 @@ namespace GameServer
                 Account a = r.A;
                 r.After.Add(() => r.C.Send(0, null, 10002, 0, new Body()));
                 r.After.Add(() => ShopState(a));
+                // The hidden switch of the GM box (Action2024): for accounts marked gm=1, or all with env GAME_SERVER_GM=1.
+                if (a.I("gm") > 0 || Environment.GetEnvironmentVariable("GAME_SERVER_GM") == "1")
+                    r.After.Add(() => Push(a, 2024, new Body().S("crazymonkey_opengm").I(0)));
                 return new Body().I(a.Id).S(a.S("name")).S(a.S("icon")).I(a.I("money")).I(a.I("diamond")).I(a.I("exp")).I(a.I("score"))
                     .S(a.S("province")).I(a.I("win_times")).I(a.I("lose_times")).S(a.S("formation_str1")).S(a.S("formation_str2"))
                     .S(a.S("formation_str3")).I(a.I("formation_id"));
@@ -487,6 +490,7 @@ namespace GameServer
                 }
                 return new Body().I(result).I(result == 1 ? CdKeys[key] : 0).I(r.A.I("sprint_money"));
             });
+            Spec(2164, "sprint_video_awards+=1 | i:1");
             H(3002, r =>
             {
                 r.After.Add(() => RobotMatch(r.A, r.I("battle_type")));
@@ -498,10 +502,18 @@ namespace GameServer
             Spec(4000, "| s:local");
             Spec(4005, "* | s:$request_buy_key");
             Spec(4006, "* | s:$request_buy_key");
+            H(4007, r =>
+            {
+                // A store receipt ends the purchase once: a SyncRMBDiamond push with no change is the client's "charge done".
+                if (r.S("purchaseData") == string.Empty || r.A.S("receipts").Split('\n').Contains(r.S("purchaseData"))) return new Body().I(0);
+                r.A.Set("receipts", r.A.S("receipts") + "\n" + r.S("purchaseData"));
+                r.After.Add(() => Push(r.A, 5000, new Body().S("SyncRMBDiamond").I(r.A.I("rmb_diamond")).I(0).S(r.A.S("4006.request_buy_key"))));
+                return new Body().I(1);
+            });
             ShopHandlers();
             foreach (int id in new int[] { 2037, 2039, 2041, 2042, 2043, 2046, 2047, 2048, 2052, 2053, 2054, 2056, 2063, 2064, 2067, 2068,
-                2070, 2071, 2079, 2080, 2096, 2106, 2112, 2117, 2159, 2160, 2163, 2164, 2168, 2200, 2201, 2202, 2204, 2205,
-                4001, 4002, 4003, 4004, 4007 })
+                2070, 2071, 2079, 2080, 2096, 2106, 2112, 2117, 2159, 2160, 2163, 2168, 2200, 2201, 2202, 2204, 2205,
+                4001, 4002, 4003, 4004 })
                 Spec(id, "* | i:1");
         }
 
@@ -640,6 +652,8 @@ namespace GameServer
         Body Gm(Req r)
         {
             string cmd = r.S("str_gm_command").Trim();
+            string[] f = cmd.Split(';');
+            if (f.Length == 3) return GmOf(r, ById(ToInt(f[0])) ?? r.A, f[1].Trim(), ToInt(f[2]));
             List<Account> to = new List<Account> { r.A };
             if (cmd.StartsWith("all "))
             {
@@ -692,6 +706,38 @@ namespace GameServer
                 }
             }
             return new Body().S("gm: " + cmd);
+        }
+
+        /// <summary>The GM box's commands "PLAYER_ID;VERB;N": candyadd/diamondadd N (premium diamonds, pushed as 5000), purchase ITEM
+        /// (a recharge recorded), addallequip (every unit given: the account's flag), scoreadd_normal N (score); the reply
+        /// tells the new value.</summary>
+        Body GmOf(Req r, Account t, string verb, int n)
+        {
+            string done;
+            switch (verb)
+            {
+                case "candyadd":
+                case "diamondadd":
+                    Add(t, "rmb_diamond", n);
+                    r.After.Add(() => Push(t, 5000, new Body().S("SyncRMBDiamond").I(t.I("rmb_diamond")).I(n).S("gm")));
+                    done = "diamonds " + t.I("rmb_diamond");
+                    break;
+                case "purchase":
+                    t.Set("total_purchase_str", t.S("total_purchase_str") == string.Empty ? n.ToString(CultureInfo.InvariantCulture) : t.S("total_purchase_str") + "," + n);
+                    done = "purchases " + t.S("total_purchase_str");
+                    break;
+                case "addallequip":
+                    t.Set("all_equip", 1);
+                    done = "all units given";
+                    break;
+                case "scoreadd_normal":
+                    Add(t, "score", n);
+                    done = "score " + t.I("score");
+                    break;
+                default:
+                    throw new Refused("unknown GM command " + verb);
+            }
+            return new Body().S(string.Format("gm {0}: {1} {2}: {3}", t.Id, verb, n, done));
         }
     }
 }
