@@ -227,4 +227,23 @@ public class EventsTests : IDisposable
         Assert.Equal("FB-424201", TestGame.Server.ById(PlayerData.Instance.ID).S("platform_userid_str"));
         Facebook.Unity.FB.SetLoginResultForTest(null);
     }
+
+    [Fact]
+    public void TheRealNameCheckSendsAValidIdAndRefusesABadOne()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        const string C = "UIRoot/UIL_Level1/UI_CHID";
+        player.Run("open UIID_Certificate");
+        player.Run("type " + C + "/name Li Lei");
+        // The last character is the number's check digit: one off is refused before any request.
+        player.Run("type " + C + "/cid 110105199003071238");
+        player.Run("tap " + C + "/BT_OK");
+        Assert.True(Shown(Util.GetLanguageStr(20435)));
+        player.Run("type " + C + "/cid 110105199003071239");
+        player.Run("tap " + C + "/BT_OK");
+        Assert.True(TestGame.Await(() => Shown(Util.GetLanguageStr(20434))));
+        Assert.Null(SystemBasis<UIFactory>.Instance.GetUiPanel(EUIResID.UIID_Certificate));
+        Assert.Equal("110105199003071239", TestGame.Server.ById(PlayerData.Instance.ID).S("2205.cid"));
+    }
 }
