@@ -246,4 +246,17 @@ public class EventsTests : IDisposable
         Assert.Null(SystemBasis<UIFactory>.Instance.GetUiPanel(EUIResID.UIID_Certificate));
         Assert.Equal("110105199003071239", TestGame.Server.ById(PlayerData.Instance.ID).S("2205.cid"));
     }
+
+    [Fact]
+    public void TheRegisterScreenLogsInByItselfWithTheStoredAccount()
+    {
+        TestGame.ToRegisterScreen();
+        // What an earlier account login stored: its mode, name and password.
+        PlayerPrefs.SetInt("login_mode", (int)UI_Register.LoginMode.passport);
+        PlayerPrefs.SetString("passport_id", "tester@example.com");
+        PlayerPrefs.SetString("password", "secret1");
+        NetManager.Instance.RequestRelogin();
+        Assert.True(TestGame.Await(() => TestGame.InMainScene && Action10002.LOGIN_OKAY));
+        Assert.Equal(10001, PlayerData.Instance.ID);
+    }
 }
