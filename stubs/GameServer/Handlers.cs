@@ -26,6 +26,10 @@ namespace GameServer
         static readonly string[] SpringAwardPool = { "10000,100", "10000,200", "10000,300", "10000,500", "20000,5", "20000,10", "20000,20", "20000,30",
             "10000,100", "10000,200", "10000,300", "10000,500", "20000,5", "20000,10", "20000,20", "20000,30" };
         static readonly Dictionary<string, int> CdKeys = new Dictionary<string, int> { { "SPRING2019", 30 }, { "SAKURA", 20 } };
+        readonly List<SharedPacket> sharedPackets = new List<SharedPacket>();
+        int packetCount;
+        /// <summary>The client's friend limit (GameDefines.MAX_FRIEND_COUNTS).</summary>
+        const int MaxFriends = 50;
 
         public Server()
         {
@@ -65,6 +69,9 @@ namespace GameServer
                 Account a = r.A;
                 r.After.Add(() => r.C.Send(0, null, 10002, 0, new Body()));
                 r.After.Add(() => ShopState(a));
+                r.After.Add(() => Push(a, 2041, Missions(a, new Body().I(1))));
+                foreach (Account f in Friends(a)) r.After.Add(() => Push(f, 2113, new Body().I(1).S(a.S("name"))));
+                if (Ids(a, "friend_requests").Count > 0) r.After.Add(() => Push(a, 2087, RoleList(Ids(a, "friend_requests").Select(ById))));
                 // The hidden switch of the GM box (Action2024): for accounts marked gm=1, or all with env GAME_SERVER_GM=1.
                 if (a.I("gm") > 0 || Environment.GetEnvironmentVariable("GAME_SERVER_GM") == "1")
                     r.After.Add(() => Push(a, 2024, new Body().S("crazymonkey_opengm").I(0)));
@@ -216,7 +223,8 @@ namespace GameServer
             H(2011, r =>
             {
                 Account t = ById(r.I("role_id"));
-                if (t == null || t == r.A) return new Body().I(0).S(string.Empty).B(false).I(0).I(0).I(0).I(0).I(0);
+                if (t == null || t == r.A || Ids(r.A, "friends").Count >= MaxFriends || Ids(t, "friends").Count >= MaxFriends)
+                    return new Body().I(0).S(string.Empty).B(false).I(0).I(0).I(0).I(0).I(0);
                 MakeFriends(r.A, t);
                 r.After.Add(() => Push(t, 2011, FriendBody(r.A)));
                 return FriendBody(t);
@@ -271,6 +279,8 @@ namespace GameServer
             H(2051, r =>
             {
                 Account t = ByField("name", r.S("str_rolename"));
+                if (t != null && t.Game == null)
+                    t.List("talks").Add(new Dictionary<string, string> { { "from", r.A.S("name") }, { "msg", r.S("str_msg") } });
                 if (t != null) r.After.Add(() => Push(t, 2051, new Body().I(r.A.Id).S(r.A.S("name")).S(r.S("str_msg"))));
                 return new Body().I(r.A.Id).S(r.S("str_rolename")).S(r.S("str_msg"));
             });
@@ -302,6 +312,75 @@ namespace GameServer
             Spec(2118, "| i:1");
             Spec(2206, "chat_section=$change_to_section chat_channel=$change_to_channel | i:1 i:$change_to_section i:$change_to_channel");
             Spec(2104, "give_money,=$target_role_id | s:@give_money");
+
+            // ---- red packets: bought for 60 RMB diamonds (pushed back as 5000), used when shared to world chat ----
+            H(2117, r =>
+            {
+                List<Dictionary<string, string>> l = r.A.List("redpackets");
+                if (r.A.I("rmb_diamond") < 60) return Packets(new Body().I(0), l);
+                Add(r.A, "rmb_diamond", -60);
+                l.Add(new Dictionary<string, string> { { "id", (++packetCount).ToString(CultureInfo.InvariantCulture) }, { "logic_id", "1" } });
+                r.After.Add(() => Push(r.A, 5000, new Body().S("SyncRMBDiamond").I(r.A.I("rmb_diamond")).I(-60).S("redpacket")));
+                return Packets(new Body().I(1), l);
+            });
+            H(2052, r =>
+            {
+                List<Dictionary<string, string>> l = r.A.List("redpackets");
+                Dictionary<string, string> used = l.FirstOrDefault(x => x["id"] == r.S("use_packet_id"));
+                if (used != null)
+                {
+                    l.Remove(used);
+                    sharedPackets.Add(new SharedPacket { Id = ToInt(used["id"]), LogicId = ToInt(used["logic_id"]), From = r.A.S("name") });
+                }
+                return Packets(new Body().I(used == null ? 0 : 1), l);
+            });
+            // A shared packet: the first grabs of it share its diamonds evenly, the first grabber also the rest.
+            H(2053, r =>
+            {
+                SharedPacket p = sharedPackets.FirstOrDefault(x => x.Id == r.I("packet_id"));
+                if (p == null) return new Body().I(0).I(0).I(0).S(string.Empty).I(0);
+                int[] kind = PacketKinds[p.LogicId];
+                bool got = p.Users.Any(u => u.Key == r.A);
+                if (!got && p.Users.Count < kind[0])
+                {
+                    int money = kind[1] / kind[0] + (p.Users.Count == 0 ? kind[1] % kind[0] : 0);
+                    p.Users.Add(new KeyValuePair<Account, int>(r.A, money));
+                    Add(r.A, "diamond", money);
+                }
+                Body b = new Body().I(got || p.Users.Last().Key == r.A ? 1 : 0).I(p.Id).I(p.LogicId).S(p.From).I(p.Users.Count);
+                foreach (KeyValuePair<Account, int> u in p.Users) b.I(u.Key.Id).S(u.Key.S("name")).I(u.Value);
+                return b;
+            });
+
+            // ---- daily missions: parallel comma lists (ids, progress, states, award types, targets); state 1 ready, 99 claimed ----
+            H(2041, r => Missions(r.A, new Body().I(1)));
+            H(2080, r => Missions(r.A, new Body().I(1)));
+            H(2042, r =>
+            {
+                Account a = r.A;
+                List<string>[] m = MissionLists(a);
+                int i = m[0].IndexOf(r.I("mission_id").ToString(CultureInfo.InvariantCulture));
+                if (i >= 0 && r.I("counts") > 0 && m[2][i] == "0")
+                {
+                    m[1][i] = (ToInt(m[1][i]) + r.I("counts")).ToString(CultureInfo.InvariantCulture);
+                    if (ToInt(m[1][i]) >= ToInt(m[4][i])) m[2][i] = "1";
+                }
+                else if (i >= 0 && r.I("counts") == 0 && m[2][i] == "1")
+                {
+                    m[2][i] = "99";
+                    Add(a, "mission_award_count", 1);
+                }
+                for (int k = 0; k < m.Length; k++) a.Set(MissionKeys[k], string.Join(",", m[k]));
+                return Missions(a, new Body().I(i >= 0 ? 1 : 0));
+            });
+            H(2139, r =>
+            {
+                List<string> flags = r.A.S("mission_award").Split(',').ToList();
+                int j = r.I("_id");
+                if (j >= 0 && j < flags.Count && flags[j] == "0" && r.A.I("mission_award_count") >= 2 * (j + 1)) flags[j] = "1";
+                r.A.Set("mission_award", string.Join(",", flags));
+                return new Body().I(r.A.I("mission_award_count")).S(r.A.S("mission_award"));
+            });
 
             // ---- mail ----
             H(2018, r =>
@@ -391,6 +470,8 @@ namespace GameServer
                 return b;
             });
 
+            H(2540, Challenge);
+
             // ---- GM commands and pushes ----
             H(2000, Gm);
 
@@ -421,7 +502,6 @@ namespace GameServer
             Spec(2136, "total_purchase_str,=$id | i:@today_purchase_RMB i:0 i:@total_month_purchase_RMB i:@total_purchase_RMB s:@total_purchase_str l:0");
             Spec(2137, "grow_fund,=$id | s:@grow_fund");
             Spec(2138, "* | i:@month_card_1 i:@month_card_2");
-            Spec(2139, "mission_award_count+=1 mission_award,=$_id | i:@mission_award_count s:@mission_award");
             Spec(2140, "vip_award,=$index | s:@vip_award i:$index");
             Spec(2141, "* |");
             Spec(2142, "|");
@@ -511,8 +591,8 @@ namespace GameServer
                 return new Body().I(1);
             });
             ShopHandlers();
-            foreach (int id in new int[] { 2037, 2039, 2041, 2042, 2043, 2046, 2047, 2048, 2052, 2053, 2054, 2056, 2063, 2064, 2067, 2068,
-                2070, 2071, 2079, 2080, 2096, 2106, 2112, 2117, 2159, 2160, 2163, 2168, 2200, 2201, 2202, 2204, 2205,
+            foreach (int id in new int[] { 2037, 2039, 2043, 2046, 2047, 2048, 2054, 2056, 2063, 2064, 2067, 2068,
+                2070, 2071, 2079, 2096, 2106, 2112, 2159, 2160, 2163, 2168, 2200, 2201, 2202, 2204, 2205,
                 4001, 4002, 4003, 4004 })
                 Spec(id, "* | i:1");
         }
@@ -628,6 +708,37 @@ namespace GameServer
             List<Account> l = roles.Where(x => x != null).ToList();
             Body b = new Body().I(l.Count);
             foreach (Account a in l) b.I(a.Id).I(a.I("sex")).S(a.S("icon")).S(a.S("name"));
+            return b;
+        }
+
+        static readonly string[] MissionKeys = { "mission_ids", "mission_progress", "mission_states", "mission_types", "mission_targets" };
+
+        static List<string>[] MissionLists(Account a)
+        {
+            return MissionKeys.Select(k => a.S(k).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList()).ToArray();
+        }
+
+        static Body Missions(Account a, Body b)
+        {
+            for (int k = 0; k < 4; k++) b.S(a.S(MissionKeys[k]));
+            return b.I(a.I("mission_award_count")).S(a.S("mission_award") == string.Empty ? "0,0,0" : a.S("mission_award"));
+        }
+
+        /// <summary>The red packets sold: logic id to count and diamonds (the redpacket table's num and total_price).</summary>
+        static readonly Dictionary<int, int[]> PacketKinds = new Dictionary<int, int[]> { { 1, new int[] { 5, 60 } }, { 2, new int[] { 10, 120 } } };
+
+        class SharedPacket
+        {
+            public int Id;
+            public int LogicId;
+            public string From;
+            public readonly List<KeyValuePair<Account, int>> Users = new List<KeyValuePair<Account, int>>();
+        }
+
+        static Body Packets(Body b, List<Dictionary<string, string>> l)
+        {
+            b.I(l.Count);
+            foreach (Dictionary<string, string> x in l) b.I(ToInt(x["id"])).I(ToInt(x["logic_id"]));
             return b;
         }
 
