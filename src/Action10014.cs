@@ -31,6 +31,11 @@ public class Action10014 : GameAction
 		this.actionResult["formation_str2"] = reader.readString();
 		this.actionResult["formation_str3"] = reader.readString();
 		this.actionResult["formation_id"] = reader.getInt();
+		this.actionResult["sprint_money"] = reader.getInt();
+		this.actionResult["sprint_count"] = reader.getInt();
+		this.actionResult["sprint_open"] = reader.readString();
+		this.actionResult["sprint_award"] = reader.readString();
+		this.actionResult["abtest"] = reader.readString();
 	}
 
 	public override ActionResult GetResponseData()
@@ -47,6 +52,24 @@ public class Action10014 : GameAction
 		NetManager.Instance.RecieveLoseTime(this.actionResult.Get<int>("lose_times"));
 		NetManager.Instance.ReceiveRoleFormation(this.actionResult.Get<string>("formation_str1"), this.actionResult.Get<string>("formation_str2"),
 			this.actionResult.Get<string>("formation_str3"), this.actionResult.Get<int>("formation_id"));
+		// The spring event as the server keeps it: coins, eggs opened ("egg:pool,..."), the open count, chests claimed.
+		PlayerData.Instance.SprintMoney = this.actionResult.Get<int>("sprint_money");
+		PlayerData.Instance.EventSprint_OpenCount = this.actionResult.Get<int>("sprint_count");
+		PlayerData.Instance.EventSpring_OpenDic.Clear();
+		foreach (string egg in this.actionResult.Get<string>("sprint_open").Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries))
+		{
+			PlayerData.Instance.EventSpring_OpenDic[int.Parse(egg.Split(':')[0])] = int.Parse(egg.Split(':')[1]);
+		}
+		PlayerData.Instance.EventSpring_AwardList.Clear();
+		foreach (string chest in this.actionResult.Get<string>("sprint_award").Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries))
+		{
+			PlayerData.Instance.EventSpring_AwardList.Add(int.Parse(chest));
+		}
+		// The account's A/B test groups ("test=group;..."), as GameDefines.ABTestDic keys them (ABTestStrings).
+		foreach (string test in this.actionResult.Get<string>("abtest").Split(new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries))
+		{
+			GameDefines.ABTestDic[test.Split('=')[0]] = test.Split('=')[1];
+		}
 		return this.actionResult;
 	}
 }

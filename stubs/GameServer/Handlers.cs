@@ -77,7 +77,9 @@ namespace GameServer
                     r.After.Add(() => Push(a, 2024, new Body().S("crazymonkey_opengm").I(0)));
                 return new Body().I(a.Id).S(a.S("name")).S(a.S("icon")).I(a.I("money")).I(a.I("diamond")).I(a.I("exp")).I(a.I("score"))
                     .S(a.S("province")).I(a.I("win_times")).I(a.I("lose_times")).S(a.S("formation_str1")).S(a.S("formation_str2"))
-                    .S(a.S("formation_str3")).I(a.I("formation_id"));
+                    .S(a.S("formation_str3")).I(a.I("formation_id"))
+                    .I(a.I("sprint_money")).I(a.I("sprint_count")).S(a.S("sprint_open")).S(a.S("sprint_award"))
+                    .S("chameleon_live_test=" + (1 + a.Id % 2));
             });
             H(10015, r =>
             {

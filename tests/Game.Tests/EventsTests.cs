@@ -72,7 +72,7 @@ public class EventsTests : IDisposable
         TestGame.LogIn();
         Player player = TestGame.Start();
         player.Run("open UIID_SpringEvent");
-        // The server keeps the coins (the login does not bring them); each reply sets the client's.
+        // The server keeps the coins; the login and each reply set the client's.
         int before = TestGame.Server.ById(PlayerData.Instance.ID).I("sprint_money");
         Redeem(player, "spring2019");
         Assert.True(TestGame.Await(() => PlayerData.Instance.SprintMoney == before + 30));
@@ -122,6 +122,27 @@ public class EventsTests : IDisposable
         // The cover empties, then the reward shows.
         Assert.True(TestGame.RunUntil(() => Text("UIRoot/UIL_Level2/RewardPanel/lb_num") == "x" + award[1], 60));
         player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
+        player.Run("pop UIID_SpringEvent");
+    }
+
+    [Fact]
+    public void TheLoginBringsTheSpringEventAsTheServerKeepsIt()
+    {
+        TestGame.LogIn();
+        GameServer.Account account = TestGame.Server.ById(PlayerData.Instance.ID);
+        account.Set("sprint_money", 25);
+        account.Set("sprint_count", 2);
+        account.Set("sprint_open", "3:5,7:9");
+        account.Set("sprint_award", "0");
+        TestGame.ToRegisterScreen();
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        player.Run("open UIID_SpringEvent");
+        Assert.Equal("25", Text(Spring + "/_tMain/FR_Resource/LB_Num"));
+        Assert.Equal(2, PlayerData.Instance.EventSprint_OpenCount);
+        Assert.Equal(9, PlayerData.Instance.EventSpring_OpenDic[7]);
+        Assert.Equal(2, PlayerData.Instance.EventSpring_OpenDic.Count);
+        Assert.Equal(new[] { 0 }, PlayerData.Instance.EventSpring_AwardList);
         player.Run("pop UIID_SpringEvent");
     }
 
@@ -176,14 +197,15 @@ public class EventsTests : IDisposable
         TestGame.LogIn();
         Player player = TestGame.Start();
         const string C = "UIRoot/UIL_Level0/UI_ChameleonEvent";
-        // The A/B service's group: "2" offers the chameleon 10098 (and "1" the 10097).
-        GameDefines.ABTestDic[ABTestStrings.chameleon_random_test] = "2";
+        // The account's A/B group, from the login: "1" offers the chameleon 10097, "2" the 10098.
+        string group = GameDefines.ABTestDic[ABTestStrings.chameleon_random_test];
+        int offered = group == "1" ? 97 : 98;
         player.Run("open UIID_ChameleonEvent");
         player.Run("tap " + C + "/tGet");
-        Assert.Null(GameObject.Find(C + "/tGet97"));
-        player.Run("tap " + C + "/tGet98/BT_Get");
-        Assert.True(TestGame.Await(() => PlayerData.Instance.GetAnimalCount(10098) == 1));
-        Assert.Equal("10098", TestGame.Server.ById(PlayerData.Instance.ID).S("chameleon"));
+        Assert.Null(GameObject.Find(C + "/tGet" + (195 - offered)));
+        player.Run("tap " + C + "/tGet" + offered + "/BT_Get");
+        Assert.True(TestGame.Await(() => PlayerData.Instance.GetAnimalCount(10000 + offered) == 1));
+        Assert.Equal("100" + offered, TestGame.Server.ById(PlayerData.Instance.ID).S("chameleon"));
         // Claimed: the screen offers to put it in the formation instead.
         player.Run("pop UIID_ChameleonEvent");
         player.Run("open UIID_ChameleonEvent");
