@@ -192,6 +192,24 @@ public class EventsTests : IDisposable
     }
 
     [Fact]
+    public void AShareFromTheAlbumIsCountedByTheServerAndShownBack()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "ScreenShot"));
+        File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "ScreenShot", "1.png"), new Texture2D(30, 20).EncodeToPNG());
+        int shared = TestGame.Server.ById(PlayerData.Instance.ID).I("shared");
+        player.Run("open UIID_ChoosePhoto");
+        Assert.True(TestGame.RunUntil(() => GameObject.Find(Album + "/bt_Next") != null, 60));
+        player.Run("tap " + Album + "/bt_Share");
+        Assert.Null(GameObject.Find(Album + "/bt_Share"));
+        // Share comes back once the server has counted the share.
+        Assert.True(TestGame.RunUntil(() => GameObject.Find(Album + "/bt_Share") != null, 120));
+        Assert.Equal(shared + 1, PlayerData.Instance._today_share_pic_times);
+        player.Run("pop UIID_ChoosePhoto");
+    }
+
+    [Fact]
     public void TheChameleonIsClaimedFromTheOfferOfItsABGroup()
     {
         TestGame.LogIn();
