@@ -29,6 +29,19 @@ public class LuaTests
     }
 
     [Fact]
+    public void SnippetsSilverShowsInTheSilverShopAfterLogin()
+    {
+        TestGame.LogIn();
+        // The relogin enters the login scene: it drops PlayerData, loads the tables (the snippet runs), then logs in anew.
+        TestGame.ToRegisterScreen();
+        TestGame.LogIn();
+        SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_MissionShop);
+        Assert.Equal("300", TestGame.Start().Find("UIRoot/UIL_Level0/UI_MissionShop/tShop/FR_MoneyNum/LB_Money").GetComponent<UILabel>().text);
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_MissionShop);
+        TestGame.ToRegisterScreen();
+    }
+
+    [Fact]
     public void WrongValueTypeReachesTheScriptAsTheWrapsLuaError()
     {
         TestGame.Start();
