@@ -29,6 +29,22 @@ public partial class UI_BattleScene : UIBasicPanel
     private GameObject _curDragWeapon;
     private float stateTimer;
 
+    // The tutorial stages' talks: the stage each belongs to (第二关 is stage 101, as the senders check) and its language
+    // row; a talk shows once a battle, in the TutorialTalk labels, for a few seconds.
+    private static readonly TotorialStageTalkInfo[] TutorialTalks =
+    {
+        new TotorialStageTalkInfo { type = TutorialStageTalkType.第二关石头的第一次伤害砸中棍子, level = 101, talkID = 39571 },
+        new TotorialStageTalkInfo { type = TutorialStageTalkType.第二关石头的第一次伤害砸中绳子, level = 101, talkID = 39572 },
+        new TotorialStageTalkInfo { type = TutorialStageTalkType.第二关第2回合后石头的砸中顶棍但没坏, level = 101, talkID = 39573 },
+        new TotorialStageTalkInfo { type = TutorialStageTalkType.第三关猫咪的第一次伤害击中动物, level = 102, talkID = 39574 },
+        new TotorialStageTalkInfo { type = TutorialStageTalkType.第三关猫咪的第一次伤害击中棍子, level = 102, talkID = 39575 },
+        new TotorialStageTalkInfo { type = TutorialStageTalkType.第三关第3回合后猫咪割中绳子但绳子没断, level = 102, talkID = 39576 },
+        new TotorialStageTalkInfo { type = TutorialStageTalkType.第四关石头的第一次伤害砸中绳子, level = 103, talkID = 39577 },
+        new TotorialStageTalkInfo { type = TutorialStageTalkType.第四关猫咪的第一次伤害击中动物, level = 103, talkID = 39578 },
+        new TotorialStageTalkInfo { type = TutorialStageTalkType.第四关猫咪的第一次伤害击中棍子, level = 103, talkID = 39579 },
+    };
+    private List<TutorialStageTalkType> _talked = new List<TutorialStageTalkType>();
+
     public override void OnPanelOpen(UIPanelOpenParamter param)
     {
         base.OnPanelOpen(param);
@@ -51,6 +67,9 @@ public partial class UI_BattleScene : UIBasicPanel
         };
         SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_GetDargArmInfo, new EventCallBack(EventGetDragArmInfo), false);
         SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_InitHpBar, new EventCallBack(EventInitHpBar), false);
+        transform.Find("TutorialTalk").gameObject.SetActive(false);
+        _talked.Clear();
+        SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_AddTutotialTalk, new EventCallBack(EventAddTutorialTalk), false);
     }
 
     public override void OnPanelClose()
@@ -58,6 +77,7 @@ public partial class UI_BattleScene : UIBasicPanel
         base.OnPanelClose();
         SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_GetDargArmInfo, new EventCallBack(EventGetDragArmInfo), false);
         SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_InitHpBar, new EventCallBack(EventInitHpBar), false);
+        SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_AddTutotialTalk, new EventCallBack(EventAddTutorialTalk), false);
         SetDragState(DragState.Null);
     }
 
@@ -110,6 +130,27 @@ public partial class UI_BattleScene : UIBasicPanel
             fr.SetActive(false);
         }
         e.atk._hpBar = bar.transform;
+    }
+
+    private void EventAddTutorialTalk(EventParam param)
+    {
+        TutorialStageTalkType type = ((EventAddTutorialTalk)param).type;
+        TotorialStageTalkInfo info = Array.Find(TutorialTalks, t => t.type == type && GameConfige.stageID == t.level);
+        if (info == null || _talked.Contains(type))
+        {
+            return;
+        }
+        _talked.Add(type);
+        Transform talk = transform.Find("TutorialTalk");
+        talk.Find("LB_Content").GetComponent<UILabel>().text = Util.GetLanguageStr(info.talkID);
+        talk.gameObject.SetActive(true);
+        CancelInvoke("HideTutorialTalk");
+        Invoke("HideTutorialTalk", 4f);
+    }
+
+    private void HideTutorialTalk()
+    {
+        transform.Find("TutorialTalk").gameObject.SetActive(false);
     }
 
     // Unlocked emotes first, then by id.

@@ -232,6 +232,31 @@ public class EventsTests : IDisposable
         player.Run("pop UIID_ChameleonEvent");
     }
 
+    [Fact]
+    public void ATutorialStagesTalkShowsOnceUnderTheBattlePanel()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        const string Talk = "UIRoot/UIL_Level0/UI_BattleScene/TutorialTalk";
+        int stage = GameConfige.stageID;
+        GameConfige.stageID = GameDefines._newStageStartID + 2;
+        player.Run("open UIID_BattleMain");
+        Action<TutorialStageTalkType> hit = type => SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_AddTutotialTalk, new EventAddTutorialTalk { type = type });
+        // The fourth stage's talk is not this stage's.
+        hit(TutorialStageTalkType.第四关猫咪的第一次伤害击中棍子);
+        player.Run("wait 2");
+        Assert.Null(GameObject.Find(Talk));
+        hit(TutorialStageTalkType.第三关猫咪的第一次伤害击中棍子);
+        Assert.True(TestGame.RunUntil(() => Text(Talk + "/LB_Content") == Util.GetLanguageStr(39575), 5));
+        Assert.True(TestGame.RunUntil(() => GameObject.Find(Talk) == null, 200));
+        // Once a battle.
+        hit(TutorialStageTalkType.第三关猫咪的第一次伤害击中棍子);
+        player.Run("wait 2");
+        Assert.Null(GameObject.Find(Talk));
+        player.Run("pop UIID_BattleMain");
+        GameConfige.stageID = stage;
+    }
+
     const string Register = "UIRoot/UIL_Level0/UI_Register";
 
     [Fact]
