@@ -233,6 +233,24 @@ public class EventsTests : IDisposable
     }
 
     [Fact]
+    public void ABellaStageButtonStartsItsStageOnceTheOneBeforeIsCleared()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        const string Stages = "UIRoot/UIL_Level0/UI_Bella/tEventParent/FR_Stages/";
+        player.Run("open UIID_Bella");
+        if (PlayerData.Instance.GetStage(502) == null)
+        {
+            player.Run("tap " + Stages + "Stage3");
+            Assert.True(Shown(Util.GetLanguageStr(440011)));
+        }
+        PlayerData.Instance.UpdateStage(501, 3, true);
+        player.Run("tap " + Stages + "Stage2");
+        Assert.Equal(502, GameConfige.stageID);
+        Assert.True(TestGame.Await(() => SystemBasis<SceneLoadManager>.Instance.CurrentScene.SceneType == ESceneType.ST_Battle));
+    }
+
+    [Fact]
     public void ATutorialStagesTalkShowsOnceUnderTheBattlePanel()
     {
         TestGame.LogIn();
