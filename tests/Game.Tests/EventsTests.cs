@@ -62,7 +62,7 @@ public class EventsTests : IDisposable
     static void Redeem(Player player, string code)
     {
         player.Run("tap " + Spring + "/_tMain/FR_Resource/BT_Code");
-        GameObject.Find(Spring + "/_tCodeInput/LB_Input").GetComponent<UILabel>().text = code;
+        player.Run("type " + Spring + "/_tCodeInput/LB_Input " + code);
         player.Run("tap " + Spring + "/_tCodeInput/BT_OK");
     }
 
