@@ -70,6 +70,7 @@ namespace GameServer
                 r.After.Add(() => r.C.Send(0, null, 10002, 0, new Body()));
                 r.After.Add(() => ShopState(a));
                 r.After.Add(() => Push(a, 2041, Missions(a, new Body().I(1))));
+                r.After.Add(() => Push(a, 2168, League(a, new Body().I(1))));
                 foreach (Account f in Friends(a)) r.After.Add(() => Push(f, 2113, new Body().I(1).S(a.S("name"))));
                 if (Ids(a, "friend_requests").Count > 0) r.After.Add(() => Push(a, 2087, RoleList(Ids(a, "friend_requests").Select(ById))));
                 // The hidden switch of the GM box (Action2024): for accounts marked gm=1, or all with env GAME_SERVER_GM=1.
@@ -373,6 +374,8 @@ namespace GameServer
                 for (int k = 0; k < m.Length; k++) a.Set(MissionKeys[k], string.Join(",", m[k]));
                 return Missions(a, new Body().I(i >= 0 ? 1 : 0));
             });
+            // ---- the ladder's league (2168, also pushed at login): unlocked from floor 1; the floor's standings by league score ----
+            H(2168, r => League(r.A, new Body().I(1)));
             H(2139, r =>
             {
                 List<string> flags = r.A.S("mission_award").Split(',').ToList();
@@ -592,7 +595,7 @@ namespace GameServer
             });
             ShopHandlers();
             foreach (int id in new int[] { 2037, 2039, 2043, 2046, 2047, 2048, 2054, 2056, 2063, 2064, 2067, 2068,
-                2070, 2071, 2079, 2096, 2106, 2112, 2159, 2160, 2163, 2168, 2200, 2201, 2202, 2204, 2205,
+                2070, 2071, 2079, 2096, 2106, 2112, 2159, 2160, 2163, 2200, 2201, 2202, 2204, 2205,
                 4001, 4002, 4003, 4004 })
                 Spec(id, "* | i:1");
         }
@@ -722,6 +725,17 @@ namespace GameServer
         {
             for (int k = 0; k < 4; k++) b.S(a.S(MissionKeys[k]));
             return b.I(a.I("mission_award_count")).S(a.S("mission_award") == string.Empty ? "0,0,0" : a.S("mission_award"));
+        }
+
+        Body League(Account a, Body b)
+        {
+            int floor = a.I("league_floor");
+            List<Account> l = floor > 0 ? Accounts.Where(x => x.I("league_floor") == floor).OrderByDescending(x => x.I("league_score")).ToList() : new List<Account>();
+            b.I(floor > 0 ? 1 : 0).I(floor).I(a.I("league_score")).I(a.I("league_season")).I(a.I("league_state")).I(a.I("league_last_floor"))
+                .I(a.I("league_last_pos")).I(a.I("league_best_floor")).I(a.I("league_best_pos")).S(a.S("league_award"))
+                .L(a.S("league_refresh") == string.Empty ? Now : ToLong(a.S("league_refresh"))).I(l.Count);
+            foreach (Account x in l) b.I(x.Id).S(x.S("name")).I(x.I("league_score")).L(x.Game != null ? 0 : Now).L(0);
+            return b;
         }
 
         /// <summary>The red packets sold: logic id to count and diamonds (the redpacket table's num and total_price).</summary>
