@@ -18,7 +18,7 @@ namespace GameServer
         readonly HashSet<int> open = new HashSet<int> { 9999, 10001, 10011, 10012, 10013, 10015, 10016, 10017, 2119, 4000, 1000, 1014 };
         readonly List<Dictionary<string, string>> records = new List<Dictionary<string, string>>();
         readonly Dictionary<string, string> languageCache = new Dictionary<string, string>();
-        readonly List<string> worldTalks = new List<string>();
+        readonly List<Action<Body>> worldTalks = new List<Action<Body>>();
         int mailCount;
         /// <summary>The spring event as the client's GameDefines holds it, and the CD keys the stand-in honours (key: coins).</summary>
         const int SpringOpenCost = 10;
@@ -306,7 +306,17 @@ namespace GameServer
             });
             H(2038, r =>
             {
-                worldTalks.Add(r.A.S("name") + ": " + r.S("content"));
+                // The line goes to everyone online as 2144 (the world talks after their count).
+                Account a = r.A;
+                long now = Now;
+                Action<Body> t = b => b.I(a.Id).S(a.S("name")).S(r.S("content")).S(r.S("replayKey")).I(r.I("type")).S(a.S("icon")).S(r.S("talkBgIcon")).L(now);
+                worldTalks.Add(t);
+                foreach (Account o in Online.ToList())
+                {
+                    Body b = new Body().I(1);
+                    t(b);
+                    r.After.Add(() => Push(o, 2144, b));
+                }
                 return new Body().I(1);
             });
             Spec(2060, "* | i:1");
@@ -509,7 +519,13 @@ namespace GameServer
             Spec(2141, "* |");
             Spec(2142, "|");
             Spec(2143, "* |");
-            Spec(2144, "|");
+            H(2144, r =>
+            {
+                List<Action<Body>> l = worldTalks.Skip(Math.Max(0, r.I("current_talk_counts"))).ToList();
+                Body b = new Body().I(l.Count);
+                foreach (Action<Body> t in l) t(b);
+                return b;
+            });
             Spec(2146, "* | i:0 i:@luck s:");
             Spec(2147, "| i:1");
             Spec(2148, "festival_buy,=$id | s:@festival_buy i:$counts");

@@ -160,6 +160,30 @@ public class SocialTests
     }
 
     [Fact]
+    public void TheLadderListsTheFloorsStandingsFromTheServerBestFirst()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        string rank = "UIRoot/UIL_Level0/UI_RankMode/";
+        NetManager.Instance.GetLeagueAward();
+        Assert.True(TestGame.Await(() => PlayerData.Instance.LeagueInfoList.Any(t => t.id == PlayerData.Instance.ID)));
+        SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_RankMode);
+        Assert.Equal("Kiwi", player.Find(rank + "tGrid/9001/LB_Name").GetComponent<UILabel>().text);
+        Assert.Equal("60", player.Find(rank + "tGrid/9001/FR_Score/LB_Score").GetComponent<UILabel>().text);
+        Assert.Equal(9001, PlayerData.Instance.LeagueInfoList[0].id);
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_RankMode);
+    }
+
+    [Fact]
+    public void AWorldTalkSentGoesThroughTheServerIntoTheWorldChatList()
+    {
+        TestGame.LogIn();
+        TestGame.RunUntil(() => false, 70);
+        Assert.True(NetManager.Instance.SendWorldTalk("hello world", string.Empty, 2, PlayerData.Instance.TalkBgIcon));
+        Assert.True(TestGame.Await(() => PlayerData.Instance._worldTalkList.Any(t => t.content == "hello world" && t.id == PlayerData.Instance.ID)));
+    }
+
+    [Fact]
     public void TheFormationEditorCountsTheCollectionOfTheTabPicked()
     {
         TestGame.LogIn();
