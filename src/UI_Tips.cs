@@ -33,6 +33,24 @@ public class UI_Tips : MonoBehaviour
         if (tBananaLack != null) tBananaLack.gameObject.SetActive(false);
         if (tRmbDiamondLackA != null) tRmbDiamondLackA.gameObject.SetActive(false);
         if (tRmbDiamondLackB != null) tRmbDiamondLackB.gameObject.SetActive(false);
+        SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_ReachAchieve, ShowReachAchieve, false);
+    }
+
+    /// <summary>
+    /// An achievement reached (AchievementManager's notice, one at a time) opens the achievement pop-up.
+    /// </summary>
+    private void ShowReachAchieve(EventParam p)
+    {
+        DataAchievement data = TableAchievement.Instance.GetData(((Event_ReachAchieve)p).id);
+        SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_ReachAchieve, new AchieveFinishOpenParam
+        {
+            AchieveName = Util.GetLanguageStr(data.name_id),
+            AchieveTempDis = Util.GetLanguageStr(data.temp_des_id),
+            AchieveDis = Util.GetLanguageStr(data.des_id),
+            AchieveRank = PlayerData.Instance.AchieveRank.ToString(),
+            AchievePoint = data.point.ToString(),
+            AchieveIcon = data.icon
+        });
     }
 
     private Transform Frame(string name)

@@ -71,6 +71,7 @@ namespace GameServer
                 r.After.Add(() => ShopState(a));
                 r.After.Add(() => Push(a, 2041, Missions(a, new Body().I(1))));
                 r.After.Add(() => Push(a, 2168, League(a, new Body().I(1))));
+                r.After.Add(() => Push(a, 2043, Achievements(a, new Body().I(1))));
                 foreach (Account f in Friends(a)) r.After.Add(() => Push(f, 2113, new Body().I(1).S(a.S("name"))));
                 if (Ids(a, "friend_requests").Count > 0) r.After.Add(() => Push(a, 2087, RoleList(Ids(a, "friend_requests").Select(ById))));
                 // The hidden switch of the GM box (Action2024): for accounts marked gm=1, or all with env GAME_SERVER_GM=1.
@@ -386,6 +387,22 @@ namespace GameServer
             });
             // ---- the ladder's league (2168, also pushed at login): unlocked from floor 1; the floor's standings by league score ----
             H(2168, r => League(r.A, new Body().I(1)));
+            // ---- achievements: "id:progress:rewarded" a ';' item; a request adds the counts sent ----
+            H(2043, r =>
+            {
+                string[] ids = r.S("idStr").Split(',', StringSplitOptions.RemoveEmptyEntries);
+                string[] counts = r.S("countStr").Split(',', StringSplitOptions.RemoveEmptyEntries);
+                List<string> l = r.A.S("achievements").Split(';', StringSplitOptions.RemoveEmptyEntries).ToList();
+                for (int i = 0; i < ids.Length && i < counts.Length; i++)
+                {
+                    int k = l.FindIndex(x => x.Split(':')[0] == ids[i]);
+                    string[] f = k >= 0 ? l[k].Split(':') : new string[] { ids[i], "0", "0" };
+                    f[1] = (ToInt(f[1]) + ToInt(counts[i])).ToString(CultureInfo.InvariantCulture);
+                    if (k >= 0) l[k] = string.Join(":", f); else l.Add(string.Join(":", f));
+                }
+                r.A.Set("achievements", string.Join(";", l));
+                return Achievements(r.A, new Body().I(1));
+            });
             H(2139, r =>
             {
                 List<string> flags = r.A.S("mission_award").Split(',').ToList();
@@ -610,7 +627,7 @@ namespace GameServer
                 return new Body().I(1);
             });
             ShopHandlers();
-            foreach (int id in new int[] { 2037, 2039, 2043, 2046, 2047, 2048, 2054, 2056, 2063, 2064, 2067, 2068,
+            foreach (int id in new int[] { 2037, 2039, 2046, 2047, 2048, 2054, 2056, 2063, 2064, 2067, 2068,
                 2070, 2071, 2079, 2096, 2106, 2112, 2159, 2160, 2163, 2200, 2201, 2202, 2204, 2205,
                 4001, 4002, 4003, 4004 })
                 Spec(id, "* | i:1");
@@ -741,6 +758,14 @@ namespace GameServer
         {
             for (int k = 0; k < 4; k++) b.S(a.S(MissionKeys[k]));
             return b.I(a.I("mission_award_count")).S(a.S("mission_award") == string.Empty ? "0,0,0" : a.S("mission_award"));
+        }
+
+        static Body Achievements(Account a, Body b)
+        {
+            string[] l = a.S("achievements").Split(';', StringSplitOptions.RemoveEmptyEntries);
+            b.I(l.Length);
+            foreach (string x in l) b.I(ToInt(x.Split(':')[0])).I(ToInt(x.Split(':')[1])).I(ToInt(x.Split(':')[2]));
+            return b;
         }
 
         Body League(Account a, Body b)

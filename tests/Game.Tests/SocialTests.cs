@@ -184,6 +184,17 @@ public class SocialTests
     }
 
     [Fact]
+    public void AchievementProgressReachingItsCountOpensTheAchievementPopUp()
+    {
+        TestGame.LogIn();
+        NetManager.Instance.RequestUpdateAchievemnetProgress(new System.Collections.Generic.Dictionary<int, int> { { 1, 1 } });
+        Assert.True(TestGame.Await(() => SystemBasis<UIFactory>.Instance.GetUiPanel(EUIResID.UIID_ReachAchieve) != null));
+        Assert.True(SystemBasis<AchievementManager>.Instance.GetCanAchievementGetAward(1));
+        Assert.False(SystemBasis<AchievementManager>.Instance.GetIsAchievementFinish(2));
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_ReachAchieve);
+    }
+
+    [Fact]
     public void TheFormationEditorCountsTheCollectionOfTheTabPicked()
     {
         TestGame.LogIn();
