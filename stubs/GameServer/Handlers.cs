@@ -18,7 +18,7 @@ namespace GameServer
         readonly HashSet<int> open = new HashSet<int> { 9999, 10001, 10011, 10012, 10013, 10015, 10016, 10017, 2119, 4000, 1000, 1014 };
         readonly List<Dictionary<string, string>> records = new List<Dictionary<string, string>>();
         readonly Dictionary<string, string> languageCache = new Dictionary<string, string>();
-        readonly List<string> worldTalks = new List<string>();
+        readonly List<Action<Body>> worldTalks = new List<Action<Body>>();
         int mailCount;
         /// <summary>The spring event as the client's GameDefines holds it, and the CD keys the stand-in honours (key: coins).</summary>
         const int SpringOpenCost = 10;
@@ -70,6 +70,8 @@ namespace GameServer
                 r.After.Add(() => r.C.Send(0, null, 10002, 0, new Body()));
                 r.After.Add(() => ShopState(a));
                 r.After.Add(() => Push(a, 2041, Missions(a, new Body().I(1))));
+                r.After.Add(() => Push(a, 2168, League(a, new Body().I(1))));
+                r.After.Add(() => Push(a, 2043, Achievements(a, new Body().I(1))));
                 foreach (Account f in Friends(a)) r.After.Add(() => Push(f, 2113, new Body().I(1).S(a.S("name"))));
                 if (Ids(a, "friend_requests").Count > 0) r.After.Add(() => Push(a, 2087, RoleList(Ids(a, "friend_requests").Select(ById))));
                 // The hidden switch of the GM box (Action2024): for accounts marked gm=1, or all with env GAME_SERVER_GM=1.
@@ -307,7 +309,17 @@ namespace GameServer
             });
             H(2038, r =>
             {
-                worldTalks.Add(r.A.S("name") + ": " + r.S("content"));
+                // The line goes to everyone online as 2144 (the world talks after their count).
+                Account a = r.A;
+                long now = Now;
+                Action<Body> t = b => b.I(a.Id).S(a.S("name")).S(r.S("content")).S(r.S("replayKey")).I(r.I("type")).S(a.S("icon")).S(r.S("talkBgIcon")).L(now);
+                worldTalks.Add(t);
+                foreach (Account o in Online.ToList())
+                {
+                    Body b = new Body().I(1);
+                    t(b);
+                    r.After.Add(() => Push(o, 2144, b));
+                }
                 return new Body().I(1);
             });
             Spec(2060, "* | i:1");
@@ -374,6 +386,24 @@ namespace GameServer
                 }
                 for (int k = 0; k < m.Length; k++) a.Set(MissionKeys[k], string.Join(",", m[k]));
                 return Missions(a, new Body().I(i >= 0 ? 1 : 0));
+            });
+            // ---- the ladder's league (2168, also pushed at login): unlocked from floor 1; the floor's standings by league score ----
+            H(2168, r => League(r.A, new Body().I(1)));
+            // ---- achievements: "id:progress:rewarded" a ';' item; a request adds the counts sent ----
+            H(2043, r =>
+            {
+                string[] ids = r.S("idStr").Split(',', StringSplitOptions.RemoveEmptyEntries);
+                string[] counts = r.S("countStr").Split(',', StringSplitOptions.RemoveEmptyEntries);
+                List<string> l = r.A.S("achievements").Split(';', StringSplitOptions.RemoveEmptyEntries).ToList();
+                for (int i = 0; i < ids.Length && i < counts.Length; i++)
+                {
+                    int k = l.FindIndex(x => x.Split(':')[0] == ids[i]);
+                    string[] f = k >= 0 ? l[k].Split(':') : new string[] { ids[i], "0", "0" };
+                    f[1] = (ToInt(f[1]) + ToInt(counts[i])).ToString(CultureInfo.InvariantCulture);
+                    if (k >= 0) l[k] = string.Join(":", f); else l.Add(string.Join(":", f));
+                }
+                r.A.Set("achievements", string.Join(";", l));
+                return Achievements(r.A, new Body().I(1));
             });
             H(2139, r =>
             {
@@ -508,7 +538,13 @@ namespace GameServer
             Spec(2141, "* |");
             Spec(2142, "|");
             Spec(2143, "* |");
-            Spec(2144, "|");
+            H(2144, r =>
+            {
+                List<Action<Body>> l = worldTalks.Skip(Math.Max(0, r.I("current_talk_counts"))).ToList();
+                Body b = new Body().I(l.Count);
+                foreach (Action<Body> t in l) t(b);
+                return b;
+            });
             Spec(2146, "* | i:0 i:@luck s:");
             Spec(2147, "| i:1");
             Spec(2148, "festival_buy,=$id | s:@festival_buy i:$counts");
@@ -593,8 +629,8 @@ namespace GameServer
                 return new Body().I(1);
             });
             ShopHandlers();
-            foreach (int id in new int[] { 2037, 2039, 2043, 2046, 2047, 2048, 2054, 2056, 2063, 2064, 2067, 2068,
-                2070, 2071, 2079, 2096, 2106, 2112, 2159, 2160, 2163, 2168, 2200, 2201, 2202, 2204, 2205,
+            foreach (int id in new int[] { 2037, 2039, 2046, 2047, 2048, 2054, 2056, 2063, 2064, 2067, 2068,
+                2070, 2071, 2079, 2096, 2106, 2112, 2159, 2160, 2163, 2200, 2201, 2202, 2204, 2205,
                 4001, 4002, 4003, 4004 })
                 Spec(id, "* | i:1");
         }
@@ -724,6 +760,25 @@ namespace GameServer
         {
             for (int k = 0; k < 4; k++) b.S(a.S(MissionKeys[k]));
             return b.I(a.I("mission_award_count")).S(a.S("mission_award") == string.Empty ? "0,0,0" : a.S("mission_award"));
+        }
+
+        static Body Achievements(Account a, Body b)
+        {
+            string[] l = a.S("achievements").Split(';', StringSplitOptions.RemoveEmptyEntries);
+            b.I(l.Length);
+            foreach (string x in l) b.I(ToInt(x.Split(':')[0])).I(ToInt(x.Split(':')[1])).I(ToInt(x.Split(':')[2]));
+            return b;
+        }
+
+        Body League(Account a, Body b)
+        {
+            int floor = a.I("league_floor");
+            List<Account> l = floor > 0 ? Accounts.Where(x => x.I("league_floor") == floor).OrderByDescending(x => x.I("league_score")).ToList() : new List<Account>();
+            b.I(floor > 0 ? 1 : 0).I(floor).I(a.I("league_score")).I(a.I("league_season")).I(a.I("league_state")).I(a.I("league_last_floor"))
+                .I(a.I("league_last_pos")).I(a.I("league_best_floor")).I(a.I("league_best_pos")).S(a.S("league_award"))
+                .L(a.S("league_refresh") == string.Empty ? Now : ToLong(a.S("league_refresh"))).I(l.Count);
+            foreach (Account x in l) b.I(x.Id).S(x.S("name")).I(x.I("league_score")).L(x.Game != null ? 0 : Now).L(0);
+            return b;
         }
 
         /// <summary>The red packets sold: logic id to count and diamonds (the redpacket table's num and total_price).</summary>
