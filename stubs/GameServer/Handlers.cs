@@ -74,7 +74,12 @@ namespace GameServer
             H(2001, r =>
             {
                 int type = r.I("battle_type");
-                if (waiting.Any(w => w.Key == r.A)) return new Body().S("WAIT");
+                if (waiting.RemoveAll(w => w.Key == r.A) > 0)
+                {
+                    // A second round of matching with no one to pair: the AI opponent.
+                    r.After.Add(() => RobotMatch(r.A, type));
+                    return new Body().S("OK");
+                }
                 KeyValuePair<Account, int> other = waiting.FirstOrDefault(w => w.Value == type && w.Key.Game != null);
                 if (other.Key == null)
                 {

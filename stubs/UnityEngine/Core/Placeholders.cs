@@ -155,7 +155,7 @@ namespace UnityEngine
         /// <summary>Sets on a placeholder prefab the saved values that its code reads and cannot make up (a tag, a
         /// label's string id), from a text file beside it in Resources (NAME.prefab): a line "path TAB Type TAB
         /// member=value..." each, the path from the prefab's root ("." is the root), Type GameObject or a
-        /// component class (found or added); lines starting with # are notes.</summary>
+        /// component class (found or added), or Transform with parent=PATH; lines starting with # are notes.</summary>
         internal static void Saved(GameObject prefab, string file)
         {
             foreach (string line in File.ReadAllLines(file))
@@ -163,6 +163,12 @@ namespace UnityEngine
                 if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
                 string[] cols = line.Split('\t');
                 Transform t = cols[0] == "." ? prefab.transform : Engine.FindChild(prefab.transform, cols[0]);
+                if (cols[1] == "Transform")
+                {
+                    // "parent=PATH": the object stands under another of the prefab, as it does in the art.
+                    t.parent = Engine.FindChild(prefab.transform, cols[2].Substring(cols[2].IndexOf('=') + 1));
+                    continue;
+                }
                 object target = cols[1] == "GameObject" ? t.gameObject : (object)Engine.GetComponent(t.gameObject, Behaviour(cols[1]));
                 if (target == null) throw new InvalidDataException(file + ": no component " + cols[1]);
                 for (int i = 2; i < cols.Length; i++)
