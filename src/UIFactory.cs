@@ -74,6 +74,11 @@ public class UIFactory : SystemBasis<UIFactory>
             _levels[i] = level.transform;
         }
 
+        // The root's bottom-left anchor (the tutorial and the battle camera read it).
+        GameObject lbPoint = new GameObject("newbee_lb_point");
+        lbPoint.transform.parent = root.transform;
+        lbPoint.transform.localPosition = new Vector3(-_UICamera.aspect * _UICamera.orthographicSize, -_UICamera.orthographicSize, 0);
+
         RewardPanel = LoadFixedPanel("UI_Get", "RewardPanel", EUILevel.UIL_Level2, 0, false);
         Floattip = LoadFixedPanel("UI_Floattip", "Floattip", EUILevel.UIL_Level2, 10, false);
         TipPanel = LoadFixedPanel("UI_Tips", "TipPanel", EUILevel.UIL_Level3, 0, true);

@@ -21,6 +21,9 @@ public class BattleTests
         {
             TestGame.RunUntil(() => false, 30);
             p.Run("dump UIRoot");
+            UIBasicPanel hud = SystemBasis<UIFactory>.Instance.GetUiPanel(EUIResID.UIID_BattleMain);
+            w.WriteLine("HUD " + (hud == null ? "none" : hud.name));
+            GameManager.Instance.isTuoGuan = true;
             for (int i = 0; i < 20; i++)
             {
                 TestGame.RunUntil(() => false, 100);
