@@ -191,10 +191,10 @@ public class AttackManage : MonoBehaviour
                         weapon = GameObject.Instantiate(monkey.GetComponent<AnimalATKAndDamage>().GetAnimalWeapon(), monkeyBody.transform.position, Quaternion.identity) as GameObject;
                         GameManager.Instance.CurrentWeapon = weapon;
                         List<GameObject> monkeyList = new List<GameObject>();
-                        if (!GameConfige._isClient)
+                        if (GameConfige._isPlayWithAIAtLeft)
                         {
-                            // The host's AI fires right-side stones and the client's fires
-                            // left-side stones. monkeyList is the opposing list passed to the sync
+                            // The AI facing a player at the left fires right-side stones, one
+                            // facing a player at the right fires left-side stones. monkeyList is the opposing list passed to the sync
                             // call.
                             GameManager.Instance.GameState = GameState.RightPullingStone;
                             weapon.gameObject.layer = LayerMask.NameToLayer(Layers._rightStone);
