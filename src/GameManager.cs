@@ -164,6 +164,7 @@ public class GameManager : MonoBehaviour, ILocalAI
         { 5, new int[] { 14, -1 } }, { 9, new int[] { 14, 1 } },
         { 12, new int[] { 16, -1 } }, { 8, new int[] { 16, 1 } },
     };
+    private static readonly int[] BoardSlots = new int[] { 3, 7, 11, 14, 16 };
     private const int ROPE_POS_OFFSET = 50;
     private const float LEFT_ROOT_X = 10f;
     private const float RIGHT_ROOT_X = 46f;
@@ -218,7 +219,7 @@ public class GameManager : MonoBehaviour, ILocalAI
         bInitAnimalFace = true;
         Debug.Log(string.Format("[Battle] start: left {0} animals, right {1} animals", _leftAnimalList.Count, _rightAnimalList.Count));
 
-        bool playAni = TableStage.Instance.HasData(GameConfige.stageID) && TableStage.Instance.GetData(GameConfige.stageID).play_start_animation == 1;
+        bool playAni = TableStage.Instance.GetMap().ContainsKey((uint)GameConfige.stageID) && TableStage.Instance.GetData(GameConfige.stageID).play_start_animation == 1;
         if (GameConfige._isPVP || playAni)
         {
             GameState = GameState.PlayingStartAnimation;
@@ -387,15 +388,26 @@ public class GameManager : MonoBehaviour, ILocalAI
         {
             return root;
         }
-        DataFormation shape = TableFormation.Instance.HasData(data.formationID) ? TableFormation.Instance.GetData(data.formationID) : null;
+        DataFormation shape = TableFormation.Instance.GetMap().ContainsKey((uint)data.formationID) ? TableFormation.Instance.GetData(data.formationID) : null;
         int posOffset = isLeft ? 100 : 0;
         Dictionary<int, Transform> boards = new Dictionary<int, Transform>();
 
-        List<int> boardSlots = new List<int>(data.boardsDic.Keys);
+        // The tree always has its five boards (the animals' layers rest on them); the formation
+        // gives their kinds, and a slot it leaves open takes the kind of its first board.
+        Dictionary<int, NewBoardData> boardsDic = new Dictionary<int, NewBoardData>(data.boardsDic);
+        foreach (int slot in BoardSlots)
+        {
+            if (!boardsDic.ContainsKey(slot) && data.boardsDic.Count > 0)
+            {
+                NewBoardData first = new List<NewBoardData>(data.boardsDic.Values)[0];
+                boardsDic[slot] = new NewBoardData { KeyID = first.KeyID, TypeID = first.TypeID, Level = first.Level, PosID = slot };
+            }
+        }
+        List<int> boardSlots = new List<int>(boardsDic.Keys);
         boardSlots.Sort((a, b) => SlotDepth(a).CompareTo(SlotDepth(b)));
         foreach (int slot in boardSlots)
         {
-            NewBoardData board = data.boardsDic[slot];
+            NewBoardData board = boardsDic[slot];
             int depth = SlotDepth(slot);
             float ropeLength = LayerValue(shape != null ? shape.rope_length : null, depth, 1.2f) * 3f;
             float boardLength = LayerValue(shape != null ? shape.board_length : null, depth, 1.8f) * 3f;
@@ -689,7 +701,7 @@ public class GameManager : MonoBehaviour, ILocalAI
     {
         int typeID = animalTypeID % 10000 + 10000;
         int weaponID = 1;
-        if (TableAnimals.Instance.HasData(typeID))
+        if (TableAnimals.Instance.GetMap().ContainsKey((uint)typeID))
         {
             weaponID = TableAnimals.Instance.GetData(typeID).weapon_id;
         }
@@ -723,7 +735,7 @@ public class GameManager : MonoBehaviour, ILocalAI
                 weapon._weaponATN = new WeaponATN();
             }
             weapon._damageType = Enum.IsDefined(typeof(DamageType), weaponID) ? (DamageType)weaponID : DamageType.石头;
-            if (TableWeapons.Instance.HasData(weaponID))
+            if (TableWeapons.Instance.GetMap().ContainsKey((uint)weaponID))
             {
                 weapon._destoryTime = TableWeapons.Instance.GetData(weaponID).destory_time;
             }
@@ -1437,7 +1449,7 @@ public class GameManager : MonoBehaviour, ILocalAI
                 continue;
             }
             int realID = animal.GetObjRealID();
-            DataAnimalFace faceData = TableAnimalFace.Instance.HasData(realID) ? TableAnimalFace.Instance.GetData(realID) : null;
+            DataAnimalFace faceData = TableAnimalFace.Instance.GetMap().ContainsKey((uint)realID) ? TableAnimalFace.Instance.GetData(realID) : null;
             if (faceData == null)
             {
                 continue;
@@ -1450,6 +1462,15 @@ public class GameManager : MonoBehaviour, ILocalAI
             face.name = "Face_" + go.name;
             face.transform.SetParent(SystemBasis<UIFactory>.Instance.root.transform, false);
             animal._face = face.GetComponent<AnimalFaces>();
+            // The face's sprites draw from the icon atlas, as its prefab keeps them.
+            foreach (System.Reflection.FieldInfo path in typeof(AnimalPathDefines).GetFields())
+            {
+                if (path.Name.StartsWith("SPRITE_"))
+                {
+                    UISprite sprite = face.transform.Find((string)path.GetValue(null)).GetComponent<UISprite>();
+                    sprite.atlas = sprite.atlas ?? GameRoot.Root.GetComponent<AtlasDefine>().IconAtlas;
+                }
+            }
             float hpPercent = (float)animal.InitialHp > 0 ? (float)animal.Hp / (float)animal.InitialHp : 1f;
             try
             {
@@ -1515,7 +1536,7 @@ public class GameManager : MonoBehaviour, ILocalAI
     {
         GameObject prop = new GameObject("Prop_" + propID);
         PropItem item = GetOrAdd<PropItem>(prop);
-        if (TableProps.Instance.HasData(propID))
+        if (TableProps.Instance.GetMap().ContainsKey((uint)propID))
         {
             item.type = (PropType)TableProps.Instance.GetData(propID).type;
         }

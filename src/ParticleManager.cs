@@ -126,7 +126,7 @@ public class ParticleManager : SystemBasis<ParticleManager>
 
     private GameObject Spawn(int id, Vector3 position, Quaternion rotation)
     {
-        ParticleData data = TableParticle.Instance.HasData(id) ? TableParticle.Instance.GetData(id) : null;
+        ParticleData data = TableParticle.Instance.GetMap().ContainsKey((uint)id) ? TableParticle.Instance.GetData(id) : null;
         string name = (data != null && !string.IsNullOrEmpty(data.file_name)) ? data.file_name : "Particle_" + id;
         GameObject go = SystemBasis<ResourceManager>.Instance.GetResource<GameObject>(name, true, ResPath.Particle);
         if (go == null)
