@@ -634,6 +634,8 @@ public class GameManager : MonoBehaviour, ILocalAI
         AddBody(armShot.gameObject, new Vector2(0.3f, 0.3f), true);
         Transform armHang = FindOrMake(animal.transform, "arm_hang", hangPos, layer);
         AddBody(armHang.gameObject, new Vector2(0.3f, 0.3f), true);
+        // The hanging arm's sprite carries the animal's alpha (the face follows it).
+        GetOrAdd<SpriteRenderer>(armHang.gameObject);
 
         // The board end holds the animal by its hanging arm.
         atk._hangTrans = hangFrom;
