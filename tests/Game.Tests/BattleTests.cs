@@ -1,35 +1,45 @@
-using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class BattleTests
 {
+    static float Hp(List<GameObject> side)
+    {
+        return side.Sum(a => (float)a.GetComponent<ATKAndDamage>().Hp);
+    }
+
+    /// <summary>The rank screen's play button matches against the AI (the server's second round); with the game's
+    /// auto-play on, both sides shoot and hit; once the AI's animals fall the result goes to the server and the game
+    /// is back in the main scene.</summary>
     [Fact]
-    public void Debug1()
+    public void MatchAgainstTheAIRunsTheBattleToItsResult()
     {
         TestGame.LogIn();
-        StreamWriter w = new StreamWriter("/tmp/bt.log");
-        Console.SetOut(w);
-        Player p = new Player(w);
-        p.Run("open UIID_RankMode");
-        p.Run("dump UIRoot/UIL_Level0/UI_RankMode");
-        p.Run("tap UIRoot/UIL_Level0/UI_RankMode/tRight/BT_Play");
-        bool battle = TestGame.Await(() => SystemBasis<SceneLoadManager>.Instance.CurrentScene.SceneType == ESceneType.ST_Battle && GameManager.Instance != null);
-        w.WriteLine("BATTLE " + battle);
-        if (battle)
+        Player player = new Player(TextWriter.Null);
+        int wins = TestGame.Server.ById(PlayerData.Instance.ID).I("win_times");
+        player.Run("open UIID_RankMode");
+        player.Run("tap UIRoot/UIL_Level0/UI_RankMode/tRight/BT_Play");
+        Assert.True(TestGame.Await(() => SystemBasis<SceneLoadManager>.Instance.CurrentScene.SceneType == ESceneType.ST_Battle && GameManager.Instance != null
+            && GameManager.Instance.GameState == GameState.WaitingForLeftInput), "no battle against the AI");
+        Assert.True(GameConfige._isPlayWithAI);
+        player.Run("tap UIRoot/UIL_Level0/UI_BattleScene/BTN_TuoGuan");
+        Assert.True(GameManager.Instance.isTuoGuan);
+        List<GameObject> left = GameManager.Instance._leftAnimalList, right = GameManager.Instance._rightAnimalList;
+        float leftHp = Hp(left), rightHp = Hp(right);
+        // Turns alternate, the player's side and the AI's both shoot from their own trees and hit the other one.
+        Assert.True(TestGame.RunUntil(() => GameManager.Instance.Turns >= 4 && GameManager.Instance.GameState == GameState.WaitingForLeftInput, 5000), "turns do not pass");
+        Assert.True(Hp(right) < rightHp || Hp(left) < leftHp, "no shot hit");
+        // The AI's animals fall (as hits would fell them) before the player's shot; that turn's account ends the battle.
+        // (A killing hit leaves an animal with lower ones still hanging at 1 HP, so the hits repeat.)
+        for (int i = 0; i < 3; i++)
         {
-            TestGame.RunUntil(() => false, 30);
-            p.Run("dump UIRoot");
-            UIBasicPanel hud = SystemBasis<UIFactory>.Instance.GetUiPanel(EUIResID.UIID_BattleMain);
-            w.WriteLine("HUD " + (hud == null ? "none" : hud.name));
-            GameManager.Instance.isTuoGuan = true;
-            for (int i = 0; i < 20; i++)
-            {
-                TestGame.RunUntil(() => false, 100);
-                w.WriteLine("STATE " + GameManager.Instance.GameState);
-            }
+            foreach (GameObject a in right.Where(a => a.GetComponent<ATKAndDamage>().Hp > 0)) a.GetComponent<ATKAndDamage>().TakeDamage(100000f, DamageType.石头, true);
         }
-        w.Close();
+        Assert.True(TestGame.RunUntil(() => GameManager.Instance == null || GameManager.Instance.GameState == GameState.Victory, 3000), "no victory: " + GameManager.Instance.GameState);
+        Assert.True(TestGame.Await(() => TestGame.InMainScene), "not back in the main scene");
+        Assert.True(TestGame.Await(() => TestGame.Server.ById(PlayerData.Instance.ID).I("win_times") == wins + 1), "no result stored");
     }
 }
