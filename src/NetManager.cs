@@ -494,6 +494,8 @@ public class NetManager
     public void ReceivePlayerScore(int score)
     {
         PlayerData.Instance.Score_normal = score;
+        PlayerData.Instance.Group = (int)TableChampionConfig.Instance.GetGradeByScore(score).id;
+        PlayerData.Instance.my_areaData.grade_id = PlayerData.Instance.Group;
     }
 
     public void ReceivePrivateTalk(string str_name, string str_msg)
@@ -528,6 +530,22 @@ public class NetManager
             }
         }
         PlayerData.Instance.SetRoleInfo(str_formation1, str_formation2, str_formation3, formationID);
+        // The units the formations hold are the player's own: the collection holds at least them.
+        foreach (FormationData formation in PlayerData.Instance.playerFormationsList)
+        {
+            foreach (NewActorData actor in formation.actorsDic.Values)
+            {
+                if (!PlayerData.Instance._newActorDic.ContainsKey(actor.TypeID))
+                    PlayerData.Instance._newActorDic[actor.TypeID] = new NewActorTypeData { typeID = actor.TypeID };
+                PlayerData.Instance._newActorDic[actor.TypeID].actorDic[actor.KeyID] = actor;
+            }
+            foreach (NewBoardData board in formation.boardsDic.Values)
+            {
+                if (!PlayerData.Instance._newBoardDic.ContainsKey(board.TypeID))
+                    PlayerData.Instance._newBoardDic[board.TypeID] = new NewBoardTypeData { typeID = board.TypeID };
+                PlayerData.Instance._newBoardDic[board.TypeID].boardDic[board.KeyID] = board;
+            }
+        }
     }
 
     public void ReceiveSocketClose()
@@ -1038,6 +1056,13 @@ public class NetManager
         Net.Instance.Send(0x819, delegate (ActionResult act) {
             PlayerData.Instance.SetNewbeeFinish(id);
         }, param2, false);
+    }
+
+    public void RequestCancelNewBee(int id, Action<ActionResult> callback = null)
+    {
+        ActionParam param = new ActionParam();
+        param["id"] = id;
+        Net.Instance.Send(0x82e, callback, param, false);
     }
 
     public void RequestChangeProvince(string province)

@@ -196,6 +196,7 @@ namespace GameServer
             Body b;
             try
             {
+                if (r.A == null && r.Id >= 1000 && r.Id <= 1999) BindBattle(r);
                 if (r.A == null && !open.Contains(r.Id)) throw new Refused("not logged in");
                 b = h(r);
             }
@@ -209,6 +210,16 @@ namespace GameServer
             Save();
         }
 
+        /// <summary>A battle request on a connection of no account: its account, by the request's user_id or battle key,
+        /// takes the connection as its battle connection (the client opens it on its first battle request).</summary>
+        void BindBattle(Req r)
+        {
+            Account a = ById(r.I("user_id")) ?? ByField("battle_key", r.S("battle_key"));
+            if (a == null || a.Game == null) return;
+            r.C.Account = a;
+            a.Battle = r.C;
+        }
+
         public void Closed(Conn c)
         {
             Account a = c.Account;
@@ -217,6 +228,7 @@ namespace GameServer
             {
                 a.Game = null;
                 waiting.RemoveAll(w => w.Key == a);
+                foreach (Account f in Friends(a)) Push(f, 2113, new Body().I(0).S(a.S("name")));
             }
             if (a.Battle == c) a.Battle = null;
         }
