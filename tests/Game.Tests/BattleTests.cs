@@ -41,5 +41,7 @@ public class BattleTests
         Assert.True(TestGame.RunUntil(() => GameManager.Instance == null || GameManager.Instance.GameState == GameState.Victory, 3000), "no victory: " + GameManager.Instance.GameState);
         Assert.True(TestGame.Await(() => TestGame.InMainScene), "not back in the main scene");
         Assert.True(TestGame.Await(() => TestGame.Server.ById(PlayerData.Instance.ID).I("win_times") == wins + 1), "no result stored");
+        // The next test logs in afresh.
+        TestGame.ToRegisterScreen();
     }
 }
