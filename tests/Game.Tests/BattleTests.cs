@@ -33,11 +33,7 @@ public class BattleTests
         Assert.True(TestGame.RunUntil(() => GameManager.Instance.Turns >= 4 && GameManager.Instance.GameState == GameState.WaitingForLeftInput, 5000), "turns do not pass");
         Assert.True(Hp(right) < rightHp || Hp(left) < leftHp, "no shot hit");
         // The AI's animals fall (as hits would fell them) before the player's shot; that turn's account ends the battle.
-        // (A killing hit leaves an animal with lower ones still hanging at 1 HP, so the hits repeat.)
-        for (int i = 0; i < 3; i++)
-        {
-            foreach (GameObject a in right.Where(a => a.GetComponent<ATKAndDamage>().Hp > 0)) a.GetComponent<ATKAndDamage>().TakeDamage(100000f, DamageType.石头, true);
-        }
+        foreach (GameObject a in right) a.GetComponent<ATKAndDamage>().TakeDamage(100000f, DamageType.石头, true);
         Assert.True(TestGame.RunUntil(() => GameManager.Instance == null || GameManager.Instance.GameState == GameState.Victory, 3000), "no victory: " + GameManager.Instance.GameState);
         Assert.True(TestGame.Await(() => TestGame.InMainScene), "not back in the main scene");
         Assert.True(TestGame.Await(() => TestGame.Server.ById(PlayerData.Instance.ID).I("win_times") == wins + 1), "no result stored");
