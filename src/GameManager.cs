@@ -1259,6 +1259,8 @@ public class GameManager : MonoBehaviour, ILocalAI
         CurrentPropList.Clear();
         _weaponPrefabs.Clear();
         Debug.Log("[Battle] back to the main scene");
+        // A bullet time still running ends with the battle.
+        GameRoot.SetTimeScale(1f);
         new MainScene().Load();
     }
     #endregion

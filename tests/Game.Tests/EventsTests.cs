@@ -177,6 +177,8 @@ public class EventsTests : IDisposable
         TestGame.LogIn();
         Player player = TestGame.Start();
         string dir = Path.Combine(Application.persistentDataPath, "ScreenShot");
+        // Only this test's two screenshots (a battle's kills save some too).
+        if (Directory.Exists(dir)) Directory.Delete(dir, true);
         Directory.CreateDirectory(dir);
         File.WriteAllBytes(Path.Combine(dir, "1.png"), new Texture2D(30, 20).EncodeToPNG());
         File.WriteAllBytes(Path.Combine(dir, "2.png"), new Texture2D(40, 20).EncodeToPNG());

@@ -86,8 +86,9 @@ public class NetTests
         int wins = Me.I("win_times");
         ActionResult battle = null, stage = null;
         // A match against the AI: the server's match push (1001) gives the battle key the result is sent under.
+        string earlier = Me.S("battle_key");
         NetManager.Instance.RequestSearchForRobot(1);
-        Assert.True(TestGame.Await(() => Me.S("battle_key") != string.Empty && GameConfige.BattleKey == Me.S("battle_key")));
+        Assert.True(TestGame.Await(() => Me.S("battle_key") != earlier && GameConfige.BattleKey == Me.S("battle_key")));
         NetManager.Instance.SendBattleResult(true, 30, 0, string.Empty, string.Empty, 10, r => battle = r);
         Assert.True(TestGame.Await(() => battle != null && PlayerData.Instance.SumWin == wins + 1));
         Assert.Equal((Me.I("money"), Me.I("exp")), (PlayerData.Instance.Money, PlayerData.Instance.Exp));
