@@ -321,7 +321,8 @@ public class GameManager : MonoBehaviour, ILocalAI
         }
         if (FindObjectOfType<NetSync>() == null)
         {
-            new GameObject("NetSync").AddComponent<NetSync>();
+            // NetSync hands a received shot to the EnemyAI on its own object (GetComponent<EnemyAI>).
+            FindObjectOfType<EnemyAI>().gameObject.AddComponent<NetSync>();
         }
     }
 
@@ -778,6 +779,9 @@ public class GameManager : MonoBehaviour, ILocalAI
         }
         if (!_canStartGame)
         {
+            // Against a player: bind the battle connection and accept the battle (1000, 1014); the
+            // server's 1014 once both accepted sets _canStartGame.
+            NetManager.Instance.RefreshSession();
             GameState = GameState.WaitingForEmReady;
             return;
         }

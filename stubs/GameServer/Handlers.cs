@@ -144,7 +144,15 @@ namespace GameServer
             });
             H(1002, r => Relay(r, new Body().I(r.A.Id).S(r.S("attack_str")).S(r.S("attack_str2"))));
             H(1004, r => Relay(r, new Body().I(r.A.Id).I(r.I("send_msg_type"))));
-            H(1006, r => Relay(r, new Body().I(r.A.Id).S(r.S("send_sync_infos")).S(r.S("send_sync_infos2"))));
+            H(1006, r =>
+            {
+                // The side on turn sent its turn's result: both go on to the next turn (1003).
+                Body b = Relay(r, new Body().I(r.A.Id).S(r.S("send_sync_infos")).S(r.S("send_sync_infos2")));
+                Battle bt = BattleOf(r.A);
+                Body turn = new Body().I(r.I("battle_turn") + 1).I(0);
+                if (bt != null) r.After.Add(() => { Push(bt.First, 1003, turn, true); Push(bt.Second, 1003, turn, true); });
+                return b;
+            });
             H(1008, r => Relay(r, new Body().I(r.A.Id).I(r.I("can_fight"))));
             H(1012, r => Relay(r, new Body().I(r.A.Id).S(r.A.S("battle_key"))));
             H(1013, r => Relay(r, new Body().I(r.A.Id).S(r.A.S("battle_key"))));

@@ -2,7 +2,8 @@
 // named GameRoot (so it carries the game's GameRoot component), and runs the frame loop while it reads
 // commands, one a line, from standard input or from the file named as its argument. When nothing answers on
 // 127.0.0.1:GAME_SERVER_PORT (default 9001) it starts the server stand-in beside it (GameServer.dll from its own
-// folder, its log in the server's data folder) and stops it when it exits.
+// folder, its log in the server's data folder) and stops it when it exits. GAME_RANDOM_SEED re-seeds Random (a second
+// Player's own guest id).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -107,6 +108,9 @@ public class Player
     /// <summary>The first scene: its root object, then the first frame.</summary>
     public void Start()
     {
+        // A second Player on the machine gets its own guest id (drawn from Random) with another seed.
+        int seed;
+        if (int.TryParse(Environment.GetEnvironmentVariable("GAME_RANDOM_SEED"), out seed)) UnityEngine.Random.InitState(seed);
         Placeholders.Make("GameRoot");
         Frames(1);
     }
@@ -114,6 +118,18 @@ public class Player
     public void Frames(int n)
     {
         for (int i = 0; i < n; i++) Engine.Frame();
+    }
+
+    /// <summary>Runs frames for this many real seconds, a frame each 1/30 s.</summary>
+    public void RealTime(double seconds)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        for (long n = 0; watch.Elapsed.TotalSeconds < seconds; n++)
+        {
+            Engine.Frame();
+            int ahead = (int)((n + 1) * 1000 / 30 - watch.ElapsedMilliseconds);
+            if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+        }
     }
 
     /// <summary>Runs one command line; false on quit.</summary>
@@ -128,6 +144,8 @@ public class Player
         switch (parts[0])
         {
             case "wait": Frames(int.Parse(arg)); break;
+            // Two Players playing each other: frames at the game's own pace (30 a real second) so each sees the other's messages in time.
+            case "realtime": RealTime(double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
             case "dump": Dump(arg); break;
             case "tap":
                 if ((go = Find(arg)) != null) UICamera.Tap(go);
