@@ -207,6 +207,10 @@ public class GameManager : MonoBehaviour, ILocalAI
             int enemyLevel = Mathf.Max(1, GameConfige._isPVP ? PlayerData.Instance.enemyLevel : playerLevel);
             PlayerData.Instance._leftLevel = playerLeft ? playerLevel : enemyLevel;
             PlayerData.Instance._rightLevel = playerLeft ? enemyLevel : playerLevel;
+            if (GameConfige._isPVP)
+            {
+                StartReplayRecord();
+            }
         }
         DamageFontSizeCOE = Mathf.Clamp(PlayerData.Instance.Level, 1, Mathf.Max(1, TableUnityPower.Instance.Count));
 
@@ -227,6 +231,32 @@ public class GameManager : MonoBehaviour, ILocalAI
         {
             OnGameStart();
         }
+    }
+
+    // The replay's header (Util.RecodeReplayData): both sides as the match record has them; the
+    // turns' shots and syncs are added by NetSync as they are sent and received.
+    private void StartReplayRecord()
+    {
+        PlayerData pd = PlayerData.Instance;
+        pd._rePlayBattleDataDic.Clear();
+        pd._rePlayKey = GameConfige.BattleKey;
+        pd._leftFormation = pd.GetLeftFormationData();
+        pd._rightFormation = pd.GetRightFormationData();
+        PlayerData.RecordData r = pd.CurRecordData;
+        if (r == null)
+        {
+            return;
+        }
+        pd._leftIcon = r.left_icon;
+        pd._leftName = r.left_role_name;
+        pd._leftScore = r.nleft_score.ToString();
+        pd._rightIcon = r.right_icon;
+        pd._rightName = r.right_role_name;
+        pd._rightScore = r.nright_score.ToString();
+        pd._leftheadframeID = r.left_head_id;
+        pd._rightheadframeID = r.right_head_id;
+        pd._leftUserID = r.left_userid;
+        pd._rightUserID = r.right_userid;
     }
 
     private void ResetBattleState()
@@ -1192,6 +1222,7 @@ public class GameManager : MonoBehaviour, ILocalAI
         int localKills = (GameConfige._isPlayWithAI ? GameConfige._isPlayWithAIAtLeft : GameConfige._isClient) ? _leftKills : _rightKills;
         if (GameConfige._isPVP && !GameConfige.isReplay)
         {
+            Util.RecodeReplayData();
             NetManager.Instance.SendBattleStatistics(BuildStatistics(won), GameConfige._isPlayWithAI);
             NetManager.Instance.SendBattleResult(won, won ? 100 + 10 * localKills : 20, 0, string.Empty, string.Empty, won ? 20 : 5, OnResultSent);
         }
