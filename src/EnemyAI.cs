@@ -387,8 +387,8 @@ public class EnemyAI : MonoBehaviour
 		weapon.GetComponent<Rigidbody2D>().isKinematic = true;
 		GameManager.Instance.CurrentWeapon = weapon;
 		// The client plays the shot as the right side and the host as the left; game state and
-		// stone layer must agree.
-		if (GameConfige._isClient)
+		// stone layer must agree. A replay (no client) plays each shot from its shooter's side.
+		if (GameManager.Instance._rightAnimalList.Contains(monkey))
 		{
 			GameManager.Instance.GameState = GameState.RightPullingStone;
 			weapon.gameObject.layer = LayerMask.NameToLayer(Layers._rightStone);

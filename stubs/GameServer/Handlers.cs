@@ -170,9 +170,9 @@ namespace GameServer
                 Add(a, "exp", r.I("exp_changed"));
                 Add(a, r.I("battle_result") > 0 ? "win_times" : "lose_times", 1);
                 r.After.Add(() => Push(a, 2032, new Body().I(a.I("win_times")).I(a.I("lose_times"))));
-                // A battle between players: the first (left) player is asked for its replay (2092, answered with 2026).
+                // A battle between players: each is asked for its replay (2092, answered with 2026); one is kept a battle.
                 Battle bt = BattleOf(a);
-                if (bt != null && bt.First == a) r.After.Add(() => Push(a, 2092, new Body().S(bt.Key)));
+                if (bt != null) r.After.Add(() => Push(a, 2092, new Body().S(bt.Key)));
                 return new Body().I(1).I(a.I("money")).I(a.I("diamond")).I(a.I("exp"));
             });
             H(1015, r =>

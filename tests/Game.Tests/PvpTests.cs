@@ -1,0 +1,213 @@
+using System;
+using System.Buffers.Binary;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Battles between two players through the server stand-in. The game is one process-wide client (PlayerData,
+/// Net), so the test's game plays one side and the other player is a plain client speaking the wire format
+/// (stubs/Net/Net.cs): it logs in, asks for the match or invites, accepts the battle, and passes its turns.</summary>
+public class PvpTests
+{
+    [Fact]
+    public void MatchedBattleRunsToTheWinAndItsReplayIsListedAndPlaysBack()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        using (Wire b = new Wire("pvp-b"))
+        {
+            // The other player, with the game's formation, asks first: it plays the left side and begins.
+            b.Game.Send(2003, "formation_info_str1", TestGame.Server.ById(PlayerData.Instance.ID).S("formation_str1"), "formation_id", "1");
+            b.Game.Send(2001, "battle_type", "1");
+            b.Wait(2001);
+            player.Run("open UIID_RankMode");
+            player.Run("tap UIRoot/UIL_Level0/UI_RankMode/tRight/BT_Play");
+            string key = b.BattleStart(TestGame.Server);
+            Assert.True(TestGame.Await(() => InBattle && GameManager.Instance.GameState == GameState.WaitingForLeftInput));
+            Assert.False(GameConfige._isClient);
+            GameManager.Instance.isTuoGuan = true;
+            b.Battle.Send(1004, "send_msg_type", "7");
+            // The other player passes each of its turns as the game shows it (its sync, 1006); the server then turns to the next (1003).
+            Assert.True(Until(() =>
+            {
+                if (GameManager.Instance.GameState == GameState.WaitingForLeftInput) b.PassTurn(GameManager.Instance.Turns);
+                return GameManager.Instance.GameState == GameState.Victory || !InBattle;
+            }));
+            Assert.Contains(7, PlayerData.Instance.talkList);
+            b.Wait(1002);
+            b.Wait(1003);
+            Assert.True(TestGame.Await(() => TestGame.InMainScene));
+            // The server asked the winner (the left side) for the replay (2092), which uploaded it (2026); it is listed (2027).
+            NetManager.Instance.RequestReplays(1);
+            Assert.True(TestGame.Await(() => PlayerData.Instance.worldRecords.Any(r => r.battle_key == key && r.bLeftWin == 0)));
+            NetManager.Instance.RequestWatchReplay(1, key);
+            Assert.True(TestGame.Await(() => InBattle && GameConfige.isReplay));
+            Assert.True(Until(() => GameManager.Instance.GameState == GameState.Victory || !InBattle));
+            Assert.Equal(0, GameManager.Instance.LeftAliveAnimalCount);
+            GameConfige.isReplay = false;
+            Assert.True(TestGame.Await(() => TestGame.InMainScene));
+        }
+    }
+
+    [Fact]
+    public void FriendInviteReachesTheGameAndItsAcceptStartsTheBattleThatTheRunawayEnds()
+    {
+        TestGame.LogIn();
+        using (Wire b = new Wire("pvp-c"))
+        {
+            b.Game.Send(2003, "formation_info_str1", TestGame.Server.ById(PlayerData.Instance.ID).S("formation_str1"), "formation_id", "1");
+            b.Game.Send(2013, "id", PlayerData.Instance.ID.ToString(), "battle_type", ((int)GameType.FriendBattle).ToString(), "isFriendInvate", "1");
+            Assert.True(TestGame.Await(() => PlayerData.Instance.LastInviteBattleKey.EndsWith("_" + b.Id)));
+            NetManager.Instance.RequestAcceptIntoFight(true, PlayerData.Instance.LastInviteBattleKey, PlayerData.Instance.LastInviteBattleType);
+            b.BattleStart(TestGame.Server);
+            // The inviter plays the left side and begins.
+            Assert.True(TestGame.Await(() => InBattle && GameManager.Instance.GameState == GameState.WaitingForLeftInput));
+            Assert.False(GameConfige._isClient);
+            b.Battle.Send(1013, "is_pay", "0");
+            Assert.True(TestGame.Await(() => GameManager.Instance.GameState == GameState.Victory || TestGame.InMainScene));
+        }
+    }
+
+    /// <summary>Runs frames until the condition holds, at most a minute (a battle's turns).</summary>
+    static bool Until(Func<bool> condition)
+    {
+        System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+        while (!condition() && watch.Elapsed.TotalSeconds < 60) Engine.Frame();
+        return condition();
+    }
+
+    static bool InBattle
+    {
+        get { return SystemBasis<SceneLoadManager>.Instance.CurrentScene.SceneType == ESceneType.ST_Battle && GameManager.Instance != null && GameManager.Instance.GameState != GameState.Null; }
+    }
+
+    /// <summary>A frame from the server: its action id and fields.</summary>
+    public class Frame
+    {
+        public int Id;
+        public byte[] Body;
+
+        public int Int(int offset) { return BinaryPrimitives.ReadInt32LittleEndian(Body.AsSpan(offset)); }
+
+        public string Str(int offset) { return Encoding.UTF8.GetString(Body, offset + 4, Int(offset)); }
+    }
+
+    /// <summary>One TCP connection speaking the wire format; frames read on a thread.</summary>
+    public class Conn : IDisposable
+    {
+        readonly TcpClient client = new TcpClient();
+        readonly ConcurrentQueue<Frame> frames;
+        int msg;
+
+        public Conn(ConcurrentQueue<Frame> frames)
+        {
+            this.frames = frames;
+            client.Connect("127.0.0.1", int.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT")));
+            Thread t = new Thread(Read);
+            t.IsBackground = true;
+            t.Start();
+        }
+
+        public void Send(int id, params string[] pairs)
+        {
+            MemoryStream ms = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(ms);
+            w.Write(0);
+            w.Write(id);
+            w.Write(Interlocked.Increment(ref msg));
+            w.Write(pairs.Length / 2);
+            foreach (string s in pairs)
+            {
+                byte[] b = Encoding.UTF8.GetBytes(s);
+                w.Write(b.Length);
+                w.Write(b);
+            }
+            byte[] f = ms.ToArray();
+            BinaryPrimitives.WriteInt32LittleEndian(f, f.Length - 4);
+            client.GetStream().Write(f, 0, f.Length);
+        }
+
+        void Read()
+        {
+            try
+            {
+                BinaryReader r = new BinaryReader(client.GetStream());
+                while (true)
+                {
+                    byte[] f = r.ReadBytes(r.ReadInt32());
+                    int m = BinaryPrimitives.ReadInt32LittleEndian(f.AsSpan(4));
+                    int id = BinaryPrimitives.ReadInt32LittleEndian(f.AsSpan(8 + m));
+                    if (BinaryPrimitives.ReadInt32LittleEndian(f) == 0) frames.Enqueue(new Frame { Id = id, Body = f.Skip(16 + m).ToArray() });
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public void Dispose() { client.Dispose(); }
+    }
+
+    /// <summary>The other player: a guest account on its own game connection, and its battle connection.</summary>
+    public class Wire : IDisposable
+    {
+        readonly ConcurrentQueue<Frame> frames = new ConcurrentQueue<Frame>();
+        public readonly List<Frame> Received = new List<Frame>();
+        public readonly Conn Game;
+        public Conn Battle;
+        public int Id;
+        int passed = -1;
+
+        public Wire(string device)
+        {
+            Game = new Conn(frames);
+            Game.Send(10001, "device_id", device);
+            Id = Wait(10001).Int(0);
+        }
+
+        public Frame Wait(int id)
+        {
+            Frame f = null;
+            Assert.True(TestGame.Await(() => { Take(); return (f = Received.LastOrDefault(x => x.Id == id)) != null; }), "no " + id);
+            Received.Remove(f);
+            return f;
+        }
+
+        void Take()
+        {
+            Frame f;
+            while (frames.TryDequeue(out f)) Received.Add(f);
+        }
+
+        /// <summary>Waits for the match (1001), opens the battle connection (1000) and accepts the battle (1014).</summary>
+        public string BattleStart(GameServer.Server server)
+        {
+            Wait(1001);
+            string key = server.ById(Id).S("battle_key");
+            Battle = new Conn(frames);
+            Battle.Send(1000, "battle_key", key, "user_id", Id.ToString());
+            Battle.Send(1014, "battle_key", key, "user_id", Id.ToString());
+            return key;
+        }
+
+        /// <summary>Passes its turn once (an empty sync): the server turns to the next.</summary>
+        public void PassTurn(int turn)
+        {
+            if (turn <= passed) return;
+            passed = turn;
+            Battle.Send(1006, "send_sync_infos", string.Empty, "send_sync_infos2", string.Empty, "battle_turn", turn.ToString());
+        }
+
+        public void Dispose()
+        {
+            if (Battle != null) Battle.Dispose();
+            Game.Dispose();
+        }
+    }
+}
