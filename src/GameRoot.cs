@@ -33,6 +33,7 @@ public class GameRoot : MonoBehaviour
 		SystemBasis<ResourceManager>.Instance.Init();
 		SystemBasis<AudioManager>.Instance.Init();
 		SystemBasis<UIFactory>.Instance.Init();
+		SystemBasis<NewbeeGuide>.Instance.Init();
 		// Helpshift is installed on the UI root's object, so after the UI stack.
 		SystemBasis<HelpshiftManager>.Instance.Init();
 		SystemBasis<AdManager>.Instance.Init();

@@ -15,11 +15,21 @@ namespace GameServer
     {
         readonly Dictionary<int, Func<Req, Body>> handlers = new Dictionary<int, Func<Req, Body>>();
         /// <summary>Ids answered without a login.</summary>
-        readonly HashSet<int> open = new HashSet<int> { 9999, 10001, 10011, 10012, 10013, 10015, 10016, 10017, 2119, 1000, 1014 };
+        readonly HashSet<int> open = new HashSet<int> { 9999, 10001, 10011, 10012, 10013, 10015, 10016, 10017, 2119, 4000, 1000, 1014 };
         readonly List<Dictionary<string, string>> records = new List<Dictionary<string, string>>();
         readonly Dictionary<string, string> languageCache = new Dictionary<string, string>();
         readonly List<string> worldTalks = new List<string>();
         int mailCount;
+        /// <summary>The spring event as the client's GameDefines holds it, and the CD keys the stand-in honours (key: coins).</summary>
+        const int SpringOpenCost = 10;
+        static readonly int[] SpringAwardRequest = { 4, 8, 16 };
+        static readonly string[] SpringAwardPool = { "10000,100", "10000,200", "10000,300", "10000,500", "20000,5", "20000,10", "20000,20", "20000,30",
+            "10000,100", "10000,200", "10000,300", "10000,500", "20000,5", "20000,10", "20000,20", "20000,30" };
+        static readonly Dictionary<string, int> CdKeys = new Dictionary<string, int> { { "SPRING2019", 30 }, { "SAKURA", 20 } };
+        readonly List<SharedPacket> sharedPackets = new List<SharedPacket>();
+        int packetCount;
+        /// <summary>The client's friend limit (GameDefines.MAX_FRIEND_COUNTS).</summary>
+        const int MaxFriends = 50;
 
         public Server()
         {
@@ -59,6 +69,12 @@ namespace GameServer
                 Account a = r.A;
                 r.After.Add(() => r.C.Send(0, null, 10002, 0, new Body()));
                 r.After.Add(() => ShopState(a));
+                r.After.Add(() => Push(a, 2041, Missions(a, new Body().I(1))));
+                foreach (Account f in Friends(a)) r.After.Add(() => Push(f, 2113, new Body().I(1).S(a.S("name"))));
+                if (Ids(a, "friend_requests").Count > 0) r.After.Add(() => Push(a, 2087, RoleList(Ids(a, "friend_requests").Select(ById))));
+                // The hidden switch of the GM box (Action2024): for accounts marked gm=1, or all with env GAME_SERVER_GM=1.
+                if (a.I("gm") > 0 || Environment.GetEnvironmentVariable("GAME_SERVER_GM") == "1")
+                    r.After.Add(() => Push(a, 2024, new Body().S("crazymonkey_opengm").I(0)));
                 return new Body().I(a.Id).S(a.S("name")).S(a.S("icon")).I(a.I("money")).I(a.I("diamond")).I(a.I("exp")).I(a.I("score"))
                     .S(a.S("province")).I(a.I("win_times")).I(a.I("lose_times")).S(a.S("formation_str1")).S(a.S("formation_str2"))
                     .S(a.S("formation_str3")).I(a.I("formation_id"));
@@ -223,7 +239,8 @@ namespace GameServer
             H(2011, r =>
             {
                 Account t = ById(r.I("role_id"));
-                if (t == null || t == r.A) return new Body().I(0).S(string.Empty).B(false).I(0).I(0).I(0).I(0).I(0);
+                if (t == null || t == r.A || Ids(r.A, "friends").Count >= MaxFriends || Ids(t, "friends").Count >= MaxFriends)
+                    return new Body().I(0).S(string.Empty).B(false).I(0).I(0).I(0).I(0).I(0);
                 MakeFriends(r.A, t);
                 r.After.Add(() => Push(t, 2011, FriendBody(r.A)));
                 return FriendBody(t);
@@ -278,6 +295,8 @@ namespace GameServer
             H(2051, r =>
             {
                 Account t = ByField("name", r.S("str_rolename"));
+                if (t != null && t.Game == null)
+                    t.List("talks").Add(new Dictionary<string, string> { { "from", r.A.S("name") }, { "msg", r.S("str_msg") } });
                 if (t != null) r.After.Add(() => Push(t, 2051, new Body().I(r.A.Id).S(r.A.S("name")).S(r.S("str_msg"))));
                 return new Body().I(r.A.Id).S(r.S("str_rolename")).S(r.S("str_msg"));
             });
@@ -309,6 +328,75 @@ namespace GameServer
             Spec(2118, "| i:1");
             Spec(2206, "chat_section=$change_to_section chat_channel=$change_to_channel | i:1 i:$change_to_section i:$change_to_channel");
             Spec(2104, "give_money,=$target_role_id | s:@give_money");
+
+            // ---- red packets: bought for 60 RMB diamonds (pushed back as 5000), used when shared to world chat ----
+            H(2117, r =>
+            {
+                List<Dictionary<string, string>> l = r.A.List("redpackets");
+                if (r.A.I("rmb_diamond") < 60) return Packets(new Body().I(0), l);
+                Add(r.A, "rmb_diamond", -60);
+                l.Add(new Dictionary<string, string> { { "id", (++packetCount).ToString(CultureInfo.InvariantCulture) }, { "logic_id", "1" } });
+                r.After.Add(() => Push(r.A, 5000, new Body().S("SyncRMBDiamond").I(r.A.I("rmb_diamond")).I(-60).S("redpacket")));
+                return Packets(new Body().I(1), l);
+            });
+            H(2052, r =>
+            {
+                List<Dictionary<string, string>> l = r.A.List("redpackets");
+                Dictionary<string, string> used = l.FirstOrDefault(x => x["id"] == r.S("use_packet_id"));
+                if (used != null)
+                {
+                    l.Remove(used);
+                    sharedPackets.Add(new SharedPacket { Id = ToInt(used["id"]), LogicId = ToInt(used["logic_id"]), From = r.A.S("name") });
+                }
+                return Packets(new Body().I(used == null ? 0 : 1), l);
+            });
+            // A shared packet: the first grabs of it share its diamonds evenly, the first grabber also the rest.
+            H(2053, r =>
+            {
+                SharedPacket p = sharedPackets.FirstOrDefault(x => x.Id == r.I("packet_id"));
+                if (p == null) return new Body().I(0).I(0).I(0).S(string.Empty).I(0);
+                int[] kind = PacketKinds[p.LogicId];
+                bool got = p.Users.Any(u => u.Key == r.A);
+                if (!got && p.Users.Count < kind[0])
+                {
+                    int money = kind[1] / kind[0] + (p.Users.Count == 0 ? kind[1] % kind[0] : 0);
+                    p.Users.Add(new KeyValuePair<Account, int>(r.A, money));
+                    Add(r.A, "diamond", money);
+                }
+                Body b = new Body().I(got || p.Users.Last().Key == r.A ? 1 : 0).I(p.Id).I(p.LogicId).S(p.From).I(p.Users.Count);
+                foreach (KeyValuePair<Account, int> u in p.Users) b.I(u.Key.Id).S(u.Key.S("name")).I(u.Value);
+                return b;
+            });
+
+            // ---- daily missions: parallel comma lists (ids, progress, states, award types, targets); state 1 ready, 99 claimed ----
+            H(2041, r => Missions(r.A, new Body().I(1)));
+            H(2080, r => Missions(r.A, new Body().I(1)));
+            H(2042, r =>
+            {
+                Account a = r.A;
+                List<string>[] m = MissionLists(a);
+                int i = m[0].IndexOf(r.I("mission_id").ToString(CultureInfo.InvariantCulture));
+                if (i >= 0 && r.I("counts") > 0 && m[2][i] == "0")
+                {
+                    m[1][i] = (ToInt(m[1][i]) + r.I("counts")).ToString(CultureInfo.InvariantCulture);
+                    if (ToInt(m[1][i]) >= ToInt(m[4][i])) m[2][i] = "1";
+                }
+                else if (i >= 0 && r.I("counts") == 0 && m[2][i] == "1")
+                {
+                    m[2][i] = "99";
+                    Add(a, "mission_award_count", 1);
+                }
+                for (int k = 0; k < m.Length; k++) a.Set(MissionKeys[k], string.Join(",", m[k]));
+                return Missions(a, new Body().I(i >= 0 ? 1 : 0));
+            });
+            H(2139, r =>
+            {
+                List<string> flags = r.A.S("mission_award").Split(',').ToList();
+                int j = r.I("_id");
+                if (j >= 0 && j < flags.Count && flags[j] == "0" && r.A.I("mission_award_count") >= 2 * (j + 1)) flags[j] = "1";
+                r.A.Set("mission_award", string.Join(",", flags));
+                return new Body().I(r.A.I("mission_award_count")).S(r.A.S("mission_award"));
+            });
 
             // ---- mail ----
             H(2018, r =>
@@ -398,6 +486,8 @@ namespace GameServer
                 return b;
             });
 
+            H(2540, Challenge);
+
             // ---- GM commands and pushes ----
             H(2000, Gm);
 
@@ -407,7 +497,12 @@ namespace GameServer
             Spec(2085, "invite_from=$str_id | i:@invate_count");
             Spec(2086, "deleted_missions,=$id | i:$id");
             Spec(2089, "* |");
-            Spec(2094, "newbee,=$id | s:@newbee");
+            H(2094, r =>
+            {
+                // id 0 only asks for the finished steps; the client splits them on ';'.
+                if (r.I("id") > 0) r.A.Set("newbee", r.A.S("newbee") == string.Empty ? r.S("id") : r.A.S("newbee") + "," + r.S("id"));
+                return new Body().S(r.A.S("newbee").Replace(',', ';'));
+            });
             Spec(2073, "newbee,=$id | i:1");
             Spec(2099, "gift_id=$id gift_time=now | i:@gift_id l:@gift_time");
             Spec(2107, "| i:@gift_id s:@gift_ids");
@@ -423,7 +518,6 @@ namespace GameServer
             Spec(2136, "total_purchase_str,=$id | i:@today_purchase_RMB i:0 i:@total_month_purchase_RMB i:@total_purchase_RMB s:@total_purchase_str l:0");
             Spec(2137, "grow_fund,=$id | s:@grow_fund");
             Spec(2138, "* | i:@month_card_1 i:@month_card_2");
-            Spec(2139, "mission_award_count+=1 mission_award,=$_id | i:@mission_award_count s:@mission_award");
             Spec(2140, "vip_award,=$index | s:@vip_award i:$index");
             Spec(2141, "* |");
             Spec(2142, "|");
@@ -445,8 +539,54 @@ namespace GameServer
                 string v;
                 return new Body().S(r.S("key")).S(languageCache.TryGetValue(r.S("key"), out v) ? v : string.Empty);
             });
-            Spec(2161, "sprint_open,=$index | i:1 i:$index");
-            Spec(2162, "sprint_award,=$index | i:1 i:$index");
+            // ---- the spring event: eggs bought with spring coins, coins from CD keys ----
+            H(2161, r =>
+            {
+                // An egg opens once, for SpringEventOpenCost coins; it holds an award pool entry drawn from the
+                // account and the egg, and its award goes to the account.
+                int index = r.I("index");
+                List<string> open = r.A.S("sprint_open").Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
+                bool ok = index >= 0 && index < 16 && !open.Any(o => o.StartsWith(index + ":")) && r.A.I("sprint_money") >= SpringOpenCost;
+                int pool = (index * 7 + r.A.Id) % 16;
+                if (ok)
+                {
+                    open.Add(index + ":" + pool);
+                    r.A.Set("sprint_open", string.Join(",", open));
+                    Add(r.A, "sprint_money", -SpringOpenCost);
+                    Add(r.A, "sprint_count", 1);
+                    string[] award = SpringAwardPool[pool].Split(',');
+                    Add(r.A, award[0] == "10000" ? "money" : "diamond", ToInt(award[1]));
+                }
+                return new Body().I(ok ? 1 : 0).I(index).I(pool).I(r.A.I("sprint_money")).I(r.A.I("sprint_count"));
+            });
+            H(2162, r =>
+            {
+                int index = r.I("index");
+                bool ok = index >= 0 && index < 3 && r.A.I("sprint_count") >= SpringAwardRequest[index]
+                    && !r.A.S("sprint_award").Split(',').Contains(index.ToString(CultureInfo.InvariantCulture));
+                if (ok) r.A.Set("sprint_award", r.A.S("sprint_award") == string.Empty ? index.ToString(CultureInfo.InvariantCulture) : r.A.S("sprint_award") + "," + index);
+                return new Body().I(ok ? 1 : 0).I(index);
+            });
+            H(2165, r =>
+            {
+                // One chameleon an account, of the two the event offers.
+                bool ok = (r.I("id") == 10097 || r.I("id") == 10098) && r.A.S("chameleon") == string.Empty;
+                if (ok) r.A.Set("chameleon", r.S("id"));
+                return new Body().I(ok ? 1 : 0).I(r.I("id"));
+            });
+            H(2059, r =>
+            {
+                // A known key gives its coins once an account: 1 given, 0 unknown, -1 used already.
+                string key = r.S("key").Trim().ToUpperInvariant();
+                int result = !CdKeys.ContainsKey(key) ? 0 : r.A.S("cdkeys_used").Split(',').Contains(key) ? -1 : 1;
+                if (result == 1)
+                {
+                    r.A.Set("cdkeys_used", r.A.S("cdkeys_used") + "," + key);
+                    Add(r.A, "sprint_money", CdKeys[key]);
+                }
+                return new Body().I(result).I(result == 1 ? CdKeys[key] : 0).I(r.A.I("sprint_money"));
+            });
+            Spec(2164, "sprint_video_awards+=1 | i:1");
             H(3002, r =>
             {
                 r.After.Add(() => RobotMatch(r.A, r.I("battle_type")));
@@ -458,10 +598,18 @@ namespace GameServer
             Spec(4000, "| s:local");
             Spec(4005, "* | s:$request_buy_key");
             Spec(4006, "* | s:$request_buy_key");
+            H(4007, r =>
+            {
+                // A store receipt ends the purchase once: a SyncRMBDiamond push with no change is the client's "charge done".
+                if (r.S("purchaseData") == string.Empty || r.A.S("receipts").Split('\n').Contains(r.S("purchaseData"))) return new Body().I(0);
+                r.A.Set("receipts", r.A.S("receipts") + "\n" + r.S("purchaseData"));
+                r.After.Add(() => Push(r.A, 5000, new Body().S("SyncRMBDiamond").I(r.A.I("rmb_diamond")).I(0).S(r.A.S("4006.request_buy_key"))));
+                return new Body().I(1);
+            });
             ShopHandlers();
-            foreach (int id in new int[] { 2037, 2039, 2041, 2042, 2043, 2046, 2047, 2048, 2052, 2053, 2054, 2056, 2059, 2063, 2064, 2067, 2068,
-                2070, 2071, 2079, 2080, 2096, 2106, 2112, 2117, 2159, 2160, 2163, 2164, 2165, 2168, 2200, 2201, 2202, 2204, 2205,
-                4001, 4002, 4003, 4004, 4007 })
+            foreach (int id in new int[] { 2037, 2039, 2043, 2046, 2047, 2048, 2054, 2056, 2063, 2064, 2067, 2068,
+                2070, 2071, 2079, 2096, 2106, 2112, 2159, 2160, 2163, 2168, 2200, 2201, 2202, 2204, 2205,
+                4001, 4002, 4003, 4004 })
                 Spec(id, "* | i:1");
         }
 
@@ -579,6 +727,37 @@ namespace GameServer
             return b;
         }
 
+        static readonly string[] MissionKeys = { "mission_ids", "mission_progress", "mission_states", "mission_types", "mission_targets" };
+
+        static List<string>[] MissionLists(Account a)
+        {
+            return MissionKeys.Select(k => a.S(k).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList()).ToArray();
+        }
+
+        static Body Missions(Account a, Body b)
+        {
+            for (int k = 0; k < 4; k++) b.S(a.S(MissionKeys[k]));
+            return b.I(a.I("mission_award_count")).S(a.S("mission_award") == string.Empty ? "0,0,0" : a.S("mission_award"));
+        }
+
+        /// <summary>The red packets sold: logic id to count and diamonds (the redpacket table's num and total_price).</summary>
+        static readonly Dictionary<int, int[]> PacketKinds = new Dictionary<int, int[]> { { 1, new int[] { 5, 60 } }, { 2, new int[] { 10, 120 } } };
+
+        class SharedPacket
+        {
+            public int Id;
+            public int LogicId;
+            public string From;
+            public readonly List<KeyValuePair<Account, int>> Users = new List<KeyValuePair<Account, int>>();
+        }
+
+        static Body Packets(Body b, List<Dictionary<string, string>> l)
+        {
+            b.I(l.Count);
+            foreach (Dictionary<string, string> x in l) b.I(ToInt(x["id"])).I(ToInt(x["logic_id"]));
+            return b;
+        }
+
         Body Ranks(Body b)
         {
             List<Account> l = Accounts.OrderByDescending(a => a.I("score")).Take(50).ToList();
@@ -600,6 +779,8 @@ namespace GameServer
         Body Gm(Req r)
         {
             string cmd = r.S("str_gm_command").Trim();
+            string[] f = cmd.Split(';');
+            if (f.Length == 3) return GmOf(r, ById(ToInt(f[0])) ?? r.A, f[1].Trim(), ToInt(f[2]));
             List<Account> to = new List<Account> { r.A };
             if (cmd.StartsWith("all "))
             {
@@ -625,9 +806,9 @@ namespace GameServer
                         r.After.Add(() => Push(t, 2031, new Body().I(args.Length > 0 ? ToInt(args[0]) : 0).I(args.Length > 1 ? ToInt(args[1]) : 1)));
                         break;
                     case "diamond":
-                        int change = ToInt(arg) - t.I("diamond");
-                        t.Set("diamond", ToInt(arg));
-                        r.After.Add(() => Push(t, 5000, new Body().S("SyncRMBDiamond").I(t.I("diamond")).I(change).S("gm")));
+                        int change = ToInt(arg) - t.I("rmb_diamond");
+                        t.Set("rmb_diamond", ToInt(arg));
+                        r.After.Add(() => Push(t, 5000, new Body().S("SyncRMBDiamond").I(t.I("rmb_diamond")).I(change).S("gm")));
                         break;
                     case "money":
                         t.Set("money", ToInt(arg));
@@ -652,6 +833,38 @@ namespace GameServer
                 }
             }
             return new Body().S("gm: " + cmd);
+        }
+
+        /// <summary>The GM box's commands "PLAYER_ID;VERB;N": candyadd/diamondadd N (premium diamonds, pushed as 5000), purchase ITEM
+        /// (a recharge recorded), addallequip (every unit given: the account's flag), scoreadd_normal N (score); the reply
+        /// tells the new value.</summary>
+        Body GmOf(Req r, Account t, string verb, int n)
+        {
+            string done;
+            switch (verb)
+            {
+                case "candyadd":
+                case "diamondadd":
+                    Add(t, "rmb_diamond", n);
+                    r.After.Add(() => Push(t, 5000, new Body().S("SyncRMBDiamond").I(t.I("rmb_diamond")).I(n).S("gm")));
+                    done = "diamonds " + t.I("rmb_diamond");
+                    break;
+                case "purchase":
+                    t.Set("total_purchase_str", t.S("total_purchase_str") == string.Empty ? n.ToString(CultureInfo.InvariantCulture) : t.S("total_purchase_str") + "," + n);
+                    done = "purchases " + t.S("total_purchase_str");
+                    break;
+                case "addallequip":
+                    t.Set("all_equip", 1);
+                    done = "all units given";
+                    break;
+                case "scoreadd_normal":
+                    Add(t, "score", n);
+                    done = "score " + t.I("score");
+                    break;
+                default:
+                    throw new Refused("unknown GM command " + verb);
+            }
+            return new Body().S(string.Format("gm {0}: {1} {2}: {3}", t.Id, verb, n, done));
         }
     }
 }

@@ -1,0 +1,262 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class EventsTests : IDisposable
+{
+    // Other tests start at the register screen: each test here goes back there after it.
+    public void Dispose()
+    {
+        TestGame.ToRegisterScreen();
+    }
+
+    const string Guide = "UIRoot/NewbeeGuidePanel";
+    const string Spring = "UIRoot/UIL_Level0/UI_SpringEvent";
+    const string Feedback = "UIRoot/UIL_Level1/UI_Feedback";
+    const string Album = "UIRoot/UIL_Level0/UI_ChoosePhoto";
+
+    static string Text(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        return go == null ? null : go.GetComponent<UILabel>().text;
+    }
+
+    static bool Shown(string message)
+    {
+        return Array.Exists(UnityEngine.Object.FindObjectsOfType<FloatWordItem>(), w => w.GetComponent<UILabel>().text == message);
+    }
+
+    [Fact]
+    public void ANewAccountWalksTheTutorialsFirstSteps()
+    {
+        // From the login: a guide that an earlier login started stops there.
+        TestGame.ToRegisterScreen();
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        NewbeeGuide guide = SystemBasis<NewbeeGuide>.Instance;
+        Assert.True(TestGame.Await(() => guide.CurIdx == 10001 && Text(Guide + "/_talkObject_left/Label_Content") == "Welcome, " + PlayerData.Instance.Name + "! I am Chicken, and I will show you around."));
+        player.Run("wait 40");
+        player.Run("tap " + Guide + "/_opArea");
+        Assert.Equal(10002, guide.CurIdx);
+        // A talk takes no tap in its first second.
+        player.Run("wait 2");
+        player.Run("tap " + Guide + "/_opArea");
+        Assert.Equal(10002, guide.CurIdx);
+        player.Run("wait 40");
+        player.Run("tap " + Guide + "/_opArea");
+        Assert.True(TestGame.Await(() => guide.CurIdx == 10003 && GameObject.Find(Guide + "/_fingerObject") != null));
+        // A tap elsewhere does not end a click step.
+        player.Run("tap " + Guide + "/_opArea");
+        Assert.Equal(10003, guide.CurIdx);
+        player.Run("tap UIRoot/UIL_Level0/UI_Main/FR_Bottom/BT_Mission");
+        Assert.Equal(10004, guide.CurIdx);
+        player.Run("wait 40");
+        player.Run("tap " + Guide + "/_opArea");
+        Assert.False(guide.IsGuiding);
+        Assert.True(TestGame.Await(() => PlayerData.Instance.isNewbeeFinished(10000)));
+        Assert.Contains("10000", TestGame.Server.ById(PlayerData.Instance.ID).S("newbee"));
+        Assert.Null(GameObject.Find(Guide));
+    }
+
+    static void Redeem(Player player, string code)
+    {
+        player.Run("tap " + Spring + "/_tMain/FR_Resource/BT_Code");
+        GameObject.Find(Spring + "/_tCodeInput/LB_Input").GetComponent<UILabel>().text = code;
+        player.Run("tap " + Spring + "/_tCodeInput/BT_OK");
+    }
+
+    [Fact]
+    public void ACdKeyGivesSpringCoinsOnceAndItsReplyShows()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        player.Run("open UIID_SpringEvent");
+        // The server keeps the coins (the login does not bring them); each reply sets the client's.
+        int before = TestGame.Server.ById(PlayerData.Instance.ID).I("sprint_money");
+        Redeem(player, "spring2019");
+        Assert.True(TestGame.Await(() => PlayerData.Instance.SprintMoney == before + 30));
+        Assert.Equal("x30", Text("UIRoot/UIL_Level2/RewardPanel/lb_num"));
+        // The reward's OK opens the buff screen, as the coins went up.
+        player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
+        Assert.True(TestGame.RunUntil(() => SystemBasis<UIFactory>.Instance.GetUiPanel(EUIResID.UIID_Buff) != null, 5));
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Buff);
+
+        Redeem(player, "SPRING2019");
+        Assert.True(TestGame.Await(() => Shown(Util.GetLanguageStr(440705))));
+        Redeem(player, "NO-SUCH-CODE");
+        Assert.True(TestGame.Await(() => Shown(Util.GetLanguageStr(440704))));
+        Assert.Equal(before + 30, (int)PlayerData.Instance.SprintMoney);
+        player.Run("pop UIID_SpringEvent");
+    }
+
+    [Fact]
+    public void ASpringEggOpensThroughTheServer()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        player.Run("open UIID_SpringEvent");
+        GameServer.Account account = TestGame.Server.ById(PlayerData.Instance.ID);
+        int egg = 0;
+        while (PlayerData.Instance.EventSpring_OpenDic.ContainsKey(egg) || ("," + account.S("sprint_open")).Contains("," + egg + ":")) egg++;
+        // Without coins an egg stays shut and says so.
+        if (PlayerData.Instance.SprintMoney < GameDefines.SpringEventOpenCost)
+        {
+            player.Run("tap " + Spring + "/_tMain/FR_EggList/FR_Normal/FR_Eggs/" + egg);
+            Assert.True(Shown(Util.GetLanguageStr(440702)));
+        }
+        int before = account.I("sprint_money");
+        Redeem(player, "SAKURA");
+        Assert.True(TestGame.Await(() => PlayerData.Instance.SprintMoney == before + 20));
+        player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Buff);
+        int coins = PlayerData.Instance.SprintMoney;
+        int count = account.I("sprint_count");
+        int money = account.I("money") + account.I("diamond");
+        player.Run("tap " + Spring + "/_tMain/FR_EggList/FR_Normal/FR_Eggs/" + egg);
+        Assert.True(TestGame.Await(() => PlayerData.Instance.EventSpring_OpenDic.ContainsKey(egg)));
+        Assert.Equal(coins - GameDefines.SpringEventOpenCost, (int)PlayerData.Instance.SprintMoney);
+        Assert.Equal(count + 1, PlayerData.Instance.EventSprint_OpenCount);
+        string[] award = GameDefines.SpringEventAwardPool[PlayerData.Instance.EventSpring_OpenDic[egg]].Split(',');
+        Assert.Equal(money + int.Parse(award[1]), account.I("money") + account.I("diamond"));
+        // The cover empties, then the reward shows.
+        Assert.True(TestGame.RunUntil(() => Text("UIRoot/UIL_Level2/RewardPanel/lb_num") == "x" + award[1], 60));
+        player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
+        player.Run("pop UIID_SpringEvent");
+    }
+
+    [Fact]
+    public void TheFeedbackFormSendsItsTextAndABadFormGetsTheGamesMessage()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        string outbox = Path.Combine(Application.persistentDataPath, "Feedback", PlayerData.Instance.ID + ".txt");
+        if (File.Exists(outbox)) File.Delete(outbox);
+        player.Run("open UIID_Feedback");
+        player.Run("type " + Feedback + "/inputStr The ropes break too easily.");
+        player.Run("tap " + Feedback + "/bt_submit");
+        Assert.True(Shown(Util.GetLanguageStr(440480)));
+        player.Run("type " + Feedback + "/tName/LB_Input Ann");
+        player.Run("type " + Feedback + "/tMail/LB_Input ann-at-example.com");
+        player.Run("tap " + Feedback + "/bt_submit");
+        Assert.True(Shown(Util.GetLanguageStr(440481)));
+        Assert.False(File.Exists(outbox));
+        player.Run("type " + Feedback + "/tMail/LB_Input ann@example.com");
+        player.Run("tap " + Feedback + "/bt_submit");
+        Assert.True(Shown(Util.GetLanguageStr(440564)));
+        Assert.Null(SystemBasis<UIFactory>.Instance.GetUiPanel(EUIResID.UIID_Feedback));
+        string sent = File.ReadAllText(outbox);
+        Assert.Contains("Ann\nann@example.com\n", sent);
+        Assert.Contains("The ropes break too easily.", sent);
+    }
+
+    [Fact]
+    public void ThePhotoAlbumListsTheSavedScreenshots()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        string dir = Path.Combine(Application.persistentDataPath, "ScreenShot");
+        Directory.CreateDirectory(dir);
+        File.WriteAllBytes(Path.Combine(dir, "1.png"), new Texture2D(30, 20).EncodeToPNG());
+        File.WriteAllBytes(Path.Combine(dir, "2.png"), new Texture2D(40, 20).EncodeToPNG());
+        player.Run("open UIID_ChoosePhoto");
+        Func<Texture> photo = () => GameObject.Find(Album + "/pic1/SP_Photo").GetComponent<UITexture>().mainTexture;
+        Assert.True(TestGame.RunUntil(() => GameObject.Find(Album + "/bt_Next") != null && photo() != null, 60));
+        Assert.Equal(30, photo().width);
+        player.Run("tap " + Album + "/bt_Next");
+        Assert.Equal(40, photo().width);
+        player.Run("tap " + Album + "/bt_Next");
+        Assert.Equal(30, photo().width);
+        player.Run("pop UIID_ChoosePhoto");
+    }
+
+    [Fact]
+    public void TheChameleonIsClaimedFromTheOfferOfItsABGroup()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        const string C = "UIRoot/UIL_Level0/UI_ChameleonEvent";
+        // The A/B service's group: "2" offers the chameleon 10098 (and "1" the 10097).
+        GameDefines.ABTestDic[ABTestStrings.chameleon_random_test] = "2";
+        player.Run("open UIID_ChameleonEvent");
+        player.Run("tap " + C + "/tGet");
+        Assert.Null(GameObject.Find(C + "/tGet97"));
+        player.Run("tap " + C + "/tGet98/BT_Get");
+        Assert.True(TestGame.Await(() => PlayerData.Instance.GetAnimalCount(10098) == 1));
+        Assert.Equal("10098", TestGame.Server.ById(PlayerData.Instance.ID).S("chameleon"));
+        // Claimed: the screen offers to put it in the formation instead.
+        player.Run("pop UIID_ChameleonEvent");
+        player.Run("open UIID_ChameleonEvent");
+        Assert.Null(GameObject.Find(C + "/tGet"));
+        Assert.NotNull(GameObject.Find(C + "/tEquip"));
+        player.Run("pop UIID_ChameleonEvent");
+    }
+
+    const string Register = "UIRoot/UIL_Level0/UI_Register";
+
+    [Fact]
+    public void AnAccountIsRegisteredAndLogsIn()
+    {
+        TestGame.ToRegisterScreen();
+        Player player = TestGame.Start();
+        player.Run("tap " + Register + "/bt_OpenRegist");
+        player.Run("type " + Register + "/lb_reg_pid new.player@example.com");
+        player.Run("type " + Register + "/lb_reg_pwd secret9");
+        player.Run("type " + Register + "/lb_reg_pwd_confirm secret8");
+        player.Run("tap " + Register + "/bt_Regist");
+        Assert.True(Shown(Util.GetLanguageStr(20032)));
+        player.Run("type " + Register + "/lb_reg_pwd_confirm secret9");
+        player.Run("tap " + Register + "/bt_Regist");
+        // A guest on this phone is asked whether the account takes the guest's progress: not here.
+        if (SystemBasis<UIFactory>.Instance.TipPanel.activeSelf)
+        {
+            player.Run("tap UIRoot/UIL_Level3/TipPanel/AN_CENTER/FR_Msg/BT_Cancel");
+        }
+        Assert.True(TestGame.Await(() => TestGame.InMainScene && PlayerData.Instance.ID != 0 && Action10002.LOGIN_OKAY));
+        Assert.Equal("new.player@example.com01", TestGame.Server.ById(PlayerData.Instance.ID).S("passport_id"));
+    }
+
+    [Fact]
+    public void AFacebookSignInLogsInThroughTheThirdPartyLogin()
+    {
+        TestGame.ToRegisterScreen();
+        Player player = TestGame.Start();
+        Facebook.Unity.FB.SetLoginResultForTest("4242");
+        player.Run("tap " + Register + "/faceBook_login");
+        Assert.True(TestGame.Await(() => TestGame.InMainScene && PlayerData.Instance.ID != 0 && Action10002.LOGIN_OKAY));
+        Assert.Equal("FB-424201", TestGame.Server.ById(PlayerData.Instance.ID).S("platform_userid_str"));
+        Facebook.Unity.FB.SetLoginResultForTest(null);
+    }
+
+    [Fact]
+    public void TheRealNameCheckSendsAValidIdAndRefusesABadOne()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        const string C = "UIRoot/UIL_Level1/UI_CHID";
+        player.Run("open UIID_Certificate");
+        player.Run("type " + C + "/name Li Lei");
+        // The last character is the number's check digit: one off is refused before any request.
+        player.Run("type " + C + "/cid 110105199003071238");
+        player.Run("tap " + C + "/BT_OK");
+        Assert.True(Shown(Util.GetLanguageStr(20435)));
+        player.Run("type " + C + "/cid 110105199003071239");
+        player.Run("tap " + C + "/BT_OK");
+        Assert.True(TestGame.Await(() => Shown(Util.GetLanguageStr(20434))));
+        Assert.Null(SystemBasis<UIFactory>.Instance.GetUiPanel(EUIResID.UIID_Certificate));
+        Assert.Equal("110105199003071239", TestGame.Server.ById(PlayerData.Instance.ID).S("2205.cid"));
+    }
+
+    [Fact]
+    public void TheRegisterScreenLogsInByItselfWithTheStoredAccount()
+    {
+        TestGame.ToRegisterScreen();
+        // What an earlier account login stored: its mode, name and password.
+        PlayerPrefs.SetInt("login_mode", (int)UI_Register.LoginMode.passport);
+        PlayerPrefs.SetString("passport_id", "tester@example.com");
+        PlayerPrefs.SetString("password", "secret1");
+        NetManager.Instance.RequestRelogin();
+        Assert.True(TestGame.Await(() => TestGame.InMainScene && Action10002.LOGIN_OKAY));
+        Assert.Equal(10001, PlayerData.Instance.ID);
+    }
+}

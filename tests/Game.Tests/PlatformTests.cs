@@ -1,0 +1,147 @@
+using System;
+using System.IO;
+using cn.sharesdk.unity3d;
+using Facebook.Unity;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+/// <summary>Purchases, ads, sharing, analytics, sign-in and sound, each from where the game calls it.</summary>
+public class PlatformTests : IClassFixture<PlatformTests.BackAtRegisterScreen>
+{
+    /// <summary>The tests after these find the register screen that the start leaves them.</summary>
+    public class BackAtRegisterScreen : IDisposable
+    {
+        public void Dispose() { TestGame.ToRegisterScreen(); }
+    }
+
+    static T Open<T>(EUIResID id) where T : UIBasicPanel
+    {
+        return (T)SystemBasis<UIFactory>.Instance.PushGamePanel(id);
+    }
+
+    static void Tap(Transform t)
+    {
+        UIEventListener.Get(t.gameObject).onClick(t.gameObject);
+    }
+
+    static UILabel Tip()
+    {
+        return SystemBasis<UIFactory>.Instance.TipPanel.transform.Find("AN_CENTER/FR_Msg/LB_Content").GetComponent<UILabel>();
+    }
+
+    [Fact]
+    public void RealMoneyPurchaseEndsUnpaidAndTheTipSaysSo()
+    {
+        TestGame.LogIn();
+        UI_1RMB panel = Open<UI_1RMB>(EUIResID.UIID_OneYuanPay);
+        Tip().text = string.Empty;
+        Tap(panel.transform.Find("FR_Main/BT_Buy"));
+        Assert.True(TestGame.Await(() => Tip().text == Util.GetLanguageStr(440077)));
+    }
+
+    [Fact]
+    public void ApprovedPurchaseIsEndedByTheServerAndTheNextOneMayStart()
+    {
+        TestGame.LogIn();
+        int done = 0;
+        EventCallBack handler = p => done++;
+        SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_PurchaseSucceed, handler);
+        FakeStore.ApproveNextPurchaseForTest();
+        SystemBasis<PurchaseManager>.Instance.Purchase(101);
+        Assert.True(TestGame.Await(() => done == 1));
+        // The store declines the next one again: the purchase check holds without the test's approval.
+        Tip().text = string.Empty;
+        SystemBasis<PurchaseManager>.Instance.Purchase(102);
+        Assert.True(TestGame.Await(() => Tip().text == Util.GetLanguageStr(440077)));
+        Assert.Equal(1, done);
+        SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_PurchaseSucceed, handler);
+    }
+
+    [Fact]
+    public void RewardedVideoGivesItsRewardThroughTheServer()
+    {
+        TestGame.LogIn();
+        UI_SpringEvent panel = Open<UI_SpringEvent>(EUIResID.UIID_SpringEvent);
+        Assert.True(TestGame.Await(() => panel._tVideo.gameObject.activeSelf));
+        // The screen hides the video button once the server's award answer finds two videos rewarded today.
+        PlayerData.Instance.TodayAdsGetSprintMoneyCounts = 2;
+        Tap(panel._tVideo);
+        Assert.True(TestGame.Await(() => !panel._tVideo.gameObject.activeSelf));
+        PlayerData.Instance.TodayAdsGetSprintMoneyCounts = 0;
+        panel.Close();
+    }
+
+    [Fact]
+    public void ShareReportsBackToTheScreenThatAskedAndIsLogged()
+    {
+        TestGame.LogIn();
+        UI_ChoosePhoto panel = Open<UI_ChoosePhoto>(EUIResID.UIID_ChoosePhoto);
+        Transform share = panel.transform.Find("bt_Share");
+        StringWriter log = new StringWriter();
+        TextWriter stdout = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            Tap(share);
+            Assert.False(share.gameObject.activeSelf);
+            // Back once the share stand-in reported success and the server counted the share.
+            Assert.True(TestGame.Await(() => share.gameObject.activeSelf));
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+        }
+        Assert.Contains("Analytics: " + RYDataAnalyticsManager.Point.Battle_End_Click_JingCai_Share, log.ToString());
+        Assert.Contains("Analytics: " + RYDataAnalyticsManager.Point.UI_Share_Begin, log.ToString());
+        panel.Close();
+    }
+
+    [Fact]
+    public void CancelledShareDropsThePendingAction()
+    {
+        TestGame.Start();
+        int shared = 0;
+        ShareSDK.NextStateForTest = ResponseState.Cancel;
+        SystemBasis<ShareManager>.Instance.OpenSharePanelPic("pic.png", () => shared++);
+        Engine.Frame();
+        Engine.Frame();
+        SystemBasis<ShareManager>.Instance.OnShareBack();
+        Assert.Equal(0, shared);
+    }
+
+    [Fact]
+    public void FacebookSignInGoesThroughItsStandInToTheGamesLogin()
+    {
+        TestGame.LogIn();
+        int guest = PlayerData.Instance.ID;
+        TestGame.ToRegisterScreen();
+        UI_Register register = (UI_Register)SystemBasis<UIFactory>.Instance.GetTopPanel();
+        FB.SetLoginResultForTest("4242");
+        Tap(register.faceBook_login);
+        Assert.True(TestGame.Await(() => TestGame.InMainScene && PlayerData.Instance.ID != 0 && PlayerData.Instance.ID != guest));
+        Assert.Equal((int)PLATFORM_ID_ENUM.PID_FB, PlayerData.Instance.PlatformID);
+    }
+
+    [Fact]
+    public void SoundSettingsPersistAcrossARestart()
+    {
+        TestGame.Start();
+        Util.SetMuice(false);
+        Util.SetSound(false);
+        try
+        {
+            AudioManager restarted = new AudioManager();
+            GameConfige.MUSIC_ENABLE = GameConfige.SOUND_ENABLE = true;
+            restarted.Init();
+            Assert.False(restarted._BGMEnable);
+            Assert.False(restarted._SFXEnable);
+            Assert.False(GameConfige.MUSIC_ENABLE);
+        }
+        finally
+        {
+            Util.SetMuice(true);
+            Util.SetSound(true);
+        }
+    }
+}
