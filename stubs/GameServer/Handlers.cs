@@ -118,6 +118,8 @@ namespace GameServer
                 string key = "I" + (++battleCount).ToString(CultureInfo.InvariantCulture) + "_" + r.A.Id;
                 r.A.Set("invite_key", key);
                 r.A.Set("invite_type", r.I("battle_type"));
+                // No one named: a world invitation, which the inviter posts to the world talk (its key there is accepted with 2014).
+                if (r.I("id") <= 0) return new Body().I(r.A.Id).S(r.A.S("name")).S(key).I(r.I("battle_type")).L(Now).I(0).I(1);
                 if (t != null) r.After.Add(() => Push(t, 2013, new Body().I(r.A.Id).S(r.A.S("name")).S(key).I(r.I("battle_type")).L(Now).I(0).I(0)));
                 return new Body().I(t == null ? 0 : t.Id).S(t == null ? string.Empty : t.S("name")).S(key).I(r.I("battle_type")).L(Now).I(1).I(0);
             });
@@ -135,6 +137,9 @@ namespace GameServer
             {
                 Account from = ByField("invite_key", r.S("battle_key"));
                 if (from != null) from.Set("invite_key", string.Empty);
+                // The invited player's invitation closes too.
+                Account other = ById(r.I("other_id"));
+                if (other != null && other != r.A) r.After.Add(() => Push(other, 2097, new Body().I(1)));
                 return new Body().I(1);
             });
             H(1000, r =>

@@ -56,7 +56,7 @@ public class PvpTests
     }
 
     [Fact]
-    public void FriendInviteReachesTheGameAndItsAcceptStartsTheBattleThatTheRunawayEnds()
+    public void FriendAndWorldInvitesAcceptedStartTheBattleThatTheRunawayEnds()
     {
         TestGame.LogIn();
         using (Wire b = new Wire("pvp-c"))
@@ -70,7 +70,18 @@ public class PvpTests
             Assert.True(TestGame.Await(() => InBattle && GameManager.Instance.GameState == GameState.WaitingForLeftInput));
             Assert.False(GameConfige._isClient);
             b.Battle.Send(1013, "is_pay", "0");
-            Assert.True(TestGame.Await(() => GameManager.Instance.GameState == GameState.Victory || TestGame.InMainScene));
+            Assert.True(TestGame.Await(() => TestGame.InMainScene));
+            // A world invitation (no one named): the game posts it to the world talk; the other player accepts its key
+            // (taken here from the server: the world talk's list is the chat's part) and the battle starts, the game at the left.
+            NetManager.Instance.RequestInvateIntoFight(0, GameType.FriendBattle, false);
+            string world = null;
+            Assert.True(TestGame.Await(() => (world = TestGame.Server.ById(PlayerData.Instance.ID).S("invite_key")) != string.Empty));
+            b.Game.Send(2014, "b_accept", "1", "battle_key", world, "battle_type", ((int)GameType.FriendBattle).ToString());
+            b.BattleStart(TestGame.Server);
+            Assert.True(TestGame.Await(() => InBattle && GameManager.Instance.GameState == GameState.WaitingForLeftInput));
+            Assert.True(GameConfige._isClient);
+            b.Battle.Send(1013, "is_pay", "0");
+            Assert.True(TestGame.Await(() => TestGame.InMainScene));
         }
     }
 
