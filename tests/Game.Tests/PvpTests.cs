@@ -71,11 +71,14 @@ public class PvpTests
             Assert.False(GameConfige._isClient);
             b.Battle.Send(1013, "is_pay", "0");
             Assert.True(TestGame.Await(() => TestGame.InMainScene));
-            // A world invitation (no one named): the game posts it to the world talk; the other player accepts its key
-            // (taken here from the server: the world talk's list is the chat's part) and the battle starts, the game at the left.
+            // A world invitation (no one named): the game posts it to the world talk (2038), which reaches the other player
+            // (2144: count, id, name, content, then the key "id;battle key;type;0"); it accepts and the battle starts, the game at the left.
             NetManager.Instance.RequestInvateIntoFight(0, GameType.FriendBattle, false);
-            string world = null;
-            Assert.True(TestGame.Await(() => (world = TestGame.Server.ById(PlayerData.Instance.ID).S("invite_key")) != string.Empty));
+            Frame talk = b.Wait(2144);
+            int at = 8;
+            talk.Next(ref at);
+            talk.Next(ref at);
+            string world = talk.Next(ref at).Split(';')[1];
             b.Game.Send(2014, "b_accept", "1", "battle_key", world, "battle_type", ((int)GameType.FriendBattle).ToString());
             b.BattleStart(TestGame.Server);
             Assert.True(TestGame.Await(() => InBattle && GameManager.Instance.GameState == GameState.WaitingForLeftInput));
@@ -106,7 +109,12 @@ public class PvpTests
 
         public int Int(int offset) { return BinaryPrimitives.ReadInt32LittleEndian(Body.AsSpan(offset)); }
 
-        public string Str(int offset) { return Encoding.UTF8.GetString(Body, offset + 4, Int(offset)); }
+        public string Next(ref int offset)
+        {
+            string v = Encoding.UTF8.GetString(Body, offset + 4, Int(offset));
+            offset += 4 + Int(offset);
+            return v;
+        }
     }
 
     /// <summary>One TCP connection speaking the wire format; frames read on a thread.</summary>
