@@ -122,6 +122,8 @@ namespace GameServer
                 string key = "I" + (++battleCount).ToString(CultureInfo.InvariantCulture) + "_" + r.A.Id;
                 r.A.Set("invite_key", key);
                 r.A.Set("invite_type", r.I("battle_type"));
+                // No one named: a world invitation, which the inviter posts to the world talk (its key there is accepted with 2014).
+                if (r.I("id") <= 0) return new Body().I(r.A.Id).S(r.A.S("name")).S(key).I(r.I("battle_type")).L(Now).I(0).I(1);
                 if (t != null) r.After.Add(() => Push(t, 2013, new Body().I(r.A.Id).S(r.A.S("name")).S(key).I(r.I("battle_type")).L(Now).I(0).I(0)));
                 return new Body().I(t == null ? 0 : t.Id).S(t == null ? string.Empty : t.S("name")).S(key).I(r.I("battle_type")).L(Now).I(1).I(0);
             });
@@ -139,6 +141,9 @@ namespace GameServer
             {
                 Account from = ByField("invite_key", r.S("battle_key"));
                 if (from != null) from.Set("invite_key", string.Empty);
+                // The invited player's invitation closes too.
+                Account other = ById(r.I("other_id"));
+                if (other != null && other != r.A) r.After.Add(() => Push(other, 2097, new Body().I(1)));
                 return new Body().I(1);
             });
             H(1000, r =>
@@ -164,7 +169,15 @@ namespace GameServer
             });
             H(1002, r => Relay(r, new Body().I(r.A.Id).S(r.S("attack_str")).S(r.S("attack_str2"))));
             H(1004, r => Relay(r, new Body().I(r.A.Id).I(r.I("send_msg_type"))));
-            H(1006, r => Relay(r, new Body().I(r.A.Id).S(r.S("send_sync_infos")).S(r.S("send_sync_infos2"))));
+            H(1006, r =>
+            {
+                // The side on turn sent its turn's result: both go on to the next turn (1003).
+                Body b = Relay(r, new Body().I(r.A.Id).S(r.S("send_sync_infos")).S(r.S("send_sync_infos2")));
+                Battle bt = BattleOf(r.A);
+                Body turn = new Body().I(r.I("battle_turn") + 1).I(0);
+                if (bt != null) r.After.Add(() => { Push(bt.First, 1003, turn, true); Push(bt.Second, 1003, turn, true); });
+                return b;
+            });
             H(1008, r => Relay(r, new Body().I(r.A.Id).I(r.I("can_fight"))));
             H(1012, r => Relay(r, new Body().I(r.A.Id).S(r.A.S("battle_key"))));
             H(1013, r => Relay(r, new Body().I(r.A.Id).S(r.A.S("battle_key"))));
@@ -182,6 +195,9 @@ namespace GameServer
                 Add(a, "exp", r.I("exp_changed"));
                 Add(a, r.I("battle_result") > 0 ? "win_times" : "lose_times", 1);
                 r.After.Add(() => Push(a, 2032, new Body().I(a.I("win_times")).I(a.I("lose_times"))));
+                // A battle between players: each is asked for its replay (2092, answered with 2026); one is kept a battle.
+                Battle bt = BattleOf(a);
+                if (bt != null) r.After.Add(() => Push(a, 2092, new Body().S(bt.Key)));
                 return new Body().I(1).I(a.I("money")).I(a.I("diamond")).I(a.I("exp"));
             });
             H(1015, r =>

@@ -125,6 +125,18 @@ public class Player
         for (int i = 0; i < n; i++) Engine.Frame();
     }
 
+    /// <summary>Runs frames for this many real seconds, a frame each 1/30 s.</summary>
+    public void RealTime(double seconds)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        for (long n = 0; watch.Elapsed.TotalSeconds < seconds; n++)
+        {
+            Engine.Frame();
+            int ahead = (int)((n + 1) * 1000 / 30 - watch.ElapsedMilliseconds);
+            if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+        }
+    }
+
     /// <summary>Runs one command line; false on quit.</summary>
     public bool Run(string line)
     {
@@ -138,6 +150,8 @@ public class Player
         {
             // A millisecond of real time a frame, so the server's replies come in over the waited frames.
             case "wait": for (int i = int.Parse(arg); i > 0; i--) { Frames(1); System.Threading.Thread.Sleep(1); } break;
+            // Two Players playing each other: frames at the game's own pace (30 a real second) so each sees the other's messages in time.
+            case "realtime": RealTime(double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
             case "dump": Dump(arg); break;
             case "tap":
                 if ((go = Find(arg)) != null) UICamera.Tap(go);

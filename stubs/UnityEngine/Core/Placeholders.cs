@@ -155,7 +155,7 @@ namespace UnityEngine
         /// <summary>Sets on a placeholder prefab the saved values that its code reads and cannot make up (a tag, a
         /// label's string id, where a field's object sits, a child it lacks), from a text file beside it in Resources
         /// (NAME.prefab): a line "path TAB Type TAB member=value..." each, the path from the prefab's root ("." is the
-        /// root), Type GameObject or a component class (found or added); an object's value is its path from the root
+        /// root), Type GameObject or a component class (found or added), or Transform with parent=PATH; an object's value is its path from the root
         /// (the placeholder child that stood for it goes) or @ and an asset's Resources path; GameObject's member "absent" names children (a,b) that Find
         /// does not make; lines starting with # are notes.</summary>
         internal static void Saved(GameObject prefab, string file)
