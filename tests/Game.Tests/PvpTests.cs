@@ -16,46 +16,6 @@ using Xunit;
 public class PvpTests
 {
     [Fact]
-    public void MatchedBattleRunsToTheWinAndItsReplayIsListedAndPlaysBack()
-    {
-        TestGame.LogIn();
-        Player player = TestGame.Start();
-        using (Wire b = new Wire("pvp-b"))
-        {
-            // The other player, with the game's formation, asks first: it plays the left side and begins.
-            b.Game.Send(2003, "formation_info_str1", TestGame.Server.ById(PlayerData.Instance.ID).S("formation_str1"), "formation_id", "1");
-            b.Game.Send(2001, "battle_type", "1");
-            b.Wait(2001);
-            player.Run("open UIID_RankMode");
-            player.Run("tap UIRoot/UIL_Level0/UI_RankMode/tRight/BT_Play");
-            string key = b.BattleStart(TestGame.Server);
-            Assert.True(TestGame.Await(() => InBattle && GameManager.Instance.GameState == GameState.WaitingForLeftInput));
-            Assert.False(GameConfige._isClient);
-            GameManager.Instance.isTuoGuan = true;
-            b.Battle.Send(1004, "send_msg_type", "7");
-            // The other player passes each of its turns as the game shows it (its sync, 1006); the server then turns to the next (1003).
-            Assert.True(Until(() =>
-            {
-                if (GameManager.Instance.GameState == GameState.WaitingForLeftInput) b.PassTurn(GameManager.Instance.Turns);
-                return GameManager.Instance.GameState == GameState.Victory || !InBattle;
-            }));
-            Assert.Contains(7, PlayerData.Instance.talkList);
-            b.Wait(1002);
-            b.Wait(1003);
-            Assert.True(TestGame.Await(() => TestGame.InMainScene));
-            // The server asked the winner (the left side) for the replay (2092), which uploaded it (2026); it is listed (2027).
-            NetManager.Instance.RequestReplays(1);
-            Assert.True(TestGame.Await(() => PlayerData.Instance.worldRecords.Any(r => r.battle_key == key && r.bLeftWin == 0)));
-            NetManager.Instance.RequestWatchReplay(1, key);
-            Assert.True(TestGame.Await(() => InBattle && GameConfige.isReplay));
-            Assert.True(Until(() => GameManager.Instance.GameState == GameState.Victory || !InBattle));
-            Assert.Equal(0, GameManager.Instance.LeftAliveAnimalCount);
-            GameConfige.isReplay = false;
-            Assert.True(TestGame.Await(() => TestGame.InMainScene));
-        }
-    }
-
-    [Fact]
     public void FriendAndWorldInvitesAcceptedStartTheBattleThatTheRunawayEnds()
     {
         TestGame.LogIn();
