@@ -1294,7 +1294,8 @@ public class GameManager : MonoBehaviour, ILocalAI
         CurrentPropList.Clear();
         _weaponPrefabs.Clear();
         Debug.Log("[Battle] back to the main scene");
-        // A bullet time still running ends with the battle.
+        // A bullet time still running ends with the battle (the camera would set it again until the scene goes).
+        CameraManager.Instance._bulletTime = -1;
         GameRoot.SetTimeScale(1f);
         new MainScene().Load();
     }

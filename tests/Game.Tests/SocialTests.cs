@@ -152,8 +152,10 @@ public class SocialTests
         Player player = TestGame.Start();
         string rank = "UIRoot/UIL_Level0/UI_RankMode/";
         SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_RankMode);
-        Assert.True(TestGame.Await(() => ChallengeManager.Instance.TicketsCount == 5));
-        Assert.Equal("5/5", player.Find(rank + "_tFRChallengeTicket/FR_Item/LB_Num").GetComponent<UILabel>().text);
+        // The server's ticket reply reaches the screen just opened (a count kept from an earlier opening is no sign of it).
+        GameObject tickets = null;
+        Assert.True(TestGame.Await(() => (tickets = player.Find(rank + "_tFRChallengeTicket/FR_Item/LB_Num")) != null));
+        Assert.Equal("5/5", tickets.GetComponent<UILabel>().text);
         DataChampionConfig grade = TableChampionConfig.Instance.GetGradeByScore(PlayerData.Instance.Score_normal);
         Assert.Equal(grade.grade_cup_icon, player.Find(rank + "tRight/SP_Group").GetComponent<UISprite>().spriteName);
         SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_RankMode);

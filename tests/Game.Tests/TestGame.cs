@@ -8,20 +8,9 @@ using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
-// The engine stand-in and the game's singletons are process-wide: the tests run one after another, in the order of
-// their class names, with the battles last (a battle leaves the most behind in the one game they share).
+// The engine stand-in and the game's singletons are process-wide: the tests run one after another.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
-[assembly: TestCollectionOrderer("BattlesLast", "Game.Tests")]
-
-public class BattlesLast : ITestCollectionOrderer
-{
-    public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections)
-    {
-        return collections.OrderBy(c => c.DisplayName.Contains("Battle") || c.DisplayName.Contains("Pvp")).ThenBy(c => c.DisplayName);
-    }
-}
 
 /// <summary>The game as the Player starts it, once a test process, with its files in a fresh folder and the
 /// server stand-in running in this process on a free port.</summary>
