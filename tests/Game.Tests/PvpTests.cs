@@ -16,6 +16,47 @@ using Xunit;
 public class PvpTests
 {
     [Fact]
+    public void MatchedBattleRunsToTheWinAndItsReplayIsListedAndPlaysBack()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        using (Wire b = new Wire("pvp-b"))
+        {
+            // The other player, with the game's formation, asks first: it plays the left side and begins.
+            b.Game.Send(2003, "formation_info_str1", TestGame.Server.ById(PlayerData.Instance.ID).S("formation_str1"), "formation_id", "1");
+            b.Game.Send(2001, "battle_type", "1");
+            b.Wait(2001);
+            player.Run("open UIID_RankMode");
+            player.Run("tap UIRoot/UIL_Level0/UI_RankMode/tRight/BT_Play");
+            string key = b.BattleStart(TestGame.Server);
+            Assert.True(TestGame.Await(() => InBattle && GameManager.Instance.GameState == GameState.WaitingForLeftInput));
+            Assert.False(GameConfige._isClient);
+            GameManager battle = GameManager.Instance;
+            battle.isTuoGuan = true;
+            b.Battle.Send(1004, "send_msg_type", "7");
+            // The other player passes each of its turns as the game shows it (its sync, 1006); the server then turns to the next (1003).
+            Assert.True(Until(() =>
+            {
+                if (battle.GameState == GameState.WaitingForLeftInput) b.PassTurn(battle.Turns);
+                return battle.GameState == GameState.Victory;
+            }), "no win after " + battle.Turns + " turns, alive " + battle.LeftAliveAnimalCount + ":" + battle.RightAliveAnimalCount);
+            Assert.Contains(7, PlayerData.Instance.talkList);
+            b.Wait(1002);
+            b.Wait(1003);
+            Assert.True(TestGame.Await(() => TestGame.InMainScene));
+            // The server asked each side for the replay (2092); the game uploaded it (2026), and it is listed (2027) as the right side's win.
+            NetManager.Instance.RequestReplays(1);
+            Assert.True(TestGame.Await(() => PlayerData.Instance.worldRecords.Any(r => r.battle_key == key && r.bLeftWin == 0)));
+            NetManager.Instance.RequestWatchReplay(1, key);
+            Assert.True(TestGame.Await(() => InBattle && GameConfige.isReplay));
+            GameManager replay = GameManager.Instance;
+            Assert.True(Until(() => replay.GameState == GameState.Victory), "no win in the replay after " + replay.Turns + " turns");
+            Assert.Equal(0, replay.LeftAliveAnimalCount);
+            Assert.True(TestGame.Await(() => TestGame.InMainScene));
+        }
+    }
+
+    [Fact]
     public void FriendAndWorldInvitesAcceptedStartTheBattleThatTheRunawayEnds()
     {
         TestGame.LogIn();
