@@ -552,10 +552,10 @@ public class AITacticManager : SystemBasis<AITacticManager>
 			return ;
 		}
 
-		// Ascending order puts the heaviest candidates at the end of the draw range. The comparer
-		// never returns 0.
+		// Ascending order puts the heaviest candidates at the end of the draw range. Equal weights
+		// compare equal (a comparer that never returns 0 makes the sort throw).
 		tacticInfoList.Sort((AITacticInfo a ,AITacticInfo b)=>{
-			return (a.data.rate > b.data.rate) ? 1 : -1 ;
+			return a.data.rate.CompareTo(b.data.rate) ;
 		});
 
 		// When no tactic survives, the AI falls back to the first animal able to attack and the

@@ -150,6 +150,17 @@ public class GameManager : MonoBehaviour, ILocalAI
         { 36, "LongBaoBaoWeapon" }, { 37, "HuoLongWeapon" }, { 38, "BangQiu" }, { 99, "HuoLieNiaoWeapon" },
     };
 
+    // The children a weapon class finds on its prefab (blank placeholders: the art is missing).
+    private static readonly Dictionary<string, string[]> WeaponChildren = new Dictionary<string, string[]>
+    {
+        { "FeiBiao", new string[] { "parent" } }, { "ZhangLang", new string[] { "parent" } },
+        { "HuiXuanBiao", new string[] { "icon" } }, { "MaoNiuWeapon", new string[] { "icon" } },
+        { "XiaoZhuWeapon", new string[] { "icon" } }, { "ZongXiongWeapon", new string[] { "icon" } },
+        { "BangQiu", new string[] { "icon" } }, { "CangShuWeapon", new string[] { "icon" } },
+        { "HeMaWeapon", new string[] { "offset" } }, { "LaoShuWeapon", new string[] { "offset" } },
+        { "XiongMaoWeapon", new string[] { "sprite" } }, { "YeZhuWeapon", new string[] { "light" } },
+    };
+
     // Formation slots: board slots hang under a board end of their parent slot (0 = the root),
     // animal slots hang from a board end. The same tree serves every formation id; the formation
     // table gives the rope and board lengths of each layer.
@@ -169,6 +180,7 @@ public class GameManager : MonoBehaviour, ILocalAI
     private const float LEFT_ROOT_X = 10f;
     private const float RIGHT_ROOT_X = 46f;
     private const float ROOT_Y = 40f;
+    private const float FIELD_FLOOR_Y = 0f;
 
     public int LeftAliveAnimalCount
     {
@@ -350,6 +362,11 @@ public class GameManager : MonoBehaviour, ILocalAI
         {
             new GameObject("EnemyAI").AddComponent<EnemyAI>();
         }
+        if (FindObjectOfType<MaterialManager>() == null)
+        {
+            // The material the ropes' wear stages are made from (a blank one: the art is missing).
+            new GameObject("MaterialManager").AddComponent<MaterialManager>().Item = new Material(Shader.Find("Sprites/Default"));
+        }
         if (FindObjectOfType<NetSync>() == null)
         {
             // NetSync hands a received shot to the EnemyAI on its own object (GetComponent<EnemyAI>).
@@ -360,10 +377,12 @@ public class GameManager : MonoBehaviour, ILocalAI
     /// <summary>
     /// The battle's layer matrix, as the project settings keep it: a side's stones pass through
     /// that side's own tree and hit the other one; the trees, the stones among themselves and the
-    /// hidden layers do not meet.
+    /// hidden layers do not meet. The gravity is the project's too: the weapons' launch speed is
+    /// tuned to 30 (Weapon.SetVelocityCOE scales by the square root of gravity / 30).
     /// </summary>
     private static void SetLayerCollisions()
     {
+        Physics2D.gravity = new Vector2(0f, -30f);
         int left = LayerMask.NameToLayer(Layers._left);
         int right = LayerMask.NameToLayer(Layers._right);
         int leftStone = LayerMask.NameToLayer(Layers._leftStone);
@@ -553,14 +572,11 @@ public class GameManager : MonoBehaviour, ILocalAI
             display.name = "0";
             display.layer = layer;
             display.transform.SetParent(rope.transform, true);
-            DisplayRopeObj bones = display.GetComponent<DisplayRopeObj>();
-            if (bones != null && (bones.bones == null || bones.bones.Length < flags.Length - 1))
-            {
-                bones.bones = new Transform[] { display.transform.Find("bone1"), display.transform.Find("bone2"), display.transform.Find("bone3") };
-            }
             ropeAtk._currentDisplayGameObj = display;
         }
         GameObject up = FindOrMake(rope.transform, "up", top, layer).gameObject;
+        // The rope's middle, where its HP bar and the shots aimed at it go (GetBodyTrans).
+        FindOrMake(rope.transform, "mid", rope.transform.position, layer);
         AddBody(up, new Vector2(0.3f, 0.3f), false);
         ropeAtk._hangTrans = hangFrom;
         HingeJoint2D hold = hangFrom.gameObject.AddComponent<HingeJoint2D>();
@@ -759,6 +775,14 @@ public class GameManager : MonoBehaviour, ILocalAI
         prefab.AddComponent(Type.GetType(className) ?? typeof(Stone));
         prefab.name = prefabName + "_" + weaponID;
         prefab.transform.SetParent(_weaponTemplates.transform, false);
+        string[] children;
+        if (WeaponChildren.TryGetValue(className, out children))
+        {
+            foreach (string child in children)
+            {
+                Placeholders.Make(child).transform.SetParent(prefab.transform, false);
+            }
+        }
         Weapon weapon = prefab.GetComponent<Weapon>();
         if (weapon != null)
         {
@@ -977,6 +1001,12 @@ public class GameManager : MonoBehaviour, ILocalAI
     private void UpdateStoneFlying()
     {
         _stateTimer += Time.deltaTime;
+        // A weapon fallen below the field (the scene's bounds) is gone.
+        if (CurrentWeapon != null && CurrentWeapon.transform.position.y < FIELD_FLOOR_Y)
+        {
+            Destroy(CurrentWeapon);
+            CurrentWeapon = null;
+        }
         bool flying = CurrentWeapon != null || FindObjectsOfType<Weapon>().Length > 0 && HasFlyingWeapon();
         if (flying && _stateTimer < MAX_FLY_TIME)
         {

@@ -8,8 +8,9 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject go;
+        internal bool tracked;
 
-        internal virtual void attach(GameObject owner) { go = owner; }
+        internal virtual void attach(GameObject owner) { go = owner; Engine.Track(this); }
 
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go == null ? null : go.transform; } }

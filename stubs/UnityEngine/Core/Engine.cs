@@ -37,16 +37,71 @@ namespace UnityEngine
         internal static void Root(Transform t) { if (!roots.Contains(t)) roots.Add(t); }
         internal static void Unroot(Transform t) { roots.Remove(t); }
 
+        // The walks below run no game code, so they go over the lists themselves, not copies.
         internal static List<GameObject> All()
         {
             List<GameObject> list = new List<GameObject>();
-            foreach (Transform r in roots.ToArray()) walk(r, list);
+            foreach (Transform r in roots) walk(r, list);
             return list;
         }
         internal static void walk(Transform t, List<GameObject> list)
         {
             list.Add(t.gameObject);
-            foreach (Transform c in t.children.ToArray()) walk(c, list);
+            foreach (Transform c in t.children) walk(c, list);
+        }
+
+        // ---- every component by its class ----
+        // FindObjectsOfType asks these first: when at most one component of the scene answers, it is the answer
+        // (order cannot differ); otherwise the scene is walked in its order.
+        static readonly Dictionary<Type, List<Component>> byClass = new Dictionary<Type, List<Component>>();
+        static readonly Dictionary<Type, List<Type>> classesOf = new Dictionary<Type, List<Type>>();
+        static readonly Dictionary<Type, int> purgeAt = new Dictionary<Type, int>();
+
+        internal static void Track(Component c)
+        {
+            if (c.tracked || c is Transform) return;
+            c.tracked = true;
+            Type k = c.GetType();
+            if (!byClass.TryGetValue(k, out List<Component> list))
+            {
+                byClass[k] = list = new List<Component>();
+                purgeAt[k] = 64;
+                foreach (KeyValuePair<Type, List<Type>> q in classesOf) if (q.Key.IsAssignableFrom(k)) q.Value.Add(k);
+            }
+            list.Add(c);
+            if (list.Count >= purgeAt[k])
+            {
+                list.RemoveAll(x => x.destroyed);
+                purgeAt[k] = Math.Max(64, list.Count * 2);
+            }
+        }
+
+        /// <summary>The components of that type that a walk of the scene would find, in no set order.</summary>
+        internal static List<Component> Live(Type type, bool includeInactive)
+        {
+            if (!classesOf.TryGetValue(type, out List<Type> classes))
+            {
+                classesOf[type] = classes = new List<Type>();
+                foreach (Type k in byClass.Keys) if (type.IsAssignableFrom(k)) classes.Add(k);
+            }
+            List<Component> found = new List<Component>();
+            foreach (Type k in classes)
+                foreach (Component c in byClass[k])
+                {
+                    if (c.destroyed || c.go == null) continue;
+                    GameObject g = c.go;
+                    if (includeInactive ? !inScene(g) : !g.activeInHierarchy || !inScene(g)) continue;
+                    if (includeInactive || !(c is Behaviour) || ((Behaviour)c).enabledFlag) found.Add(c);
+                }
+            return found;
+        }
+
+        static bool inScene(GameObject g)
+        {
+            if (g.destroyed) return false;
+            Transform t = g.transform;
+            while (t.parentT != null) t = t.parentT;
+            return !t.gameObject.destroyed && roots.Contains(t);
         }
 
         // ---- components ----
@@ -223,6 +278,11 @@ namespace UnityEngine
         // ---- finding ----
         internal static Object[] FindObjectsOfType(Type type, bool includeInactive = false)
         {
+            if (typeof(Component).IsAssignableFrom(type) && !type.IsAssignableFrom(typeof(Transform)))
+            {
+                List<Component> live = Live(type, includeInactive);
+                if (live.Count <= 1) return live.ToArray();
+            }
             List<Object> found = new List<Object>();
             foreach (GameObject go in All())
             {
@@ -485,19 +545,25 @@ namespace UnityEngine
                 if (m.started && m.live && !m.destroyed) call(m, method);
         }
 
+        // The live behaviours of the active objects, in the scene's order (an inactive object's subtree is skipped).
         static List<MonoBehaviour> behaviours()
         {
             List<MonoBehaviour> list = new List<MonoBehaviour>();
-            foreach (GameObject go in All())
-            {
-                if (!go.activeInHierarchy) continue;
+            foreach (Transform r in roots)
+                if (!r.gameObject.asset) activeBehaviours(r, list);
+            return list;
+        }
+        static void activeBehaviours(Transform t, List<MonoBehaviour> list)
+        {
+            GameObject go = t.gameObject;
+            if (!go.activeSelfFlag) return;
+            if (!go.destroyed)
                 foreach (Component c in go.components)
                 {
                     MonoBehaviour m = c as MonoBehaviour;
                     if (m != null && m.live && !m.destroyed) list.Add(m);
                 }
-            }
-            return list;
+            foreach (Transform c in t.children) activeBehaviours(c, list);
         }
     }
 }

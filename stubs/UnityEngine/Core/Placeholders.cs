@@ -96,6 +96,8 @@ namespace UnityEngine
                         if (v == null) v = Add(g, ft, depth + 1);
                     }
                     else if (typeof(Object).IsAssignableFrom(ft) && ft != typeof(Object)) v = Blank(ft, f.Name);
+                    // A plain [Serializable] class of the game: the prefab saves it, so it is never null.
+                    else if (ft.IsClass && !ft.IsAbstract && IsGame(ft) && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null) v = Activator.CreateInstance(ft);
                     if (v != null) f.SetValue(c, v);
                 }
             }
@@ -155,8 +157,8 @@ namespace UnityEngine
         /// <summary>Sets on a placeholder prefab the saved values that its code reads and cannot make up (a tag, a
         /// label's string id, where a field's object sits, a child it lacks), from a text file beside it in Resources
         /// (NAME.prefab): a line "path TAB Type TAB member=value..." each, the path from the prefab's root ("." is the
-        /// root), Type GameObject or a component class (found or added), or Transform with parent=PATH; an object's value is its path from the root
-        /// (the placeholder child that stood for it goes) or @ and an asset's Resources path; GameObject's member "absent" names children (a,b) that Find
+        /// root), Type GameObject or a component class of the game or the engine (found or added), or Transform with parent=PATH; an object's value is its path from the root
+        /// (the placeholder child that stood for it goes) or @ and an asset's Resources path, an array's its elements' comma-separated; GameObject's member "absent" names children (a,b) that Find
         /// does not make; lines starting with # are notes.</summary>
         internal static void Saved(GameObject prefab, string file)
         {
@@ -165,7 +167,7 @@ namespace UnityEngine
                 if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
                 string[] cols = line.Split('\t');
                 Transform t = cols[0] == "." ? prefab.transform : Engine.FindChild(prefab.transform, cols[0]);
-                object target = cols[1] == "GameObject" ? t.gameObject : (object)Engine.GetComponent(t.gameObject, Behaviour(cols[1]));
+                object target = cols[1] == "GameObject" ? t.gameObject : (object)Engine.GetComponent(t.gameObject, Behaviour(cols[1]) ?? typeof(Object).Assembly.GetType("UnityEngine." + cols[1]));
                 if (target == null) throw new InvalidDataException(file + ": no component " + cols[1]);
                 for (int i = 2; i < cols.Length; i++)
                 {
@@ -197,6 +199,13 @@ namespace UnityEngine
 
         static object value(string text, Type type, GameObject prefab)
         {
+            if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
+            {
+                string[] parts = text.Length == 0 ? new string[0] : text.Split(',');
+                Array a = Array.CreateInstance(type.GetElementType(), parts.Length);
+                for (int i = 0; i < parts.Length; i++) a.SetValue(value(parts[i], type.GetElementType(), prefab), i);
+                return a;
+            }
             if (!typeof(Object).IsAssignableFrom(type))
                 return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
             if (text.StartsWith("@")) return Resources.Load(text.Substring(1), type);

@@ -100,6 +100,9 @@ namespace UnityEngine
         {
             get
             {
+                // One tagged camera in the scene is the answer whatever the order.
+                List<Component> tagged = Engine.Live(typeof(Camera), false).FindAll(c => c.CompareTag("MainCamera"));
+                if (tagged.Count <= 1) return tagged.Count == 1 ? (Camera)tagged[0] : null;
                 foreach (Camera c in allCameras) if (c.CompareTag("MainCamera")) return c;
                 return null;
             }
