@@ -7,11 +7,34 @@ namespace UnityEngine
 {
     public class Transform : Component, IEnumerable
     {
-        internal Transform parentT;
+        Transform parentField;
+        internal Transform parentT { get { return parentField; } set { parentField = value; changes++; } }
         internal readonly List<Transform> children = new List<Transform>();
-        Vector3 lpos = Vector3.zero;
-        Quaternion lrot = Quaternion.identity;
-        Vector3 lscale = Vector3.one;
+        Vector3 lposField = Vector3.zero;
+        Quaternion lrotField = Quaternion.identity;
+        Vector3 lscaleField = Vector3.one;
+        Vector3 lpos { get { return lposField; } set { lposField = value; changes++; } }
+        Quaternion lrot { get { return lrotField; } set { lrotField = value; changes++; } }
+        Vector3 lscale { get { return lscaleField; } set { lscaleField = value; changes++; } }
+
+        // The world position, rotation and scale, worked out once and kept until any transform changes.
+        static long changes;
+        long worldAt = -1;
+        Vector3 wpos, wscale;
+        Quaternion wrot;
+        void world()
+        {
+            if (worldAt == changes) return;
+            if (parentField == null) { wpos = lposField; wrot = lrotField; wscale = lscaleField; }
+            else
+            {
+                parentField.world();
+                wpos = parentField.wpos + parentField.wrot * Vector3.Scale(parentField.wscale, lposField);
+                wrot = parentField.wrot * lrotField;
+                wscale = Vector3.Scale(parentField.wscale, lscaleField);
+            }
+            worldAt = changes;
+        }
 
         public Transform parent { get { return parentT; } set { SetParent(value, true); } }
         public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
@@ -54,16 +77,16 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return parentT == null ? lpos : parentT.TransformPoint(lpos); }
+            get { world(); return wpos; }
             set { localPosition = parentT == null ? value : parentT.InverseTransformPoint(value); }
         }
         public Quaternion rotation
         {
-            get { return parentT == null ? lrot : parentT.rotation * lrot; }
+            get { world(); return wrot; }
             set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 lossyScale { get { return parentT == null ? lscale : Vector3.Scale(parentT.lossyScale, lscale); } }
+        public Vector3 lossyScale { get { world(); return wscale; } }
 
         public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }

@@ -180,6 +180,8 @@ namespace UnityEngine
             foreach (Rigidbody2D b in bodies)
             {
                 if (!b.live || b.s.sleeping || b.bodyType == RigidbodyType2D.Static) { b.s.force = Vector2.zero; b.s.torque = 0f; continue; }
+                // A body that nothing moves stays where it is (the common case: the kinematic tree pieces).
+                if (!b.dynamic && !b.s.hasMovePosition && !b.s.hasMoveRotation && b.s.v.x == 0f && b.s.v.y == 0f && b.s.w == 0f) { b.s.force = Vector2.zero; b.s.torque = 0f; continue; }
                 if (b.dynamic)
                 {
                     b.s.v += (Physics2D.gravity * b.gravityScale + b.s.force * (1f / b.mass)) * dt;
@@ -235,7 +237,7 @@ namespace UnityEngine
 
         static void collide()
         {
-            List<Entry> live = new List<Entry>();
+            List<Entry> live = new List<Entry>(colliders.Count);
             foreach (Collider2D c in colliders)
             {
                 if (!c.live) continue;
@@ -245,7 +247,7 @@ namespace UnityEngine
                 foreach (Shape2D s in e.shapes) s.grow(ref e.minX, ref e.minY, ref e.maxX, ref e.maxY);
                 live.Add(e);
             }
-            HashSet<Pair> joined = new HashSet<Pair>();
+            HashSet<Pair> joined = new HashSet<Pair>(joints.Count);
             foreach (Joint2D j in joints)
                 if (j.live && !j.enableCollision && j.attachedRigidbody != null && j.connectedBody != null) joined.Add(new Pair(j.attachedRigidbody, j.connectedBody));
 
