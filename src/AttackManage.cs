@@ -268,8 +268,9 @@ public class AttackManage : MonoBehaviour
                     {
                         Debug.LogError(e);
                         // If anything throws, the state is still forced to StoneFlying so the turn
-                        // can move on.
+                        // can move on, and the aim is dropped (the player's auto-play reuses monkey).
                         GameManager.Instance.GameState = GameState.StoneFlying;
+                        monkey = null;
                     }
                 }
             }
@@ -675,7 +676,9 @@ public class AttackManage : MonoBehaviour
         // Undoes InstantiteWeapon. It restores the arm, hand pose, weapon, team dimming and sort
         // order, and returns the turn to waiting for input on this side.
         SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_CheckOpenNewbeeCangshu, null);
-        Triangle.gameObject.SetActive(false);
+        // Auto-play aims without the drag's Triangle.
+        if (Triangle != null)
+            Triangle.gameObject.SetActive(false);
         armLong.Find("arm_long").gameObject.SetActive(false);
         if (monkey.GetComponent<AnimalATKAndDamage>()._face != null)
         {

@@ -60,6 +60,7 @@ namespace UnityEngine
                 n.attach(dst);
                 if (n is Behaviour) ((Behaviour)n).enabledFlag = ((Behaviour)c).enabledFlag;
                 dst.components.Add(n);
+                Engine.Track(n);
                 map[c] = n;
             }
             foreach (Transform child in src.transform.children)

@@ -10,7 +10,7 @@ namespace UnityEngine
         internal GameObject go;
         internal bool tracked;
 
-        internal virtual void attach(GameObject owner) { go = owner; Engine.Track(this); }
+        internal virtual void attach(GameObject owner) { go = owner; }
 
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go == null ? null : go.transform; } }

@@ -120,6 +120,7 @@ namespace UnityEngine
                 if (r.m_Type0 != null && findOn(go, r.m_Type0) == null) AddComponent(go, r.m_Type0);
             c.attach(go);
             go.components.Add(c);
+            Track(c);
             MonoBehaviour m = c as MonoBehaviour;
             if (m != null) refresh(m);
         }
