@@ -12,9 +12,10 @@ using UnityEngine;
 /// </summary>
 public class GameManager : MonoBehaviour, ILocalAI
 {
-    // Seconds a side has for its shot; the AI shoots once fewer than 5 remain (AttackManage).
+    // Seconds a side has for its shot; the AI shoots once fewer than 5 remain (AttackManage), so
+    // it thinks for a second.
     public const float TURN_TIME = 15f;
-    public const float AI_TURN_TIME = 8f;
+    public const float AI_TURN_TIME = 6f;
     // Longest flight before the turn is settled anyway, and the pause after the last weapon.
     public const float MAX_FLY_TIME = 12f;
     public const float SETTLE_TIME = 1f;

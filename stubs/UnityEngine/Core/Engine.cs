@@ -38,10 +38,12 @@ namespace UnityEngine
         internal static void Unroot(Transform t) { roots.Remove(t); }
 
         // The walks below run no game code, so they go over the lists themselves, not copies.
+        static int objectCount = 16;
         internal static List<GameObject> All()
         {
-            List<GameObject> list = new List<GameObject>();
+            List<GameObject> list = new List<GameObject>(objectCount);
             foreach (Transform r in roots) walk(r, list);
+            objectCount = Math.Max(16, list.Count);
             return list;
         }
         internal static void walk(Transform t, List<GameObject> list)
@@ -547,11 +549,13 @@ namespace UnityEngine
         }
 
         // The live behaviours of the active objects, in the scene's order (an inactive object's subtree is skipped).
+        static int behaviourCount = 16;
         static List<MonoBehaviour> behaviours()
         {
-            List<MonoBehaviour> list = new List<MonoBehaviour>();
+            List<MonoBehaviour> list = new List<MonoBehaviour>(behaviourCount);
             foreach (Transform r in roots)
                 if (!r.gameObject.asset) activeBehaviours(r, list);
+            behaviourCount = Math.Max(16, list.Count);
             return list;
         }
         static void activeBehaviours(Transform t, List<MonoBehaviour> list)
