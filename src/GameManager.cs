@@ -1002,11 +1002,17 @@ public class GameManager : MonoBehaviour, ILocalAI
     private void UpdateStoneFlying()
     {
         _stateTimer += Time.deltaTime;
-        // A weapon fallen below the field (the scene's bounds) is gone.
-        if (CurrentWeapon != null && CurrentWeapon.transform.position.y < FIELD_FLOOR_Y)
+        // Weapons fallen below the field (the scene's bounds) are gone.
+        foreach (Weapon w in FindObjectsOfType<Weapon>())
         {
-            Destroy(CurrentWeapon);
-            CurrentWeapon = null;
+            if (w.transform.position.y < FIELD_FLOOR_Y)
+            {
+                Destroy(w.gameObject);
+                if (w.gameObject == CurrentWeapon)
+                {
+                    CurrentWeapon = null;
+                }
+            }
         }
         bool flying = CurrentWeapon != null || FindObjectsOfType<Weapon>().Length > 0 && HasFlyingWeapon();
         if (flying && _stateTimer < MAX_FLY_TIME)
