@@ -34,6 +34,7 @@ namespace UnityEngine
             public Rigidbody2D rb;
             public List<Shape2D> shapes;
             public int layer;
+            public bool contacts;
             public float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
         }
 
@@ -243,7 +244,7 @@ namespace UnityEngine
                 if (!c.live) continue;
                 Rigidbody2D rb = c.attachedRigidbody;
                 if (rb != null && !rb.live) continue;
-                Entry e = new Entry { c = c, rb = rb, shapes = c.shapes(), layer = c.gameObject.layer };
+                Entry e = new Entry { c = c, rb = rb, shapes = c.shapes(), layer = c.gameObject.layer, contacts = makesContacts(rb) };
                 foreach (Shape2D s in e.shapes) s.grow(ref e.minX, ref e.minY, ref e.maxX, ref e.maxY);
                 live.Add(e);
             }
@@ -251,11 +252,20 @@ namespace UnityEngine
             foreach (Joint2D j in joints)
                 if (j.live && !j.enableCollision && j.attachedRigidbody != null && j.connectedBody != null) joined.Add(new Pair(j.attachedRigidbody, j.connectedBody));
 
+            // A pair needs a body that makes contacts: an entry without one is paired only with those that have one
+            // (the same pairs in the same order as pairing every two).
+            List<int> active = new List<int>();
+            for (int i = 0; i < live.Count; i++) if (live[i].contacts) active.Add(i);
             List<Contact> now = new List<Contact>();
             Dictionary<Pair, Contact> nowByPair = new Dictionary<Pair, Contact>();
             for (int i = 0; i < live.Count; i++)
-                for (int k = i + 1; k < live.Count; k++)
+            {
+                bool all = live[i].contacts;
+                int first = all ? i + 1 : active.BinarySearch(i + 1), end = all ? live.Count : active.Count;
+                if (first < 0) first = ~first;
+                for (int at = first; at < end; at++)
                 {
+                    int k = all ? at : active[at];
                     Entry A = live[i], B = live[k];
                     if (A.minX > B.maxX || B.minX > A.maxX || A.minY > B.maxY || B.minY > A.maxY) continue;
                     if (A.rb != null && A.rb == B.rb) continue;
@@ -277,6 +287,7 @@ namespace UnityEngine
                     now.Add(best);
                     nowByPair[key] = best;
                 }
+            }
 
             List<Contact> old = contacts;
             Dictionary<Pair, Contact> oldByPair = byPair;
