@@ -8,6 +8,7 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject go;
+        internal bool tracked;
 
         internal virtual void attach(GameObject owner) { go = owner; }
 

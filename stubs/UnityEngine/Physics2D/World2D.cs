@@ -34,6 +34,7 @@ namespace UnityEngine
             public Rigidbody2D rb;
             public List<Shape2D> shapes;
             public int layer;
+            public bool contacts;
             public float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
         }
 
@@ -180,6 +181,8 @@ namespace UnityEngine
             foreach (Rigidbody2D b in bodies)
             {
                 if (!b.live || b.s.sleeping || b.bodyType == RigidbodyType2D.Static) { b.s.force = Vector2.zero; b.s.torque = 0f; continue; }
+                // A body that nothing moves stays where it is (the common case: the kinematic tree pieces).
+                if (!b.dynamic && !b.s.hasMovePosition && !b.s.hasMoveRotation && b.s.v.x == 0f && b.s.v.y == 0f && b.s.w == 0f) { b.s.force = Vector2.zero; b.s.torque = 0f; continue; }
                 if (b.dynamic)
                 {
                     b.s.v += (Physics2D.gravity * b.gravityScale + b.s.force * (1f / b.mass)) * dt;
@@ -235,25 +238,34 @@ namespace UnityEngine
 
         static void collide()
         {
-            List<Entry> live = new List<Entry>();
+            List<Entry> live = new List<Entry>(colliders.Count);
             foreach (Collider2D c in colliders)
             {
                 if (!c.live) continue;
                 Rigidbody2D rb = c.attachedRigidbody;
                 if (rb != null && !rb.live) continue;
-                Entry e = new Entry { c = c, rb = rb, shapes = c.shapes(), layer = c.gameObject.layer };
+                Entry e = new Entry { c = c, rb = rb, shapes = c.shapes(), layer = c.gameObject.layer, contacts = makesContacts(rb) };
                 foreach (Shape2D s in e.shapes) s.grow(ref e.minX, ref e.minY, ref e.maxX, ref e.maxY);
                 live.Add(e);
             }
-            HashSet<Pair> joined = new HashSet<Pair>();
+            HashSet<Pair> joined = new HashSet<Pair>(joints.Count);
             foreach (Joint2D j in joints)
                 if (j.live && !j.enableCollision && j.attachedRigidbody != null && j.connectedBody != null) joined.Add(new Pair(j.attachedRigidbody, j.connectedBody));
 
+            // A pair needs a body that makes contacts: an entry without one is paired only with those that have one
+            // (the same pairs in the same order as pairing every two).
+            List<int> active = new List<int>();
+            for (int i = 0; i < live.Count; i++) if (live[i].contacts) active.Add(i);
             List<Contact> now = new List<Contact>();
             Dictionary<Pair, Contact> nowByPair = new Dictionary<Pair, Contact>();
             for (int i = 0; i < live.Count; i++)
-                for (int k = i + 1; k < live.Count; k++)
+            {
+                bool all = live[i].contacts;
+                int first = all ? i + 1 : active.BinarySearch(i + 1), end = all ? live.Count : active.Count;
+                if (first < 0) first = ~first;
+                for (int at = first; at < end; at++)
                 {
+                    int k = all ? at : active[at];
                     Entry A = live[i], B = live[k];
                     if (A.minX > B.maxX || B.minX > A.maxX || A.minY > B.maxY || B.minY > A.maxY) continue;
                     if (A.rb != null && A.rb == B.rb) continue;
@@ -275,6 +287,7 @@ namespace UnityEngine
                     now.Add(best);
                     nowByPair[key] = best;
                 }
+            }
 
             List<Contact> old = contacts;
             Dictionary<Pair, Contact> oldByPair = byPair;
