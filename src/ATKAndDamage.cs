@@ -1207,7 +1207,7 @@ public class ATKAndDamage : MonoBehaviour
                 //计算扣血
                 _continueDamageList[i]._damageCounts--;
                 //记录大嘴花和香蕉扣血量
-                if (_continueDamageList[i]._buffType == 3 || _continueDamageList[i]._buffType == 4 || _continueDamageList[i]._buffType == 10)
+                if (_continueDamageList[i]._buffType == 3 || _continueDamageList[i]._buffType == 4 || _continueDamageList[i]._buffType == 10 || _continueDamageList[i]._buffType == 15)
                 {
                     //一回合结束后回合开始
                     CameraManager.Instance.AddLookAtList(transform);

@@ -26,7 +26,7 @@ public class DuSheWeapon : Weapon
 
 	public override void takeDamage (float _thisAttackATN, GameObject enemy)
 	{
-		
+		_damageList.Add (enemy);
 		foreach (var transform in gameObject.GetComponentsInChildren<Transform> ()) {
 			transform.gameObject.layer = LayerMask.NameToLayer (Layers._cannotSee);
 		}
@@ -102,6 +102,6 @@ public class DuSheWeapon : Weapon
 				}
 			}
 		}
-		enemy.GetComponent<ATKAndDamage> ().AddContinueDamage (new ContinueDamageInfo () { _damage = _thisAttackATN, _damageCounts = 2, _buffType = (int)BuffType.战吼减攻, _firstIn = false }, false);
+		enemy.GetComponent<ATKAndDamage> ().AddContinueDamage (new ContinueDamageInfo () { _damage = _thisAttackATN, _damageCounts = 2, _buffType = (int)BuffType.毒蛇武器, _firstIn = false }, false);
 	}
 }

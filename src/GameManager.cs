@@ -773,10 +773,58 @@ public class GameManager : MonoBehaviour, ILocalAI
                 weapon._destoryTime = TableWeapons.Instance.GetData(weaponID).destory_time;
             }
         }
+        AddWeaponParts(weapon);
         GetOrAdd<Rigidbody2D>(prefab);
-        GetOrAdd<CircleCollider2D>(prefab);
+        // A weapon that takes its hits only as triggers flies through what it hits (its prefab's collider is a trigger).
+        GetOrAdd<CircleCollider2D>(prefab).isTrigger = weapon != null && weapon.GetType().GetMethod("OnCollisionEnter2D").DeclaringType == typeof(Weapon);
         _weaponPrefabs[weaponID] = prefab;
         return prefab;
+    }
+
+    /// <summary>
+    /// The parts of a weapon's prefab (blank art) that the weapon classes look up: the children they find by
+    /// name with the components they read, and their own saved object fields.
+    /// </summary>
+    private static void AddWeaponParts(Weapon weapon)
+    {
+        if (weapon == null)
+        {
+            return;
+        }
+        Transform root = weapon.transform;
+        GetOrAdd<SpriteRenderer>(FindOrMake(root, "icon", root.position, 0).gameObject);
+        GetOrAdd<SpriteRenderer>(FindOrMake(root, "light", root.position, 0).gameObject);
+        FindOrMake(root, "sprite", root.position, 0);
+        FindOrMake(root, "fireEff", root.position, 0);
+        Transform offset = FindOrMake(root, "offset", root.position, 0);
+        Transform icon = FindOrMake(offset, "icon", root.position, 0);
+        foreach (Transform t in new Transform[] { FindOrMake(root, "parent", root.position, 0), offset, FindOrMake(icon, "wing_1", root.position, 0), FindOrMake(icon, "wing_2", root.position, 0) })
+        {
+            GetOrAdd<TweenRotation>(t.gameObject).enabled = false;
+        }
+        GetOrAdd<TweenPosition>(offset.gameObject).enabled = false;
+        foreach (System.Reflection.FieldInfo f in weapon.GetType().GetFields())
+        {
+            if (f.DeclaringType == typeof(Weapon) || f.GetValue(weapon) != null || f.IsDefined(typeof(HideInInspector), true))
+            {
+                continue;
+            }
+            if (f.FieldType == typeof(Transform))
+            {
+                f.SetValue(weapon, FindOrMake(root, f.Name, root.position, 0));
+            }
+            else if (f.FieldType == typeof(GameObject))
+            {
+                f.SetValue(weapon, Resources.Load<GameObject>("Prefabs/Weapons/" + f.Name));
+            }
+            else if (f.FieldType == typeof(Collider2D))
+            {
+                CircleCollider2D part = GetOrAdd<CircleCollider2D>(FindOrMake(root, f.Name, root.position, 0).gameObject);
+                part.isTrigger = true;
+                part.enabled = false;
+                f.SetValue(weapon, part);
+            }
+        }
     }
 
     /// <summary>

@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>One battle against the AI for all the weapon groups, started as the rank screen's play button starts it,
+/// with the game's auto-play on; at its end the AI's animals fall and the game is back at the register screen.</summary>
+public class WeaponBattle : IDisposable
+{
+    public WeaponBattle()
+    {
+        Console.SetOut(new StreamWriter("/tmp/wp/t.log") { AutoFlush = true });
+        Console.WriteLine("=== fixture " + DateTime.Now.ToString("HH:mm:ss.fff"));
+        TestGame.LogIn();
+        Player player = new Player(TextWriter.Null);
+        player.Run("open UIID_RankMode");
+        player.Run("tap UIRoot/UIL_Level0/UI_RankMode/tRight/BT_Play");
+        Assert.True(TestGame.Await(() => GameManager.Instance != null && GameManager.Instance.GameState == GameState.WaitingForLeftInput), "no battle against the AI");
+        player.Run("tap UIRoot/UIL_Level0/UI_BattleScene/BTN_TuoGuan");
+    }
+
+    public void Dispose()
+    {
+        if (GameManager.Instance != null)
+        {
+            foreach (GameObject a in GameManager.Instance._rightAnimalList) a.GetComponent<ATKAndDamage>().TakeDamage(100000f, DamageType.石头, true);
+        }
+        TestGame.RunUntil(() => GameManager.Instance == null || GameManager.Instance.GameState == GameState.Victory, 3000);
+        TestGame.Await(() => TestGame.InMainScene);
+        TestGame.ToRegisterScreen();
+        Console.WriteLine("=== end " + DateTime.Now.ToString("HH:mm:ss.fff"));
+    }
+}
+
+/// <summary>Each weapon's behaviour when its animal throws it: at the AI's turn the AI's animals are of the weapon's
+/// animal kind (ObjIndex type, weapon id and the weapon prefab GameManager builds for the kind) and the AI throws through
+/// its own attack path at the player's tree.</summary>
+public class WeaponTests : IClassFixture<WeaponBattle>
+{
+    static GameManager Gm
+    {
+        get { return GameManager.Instance; }
+    }
+
+    static IEnumerable<ATKAndDamage> Animals(bool left)
+    {
+        return (left ? Gm._leftAnimalList : Gm._rightAnimalList).Select(a => a.GetComponent<ATKAndDamage>()).Where(a => a.Hp > 0);
+    }
+
+    static float Hp(IEnumerable<ATKAndDamage> pieces)
+    {
+        return pieces.Sum(a => (float)a.Hp);
+    }
+
+    /// <summary>Runs to the AI's next turn, makes the AI's animals of the kind and the player's all of one kind, the
+    /// plain stone thrower (living ones healed, no buffs left from an earlier group), runs prepare, then the frames to
+    /// the end of the AI's turn (during runs each frame).</summary>
+    static void AIThrows(int aiKind, Action prepare = null, Action during = null)
+    {
+        Console.WriteLine("=== AIThrows " + aiKind + " at " + Engine.FrameCount + " " + DateTime.Now.ToString("HH:mm:ss.fff"));
+        Assert.True(TestGame.RunUntil(() => Gm.GameState == GameState.WaitingForRightInput, 3000), "no AI turn: " + Gm.GameState);
+        foreach (GameObject a in Gm._leftAnimalList.Concat(Gm._rightAnimalList))
+        {
+            AnimalATKAndDamage atk = a.GetComponent<AnimalATKAndDamage>();
+            int kind = Gm._rightAnimalList.Contains(a) ? aiKind : 10003;
+            a.GetComponent<ObjIndex>().typeID = kind;
+            atk.WeaponID = TableAnimals.Instance.GetData(kind).weapon_id;
+            atk._weapon = Gm.GetWeaponPrefab(kind);
+            atk._continueDamageList.Clear();
+            atk.RecoverHp(atk.InitialHp);
+        }
+        if (prepare != null) prepare();
+        int turn = Gm.Turns;
+        Assert.True(TestGame.RunUntil(() =>
+        {
+            if (during != null) during();
+            return Gm.Turns > turn && Gm.GameState == GameState.WaitingForLeftInput;
+        }, 3000), "the AI's turn does not end: " + Gm.GameState);
+    }
+
+    /// <summary>Fire: the baby dragon's shot bursts on the first animal it meets and sets it burning; the burn takes HP
+    /// at the turns that follow, with no further hit.</summary>
+    [Fact]
+    public void FireBurnsTheTargetOverTheNextTurns()
+    {
+        List<ATKAndDamage> burning = new List<ATKAndDamage>();
+        float hpAfterHit = 0;
+        AIThrows(10026, null, () =>
+        {
+            if (burning.Count == 0 && Gm.GameState == GameState.StoneFlying)
+            {
+                burning.AddRange(Animals(true).Where(a => Gm.IsObjGetBuff(a.gameObject, BuffType.龙宝宝武器)));
+                hpAfterHit = Hp(burning);
+            }
+        });
+        Assert.NotEmpty(burning);
+        Assert.True(TestGame.RunUntil(() => Hp(burning) < hpAfterHit, 1000), "no burn damage");
+    }
+
+    /// <summary>Ice: the penguin's ice block freezes the animal it hits for turns; a frozen animal cannot attack.</summary>
+    [Fact]
+    public void IceFreezesTheTargetSoItCannotAttack()
+    {
+        AIThrows(10007);
+        ATKAndDamage hit = Animals(true).FirstOrDefault(a => Gm.IsObjGetBuff(a.gameObject, BuffType.冰块));
+        Assert.True(hit != null, "nothing frozen");
+        Assert.True(Gm.GetBuffRest(hit.gameObject, BuffType.冰块) > 0);
+        Assert.False(Gm.CanAniamlAttack(hit.gameObject));
+    }
+
+    /// <summary>Poison: the snake's shot poisons the animal it hits and every living animal of its kind on that side;
+    /// the poison, not the shot, takes their HP.</summary>
+    [Fact]
+    public void PoisonSpreadsToTheTargetsKindAndTakesHp()
+    {
+        float hp = 0;
+        AIThrows(10021, () => hp = Hp(Animals(true)));
+        Assert.All(Gm._leftAnimalList.Where(a => a.GetComponent<ATKAndDamage>().Hp > 0), a => Assert.True(Gm.IsObjGetBuff(a, BuffType.毒蛇武器), a.name + " not poisoned"));
+        Assert.True(TestGame.RunUntil(() => Hp(Animals(true)) < hp, 1000), "no poison damage");
+    }
+
+    /// <summary>Area: the giraffe's shot blasts every piece around its point of impact.</summary>
+    [Fact]
+    public void AreaShotDamagesSeveralPieces()
+    {
+        Dictionary<ATKAndDamage, float> before = null;
+        AIThrows(10015, () => before = Gm._leftList.SelectMany(g => g.GetComponentsInChildren<ATKAndDamage>()).Distinct().ToDictionary(a => a, a => (float)a.Hp));
+        Assert.True(before.Count(p => p.Key.Hp < p.Value) >= 2, "one piece hit");
+    }
+
+    /// <summary>Multi-copy: the panda's shot is followed by copies of itself, several in the air at once.</summary>
+    [Fact]
+    public void PandaThrowsSeveralCopies()
+    {
+        int most = 0;
+        AIThrows(10023, null, () => most = Math.Max(most, UnityEngine.Object.FindObjectsOfType<XiongMaoWeapon>().Length));
+        Assert.True(most >= 3, "copies in the air: " + most);
+    }
+
+    /// <summary>Rebound: the flamingo's shot hits, turns back to the weakest animal of its own side, and its second hit
+    /// heals an animal of that side.</summary>
+    [Fact]
+    public void FlamingoShotReboundsAndHealsItsSide()
+    {
+        Dictionary<ATKAndDamage, float> least = new Dictionary<ATKAndDamage, float>();
+        AIThrows(10099, () =>
+        {
+            foreach (ATKAndDamage a in Animals(false)) a.TakeDamage(50f, DamageType.石头, true);
+        }, () =>
+        {
+            foreach (ATKAndDamage a in Animals(false)) least[a] = least.ContainsKey(a) ? Math.Min(least[a], a.Hp) : a.Hp;
+        });
+        Assert.True(least.Any(p => p.Key.Hp > p.Value), "no heal from the rebound");
+    }
+}
