@@ -23,12 +23,17 @@ public class WeaponBattle : IDisposable
 
     public void Dispose()
     {
+        // The AI's animals fall before the player's shot (as BattleTests fells them); that turn's account ends the battle.
+        TestGame.RunUntil(() => GameManager.Instance == null || GameManager.Instance.GameState == GameState.WaitingForLeftInput, 3000);
+        Console.WriteLine("=== d1 " + DateTime.Now.ToString("HH:mm:ss.fff") + " " + Engine.FrameCount);
         if (GameManager.Instance != null)
         {
             foreach (GameObject a in GameManager.Instance._rightAnimalList) a.GetComponent<ATKAndDamage>().TakeDamage(100000f, DamageType.石头, true);
         }
         TestGame.RunUntil(() => GameManager.Instance == null || GameManager.Instance.GameState == GameState.Victory, 3000);
+        Console.WriteLine("=== d2 " + DateTime.Now.ToString("HH:mm:ss.fff") + " " + Engine.FrameCount);
         TestGame.Await(() => TestGame.InMainScene);
+        Console.WriteLine("=== d3 " + DateTime.Now.ToString("HH:mm:ss.fff") + " " + Engine.FrameCount);
         TestGame.ToRegisterScreen();
         Console.WriteLine("=== end " + DateTime.Now.ToString("HH:mm:ss.fff"));
     }
