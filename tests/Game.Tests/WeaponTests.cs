@@ -11,31 +11,27 @@ public class WeaponBattle : IDisposable
 {
     public WeaponBattle()
     {
-        Console.SetOut(new StreamWriter("/tmp/wp/t.log") { AutoFlush = true });
-        Console.WriteLine("=== fixture " + DateTime.Now.ToString("HH:mm:ss.fff"));
         TestGame.LogIn();
         Player player = new Player(TextWriter.Null);
         player.Run("open UIID_RankMode");
         player.Run("tap UIRoot/UIL_Level0/UI_RankMode/tRight/BT_Play");
         Assert.True(TestGame.Await(() => GameManager.Instance != null && GameManager.Instance.GameState == GameState.WaitingForLeftInput), "no battle against the AI");
         player.Run("tap UIRoot/UIL_Level0/UI_BattleScene/BTN_TuoGuan");
+        // No props this battle (the game's own switch, as an extra turn sets it): the shots stay the weapons thrown.
+        GameManager.Instance._forceNotInsProp = 1000;
     }
 
     public void Dispose()
     {
         // The AI's animals fall before the player's shot (as BattleTests fells them); that turn's account ends the battle.
         TestGame.RunUntil(() => GameManager.Instance == null || GameManager.Instance.GameState == GameState.WaitingForLeftInput, 3000);
-        Console.WriteLine("=== d1 " + DateTime.Now.ToString("HH:mm:ss.fff") + " " + Engine.FrameCount);
         if (GameManager.Instance != null)
         {
             foreach (GameObject a in GameManager.Instance._rightAnimalList) a.GetComponent<ATKAndDamage>().TakeDamage(100000f, DamageType.石头, true);
         }
         TestGame.RunUntil(() => GameManager.Instance == null || GameManager.Instance.GameState == GameState.Victory, 3000);
-        Console.WriteLine("=== d2 " + DateTime.Now.ToString("HH:mm:ss.fff") + " " + Engine.FrameCount);
         TestGame.Await(() => TestGame.InMainScene);
-        Console.WriteLine("=== d3 " + DateTime.Now.ToString("HH:mm:ss.fff") + " " + Engine.FrameCount);
         TestGame.ToRegisterScreen();
-        Console.WriteLine("=== end " + DateTime.Now.ToString("HH:mm:ss.fff"));
     }
 }
 
@@ -64,7 +60,6 @@ public class WeaponTests : IClassFixture<WeaponBattle>
     /// the end of the AI's turn (during runs each frame).</summary>
     static void AIThrows(int aiKind, Action prepare = null, Action during = null)
     {
-        Console.WriteLine("=== AIThrows " + aiKind + " at " + Engine.FrameCount + " " + DateTime.Now.ToString("HH:mm:ss.fff"));
         Assert.True(TestGame.RunUntil(() => Gm.GameState == GameState.WaitingForRightInput, 3000), "no AI turn: " + Gm.GameState);
         foreach (GameObject a in Gm._leftAnimalList.Concat(Gm._rightAnimalList))
         {
