@@ -160,6 +160,7 @@ public class GameManager : MonoBehaviour, ILocalAI
         { "BangQiu", new string[] { "icon" } }, { "CangShuWeapon", new string[] { "icon" } },
         { "HeMaWeapon", new string[] { "offset" } }, { "LaoShuWeapon", new string[] { "offset" } },
         { "XiongMaoWeapon", new string[] { "sprite" } }, { "YeZhuWeapon", new string[] { "light" } },
+        { "LiuXingHuoYu", new string[] { "fireEff" } },
     };
 
     // Formation slots: board slots hang under a board end of their parent slot (0 = the root),
@@ -807,8 +808,9 @@ public class GameManager : MonoBehaviour, ILocalAI
     }
 
     /// <summary>
-    /// The parts of a weapon's prefab (blank art) that the weapon classes look up: the children they find by
-    /// name with the components they read, and their own saved object fields.
+    /// The saved object fields of a weapon's prefab that its class uses (blank parts: the art is
+    /// missing): a child for a transform, a placeholder prefab for a game object, a trigger for a
+    /// collider.
     /// </summary>
     private static void AddWeaponParts(Weapon weapon)
     {
@@ -817,17 +819,6 @@ public class GameManager : MonoBehaviour, ILocalAI
             return;
         }
         Transform root = weapon.transform;
-        GetOrAdd<SpriteRenderer>(FindOrMake(root, "icon", root.position, 0).gameObject);
-        GetOrAdd<SpriteRenderer>(FindOrMake(root, "light", root.position, 0).gameObject);
-        FindOrMake(root, "sprite", root.position, 0);
-        FindOrMake(root, "fireEff", root.position, 0);
-        Transform offset = FindOrMake(root, "offset", root.position, 0);
-        Transform icon = FindOrMake(offset, "icon", root.position, 0);
-        foreach (Transform t in new Transform[] { FindOrMake(root, "parent", root.position, 0), offset, FindOrMake(icon, "wing_1", root.position, 0), FindOrMake(icon, "wing_2", root.position, 0) })
-        {
-            GetOrAdd<TweenRotation>(t.gameObject).enabled = false;
-        }
-        GetOrAdd<TweenPosition>(offset.gameObject).enabled = false;
         foreach (System.Reflection.FieldInfo f in weapon.GetType().GetFields())
         {
             if (f.DeclaringType == typeof(Weapon) || f.GetValue(weapon) != null || f.IsDefined(typeof(HideInInspector), true))
