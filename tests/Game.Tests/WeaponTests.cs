@@ -56,8 +56,8 @@ public class WeaponTests : IClassFixture<WeaponBattle>
     }
 
     /// <summary>Runs to the AI's next turn, makes the AI's animals of the kind and the player's all of one kind, the
-    /// plain stone thrower (living ones healed, no buffs left from an earlier group), runs prepare, then the frames to
-    /// the end of the AI's turn (during runs each frame).</summary>
+    /// plain stone thrower (living animals healed, no piece with a buff left from an earlier group), runs prepare, then
+    /// the frames to the end of the AI's turn (during runs each frame).</summary>
     static void AIThrows(int aiKind, Action prepare = null, Action during = null)
     {
         Assert.True(TestGame.RunUntil(() => Gm.GameState == GameState.WaitingForRightInput, 3000), "no AI turn: " + Gm.GameState);
@@ -68,8 +68,11 @@ public class WeaponTests : IClassFixture<WeaponBattle>
             a.GetComponent<ObjIndex>().typeID = kind;
             atk.WeaponID = TableAnimals.Instance.GetData(kind).weapon_id;
             atk._weapon = Gm.GetWeaponPrefab(kind);
-            atk._continueDamageList.Clear();
             atk.RecoverHp(atk.InitialHp);
+        }
+        foreach (ATKAndDamage piece in Gm._leftList.Concat(Gm._rightList).SelectMany(g => g.GetComponentsInChildren<ATKAndDamage>()))
+        {
+            piece._continueDamageList.Clear();
         }
         if (prepare != null) prepare();
         int turn = Gm.Turns;
@@ -99,15 +102,19 @@ public class WeaponTests : IClassFixture<WeaponBattle>
         Assert.True(TestGame.RunUntil(() => Hp(burning) < hpAfterHit, 1000), "no burn damage");
     }
 
-    /// <summary>Ice: the penguin's ice block freezes the animal it hits for turns; a frozen animal cannot attack.</summary>
+    /// <summary>Ice and sleep: the penguin's ice block freezes the animal it hits, the koala's shot puts it to sleep;
+    /// either way it has turns of the buff left and cannot attack.</summary>
     [Fact]
-    public void IceFreezesTheTargetSoItCannotAttack()
+    public void IceAndSleepKeepTheTargetFromAttacking()
     {
-        AIThrows(10007);
-        ATKAndDamage hit = Animals(true).FirstOrDefault(a => Gm.IsObjGetBuff(a.gameObject, BuffType.冰块));
-        Assert.True(hit != null, "nothing frozen");
-        Assert.True(Gm.GetBuffRest(hit.gameObject, BuffType.冰块) > 0);
-        Assert.False(Gm.CanAniamlAttack(hit.gameObject));
+        foreach (KeyValuePair<int, BuffType> k in new Dictionary<int, BuffType> { { 10007, BuffType.冰块 }, { 10020, BuffType.睡眠 } })
+        {
+            AIThrows(k.Key);
+            ATKAndDamage hit = Animals(true).FirstOrDefault(a => Gm.IsObjGetBuff(a.gameObject, k.Value));
+            Assert.True(hit != null, "no " + k.Value + " from " + k.Key);
+            Assert.True(Gm.GetBuffRest(hit.gameObject, k.Value) > 0);
+            Assert.False(Gm.CanAniamlAttack(hit.gameObject));
+        }
     }
 
     /// <summary>Poison: the snake's shot poisons the animal it hits and every living animal of its kind on that side;
@@ -121,13 +128,22 @@ public class WeaponTests : IClassFixture<WeaponBattle>
         Assert.True(TestGame.RunUntil(() => Hp(Animals(true)) < hp, 1000), "no poison damage");
     }
 
-    /// <summary>Area: the giraffe's shot blasts every piece around its point of impact.</summary>
+    /// <summary>Area: the giraffe's shot blasts every piece around its point of impact, the rat's shot strikes a second
+    /// animal of the side it hits: several pieces lose HP in the same frame.</summary>
     [Fact]
-    public void AreaShotDamagesSeveralPieces()
+    public void AreaShotsDamageSeveralPiecesAtOnce()
     {
-        Dictionary<ATKAndDamage, float> before = null;
-        AIThrows(10015, () => before = Gm._leftList.SelectMany(g => g.GetComponentsInChildren<ATKAndDamage>()).Distinct().ToDictionary(a => a, a => (float)a.Hp));
-        Assert.True(before.Count(p => p.Key.Hp < p.Value) >= 2, "one piece hit");
+        foreach (int kind in new int[] { 10015, 10008 })
+        {
+            Dictionary<ATKAndDamage, float> last = null;
+            int most = 0;
+            AIThrows(kind, () => last = Gm._leftList.SelectMany(g => g.GetComponentsInChildren<ATKAndDamage>()).Distinct().ToDictionary(a => a, a => (float)a.Hp), () =>
+            {
+                most = Math.Max(most, last.Count(p => p.Key.Hp < p.Value));
+                foreach (ATKAndDamage a in last.Keys.ToList()) last[a] = a.Hp;
+            });
+            Assert.True(most >= 2, "pieces hit at once by " + kind + ": " + most);
+        }
     }
 
     /// <summary>Multi-copy: the panda's shot is followed by copies of itself, several in the air at once.</summary>
