@@ -809,8 +809,8 @@ public class GameManager : MonoBehaviour, ILocalAI
 
     /// <summary>
     /// The saved object fields of a weapon's prefab that its class uses (blank parts: the art is
-    /// missing): a child for a transform, a placeholder prefab for a game object, a trigger for a
-    /// collider.
+    /// missing): a child for a transform, a placeholder prefab for a game object, a blank curve,
+    /// a trigger for a collider.
     /// </summary>
     private static void AddWeaponParts(Weapon weapon)
     {
@@ -832,6 +832,10 @@ public class GameManager : MonoBehaviour, ILocalAI
             else if (f.FieldType == typeof(GameObject))
             {
                 f.SetValue(weapon, Resources.Load<GameObject>("Prefabs/Weapons/" + f.Name));
+            }
+            else if (f.FieldType == typeof(AnimationCurve))
+            {
+                f.SetValue(weapon, new AnimationCurve());
             }
             else if (f.FieldType == typeof(Collider2D))
             {
