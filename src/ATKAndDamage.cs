@@ -1211,7 +1211,7 @@ public class ATKAndDamage : MonoBehaviour
                 {
                     //一回合结束后回合开始
                     CameraManager.Instance.AddLookAtList(transform);
-                    // Damage from types 3, 4 and 10 is summed here and only applied later by
+                    // Damage from types 3, 4, 10 and 15 is summed here and only applied later by
                     // CheckWhenCameraLookAt. If several types are active, continueDamageType keeps
                     // only the last one, so the whole sum is reported under that type.
                     continueDamage += (float)_continueDamageList[i]._damage;
