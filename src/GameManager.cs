@@ -160,6 +160,7 @@ public class GameManager : MonoBehaviour, ILocalAI
         { "BangQiu", new string[] { "icon" } }, { "CangShuWeapon", new string[] { "icon" } },
         { "HeMaWeapon", new string[] { "offset" } }, { "LaoShuWeapon", new string[] { "offset" } },
         { "XiongMaoWeapon", new string[] { "sprite" } }, { "YeZhuWeapon", new string[] { "light" } },
+        { "LiuXingHuoYu", new string[] { "fireEff" } },
     };
 
     // Formation slots: board slots hang under a board end of their parent slot (0 = the root),
@@ -798,10 +799,52 @@ public class GameManager : MonoBehaviour, ILocalAI
                 weapon._destoryTime = TableWeapons.Instance.GetData(weaponID).destory_time;
             }
         }
+        AddWeaponParts(weapon);
         GetOrAdd<Rigidbody2D>(prefab);
-        GetOrAdd<CircleCollider2D>(prefab);
+        // A weapon that takes its hits only as triggers flies through what it hits (its prefab's collider is a trigger).
+        GetOrAdd<CircleCollider2D>(prefab).isTrigger = weapon != null && weapon.GetType().GetMethod("OnCollisionEnter2D").DeclaringType == typeof(Weapon);
         _weaponPrefabs[weaponID] = prefab;
         return prefab;
+    }
+
+    /// <summary>
+    /// The saved object fields of a weapon's prefab that its class uses (blank parts: the art is
+    /// missing): a child for a transform, a placeholder prefab for a game object, a blank curve,
+    /// a trigger for a collider.
+    /// </summary>
+    private static void AddWeaponParts(Weapon weapon)
+    {
+        if (weapon == null)
+        {
+            return;
+        }
+        Transform root = weapon.transform;
+        foreach (System.Reflection.FieldInfo f in weapon.GetType().GetFields())
+        {
+            if (f.DeclaringType == typeof(Weapon) || f.GetValue(weapon) != null || f.IsDefined(typeof(HideInInspector), true))
+            {
+                continue;
+            }
+            if (f.FieldType == typeof(Transform))
+            {
+                f.SetValue(weapon, FindOrMake(root, f.Name, root.position, 0));
+            }
+            else if (f.FieldType == typeof(GameObject))
+            {
+                f.SetValue(weapon, Resources.Load<GameObject>("Prefabs/Weapons/" + f.Name));
+            }
+            else if (f.FieldType == typeof(AnimationCurve))
+            {
+                f.SetValue(weapon, new AnimationCurve());
+            }
+            else if (f.FieldType == typeof(Collider2D))
+            {
+                CircleCollider2D part = GetOrAdd<CircleCollider2D>(FindOrMake(root, f.Name, root.position, 0).gameObject);
+                part.isTrigger = true;
+                part.enabled = false;
+                f.SetValue(weapon, part);
+            }
+        }
     }
 
     /// <summary>
