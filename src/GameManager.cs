@@ -782,7 +782,9 @@ public class GameManager : MonoBehaviour, ILocalAI
         {
             foreach (string child in children)
             {
-                Placeholders.Make(child).transform.SetParent(prefab.transform, false);
+                GameObject part = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Weapons/" + child));
+                part.name = child;
+                part.transform.SetParent(prefab.transform, false);
             }
         }
         Weapon weapon = prefab.GetComponent<Weapon>();
