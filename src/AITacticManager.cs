@@ -77,6 +77,9 @@ public class AITacticManager : SystemBasis<AITacticManager>
 				{
 					FindPvPAttaker();
 				}
+				// The attacker's lock (a lion's shot homes on it): the body of the animal it aims at.
+				if(attacker != null)
+					attacker.GetComponent<AnimalATKAndDamage>().WeaponTarget = AimTarget != null && AimTarget.GetComponent<AnimalATKAndDamage>() ? AimTarget.transform.Find("monkeyBody").gameObject : null;
 			}
 			return attacker;
 		}

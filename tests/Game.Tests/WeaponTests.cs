@@ -147,6 +147,29 @@ public class WeaponTests : IClassFixture<WeaponBattle>
         }
     }
 
+    /// <summary>Homing: the lion's shot locks on the animal its thrower aims at (a shot aimed at a board or rope
+    /// locks nothing: the AI throws again, at most three times) and steers to it: the first animal it hits is the
+    /// locked one or one standing before it on its line.</summary>
+    [Fact]
+    public void LionShotHomesOnTheLockedAnimal()
+    {
+        Transform locked = null;
+        Dictionary<ATKAndDamage, float> last = null;
+        ATKAndDamage hit = null;
+        for (int i = 0; i < 3 && locked == null; i++) AIThrows(10019, () =>
+        {
+            last = Animals(true).ToDictionary(a => a, a => (float)a.Hp);
+            hit = null;
+        }, () =>
+        {
+            ShiZiWeapon shot = Gm.CurrentWeapon == null ? null : Gm.CurrentWeapon.GetComponent<ShiZiWeapon>();
+            if (locked == null && shot != null && shot.lastAttacker != null) locked = shot.lastAttacker.transform;
+            if (hit == null) hit = last.Keys.FirstOrDefault(a => a.Hp < last[a]);
+        });
+        Assert.True(locked != null && Gm._leftAnimalList.Contains(locked.parent.gameObject), "no lock on the player's animals");
+        Assert.True(hit != null && Mathf.Abs(hit.GetBodyTrans().position.y - locked.position.y) < 1f, "the shot does not reach the locked animal's line");
+    }
+
     /// <summary>Multi-copy: the panda's shot is followed by copies of itself, several in the air at once.</summary>
     [Fact]
     public void PandaThrowsSeveralCopies()
