@@ -145,7 +145,7 @@ public class GameManager : MonoBehaviour, ILocalAI
         { 1, "Stone" }, { 2, "FeiBiao" }, { 3, "Stone" }, { 4, "ZhangLang" }, { 5, "HuiXuanBiao" },
         { 6, "HuoDan" }, { 7, "XueQiu" }, { 8, "LaoShuWeapon" }, { 9, "CangShuWeapon" },
         { 10, "MaoNiuWeapon" }, { 11, "WuGuiWeapon" }, { 12, "BaiLangWeapon" }, { 14, "HeMaWeapon" },
-        { 15, "ChangJingLuWeapon" }, { 16, "HuoQiu" }, { 17, "LiuXingHuoYu" }, { 18, "BingKuai" },
+        { 15, "ChangJingLuWeapon" }, { 16, "HuoQiu" }, { 18, "BingKuai" },
         { 26, "ShiZiWeapon" }, { 27, "DuSheWeapon" }, { 28, "KaoLaWeapon" }, { 29, "YeZhuWeapon" },
         { 30, "XiongMaoWeapon" }, { 31, "ZongXiongWeapon" }, { 32, "XiaoZhuWeapon" },
         { 36, "LongBaoBaoWeapon" }, { 37, "HuoLongWeapon" }, { 38, "BangQiu" }, { 99, "HuoLieNiaoWeapon" },
@@ -160,7 +160,6 @@ public class GameManager : MonoBehaviour, ILocalAI
         { "BangQiu", new string[] { "icon" } }, { "CangShuWeapon", new string[] { "icon" } },
         { "HeMaWeapon", new string[] { "offset" } }, { "LaoShuWeapon", new string[] { "offset" } },
         { "XiongMaoWeapon", new string[] { "sprite" } }, { "YeZhuWeapon", new string[] { "light" } },
-        { "LiuXingHuoYu", new string[] { "fireEff" } },
     };
 
     // Formation slots: board slots hang under a board end of their parent slot (0 = the root),
@@ -373,6 +372,25 @@ public class GameManager : MonoBehaviour, ILocalAI
         {
             // NetSync hands a received shot to the EnemyAI on its own object (GetComponent<EnemyAI>).
             FindObjectOfType<EnemyAI>().gameObject.AddComponent<NetSync>();
+        }
+        foreach (bool right in new bool[] { true, false })
+        {
+            // The meteor shower prop's six spawn points over a side's tree (Weapon.OnGetProp finds them by name):
+            // a row high above it, set back against the meteors' slant (0.4 across a unit down) so they fall
+            // across the tree's width.
+            string name = right ? "LiuXingHuoYu_R" : "LiuXingHuoYu_L";
+            if (GameObject.Find(name) == null)
+            {
+                LiuXingHuoYuParent shower = new GameObject(name).AddComponent<LiuXingHuoYuParent>();
+                shower.pos = new Transform[6];
+                for (int i = 0; i < shower.pos.Length; i++)
+                {
+                    float x = (right ? RIGHT_ROOT_X : LEFT_ROOT_X) + (i - 2.5f) * 1.4f;
+                    shower.pos[i] = new GameObject("pos" + i).transform;
+                    shower.pos[i].SetParent(shower.transform, false);
+                    shower.pos[i].position = new Vector3(right ? x - 6.8f : x + 6.8f, ROOT_Y + 10f, 0);
+                }
+            }
         }
     }
 

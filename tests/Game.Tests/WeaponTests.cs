@@ -170,6 +170,22 @@ public class WeaponTests : IClassFixture<WeaponBattle>
         Assert.True(hit != null && Mathf.Abs(hit.GetBodyTrans().position.y - locked.position.y) < 1f, "the shot does not reach the locked animal's line");
     }
 
+    /// <summary>Meteor shower: a shot that meets the meteor-shower prop gives way to six meteors falling on the other
+    /// side's tree; they hit several of its pieces.</summary>
+    [Fact]
+    public void MeteorShowerPropHitsSeveralPieces()
+    {
+        Dictionary<ATKAndDamage, float> hp = null;
+        GameObject prop = null;
+        int propID = (int)TableProps.Instance.GetMap().First(p => p.Value.type == (int)PropType.流星火雨).Key;
+        AIThrows(10003, () => hp = Gm._leftList.SelectMany(g => g.GetComponentsInChildren<ATKAndDamage>()).Distinct().ToDictionary(a => a, a => (float)a.Hp), () =>
+        {
+            if (prop == null && Gm.GameState == GameState.StoneFlying && Gm.CurrentWeapon != null) prop = Gm.InstantiateProp(propID, false);
+            if (prop != null && Gm.CurrentWeapon != null && Gm.CurrentWeapon.GetComponent<Stone>() != null) prop.transform.position = Gm.CurrentWeapon.transform.position;
+        });
+        Assert.True(hp.Count(p => p.Key.Hp < p.Value) >= 2, "pieces hit by the meteors: " + hp.Count(p => p.Key.Hp < p.Value));
+    }
+
     /// <summary>Multi-copy: the panda's shot is followed by copies of itself, several in the air at once.</summary>
     [Fact]
     public void PandaThrowsSeveralCopies()
