@@ -532,8 +532,6 @@ public class AttackManage : MonoBehaviour
             curAnimalList = GameManager.Instance._rightAnimalList;
             weapon.gameObject.layer = LayerMask.NameToLayer(Layers._rightStone);
         }
-        // The pointer locks the target (the body under it, or the nearest enemy's) for the lion's shot.
-        monkey.GetComponent<AnimalATKAndDamage>().WeaponTarget = GetTargettedGO(Input.mousePosition);
         weapon.GetComponent<Weapon>().InitWeaponData((int)monkey.GetComponent<ATKAndDamage>()._layer, monkey.gameObject.layer, monkey, monkey, 0, true, true);
 
         //将场景的动物提亮

@@ -206,7 +206,7 @@ public class EventsTests : IDisposable
         player.Run("tap " + Album + "/bt_Share");
         Assert.Null(GameObject.Find(Album + "/bt_Share"));
         // Share comes back once the server has counted the share.
-        Assert.True(TestGame.RunUntil(() => GameObject.Find(Album + "/bt_Share") != null, 120));
+        Assert.True(TestGame.Await(() => GameObject.Find(Album + "/bt_Share") != null));
         Assert.Equal(shared + 1, PlayerData.Instance._today_share_pic_times);
         player.Run("pop UIID_ChoosePhoto");
     }

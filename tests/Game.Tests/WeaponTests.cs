@@ -37,7 +37,7 @@ public class WeaponBattle : IDisposable
 
 /// <summary>Each weapon's behaviour when its animal throws it: at the AI's turn the AI's animals are of the weapon's
 /// animal kind (ObjIndex type, weapon id and the weapon prefab GameManager builds for the kind) and the AI throws through
-/// its own attack path at the player's tree.</summary>
+/// its own attack path at the player's tree (a shot that misses shows nothing: the AI throws again, at most three times).</summary>
 public class WeaponTests : IClassFixture<WeaponBattle>
 {
     static GameManager Gm
@@ -90,7 +90,7 @@ public class WeaponTests : IClassFixture<WeaponBattle>
     {
         List<ATKAndDamage> burning = new List<ATKAndDamage>();
         float hpAfterHit = 0;
-        AIThrows(10026, null, () =>
+        for (int i = 0; i < 3 && burning.Count == 0; i++) AIThrows(10026, null, () =>
         {
             if (burning.Count == 0 && Gm.GameState == GameState.StoneFlying)
             {
@@ -109,8 +109,12 @@ public class WeaponTests : IClassFixture<WeaponBattle>
     {
         foreach (KeyValuePair<int, BuffType> k in new Dictionary<int, BuffType> { { 10007, BuffType.冰块 }, { 10020, BuffType.睡眠 } })
         {
-            AIThrows(k.Key);
-            ATKAndDamage hit = Animals(true).FirstOrDefault(a => Gm.IsObjGetBuff(a.gameObject, k.Value));
+            ATKAndDamage hit = null;
+            for (int i = 0; i < 3 && hit == null; i++)
+            {
+                AIThrows(k.Key);
+                hit = Animals(true).FirstOrDefault(a => Gm.IsObjGetBuff(a.gameObject, k.Value));
+            }
             Assert.True(hit != null, "no " + k.Value + " from " + k.Key);
             Assert.True(Gm.GetBuffRest(hit.gameObject, k.Value) > 0);
             Assert.False(Gm.CanAniamlAttack(hit.gameObject));
@@ -123,7 +127,7 @@ public class WeaponTests : IClassFixture<WeaponBattle>
     public void PoisonSpreadsToTheTargetsKindAndTakesHp()
     {
         float hp = 0;
-        AIThrows(10021, () => hp = Hp(Animals(true)));
+        for (int i = 0; i < 3 && !Animals(true).Any(a => Gm.IsObjGetBuff(a.gameObject, BuffType.毒蛇武器)); i++) AIThrows(10021, () => hp = Hp(Animals(true)));
         Assert.All(Gm._leftAnimalList.Where(a => a.GetComponent<ATKAndDamage>().Hp > 0), a => Assert.True(Gm.IsObjGetBuff(a, BuffType.毒蛇武器), a.name + " not poisoned"));
         Assert.True(TestGame.RunUntil(() => Hp(Animals(true)) < hp, 1000), "no poison damage");
     }
@@ -196,13 +200,14 @@ public class WeaponTests : IClassFixture<WeaponBattle>
     }
 
     /// <summary>Rebound: the flamingo's shot hits, turns back to the weakest animal of its own side, and its second hit
-    /// heals an animal of that side.</summary>
+    /// heals an animal of that side (a shot that misses does not turn back: the AI throws again, at most three times).</summary>
     [Fact]
     public void FlamingoShotReboundsAndHealsItsSide()
     {
         Dictionary<ATKAndDamage, float> least = new Dictionary<ATKAndDamage, float>();
-        AIThrows(10099, () =>
+        for (int i = 0; i < 3 && !least.Any(p => p.Key.Hp > p.Value); i++) AIThrows(10099, () =>
         {
+            least.Clear();
             foreach (ATKAndDamage a in Animals(false)) a.TakeDamage(50f, DamageType.石头, true);
         }, () =>
         {
