@@ -404,6 +404,11 @@ namespace GameServer
                 {
                     m[2][i] = "99";
                     Add(a, "mission_award_count", 1);
+                    // The award of the mission's row by its award type: diamonds, bananas, an R or an SR unit.
+                    int type = ToInt(m[3][i]);
+                    string[] counts = { "award_diamond_count", "award_seed_count", "award_r_count", "award_sr_count" };
+                    int item = type == 0 ? 30000 : type == 1 ? 70000 : ToInt(Table("item").First(x => x["itemtype"] == "2" && ToInt(x["itemColor"]) == type - 1)["id"]);
+                    Grant(r, item, ToInt(Row("mission", m[0][i])[counts[type]]));
                 }
                 for (int k = 0; k < m.Length; k++) a.Set(MissionKeys[k], string.Join(",", m[k]));
                 return Missions(a, new Body().I(i >= 0 ? 1 : 0));
