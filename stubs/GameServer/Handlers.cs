@@ -563,7 +563,21 @@ namespace GameServer
             Spec(2140, "vip_award,=$index | s:@vip_award i:$index");
             Spec(2141, "* |");
             Spec(2142, "|");
-            Spec(2143, "* |");
+            H(2143, r =>
+            {
+                // The mission gives way to the first of the table's that the account does not hold, new (its award type stays);
+                // the missions follow as 2041.
+                List<string>[] m = MissionLists(r.A);
+                int i = m[0].IndexOf(r.S("id"));
+                Dictionary<string, string> row = Table("mission").FirstOrDefault(x => !m[0].Contains(x["id"]));
+                if (i < 0 || row == null) throw new Refused("no mission to refresh " + r.S("id"));
+                m[0][i] = row["id"];
+                m[1][i] = m[2][i] = "0";
+                m[4][i] = row["analysis_str"].Split(';')[1];
+                for (int k = 0; k < m.Length; k++) r.A.Set(MissionKeys[k], string.Join(",", m[k]));
+                r.After.Add(() => Push(r.A, 2041, Missions(r.A, new Body().I(1))));
+                return new Body();
+            });
             H(2144, r =>
             {
                 List<Action<Body>> l = worldTalks.Skip(Math.Max(0, r.I("current_talk_counts"))).ToList();
