@@ -65,7 +65,7 @@ public class AchievementManager : SystemBasis<AchievementManager>
         }
         if (data != null)
         {
-            sendDic.Add(id, count);
+            sendDic[id] = sendDic.ContainsKey(id) ? sendDic[id] + count : count;
         }
     }
     

@@ -1339,10 +1339,48 @@ public class GameManager : MonoBehaviour, ILocalAI
             Util.RecodeReplayData();
             NetManager.Instance.SendBattleStatistics(BuildStatistics(won), GameConfige._isPlayWithAI);
             NetManager.Instance.SendBattleResult(won, won ? 100 + 10 * localKills : 20, 0, string.Empty, string.Empty, won ? 20 : 5, OnResultSent);
+            ReportProgress(won, localKills);
         }
         else
         {
             OnResultSent(null);
+        }
+    }
+
+    // What the local side did, by the mission types, to the missions and the achievements.
+    private void ReportProgress(bool won, int kills)
+    {
+        bool localIsLeft = GameConfige._isPlayWithAI ? GameConfige._isPlayWithAIAtLeft : GameConfige._isClient;
+        Dictionary<ObjType, int> broken = localIsLeft ? rightBattleEventCountsDic : leftBattleEventCountsDic;
+        int ropes, boards, knots;
+        broken.TryGetValue(ObjType.Rope, out ropes);
+        broken.TryGetValue(ObjType.Board, out boards);
+        broken.TryGetValue(ObjType.Knot, out knots);
+        Report(MissionType.完成战斗, 1);
+        Report(MissionType.获得胜利, won ? 1 : 0);
+        Report(MissionType.N回合内获得一次胜利, won ? 1 : 0, Turns + 1);
+        Report(MissionType.完成绳子破坏, ropes);
+        Report(MissionType.完成棍子破坏, boards);
+        Report(MissionType.完成绳结破坏, knots);
+        Report(MissionType.一局完成N次绳子破坏, ropes > 0 ? 1 : 0, ropes);
+        Report(MissionType.一局完成N次棍子破坏, boards > 0 ? 1 : 0, boards);
+        Report(MissionType.一局完成N次绳结破坏, knots > 0 ? 1 : 0, knots);
+        Report(MissionType.打掉动物, kills);
+        Report(MissionType.拾取道具, GetPropCounts);
+        Report(MissionType.在一局中拾取N个道具, GetPropCounts > 0 ? 1 : 0, GetPropCounts);
+        Report(MissionType.一局使用N种动物攻击, animalAttackDic.Count > 0 ? 1 : 0, animalAttackDic.Count);
+        foreach (int animal in animalAttackDic.Keys)
+        {
+            Report(MissionType.使用动物获得胜利, won ? 1 : 0, animal);
+        }
+    }
+
+    private static void Report(MissionType type, int count, int analysisID = 0)
+    {
+        if (count > 0)
+        {
+            SystemBasis<MissionManager>.Instance.CheckSendMassage(type, count, analysisID);
+            SystemBasis<AchievementManager>.Instance.CheckSendMassage((AchievementType)type, count, analysisID);
         }
     }
 

@@ -468,6 +468,11 @@ public class NetManager
     public void ReceivePlayerExp(int exp)
     {
         PlayerData.Instance.Exp = exp;
+        // The level is the exp table's last row that the exp reaches (the level bars' reading of upgrade_exp).
+        foreach (DataExp row in TableExp.Instance.GetMap().Values)
+        {
+            if (row.upgrade_exp <= exp && row.level > PlayerData.Instance.Level) PlayerData.Instance.Level = row.level;
+        }
     }
 
     public void ReceivePlayerIcon(string icon)
