@@ -278,14 +278,10 @@ namespace GameServer
             });
             H(2087, r =>
             {
+                // The request goes, whichever the answer (the client always sends isAgree 1): BT_Yes befriends through 2011,
+                // which keeps the limit.
                 int id = r.I("id");
-                Account t = ById(id);
                 SetList(r.A, "friend_requests", Ids(r.A, "friend_requests").Where(i => i != id));
-                if (t != null && r.I("isAgree") > 0)
-                {
-                    MakeFriends(r.A, t);
-                    r.After.Add(() => Push(t, 2011, FriendBody(r.A)));
-                }
                 return RoleList(Ids(r.A, "friend_requests").Select(ById));
             });
             H(2084, r => RoleList(Accounts.Where(a => a != r.A && !Ids(r.A, "friends").Contains(a.Id)).Take(5)));

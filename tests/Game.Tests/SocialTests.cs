@@ -55,6 +55,37 @@ public class SocialTests
     }
 
     [Fact]
+    public void ARefusedRequestBefriendsNoOneAndAnAcceptedOneKeepsTheServersLimit()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        int me = PlayerData.Instance.ID;
+        string rows = Friends + "tAddFriendParent/FR_Functions/FR_Request/FR_Grid/";
+        using (PvpTests.Wire other = new PvpTests.Wire("friend-request"))
+        {
+            other.Game.Send(2075, "target_role_id", me.ToString(), "add_type", "2");
+            Assert.True(TestGame.Await(() => PlayerData.Instance._requestAddFriendList.Any(x => x.id == other.Id)));
+            SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_Friends);
+            player.Run("tap " + Friends + "tBtAdd");
+            player.Run("tap " + Friends + "tAddFriendParent/FR_Buttons/BT_Requests");
+            player.Run("tap " + rows + other.Id + "/BT_No");
+            Assert.True(TestGame.Await(() => OnServer(() => TestGame.Server.ById(me).S("friend_requests")) == string.Empty));
+            Assert.DoesNotContain(other.Id.ToString(), OnServer(() => TestGame.Server.ById(me).S("friends")).Split(','));
+
+            // A full list on the server (50) takes no one more, whatever the client counts.
+            string full = string.Join(",", Enumerable.Range(200000, GameDefines.MAX_FRIEND_COUNTS));
+            OnServer(() => { TestGame.Server.ById(me).Set("friends", full); return true; });
+            other.Game.Send(2075, "target_role_id", me.ToString(), "add_type", "2");
+            Assert.True(TestGame.Await(() => player.Find(rows + other.Id + "/BT_Yes") != null && OnServer(() => TestGame.Server.ById(me).S("friend_requests")) != string.Empty));
+            player.Run("tap " + rows + other.Id + "/BT_Yes");
+            Assert.True(TestGame.Await(() => OnServer(() => TestGame.Server.ById(me).S("friend_requests")) == string.Empty));
+            Assert.Equal(full, OnServer(() => TestGame.Server.ById(me).S("friends")));
+            OnServer(() => { TestGame.Server.ById(me).Set("friends", string.Empty); return true; });
+        }
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Friends);
+    }
+
+    [Fact]
     public void AFriendComingOnlineIsAnnounced()
     {
         TestGame.LogIn();
