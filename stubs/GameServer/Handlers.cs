@@ -342,7 +342,20 @@ namespace GameServer
             Spec(2060, "* | i:1");
             Spec(2118, "| i:1");
             Spec(2206, "chat_section=$change_to_section chat_channel=$change_to_channel | i:1 i:$change_to_section i:$change_to_channel");
-            Spec(2104, "give_money,=$target_role_id | s:@give_money");
+            H(2104, r =>
+            {
+                // A friend's gift, once a friend: the friend gets the gift table's coins, told when online.
+                Account t = ById(r.I("target_role_id"));
+                if (t != null && !Ids(r.A, "give_money").Contains(t.Id))
+                {
+                    SetList(r.A, "give_money", Ids(r.A, "give_money").Concat(new int[] { t.Id }));
+                    int coins = ToInt(Table("gift").First(x => x["item_id"] == "10000")["counts"]);
+                    Add(t, "money", coins);
+                    r.After.Add(() => Push(t, 2031, new Body().I(10000).I(coins)));
+                    r.After.Add(() => Push(t, 2035, new Body().I(t.I("exp")).I(t.I("money"))));
+                }
+                return new Body().S(r.A.S("give_money"));
+            });
 
             // ---- red packets: bought for 60 RMB diamonds (pushed back as 5000), used when shared to world chat ----
             H(2117, r =>
