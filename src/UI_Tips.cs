@@ -34,6 +34,31 @@ public class UI_Tips : MonoBehaviour
         if (tRmbDiamondLackA != null) tRmbDiamondLackA.gameObject.SetActive(false);
         if (tRmbDiamondLackB != null) tRmbDiamondLackB.gameObject.SetActive(false);
         SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_ReachAchieve, ShowReachAchieve, false);
+        SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_OpenWaitInvitePanel, ShowInvite, false);
+    }
+
+    /// <summary>
+    /// A friend's battle invitation (Action2013): its text in the message box for the seconds it stays open; OK or Cancel
+    /// answers it (2014), the time running out closes it.
+    /// </summary>
+    private void ShowInvite(EventParam p)
+    {
+        EventOpenInvitePanel invite = (EventOpenInvitePanel)p;
+        InitTip(new TipOpenParamter
+        {
+            Type = TipType.OkayAndCancel,
+            strContent = invite.content,
+            cOkayCallBack = () => AnswerInvite(true),
+            cCancelCallBack = () => AnswerInvite(false)
+        });
+        CancelInvoke("CloseMsgPanel");
+        Invoke("CloseMsgPanel", invite.time);
+    }
+
+    private void AnswerInvite(bool accept)
+    {
+        CancelInvoke("CloseMsgPanel");
+        NetManager.Instance.RequestAcceptIntoFight(accept, PlayerData.Instance.LastInviteBattleKey, PlayerData.Instance.LastInviteBattleType);
     }
 
     /// <summary>
