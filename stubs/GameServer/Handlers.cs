@@ -312,8 +312,20 @@ namespace GameServer
                 if (t != null) r.After.Add(() => Push(t, 2114, b));
                 return b;
             });
-            Spec(2115, "| i:1");
-            Spec(2116, "is_allowed=$is_allowed | i:0");
+            H(2115, r =>
+            {
+                // The other player's word: the asker is not on its blacklist, and is its friend or it lets strangers talk (2116
+                // type 1, allowed until it says no).
+                Account t = ById(r.I("requested_role_id"));
+                bool ok = t != null && !t.List("black").Any(x => x["user_id"] == r.A.Id.ToString(CultureInfo.InvariantCulture))
+                    && (Ids(t, "friends").Contains(r.A.Id) || t.S("is_allowed_1") != "0");
+                return new Body().I(ok ? 1 : 0);
+            });
+            H(2116, r =>
+            {
+                r.A.Set("is_allowed_" + r.I("type"), r.I("is_allowed"));
+                return new Body().I(0);
+            });
             H(2145, r =>
             {
                 List<Dictionary<string, string>> l = r.A.List("black");
