@@ -133,7 +133,9 @@ public class NetTests
         NetManager.Instance.RequestSignInInfo();
         NetManager.Instance.RequestUpdateMissionProgress(3, 10);
         NetManager.Instance.RequestUpdateMissionProgress(3, 0);
-        Assert.True(TestGame.Await(() => PlayerData.Instance.MissionAwardCount > awards));
+        Assert.True(TestGame.Await(() => PlayerData.Instance.MissionAwardCount > awards && SystemBasis<UIFactory>.Instance.RewardPanel.activeSelf));
+        // The claim's award pop-up is closed.
+        UICamera.Tap(SystemBasis<UIFactory>.Instance.RewardPanel.GetComponent<UI_Get>().bt_Okay.gameObject);
         Assert.True(PlayerData.Instance.IsSignInToday);
         Assert.Equal((days + 1, Me.I("signin_total")), (PlayerData.Instance.SignInDays, PlayerData.Instance.CumulativeSigninDays));
         Assert.Equal((Me.I("mission_award_count"), Me.S("mission_award")), (PlayerData.Instance.MissionAwardCount, PlayerData.Instance.MissionAwardStr));

@@ -169,8 +169,12 @@ public class SocialTests
         Assert.Equal("3/3", player.Find(mission + "_tMissionsParent/1/progress/Label").GetComponent<UILabel>().text);
         Assert.NotNull(player.Find(mission + "_tMissionsParent/2/bt_unable"));
         int claimed = PlayerData.Instance.MissionAwardCount;
+        int rmb = PlayerData.Instance.RmbDiamond;
         player.Run("tap " + mission + "_tMissionsParent/1/bt_able");
-        Assert.True(TestGame.Await(() => player.Find(mission + "_tMissionsParent/1") == null));
+        Assert.True(TestGame.Await(() => player.Find(mission + "_tMissionsParent/1") == null && PlayerData.Instance.RmbDiamond == rmb + 20));
+        // Its award (the row's 20 diamonds) in the reward pop-up.
+        Assert.Equal("x20", SystemBasis<UIFactory>.Instance.RewardPanel.GetComponent<UI_Get>().lb_num.text);
+        UICamera.Tap(SystemBasis<UIFactory>.Instance.RewardPanel.GetComponent<UI_Get>().bt_Okay.gameObject);
         Assert.False(SystemBasis<MissionManager>.Instance.missionDic.ContainsKey(1));
         Assert.Equal(string.Format(Util.GetLanguageStr(20479), claimed + 1, 6), player.Find(mission + "_tGiftParent/FR_Progress/SP_LabelBg/LB_Title").GetComponent<UILabel>().text);
         SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Mission);
