@@ -7,7 +7,7 @@ using UnityEngine;
 /// Hands every table its file, then tells the login scene that the tables are ready
 /// (EID_LoadTableComplete). Tables read their rows on first use. The files
 /// shipped under Resources/Tables are first copied to where ResourceManager reads them
-/// (persistentDataPath/Tables); with the resource update, those it brought there stay.
+/// (persistentDataPath/Tables), in the local-table mode only.
 /// </summary>
 public static class DateTableManager
 {
@@ -139,8 +139,8 @@ public static class DateTableManager
     {
         string dir = Application.persistentDataPath + ResourceManager.strTablePath;
         Directory.CreateDirectory(dir);
-        // With the resource update (no local tables), a table it brought stays; the shipped ones fill in the rest.
-        if (!GameDefines.USE_LOCAL_TABLE && File.Exists(dir + name + ".txt"))
+        // Outside the local-table mode the tables are the enciphered ones the update brings: nothing plain is written.
+        if (!GameDefines.USE_LOCAL_TABLE)
         {
             return;
         }

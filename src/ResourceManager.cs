@@ -251,9 +251,7 @@ public class ResourceManager : SystemBasis<ResourceManager>
             Debug.LogError("file_contains.txt");
             file_path = file_path.Replace(".txt", ".zip");
         }
-        // A table with no enciphered .zip on disk is read from its plain .txt (the shipped tables and the ones the
-        // update brings are plain text), and read as it is.
-        if ((GameDefines.USE_LOCAL_TABLE || !File.Exists(file_path)) && file_path.Contains(".zip"))
+        if (GameDefines.USE_LOCAL_TABLE && file_path.Contains(".zip"))
         {
             file_path = file_path.Replace(".zip", ".txt");
         }
@@ -264,7 +262,7 @@ public class ResourceManager : SystemBasis<ResourceManager>
             FileStream filestream = new FileStream(file_path, FileMode.Open, FileAccess.Read);
             StreamReader streamReader = new StreamReader(filestream, Encoding.UTF8);
             _file_str = streamReader.ReadToEnd();
-            if (GameDefines.USE_LOCAL_TABLE==false && file_path.EndsWith(".zip"))
+            if (GameDefines.USE_LOCAL_TABLE==false)
             {
                 _file_str = Util.RYFastDecryptCaesar(ref _file_str);
             }

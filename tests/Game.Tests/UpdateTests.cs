@@ -14,20 +14,18 @@ public class UpdateTests
     const string Accept = "UIRoot/UIL_Level3/TipPanel/AN_CENTER/FR_Privacy/BT_Accept";
 
     [Fact]
-    public void UpdateShowsTheBulletinDownloadsTheChangedFilesAndGoesOnToRegisterAndTheFestivalBundle()
+    public void UpdateShowsTheBulletinDownloadsTheChangedFilesThenStopsAtTheEncipheredTables()
     {
         string dir;
-        string output = RunPlayer("files", "wait 60\ndump UIRoot/UIL_Level0/ResourceUpdateCabinet/_bulletin_msg_2\ntap " + Accept + "\nwait 90\n", out dir);
+        string output = RunPlayer("files", "wait 60\ndump UIRoot/UIL_Level0/ResourceUpdateCabinet/_bulletin_msg_2\ntap " + Accept + "\nwait 20\n", out dir);
         Assert.Contains("_bulletin_msg_2 [UILabel] \"Welcome back! Version 2.2.2 brings new guest names.", output);
-        // The changed table lands where the tables read it, and the start's table copy leaves it.
-        string served = Path.Combine(AppContext.BaseDirectory, "files", Folder, "resources", "Tables", "randomname.txt");
-        Assert.Equal(File.ReadAllText(served), File.ReadAllText(Path.Combine(dir, "persistent", "Tables", "randomname.txt")));
-        // The register screen, then (the Player's game server logs the new guest in) the main screen, opened once
-        // the festival bundle that the update brought has loaded.
-        int register = output.IndexOf("UIFactory: open UIID_Register");
-        int festival = output.IndexOf("\nfestival\n");
-        Assert.True(register > 0 && festival > register, output);
-        Assert.True(output.IndexOf("UIFactory: open UIID_Main") > festival, output);
+        // The files the index lists land where the game reads them.
+        string served = Path.Combine(AppContext.BaseDirectory, "files", Folder, "resources", "AssetsBundles", "ANDROID", "atlas", "festival");
+        Assert.Equal(File.ReadAllBytes(served), File.ReadAllBytes(Path.Combine(dir, "persistent", "AssetsBundles", "ANDROID", "atlas", "festival")));
+        // Its tables are the enciphered ones, none here: the first table read sends the game back to the login scene.
+        int tables = output.IndexOf(" tables set up");
+        Assert.True(tables > 0 && output.IndexOf("UIFactory: open UIID_ResourceUpdateCabinet", tables) > tables, output);
+        Assert.Empty(Directory.GetFiles(Path.Combine(dir, "persistent", "Tables")));
     }
 
     [Fact]
