@@ -835,7 +835,7 @@ namespace GameServer
             return new Body().I(r.I("mail_id"));
         }
 
-        /// <summary>GM commands (action 2000): "kick", "notice TEXT", "reward ITEM NUM", "diamond N", "money N", "mail TITLE",
+        /// <summary>GM commands (action 2000): "kick", "notice TEXT", "reward ITEM NUM", "money N", "mail TITLE",
         /// "winlose", "talks IDS", "robot [TYPE]" (a match against the AI), "all CMD" (every online player);
         /// the pushes they trigger follow the reply.</summary>
         Body Gm(Req r)
@@ -867,11 +867,6 @@ namespace GameServer
                     case "reward":
                         r.After.Add(() => Push(t, 2031, new Body().I(args.Length > 0 ? ToInt(args[0]) : 0).I(args.Length > 1 ? ToInt(args[1]) : 1)));
                         break;
-                    case "diamond":
-                        int change = ToInt(arg) - t.I("rmb_diamond");
-                        t.Set("rmb_diamond", ToInt(arg));
-                        r.After.Add(() => Push(t, 5000, new Body().S("SyncRMBDiamond").I(t.I("rmb_diamond")).I(change).S("gm")));
-                        break;
                     case "money":
                         t.Set("money", ToInt(arg));
                         r.After.Add(() => Push(t, 2035, new Body().I(t.I("exp")).I(t.I("money"))));
@@ -897,24 +892,14 @@ namespace GameServer
             return new Body().S("gm: " + cmd);
         }
 
-        /// <summary>The GM box's commands "PLAYER_ID;VERB;N": candyadd/diamondadd N (premium diamonds, pushed as 5000), purchase ITEM
-        /// (a recharge recorded), addallequip (every unit given: the account's flag), scoreadd_normal N (score); the reply
+        /// <summary>The GM box's commands "PLAYER_ID;VERB;N" (none grants what is bought with money: candyadd, diamondadd and
+        /// purchase are refused as unknown): addallequip (every unit given: the account's flag), scoreadd_normal N (score); the reply
         /// tells the new value.</summary>
         Body GmOf(Req r, Account t, string verb, int n)
         {
             string done;
             switch (verb)
             {
-                case "candyadd":
-                case "diamondadd":
-                    Add(t, "rmb_diamond", n);
-                    r.After.Add(() => Push(t, 5000, new Body().S("SyncRMBDiamond").I(t.I("rmb_diamond")).I(n).S("gm")));
-                    done = "diamonds " + t.I("rmb_diamond");
-                    break;
-                case "purchase":
-                    t.Set("total_purchase_str", t.S("total_purchase_str") == string.Empty ? n.ToString(CultureInfo.InvariantCulture) : t.S("total_purchase_str") + "," + n);
-                    done = "purchases " + t.S("total_purchase_str");
-                    break;
                 case "addallequip":
                     t.Set("all_equip", 1);
                     done = "all units given";

@@ -16,10 +16,13 @@ public class DebugToolsTests
         player.Frames(1);
         Assert.Contains("100 exp", GUIInput.LastButtons);
         GameServer.Account a = TestGame.Server.ById(PlayerData.Instance.ID);
-        int before = PlayerData.Instance.Exp;
+        int before = PlayerData.Instance.Exp, rmb = a.I("rmb_diamond");
+        // Nothing bought with money comes from the GM box: its recharge and diamonds are refused (answered before the exp).
+        player.Run("gui 10000 diamond");
         player.Run("gui 100 exp");
         Assert.True(TestGame.Await(() => PlayerData.Instance.Exp == before + 100), "exp " + PlayerData.Instance.Exp);
         Assert.Equal(before + 100, a.I("exp"));
+        Assert.True(rmb == a.I("rmb_diamond") && a.S("total_purchase_str") == string.Empty && rmb == PlayerData.Instance.RmbDiamond);
         player.Run("gui GM");
         TestGame.ToRegisterScreen();
     }

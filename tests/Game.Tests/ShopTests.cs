@@ -96,13 +96,13 @@ public class ShopTests : IDisposable
         PlayerPrefs.SetInt("NEWBEE_IS_DONE", 1);
         try
         {
-            NetManager.Instance.RequstGM("diamond 1000");
-            Assert.True(TestGame.Await(() => PlayerData.Instance.RmbDiamond == 1000), "the GM's diamonds are not the shop's");
+            int diamonds = PlayerData.Instance.RmbDiamond;
+            Assert.True(diamonds >= 660, "the guest starts with too few diamonds");
             Tap(Shop + "_tGrid/FR_Chests/FR_ChestPerfab_2");
             Assert.Equal("660", Label(Shop + "_tDetails/_tChestBuyParent/BT_Buy_2/LB_Price"));
             Tap(Shop + "_tDetails/_tChestBuyParent/BT_Buy_2/SP_Button");
             UI_Get reward = SystemBasis<UIFactory>.Instance.RewardPanel.GetComponent<UI_Get>();
-            Assert.True(TestGame.Await(() => PlayerData.Instance.RmbDiamond == 340 && reward.gameObject.activeSelf));
+            Assert.True(TestGame.Await(() => PlayerData.Instance.RmbDiamond == diamonds - 660 && reward.gameObject.activeSelf));
             Assert.Equal("x6", reward.lb_num.text);
             for (int i = 0; i < 5 && reward.gameObject.activeSelf; i++) UICamera.Tap(reward.bt_Okay.gameObject);
         }
