@@ -20,8 +20,7 @@ public class ServerStressTest : MonoBehaviour
     UILabel _quit_rate;
 
     int cur_idx = 0;
-    int add_num = role_entity.RobotCount;
-    int ticks = 0;
+    int add_num = 500;
     int loginIdx = 0;
 
     public float percent_enter_game = 0.5f;
@@ -33,7 +32,7 @@ public class ServerStressTest : MonoBehaviour
         SystemBasis<UIFactory>.Instance.Init();
         _entities = new List<role_entity>();
 
-        NetWriter.SetUrl(GameDefines.ServerIP_Port);
+        NetWriter.SetUrl("203.0.113.10:9001");
         _cur_count = this.transform.Find("cur").GetComponent<UILabel>();
         _to_count = this.transform.Find("to").GetComponent<UILabel>();
         _delay = this.transform.Find("delay").GetComponent<UILabel>();
@@ -145,32 +144,6 @@ public class ServerStressTest : MonoBehaviour
             // Every role is updated each tick, including ones not yet logged in.
             entity.Update();
         }
-
-        // The run is bounded: it reports its counts every 5 seconds and stops by itself.
-        ticks++;
-        if (ticks % 5 == 0 || ticks >= role_entity.StressSeconds)
-        {
-            Debug.Log(string.Format("[Stress] {0}s: roles {1}, logged in {2}, requests {3}, replies {4}, pushes {5}, refused {6}, battles {7}, formations {8}, delay {9}",
-                ticks, maxTraverseIdx, curLoginCount, role_entity.TotalRequests, role_entity.TotalReplies, role_entity.TotalPushes,
-                role_entity.TotalRefused, role_entity.TotalBattles, role_entity.TotalFormations, _delay.text));
-        }
-        if (ticks >= role_entity.StressSeconds)
-        {
-            StopStress();
-        }
-    }
-
-    void StopStress()
-    {
-        CancelInvoke();
-        for (int i = 0; i < _entities.Count; i++)
-        {
-            _entities[i].CloseSocket();
-        }
-        _entities.Clear();
-        maxTraverseIdx = 0;
-        ServerStressTest.isStressNow = false;
-        Debug.Log("[Stress] stopped");
     }
 
     void Update()

@@ -37,7 +37,7 @@ public class StressRobotBehavior : MonoBehaviour
 
     void InvokeRepeat()
     {
-        // Bounded like the load test: it stops by itself after GAME_STRESS_SECONDS requests.
+        // Bounded: it stops by itself after GAME_STRESS_SECONDS requests.
         if (++sent > role_entity.StressSeconds)
         {
             CancelInvoke("InvokeRepeat");

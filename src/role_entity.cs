@@ -12,16 +12,6 @@ using System.Text;
 /// </summary>
 public class role_entity
 {
-    // Totals over every role, reported by ServerStressTest.
-    public static int TotalRequests = 0;
-    public static int TotalReplies = 0;
-    public static int TotalPushes = 0;
-    public static int TotalRefused = 0;
-    public static int TotalBattles = 0;
-    public static int TotalFormations = 0;
-
-    /// <summary>Roles a batch (env GAME_STRESS_ROBOTS, default 5).</summary>
-    public static int RobotCount { get { return Setting("GAME_STRESS_ROBOTS", 5); } }
     /// <summary>Seconds the test runs before it stops by itself (env GAME_STRESS_SECONDS, default 30).</summary>
     public static int StressSeconds { get { return Setting("GAME_STRESS_SECONDS", 30); } }
     /// <summary>Battles a role plays at most (lost, then won).</summary>
@@ -182,15 +172,9 @@ public class role_entity
         {
             _sent.Remove(head.MsgId);
             SocketConnect.Record(Time.realtimeSinceStartup - at);
-            TotalReplies++;
-        }
-        else
-        {
-            TotalPushes++;
         }
         if (head.StatusCode != 0)
         {
-            TotalRefused++;
             Debug.LogWarning(string.Format("[Stress] role {0}: {1} refused: {2}", _idx, head.ActionId, head.Description));
             if (head.ActionId == 10001 || head.ActionId == 10014)
             {
@@ -209,15 +193,9 @@ public class role_entity
                 LoginOkay = true;
                 ServerStressTest.curLoginCount++;
                 break;
-            case 2003:
-                TotalFormations++;
-                break;
             case 1001:
                 InBattle = true;
                 _battleTime = 0;
-                break;
-            case 1005:
-                TotalBattles++;
                 break;
         }
     }
@@ -255,7 +233,6 @@ public class role_entity
             return false;
         }
         _sent[_msgId] = Time.realtimeSinceStartup;
-        TotalRequests++;
         return true;
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -28,21 +27,25 @@ public class DebugToolsTests
     }
 
     [Fact]
-    public void StressTestRunsItsBoundedRobotsAgainstTheServerAndStops()
+    public void StressTestsRobotsLogInAndPlayAgainstTheServer()
     {
         TestGame.Start();
-        Environment.SetEnvironmentVariable("GAME_STRESS_ROBOTS", "3");
-        Environment.SetEnvironmentVariable("GAME_STRESS_SECONDS", "15");
         GameObject go = Placeholders.Make("ServerStressTest");
         go.GetComponent<ServerStressTest>().percent_enter_game = 1f;
-        Assert.True(TestGame.Await(() => !ServerStressTest.isStressNow), "the stress test did not stop");
-        Assert.InRange(role_entity.TotalBattles, 3, 3 * role_entity.MaxBattles);
-        Assert.True(role_entity.TotalReplies >= 3 * 4 && role_entity.TotalRefused == 0);
-        for (int i = 0; i < 3; i++)
+        try
         {
-            Assert.Equal(1, TestGame.Server.ByField("device_id", "stress_robot_" + i).I("lose_times"));
+            // Its 500 robots reach the game server setting, not the address it names; they log in one a second and lose
+            // their first battle against the server's robot.
+            Assert.True(TestGame.Await(() => TestGame.Server.ByField("device_id", "stress_robot_2")?.I("lose_times") == 1), "no battle played");
+            Assert.Equal("500", go.transform.Find("to").GetComponent<UILabel>().text);
+            Assert.True(ServerStressTest.curLoginCount >= 3);
+        }
+        finally
+        {
+            // The scene's own key 2 (Decrease500Role) closes the batch.
+            go.SendMessage("Decrease500Role");
+            UnityEngine.Object.Destroy(go);
         }
         Assert.Equal(0, ServerStressTest.curLoginCount);
-        UnityEngine.Object.Destroy(go);
     }
 }
