@@ -488,6 +488,7 @@ public class UI_Register : UIBasicPanel
         else
         {
             Debug.LogError("Facebook :User cancelled login");
+            SystemBasis<UIFactory>.Instance.TipPanel.GetComponent<UI_Tips>().ShowThirdplatformLoginWaiting(false);
         }
     }
     private void fbLogin()

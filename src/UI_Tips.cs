@@ -34,6 +34,8 @@ public class UI_Tips : MonoBehaviour
         if (tRmbDiamondLackA != null) tRmbDiamondLackA.gameObject.SetActive(false);
         if (tRmbDiamondLackB != null) tRmbDiamondLackB.gameObject.SetActive(false);
         SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_ReachAchieve, ShowReachAchieve, false);
+        // A login that went through (the scene changes) ends the third-party login's wait, whichever login it was.
+        SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_LoadScene, p => ShowThirdplatformLoginWaiting(false), false);
     }
 
     /// <summary>
