@@ -18,7 +18,7 @@ public class UpdateTests
     {
         string dir;
         string output = RunPlayer("files", "wait 60\ndump UIRoot/UIL_Level0/ResourceUpdateCabinet/_bulletin_msg_2\ntap " + Accept + "\nwait 20\n", out dir);
-        Assert.Contains("_bulletin_msg_2 [UILabel] \"Welcome back! Version 2.2.2 brings new guest names.", output);
+        Assert.Contains("_bulletin_msg_2 [UILabel] \"Welcome back! Version 2.2.2 brings the festival.", output);
         // The files the index lists land where the game reads them.
         string served = Path.Combine(AppContext.BaseDirectory, "files", Folder, "resources", "AssetsBundles", "ANDROID", "atlas", "festival");
         Assert.Equal(File.ReadAllBytes(served), File.ReadAllBytes(Path.Combine(dir, "persistent", "AssetsBundles", "ANDROID", "atlas", "festival")));
@@ -32,8 +32,10 @@ public class UpdateTests
     public void NewerVersionOnTheServerShowsTheUpdatePrompt()
     {
         string dir;
-        string output = RunPlayer("files-newer", "wait 60\ndump UIRoot\n", out dir);
+        string output = RunPlayer("files-newer", "wait 60\ndump UIRoot\ntap UIRoot/UIL_Level3/TipPanel/AN_CENTER/FR_Msg/BT_Okay\n", out dir);
         Assert.Contains("LB_Content [UILabel] \"A new update is available!", output);
+        // OK opens the store address of the version file's line 8.
+        Assert.Contains("Application.OpenURL: https://store.example/game", output);
         Assert.DoesNotContain("UI_Register", output);
         Assert.False(File.Exists(Path.Combine(dir, "persistent", "asset.idx")));
     }
