@@ -865,7 +865,10 @@ namespace GameServer
                         r.After.Add(() => Push(t, 2024, new Body().S(arg).I(1)));
                         break;
                     case "reward":
-                        r.After.Add(() => Push(t, 2031, new Body().I(args.Length > 0 ? ToInt(args[0]) : 0).I(args.Length > 1 ? ToInt(args[1]) : 1)));
+                        // An item of the item table, credited as the shop's grants are; premium diamonds are bought, never granted.
+                        string item = args.Length > 0 ? args[0] : string.Empty;
+                        if (Row("item", item) == null || item == "30000") throw new Refused("no item " + item + " to give");
+                        Grant(r, ToInt(item), args.Length > 1 ? ToInt(args[1]) : 1, t);
                         break;
                     case "money":
                         t.Set("money", ToInt(arg));
@@ -893,7 +896,7 @@ namespace GameServer
         }
 
         /// <summary>The GM box's commands "PLAYER_ID;VERB;N" (none grants what is bought with money: candyadd, diamondadd and
-        /// purchase are refused as unknown): addallequip (every unit given: the account's flag), scoreadd_normal N (score); the reply
+        /// purchase are refused as unknown): addallequip (every unit of the animals and boards tables given), scoreadd_normal N (score); the reply
         /// tells the new value.</summary>
         Body GmOf(Req r, Account t, string verb, int n)
         {
@@ -901,7 +904,19 @@ namespace GameServer
             switch (verb)
             {
                 case "addallequip":
-                    t.Set("all_equip", 1);
+                    // Every unit of the animals and boards tables, told as a chest's units are (Action2130: animals, boards, pieces, money).
+                    Body units = new Body();
+                    foreach (string table in new string[] { "animals", "boards" })
+                    {
+                        units.I(Table(table).Count);
+                        foreach (Dictionary<string, string> unit in Table(table))
+                        {
+                            Add(t, table.TrimEnd('s') + "_" + unit["id"], 1);
+                            units.I(ToInt(unit["id"])).I(1);
+                        }
+                    }
+                    units.I(0).I(0);
+                    r.After.Add(() => Push(t, 2130, units));
                     done = "all units given";
                     break;
                 case "scoreadd_normal":

@@ -84,10 +84,11 @@ namespace GameServer
             if (currency == "money") r.After.Add(() => Push(a, 2035, new Body().I(a.I("exp")).I(a.I("money"))));
         }
 
-        /// <summary>An item into the account (coins and premium diamonds as their fields) and its reward push.</summary>
-        void Grant(Req r, int item, int num)
+        /// <summary>An item into the account (coins and premium diamonds as their fields) and its reward push; the asking
+        /// account's unless another is named.</summary>
+        void Grant(Req r, int item, int num, Account to = null)
         {
-            Account a = r.A;
+            Account a = to ?? r.A;
             string field = item == 10000 ? "money" : item == 30000 ? "rmb_diamond" : item == 70000 ? "seed" : "item_" + item;
             Add(a, field, num);
             r.After.Add(() => Push(a, 2031, new Body().I(item).I(num)));

@@ -27,6 +27,25 @@ public class DebugToolsTests
     }
 
     [Fact]
+    public void GmGrantsAreCreditedToTheAccountAndAnUnknownItemIsRefused()
+    {
+        TestGame.LogIn();
+        GameServer.Account a = TestGame.Server.ById(PlayerData.Instance.ID);
+        int money = a.I("money");
+        NetManager.Instance.RequstGM("reward 99999 1");
+        NetManager.Instance.RequstGM("reward 10000 50");
+        NetManager.Instance.RequstGM(PlayerData.Instance.ID + ";addallequip;0");
+        Assert.True(TestGame.Await(() => SystemBasis<UIFactory>.Instance.GetUiPanel(EUIResID.UIID_ChestGet) != null), "no units told");
+        Assert.Equal(money + 50, a.I("money"));
+        Assert.Equal(money + 50, PlayerData.Instance.Money);
+        Assert.Equal(string.Empty, a.S("item_99999"));
+        Assert.True(a.I("animal_10001") > 0 && a.I("board_10007") > 0);
+        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_ChestGet);
+        GameObject reward = SystemBasis<UIFactory>.Instance.RewardPanel;
+        for (int i = 0; i < 3 && reward.activeSelf; i++) UICamera.Tap(reward.GetComponent<UI_Get>().bt_Okay.gameObject);
+    }
+
+    [Fact]
     public void StressTestsRobotsLogInAndPlayAgainstTheServer()
     {
         TestGame.Start();
