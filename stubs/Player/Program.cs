@@ -137,8 +137,15 @@ public class Player
         }
     }
 
-    /// <summary>Runs one command line; false on quit.</summary>
+    /// <summary>Runs one command line; false on quit. As in Unity, an exception from a handler the command reaches is
+    /// logged (Debug.LogException) and the game goes on.</summary>
     public bool Run(string line)
+    {
+        try { return Command(line); }
+        catch (Exception e) { UnityEngine.Debug.LogException(e); return true; }
+    }
+
+    bool Command(string line)
     {
         line = line.Trim();
         if (line.Length == 0 || line.StartsWith("#")) return true;
