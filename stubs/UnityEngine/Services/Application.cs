@@ -25,7 +25,7 @@ namespace UnityEngine
         public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;
         public static string version { get { return Environment.GetEnvironmentVariable("GAME_VERSION") ?? "1.0.0"; } }
-        public static string identifier { get { return Environment.GetEnvironmentVariable("GAME_BUNDLE_ID") ?? "com.example.game"; } }
+        public static string identifier { get { return "com.example.game"; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
