@@ -35,11 +35,6 @@ public class UI_Friends : UIBasicPanel
 
 	public override void Awake()
 	{
-		// The row templates stand in their lists, as in the prefab; blank art puts them at the panel's root.
-		if (tRequestAddFriendPrefab.parent == transform) {
-			tRequestAddFriendPrefab.SetParent(tAddFriendParent.Find("FR_Functions/FR_Request/FR_Grid"));
-			_tRecommendFriendPrefab.SetParent(tAddFriendParent.Find("FR_Functions/FR_AddBySearch/FR_Grid"));
-		}
 		UIEventListener.Get(tBack.gameObject).onClick = o => { SystemBasis<UIFactory>.Instance.PopGamePanel(this._resID); };
 		
 		UIEventListener.Get(tFriendDetail.Find("BT_Gift").gameObject).onClick = ClickedGiveFreeMoney;

@@ -70,11 +70,6 @@ public class UI_RankMode : UIBasicPanel
     public override void Awake()
     {
         base.Awake();
-        // The challenge popup's frame, as in the prefab; blank art puts its content at the panel's root.
-        if (_tFrChallengeMePanel.parent == transform)
-        {
-            _tFrChallengeMePanel.SetParent(transform.Find("FR_ChallengeMe"));
-        }
         isShowReport();
         UIEventListener.Get(tMoreFloor.gameObject).onClick = OnClickMoreFloor;
         UIEventListener.Get(tLeft.Find("LB_Title/BT_Info").gameObject).onClick = (go) =>
