@@ -96,8 +96,8 @@ namespace UnityEngine
                         if (v == null) v = Add(g, ft, depth + 1);
                     }
                     else if (typeof(Object).IsAssignableFrom(ft) && ft != typeof(Object)) v = Blank(ft, f.Name);
-                    // A plain [Serializable] class of the game: the prefab saves it, so it is never null.
-                    else if (ft.IsClass && !ft.IsAbstract && IsGame(ft) && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null) v = Activator.CreateInstance(ft);
+                    // A plain [Serializable] class of the game or the engine (a curve): the prefab saves it, so it is never null.
+                    else if (ft.IsClass && !ft.IsAbstract && (IsGame(ft) || ft.Assembly == typeof(Object).Assembly) && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null) v = Activator.CreateInstance(ft);
                     if (v != null) f.SetValue(c, v);
                 }
             }
@@ -159,7 +159,7 @@ namespace UnityEngine
         /// (NAME.prefab): a line "path TAB Type TAB member=value..." each, the path from the prefab's root ("." is the
         /// root), Type GameObject or a component class of the game or the engine (found or added), or Transform with parent=PATH; an object's value is its path from the root
         /// (the placeholder child that stood for it goes) or @ and an asset's Resources path, an array's its elements' comma-separated; GameObject's member "absent" names children (a,b) that Find
-        /// does not make; lines starting with # are notes.</summary>
+        /// does not make, "placeholder=False" ends its lookups making what is missing (its file gave all its parts); lines starting with # are notes.</summary>
         internal static void Saved(GameObject prefab, string file)
         {
             foreach (string line in File.ReadAllLines(file))
