@@ -151,17 +151,6 @@ public class GameManager : MonoBehaviour, ILocalAI
         { 36, "LongBaoBaoWeapon" }, { 37, "HuoLongWeapon" }, { 38, "BangQiu" }, { 99, "HuoLieNiaoWeapon" },
     };
 
-    // The children a weapon class finds on its prefab (blank placeholders: the art is missing).
-    private static readonly Dictionary<string, string[]> WeaponChildren = new Dictionary<string, string[]>
-    {
-        { "FeiBiao", new string[] { "parent" } }, { "ZhangLang", new string[] { "parent" } },
-        { "HuiXuanBiao", new string[] { "icon" } }, { "MaoNiuWeapon", new string[] { "icon" } },
-        { "XiaoZhuWeapon", new string[] { "icon" } }, { "ZongXiongWeapon", new string[] { "icon" } },
-        { "BangQiu", new string[] { "icon" } }, { "CangShuWeapon", new string[] { "icon" } },
-        { "HeMaWeapon", new string[] { "offset" } }, { "LaoShuWeapon", new string[] { "offset" } },
-        { "XiongMaoWeapon", new string[] { "sprite" } }, { "YeZhuWeapon", new string[] { "light" } },
-    };
-
     // Formation slots: board slots hang under a board end of their parent slot (0 = the root),
     // animal slots hang from a board end. The same tree serves every formation id; the formation
     // table gives the rope and board lengths of each layer.
@@ -790,21 +779,9 @@ public class GameManager : MonoBehaviour, ILocalAI
             className = "Stone";
         }
         string prefabName = char.ToLowerInvariant(className[0]) + className.Substring(1);
-        // A plain object, as the tree pieces are (the weapons tell kinds apart by GetComponent).
-        prefab = new GameObject(prefabName);
-        prefab.AddComponent(Type.GetType(className) ?? typeof(Stone));
+        prefab = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Weapons/" + prefabName));
         prefab.name = prefabName + "_" + weaponID;
         prefab.transform.SetParent(_weaponTemplates.transform, false);
-        string[] children;
-        if (WeaponChildren.TryGetValue(className, out children))
-        {
-            foreach (string child in children)
-            {
-                GameObject part = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Weapons/" + child));
-                part.name = child;
-                part.transform.SetParent(prefab.transform, false);
-            }
-        }
         Weapon weapon = prefab.GetComponent<Weapon>();
         if (weapon != null)
         {
@@ -819,52 +796,11 @@ public class GameManager : MonoBehaviour, ILocalAI
                 weapon._destoryTime = TableWeapons.Instance.GetData(weaponID).destory_time;
             }
         }
-        AddWeaponParts(weapon);
         GetOrAdd<Rigidbody2D>(prefab);
         // A weapon that takes its hits only as triggers flies through what it hits (its prefab's collider is a trigger).
         GetOrAdd<CircleCollider2D>(prefab).isTrigger = weapon != null && weapon.GetType().GetMethod("OnCollisionEnter2D").DeclaringType == typeof(Weapon);
         _weaponPrefabs[weaponID] = prefab;
         return prefab;
-    }
-
-    /// <summary>
-    /// The saved object fields of a weapon's prefab that its class uses (blank parts: the art is
-    /// missing): a child for a transform, a placeholder prefab for a game object, a blank curve,
-    /// a trigger for a collider.
-    /// </summary>
-    private static void AddWeaponParts(Weapon weapon)
-    {
-        if (weapon == null)
-        {
-            return;
-        }
-        Transform root = weapon.transform;
-        foreach (System.Reflection.FieldInfo f in weapon.GetType().GetFields())
-        {
-            if (f.DeclaringType == typeof(Weapon) || f.GetValue(weapon) != null || f.IsDefined(typeof(HideInInspector), true))
-            {
-                continue;
-            }
-            if (f.FieldType == typeof(Transform))
-            {
-                f.SetValue(weapon, FindOrMake(root, f.Name, root.position, 0));
-            }
-            else if (f.FieldType == typeof(GameObject))
-            {
-                f.SetValue(weapon, Resources.Load<GameObject>("Prefabs/Weapons/" + f.Name));
-            }
-            else if (f.FieldType == typeof(AnimationCurve))
-            {
-                f.SetValue(weapon, new AnimationCurve());
-            }
-            else if (f.FieldType == typeof(Collider2D))
-            {
-                CircleCollider2D part = GetOrAdd<CircleCollider2D>(FindOrMake(root, f.Name, root.position, 0).gameObject);
-                part.isTrigger = true;
-                part.enabled = false;
-                f.SetValue(weapon, part);
-            }
-        }
     }
 
     /// <summary>
@@ -1602,28 +1538,9 @@ public class GameManager : MonoBehaviour, ILocalAI
             face.name = "Face_" + go.name;
             face.transform.SetParent(SystemBasis<UIFactory>.Instance.root.transform, false);
             animal._face = face.GetComponent<AnimalFaces>();
-            // The face's sprites draw from the icon atlas, as its prefab keeps them.
-            foreach (System.Reflection.FieldInfo path in typeof(AnimalPathDefines).GetFields())
-            {
-                if (path.Name.StartsWith("SPRITE_"))
-                {
-                    UISprite sprite = face.transform.Find((string)path.GetValue(null)).GetComponent<UISprite>();
-                    sprite.atlas = sprite.atlas ?? GameRoot.Root.GetComponent<AtlasDefine>().IconAtlas;
-                }
-            }
             float hpPercent = (float)animal.InitialHp > 0 ? (float)animal.Hp / (float)animal.InitialHp : 1f;
-            try
-            {
-                animal._face.InitAnimal(realID, (int)animal._layer, hpPercent, go.transform.Find("monkeyBody"), faceData);
-                animal._face.IsEnemy(_rightAnimalList.Contains(go));
-            }
-            catch (Exception e)
-            {
-                // A face is only looks: the battle goes on without it.
-                Debug.LogError(e);
-                Destroy(face);
-                animal._face = null;
-            }
+            animal._face.InitAnimal(realID, (int)animal._layer, hpPercent, go.transform.Find("monkeyBody"), faceData);
+            animal._face.IsEnemy(_rightAnimalList.Contains(go));
         }
     }
     #endregion
