@@ -676,9 +676,7 @@ public class AttackManage : MonoBehaviour
         // Undoes InstantiteWeapon. It restores the arm, hand pose, weapon, team dimming and sort
         // order, and returns the turn to waiting for input on this side.
         SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_CheckOpenNewbeeCangshu, null);
-        // Auto-play aims without the drag's Triangle.
-        if (Triangle != null)
-            Triangle.gameObject.SetActive(false);
+        Triangle.gameObject.SetActive(false);
         armLong.Find("arm_long").gameObject.SetActive(false);
         if (monkey.GetComponent<AnimalATKAndDamage>()._face != null)
         {

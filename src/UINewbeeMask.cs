@@ -110,8 +110,7 @@ public class UINewbeeMask : UIWidget
         Vector4 dv = drawingDimensions;
         Texture tex = mainTexture;
         // Requires mAtlasFG and a sprite named mSpriteNameFG; a missing sprite leaves bg null.
-        UISpriteData bg = mAtlasFG != null ? mAtlasFG.GetSprite(mSpriteNameFG) : null;
-        if (bg == null || tex == null) return;
+        UISpriteData bg = mAtlasFG.GetSprite(mSpriteNameFG);
         int border = 1;
 
 

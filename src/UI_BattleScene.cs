@@ -319,7 +319,7 @@ public partial class UI_BattleScene : UIBasicPanel
         if (!_curDragArm.Find("arm_long").gameObject.activeInHierarchy)
         {
             _curDragArm.Find("arm_long").gameObject.SetActive(true);
-            ShowLeftHand(_curDragArm.parent.parent.gameObject, false);
+            _curDragArm.parent.parent.GetComponent<AnimalATKAndDamage>()._face.ShowLeftHand(false);
         }
     }
 
@@ -349,16 +349,6 @@ public partial class UI_BattleScene : UIBasicPanel
         }
     }
 
-    // The animal's own left hand, hidden while the preview arm is out (an animal with no face row has none).
-    private static void ShowLeftHand(GameObject animal, bool show)
-    {
-        AnimalFaces face = animal.GetComponent<AnimalATKAndDamage>()._face;
-        if (face != null)
-        {
-            face.ShowLeftHand(show);
-        }
-    }
-
     private void SetDragState(DragState state)
     {
         // Outside PvP the state never changes, so nothing here creates or destroys arms.
@@ -373,7 +363,7 @@ public partial class UI_BattleScene : UIBasicPanel
             if (_curDragArm != null)
             {
                 _curDragArm.Find("arm_long").gameObject.SetActive(false);
-                ShowLeftHand(_curDragArm.parent.parent.gameObject, true);
+                _curDragArm.parent.parent.GetComponent<AnimalATKAndDamage>()._face.ShowLeftHand(true);
             }
             if (_curDragWeapon != null)
             {
@@ -392,7 +382,7 @@ public partial class UI_BattleScene : UIBasicPanel
             if (_curDragArm != null)
             {
                 _curDragArm.Find("arm_long").gameObject.SetActive(false);
-                ShowLeftHand(_curDragArm.parent.parent.gameObject, true);
+                _curDragArm.parent.parent.GetComponent<AnimalATKAndDamage>()._face.ShowLeftHand(true);
             }
             if (_curDragWeapon != null)
             {
@@ -417,7 +407,7 @@ public partial class UI_BattleScene : UIBasicPanel
                     // Layer is set by side so the preview collides like that side's weapon.
                     _curDragWeapon.layer = LayerMask.NameToLayer(_curDragAniID > 100 ? Layers._left : Layers._right);
 
-                    ShowLeftHand(a, false);
+                    a.GetComponent<AnimalATKAndDamage>()._face.ShowLeftHand(false);
 
                     break;
                 }

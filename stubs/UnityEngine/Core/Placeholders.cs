@@ -158,16 +158,17 @@ namespace UnityEngine
         /// label's string id, where a field's object sits, a child it lacks), from a text file beside it in Resources
         /// (NAME.prefab): a line "path TAB Type TAB member=value..." each, the path from the prefab's root ("." is the
         /// root), Type GameObject or a component class of the game or the engine (found or added), or Transform with parent=PATH; an object's value is its path from the root
-        /// (the placeholder child that stood for it goes) or @ and an asset's Resources path, an array's its elements' comma-separated; GameObject's member "absent" names children (a,b) that Find
-        /// does not make, "placeholder=False" ends its lookups making what is missing (its file gave all its parts); lines starting with # are notes.</summary>
+        /// (the placeholder child that stood for it goes) or @ and an asset's Resources path, an array's its elements' comma-separated; a list's its plain elements' comma-separated, each "field:value;..."; GameObject's member "absent" names children (a,b) that Find
+        /// does not make, "placeholder=False" ends its lookups making what is missing (its file gave all its parts); a path @ and a Resources path sets that asset (a material's texture); lines starting with # are notes.</summary>
         internal static void Saved(GameObject prefab, string file)
         {
             foreach (string line in File.ReadAllLines(file))
             {
                 if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
                 string[] cols = line.Split('\t');
-                Transform t = cols[0] == "." ? prefab.transform : Engine.FindChild(prefab.transform, cols[0]);
-                object target = cols[1] == "GameObject" ? t.gameObject : (object)Engine.GetComponent(t.gameObject, Behaviour(cols[1]) ?? typeof(Object).Assembly.GetType("UnityEngine." + cols[1]));
+                Type type = Behaviour(cols[1]) ?? typeof(Object).Assembly.GetType("UnityEngine." + cols[1]);
+                Transform t = cols[0] == "." ? prefab.transform : cols[0].StartsWith("@") ? null : Engine.FindChild(prefab.transform, cols[0]);
+                object target = t == null ? Resources.Load(cols[0].Substring(1), type) : cols[1] == "GameObject" ? t.gameObject : (object)Engine.GetComponent(t.gameObject, type);
                 if (target == null) throw new InvalidDataException(file + ": no component " + cols[1]);
                 for (int i = 2; i < cols.Length; i++)
                 {
@@ -205,6 +206,17 @@ namespace UnityEngine
                 Array a = Array.CreateInstance(type.GetElementType(), parts.Length);
                 for (int i = 0; i < parts.Length; i++) a.SetValue(value(parts[i], type.GetElementType(), prefab), i);
                 return a;
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                IList list = (IList)Activator.CreateInstance(type);
+                foreach (string part in text.Split(','))
+                {
+                    object o = Activator.CreateInstance(type.GetGenericArguments()[0]);
+                    foreach (string kv in part.Split(';')) set(o, kv.Substring(0, kv.IndexOf(':')), kv.Substring(kv.IndexOf(':') + 1), prefab);
+                    list.Add(o);
+                }
+                return list;
             }
             if (!typeof(Object).IsAssignableFrom(type))
                 return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
