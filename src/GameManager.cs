@@ -228,6 +228,11 @@ public class GameManager : MonoBehaviour, ILocalAI
         }
         DamageFontSizeCOE = Mathf.Clamp(PlayerData.Instance.Level, 1, Mathf.Max(1, TableUnityPower.Instance.Count));
 
+        if (!GameConfige._isPVP && GameConfige._gameType == GameType.Stage_tree)
+        {
+            // A stage's enemy: its stage_tree row, as ATKAndDamage reads the stage's HP coefficients.
+            PlayerData.Instance.SetEnemyInfo(TableStage_tree.Instance.GetData(GameConfige.analysisStageID).right_formation);
+        }
         _leftRoot = BuildSide(PlayerData.Instance.GetLeftFormationData(), true);
         _rightRoot = BuildSide(PlayerData.Instance.GetRightFormationData(), false);
         InitPieces(_leftRoot);
@@ -701,8 +706,8 @@ public class GameManager : MonoBehaviour, ILocalAI
         AddBody(armShot.gameObject, new Vector2(0.3f, 0.3f), true);
         Transform armHang = FindOrMake(animal.transform, "arm_hang", hangPos, layer);
         AddBody(armHang.gameObject, new Vector2(0.3f, 0.3f), true);
-        // The hanging arm's sprite carries the animal's alpha (the face follows it).
-        GetOrAdd<SpriteRenderer>(armHang.gameObject);
+        // The hanging arm's sprite carries the animal's alpha (the face follows it; a Bella stage's face re-cuts it).
+        GetOrAdd<SpriteRenderer>(armHang.gameObject).sprite = Resources.Load<Sprite>("Textures/Battle/arm_hang");
 
         // The board end holds the animal by its hanging arm.
         atk._hangTrans = hangFrom;
@@ -1339,6 +1344,11 @@ public class GameManager : MonoBehaviour, ILocalAI
             Util.RecodeReplayData();
             NetManager.Instance.SendBattleStatistics(BuildStatistics(won), GameConfige._isPlayWithAI);
             NetManager.Instance.SendBattleResult(won, won ? 100 + 10 * localKills : 20, 0, string.Empty, string.Empty, won ? 20 : 5, OnResultSent);
+        }
+        else if (GameConfige._gameType == GameType.Stage_tree)
+        {
+            // A stage's end: its score (none when lost), exp and money, then the stages as the server keeps them.
+            NetManager.Instance.RequestStageEnd(GameConfige.stageID, won ? 100 + 10 * localKills : 0, won ? 20 : 5, won ? 100 + 10 * localKills : 20, r => NetManager.Instance.RequestStages(OnResultSent));
         }
         else
         {

@@ -235,7 +235,7 @@ public class EventsTests : IDisposable
     }
 
     [Fact]
-    public void ABellaStageButtonStartsItsStageOnceTheOneBeforeIsCleared()
+    public void ABellaStageFieldsItsEnemyAndItsWinOpensTheNext()
     {
         TestGame.LogIn();
         Player player = TestGame.Start();
@@ -246,7 +246,14 @@ public class EventsTests : IDisposable
             player.Run("tap " + Stages + "Stage3");
             Assert.True(Shown(Util.GetLanguageStr(440011)));
         }
-        PlayerData.Instance.UpdateStage(501, 3, true);
+        player.Run("tap " + Stages + "Stage1");
+        Assert.True(TestGame.Await(() => SystemBasis<SceneLoadManager>.Instance.CurrentScene.SceneType == ESceneType.ST_Battle && GameManager.Instance != null
+            && GameManager.Instance.GameState == GameState.WaitingForLeftInput));
+        // The enemy is the stage's stage_tree row; the win goes to the server and the stages come back from it.
+        Assert.Equal(Util.GetJosnToFormationData(TableStage_tree.Instance.GetData(501).right_formation).actorsDic.Count, GameManager.Instance._rightAnimalList.Count);
+        GameManager.Instance.OnVictory();
+        Assert.True(TestGame.Await(() => TestGame.InMainScene && PlayerData.Instance.GetStage(501) != null && PlayerData.Instance.GetStage(501).stage_score > 0));
+        player.Run("open UIID_Bella");
         player.Run("tap " + Stages + "Stage2");
         Assert.Equal(502, GameConfige.stageID);
         Assert.True(TestGame.Await(() => SystemBasis<SceneLoadManager>.Instance.CurrentScene.SceneType == ESceneType.ST_Battle));
