@@ -35,6 +35,7 @@ public class Action2161 : GameAction
 
 	public override ActionResult GetResponseData()
 	{
+		SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_SpringEventDataChanged, null);
 		return this.actionResult;
 	}
 }

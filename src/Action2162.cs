@@ -28,6 +28,7 @@ public class Action2162 : GameAction
 
 	public override ActionResult GetResponseData()
 	{
+		SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_SpringEventDataChanged, null);
 		return this.actionResult;
 	}
 }

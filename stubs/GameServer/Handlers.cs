@@ -23,6 +23,7 @@ namespace GameServer
         /// <summary>The spring event as the client's GameDefines holds it, and the CD keys the stand-in honours (key: coins).</summary>
         const int SpringOpenCost = 10;
         static readonly int[] SpringAwardRequest = { 4, 8, 16 };
+        static readonly string[] SpringOpenTimesAward = { "10000,500;20000,10", "10000,1000;20000,20", "10000,2000;20000,50" };
         static readonly string[] SpringAwardPool = { "10000,100", "10000,200", "10000,300", "10000,500", "20000,5", "20000,10", "20000,20", "20000,30",
             "10000,100", "10000,200", "10000,300", "10000,500", "20000,5", "20000,10", "20000,20", "20000,30" };
         static readonly Dictionary<string, int> CdKeys = new Dictionary<string, int> { { "SPRING2019", 30 }, { "SAKURA", 20 } };
@@ -599,6 +600,7 @@ namespace GameServer
                     Add(r.A, "sprint_count", 1);
                     string[] award = SpringAwardPool[pool].Split(',');
                     Add(r.A, award[0] == "10000" ? "money" : "diamond", ToInt(award[1]));
+                    r.After.Add(() => Push(r.A, 2035, new Body().I(r.A.I("exp")).I(r.A.I("money"))));
                 }
                 return new Body().I(ok ? 1 : 0).I(index).I(pool).I(r.A.I("sprint_money")).I(r.A.I("sprint_count"));
             });
@@ -607,7 +609,15 @@ namespace GameServer
                 int index = r.I("index");
                 bool ok = index >= 0 && index < 3 && r.A.I("sprint_count") >= SpringAwardRequest[index]
                     && !r.A.S("sprint_award").Split(',').Contains(index.ToString(CultureInfo.InvariantCulture));
-                if (ok) r.A.Set("sprint_award", r.A.S("sprint_award") == string.Empty ? index.ToString(CultureInfo.InvariantCulture) : r.A.S("sprint_award") + "," + index);
+                if (!ok) return new Body().I(0).I(index);
+                r.A.Set("sprint_award", r.A.S("sprint_award") == string.Empty ? index.ToString(CultureInfo.InvariantCulture) : r.A.S("sprint_award") + "," + index);
+                // The chest's award goes to the account; the client hears of each item and of its coins.
+                foreach (string[] award in SpringOpenTimesAward[index].Split(';').Select(x => x.Split(',')))
+                {
+                    Add(r.A, award[0] == "10000" ? "money" : "diamond", ToInt(award[1]));
+                    r.After.Add(() => Push(r.A, 2031, new Body().I(ToInt(award[0])).I(ToInt(award[1]))));
+                }
+                r.After.Add(() => Push(r.A, 2035, new Body().I(r.A.I("exp")).I(r.A.I("money"))));
                 return new Body().I(ok ? 1 : 0).I(index);
             });
             H(2165, r =>

@@ -91,12 +91,17 @@ public class EventsTests : IDisposable
     }
 
     [Fact]
-    public void ASpringEggOpensThroughTheServer()
+    public void ASpringEggOpensThroughTheServerAndTheCountOpensAChest()
     {
+        TestGame.LogIn();
+        GameServer.Account account = TestGame.Server.ById(PlayerData.Instance.ID);
+        // One egg short of the first chest, not claimed yet.
+        account.Set("sprint_count", GameDefines.SpringEventGetAwardRequestArr[0] - 1);
+        account.Set("sprint_award", string.Empty);
+        TestGame.ToRegisterScreen();
         TestGame.LogIn();
         Player player = TestGame.Start();
         player.Run("open UIID_SpringEvent");
-        GameServer.Account account = TestGame.Server.ById(PlayerData.Instance.ID);
         int egg = 0;
         while (PlayerData.Instance.EventSpring_OpenDic.ContainsKey(egg) || ("," + account.S("sprint_open")).Contains("," + egg + ":")) egg++;
         // Without coins an egg stays shut and says so.
@@ -119,8 +124,17 @@ public class EventsTests : IDisposable
         Assert.Equal(count + 1, PlayerData.Instance.EventSprint_OpenCount);
         string[] award = GameDefines.SpringEventAwardPool[PlayerData.Instance.EventSpring_OpenDic[egg]].Split(',');
         Assert.Equal(money + int.Parse(award[1]), account.I("money") + account.I("diamond"));
+        Assert.True(TestGame.Await(() => PlayerData.Instance.Money == account.I("money")));
         // The cover empties, then the reward shows.
         Assert.True(TestGame.RunUntil(() => Text("UIRoot/UIL_Level2/RewardPanel/lb_num") == "x" + award[1], 60));
+        player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
+        // The fourth egg opens the first chest: its award goes to the account and shows, and the chest is drawn open.
+        money = account.I("money");
+        int diamond = account.I("diamond");
+        UISprite chest = GameObject.Find(Spring + "/_tMain/FR_EggList/FR_Progress/BT_Chest_1/SP_Chest").GetComponent<UISprite>();
+        Assert.True(TestGame.Await(() => chest.spriteName == "Chest10_open" && Text("UIRoot/UIL_Level2/RewardPanel/lb_num") == "x500"));
+        Assert.Equal(new[] { money + 500, diamond + 10 }, new[] { account.I("money"), account.I("diamond") });
+        Assert.True(TestGame.Await(() => PlayerData.Instance.Money == money + 500));
         player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
         player.Run("pop UIID_SpringEvent");
     }
