@@ -18,6 +18,9 @@ public class Action2164 : GameAction
 	{
 		this.actionResult = new ActionResult();
 		this.actionResult["result"] = reader.getInt();
+		// The coins and the day's rewarded videos as the server keeps them.
+		PlayerData.Instance.SprintMoney = reader.getInt();
+		PlayerData.Instance.TodayAdsGetSprintMoneyCounts = reader.getInt();
 	}
 
 	public override ActionResult GetResponseData()

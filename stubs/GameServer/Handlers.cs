@@ -639,7 +639,23 @@ namespace GameServer
                 }
                 return new Body().I(result).I(result == 1 ? CdKeys[key] : 0).I(r.A.I("sprint_money"));
             });
-            Spec(2164, "sprint_video_awards+=1 | i:1");
+            H(2164, r =>
+            {
+                // A rewarded video gives an egg's worth of spring coins, twice a day.
+                string today = DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
+                if (r.A.S("sprint_video_day") != today)
+                {
+                    r.A.Set("sprint_video_day", today);
+                    r.A.Set("sprint_video_times", 0);
+                }
+                bool ok = r.A.I("sprint_video_times") < 2;
+                if (ok)
+                {
+                    Add(r.A, "sprint_money", SpringOpenCost);
+                    Add(r.A, "sprint_video_times", 1);
+                }
+                return new Body().I(ok ? 1 : 0).I(r.A.I("sprint_money")).I(r.A.I("sprint_video_times"));
+            });
             H(3002, r =>
             {
                 r.After.Add(() => RobotMatch(r.A, r.I("battle_type")));
