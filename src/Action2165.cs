@@ -20,11 +20,11 @@ public class Action2165 : GameAction
 		this.actionResult = new ActionResult();
 		this.actionResult["result"] = reader.getInt();
 		this.actionResult["id"] = reader.getInt();
-		// The claimed chameleon (10097 or 10098) joins the player's animals once.
+		// The claimed chameleon (10097 or 10098), claimed now or told at login, joins the player's animals once.
 		int id = this.actionResult.Get<int>("id");
+		PlayerData.Instance.bGainChameleon |= this.actionResult.Get<int>("result") > 0;
 		if (this.actionResult.Get<int>("result") > 0 && PlayerData.Instance.GetAnimalCount(id) == 0)
 		{
-			PlayerData.Instance.bGainChameleon = true;
 			NewActorTypeData type;
 			if (!PlayerData.Instance._newActorDic.TryGetValue(id, out type))
 			{

@@ -75,6 +75,8 @@ namespace GameServer
                 r.After.Add(() => Push(a, 2043, Achievements(a, new Body().I(1))));
                 foreach (Account f in Friends(a)) r.After.Add(() => Push(f, 2113, new Body().I(1).S(a.S("name"))));
                 if (Ids(a, "friend_requests").Count > 0) r.After.Add(() => Push(a, 2087, RoleList(Ids(a, "friend_requests").Select(ById))));
+                // The chameleon the account claimed, as its claim's reply told it.
+                if (a.S("chameleon") != string.Empty) r.After.Add(() => Push(a, 2165, new Body().I(1).I(a.I("chameleon"))));
                 // The hidden switch of the GM box (Action2024): for accounts marked gm=1, or all with env GAME_SERVER_GM=1.
                 if (a.I("gm") > 0 || Environment.GetEnvironmentVariable("GAME_SERVER_GM") == "1")
                     r.After.Add(() => Push(a, 2024, new Body().S("crazymonkey_opengm").I(0)));

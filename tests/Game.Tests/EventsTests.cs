@@ -262,8 +262,11 @@ public class EventsTests : IDisposable
         player.Run("tap " + C + "/tGet" + offered + "/BT_Get");
         Assert.True(TestGame.Await(() => PlayerData.Instance.GetAnimalCount(10000 + offered) == 1));
         Assert.Equal("100" + offered, TestGame.Server.ById(PlayerData.Instance.ID).S("chameleon"));
-        // Claimed: the screen offers to put it in the formation instead.
+        // Claimed, and still after the next login: the screen offers to put it in the formation instead.
         player.Run("pop UIID_ChameleonEvent");
+        TestGame.ToRegisterScreen();
+        TestGame.LogIn();
+        Assert.True(TestGame.Await(() => PlayerData.Instance.GetAnimalCount(10000 + offered) == 1));
         player.Run("open UIID_ChameleonEvent");
         Assert.Null(GameObject.Find(C + "/tGet"));
         Assert.NotNull(GameObject.Find(C + "/tEquip"));
