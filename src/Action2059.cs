@@ -21,6 +21,7 @@ public class Action2059 : GameAction
 		this.actionResult["result"] = reader.getInt();
 		this.actionResult["add"] = reader.getInt();
 		this.actionResult["sprint_money"] = reader.getInt();
+		this.actionResult["double_bonus_end"] = reader.getLong();
 	}
 
 	/// <summary>
@@ -33,6 +34,8 @@ public class Action2059 : GameAction
 		if (result > 0)
 		{
 			PlayerData.Instance.SprintMoney = this.actionResult.Get<int>("sprint_money");
+			// The double bonus the key started ends when the server keeps it (in ticks), as the buff screen counts down.
+			PlayerData.Instance.DoubleBonusEndTime = new System.DateTime(this.actionResult.Get<long>("double_bonus_end"));
 			SystemBasis<UIFactory>.Instance.RewardPanel.SetActive(true);
 			SystemBasis<UIFactory>.Instance.RewardPanel.GetComponent<UI_Get>().ShowReward(SPRING_COIN_ITEM, this.actionResult.Get<int>("add"));
 		}

@@ -638,8 +638,10 @@ namespace GameServer
                 {
                     r.A.Set("cdkeys_used", r.A.S("cdkeys_used") + "," + key);
                     Add(r.A, "sprint_money", CdKeys[key]);
+                    // A good key also starts (or lengthens) the account's half-hour double bonus.
+                    r.A.Set("double_bonus_end", Math.Max(Now, ToLong(r.A.S("double_bonus_end"))) + TimeSpan.FromMinutes(30).Ticks);
                 }
-                return new Body().I(result).I(result == 1 ? CdKeys[key] : 0).I(r.A.I("sprint_money"));
+                return new Body().I(result).I(result == 1 ? CdKeys[key] : 0).I(r.A.I("sprint_money")).L(ToLong(r.A.S("double_bonus_end")));
             });
             H(2164, r =>
             {

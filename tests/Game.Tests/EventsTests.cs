@@ -80,6 +80,10 @@ public class EventsTests : IDisposable
         // The reward's OK opens the buff screen, as the coins went up.
         player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
         Assert.True(TestGame.RunUntil(() => SystemBasis<UIFactory>.Instance.GetUiPanel(EUIResID.UIID_Buff) != null, 5));
+        // It counts down to the end of the double bonus that the server keeps for the account.
+        Assert.Equal(new DateTime(long.Parse(TestGame.Server.ById(PlayerData.Instance.ID).S("double_bonus_end"))), PlayerData.Instance.DoubleBonusEndTime);
+        player.Run("wait 1");
+        Assert.Matches("^[0-5][0-9]:[0-5][0-9]$", Text("UIRoot/UIL_Level1/UI_Buff/_lTime"));
         SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Buff);
 
         Redeem(player, "SPRING2019");
