@@ -144,28 +144,6 @@ public class EventsTests : IDisposable
     }
 
     [Fact]
-    public void TheSpringVideoGivesCoinsTwiceADay()
-    {
-        TestGame.LogIn();
-        Player player = TestGame.Start();
-        player.Run("open UIID_SpringEvent");
-        int coins = PlayerData.Instance.SprintMoney;
-        player.Run("tap " + Spring + "/_tVideo");
-        Assert.True(TestGame.Await(() => PlayerData.Instance.TodayAdsGetSprintMoneyCounts == 1));
-        player.Run("tap " + Spring + "/_tVideo");
-        Assert.True(TestGame.Await(() => PlayerData.Instance.TodayAdsGetSprintMoneyCounts == 2));
-        Assert.Equal(coins + 2 * GameDefines.SpringEventOpenCost, (int)PlayerData.Instance.SprintMoney);
-        Assert.Null(GameObject.Find(Spring + "/_tVideo"));
-        // The server gives no third.
-        ActionResult third = null;
-        NetManager.Instance.RequestSprintEvent_VideoAward(c => third = c);
-        Assert.True(TestGame.Await(() => third != null));
-        Assert.Equal(0, third.Get<int>("result"));
-        Assert.Equal(coins + 2 * GameDefines.SpringEventOpenCost, TestGame.Server.ById(PlayerData.Instance.ID).I("sprint_money"));
-        player.Run("pop UIID_SpringEvent");
-    }
-
-    [Fact]
     public void TheLoginBringsTheSpringEventAsTheServerKeepsIt()
     {
         TestGame.LogIn();
@@ -299,7 +277,9 @@ public class EventsTests : IDisposable
         player.Run("open UIID_Bella");
         player.Run("tap " + Stages + "Stage2");
         Assert.Equal(502, GameConfige.stageID);
-        Assert.True(TestGame.Await(() => SystemBasis<SceneLoadManager>.Instance.CurrentScene.SceneType == ESceneType.ST_Battle));
+        Assert.True(TestGame.Await(() => SystemBasis<SceneLoadManager>.Instance.CurrentScene.SceneType == ESceneType.ST_Battle && GameManager.Instance.GameState == GameState.WaitingForLeftInput));
+        GameManager.Instance.OnGameOver();
+        Assert.True(TestGame.Await(() => TestGame.InMainScene));
     }
 
     [Fact]

@@ -64,11 +64,20 @@ public class PlatformTests : IClassFixture<PlatformTests.BackAtRegisterScreen>
         TestGame.LogIn();
         UI_SpringEvent panel = Open<UI_SpringEvent>(EUIResID.UIID_SpringEvent);
         Assert.True(TestGame.Await(() => panel._tVideo.gameObject.activeSelf));
-        // The screen hides the video button once the server's award answer finds two videos rewarded today.
-        PlayerData.Instance.TodayAdsGetSprintMoneyCounts = 2;
+        // Each of the day's first two videos gives an egg's worth of spring coins; the server's answer counts them and
+        // the screen hides the video button after the second.
+        int coins = PlayerData.Instance.SprintMoney;
+        Tap(panel._tVideo);
+        Assert.True(TestGame.Await(() => PlayerData.Instance.TodayAdsGetSprintMoneyCounts == 1 && panel._tVideo.gameObject.activeSelf));
         Tap(panel._tVideo);
         Assert.True(TestGame.Await(() => !panel._tVideo.gameObject.activeSelf));
-        PlayerData.Instance.TodayAdsGetSprintMoneyCounts = 0;
+        Assert.Equal(coins + 2 * GameDefines.SpringEventOpenCost, (int)PlayerData.Instance.SprintMoney);
+        // The server gives no third.
+        ActionResult third = null;
+        NetManager.Instance.RequestSprintEvent_VideoAward(c => third = c);
+        Assert.True(TestGame.Await(() => third != null));
+        Assert.Equal(0, third.Get<int>("result"));
+        Assert.Equal(coins + 2 * GameDefines.SpringEventOpenCost, TestGame.Server.ById(PlayerData.Instance.ID).I("sprint_money"));
         panel.Close();
     }
 
