@@ -620,7 +620,7 @@ namespace GameServer
                     r.After.Add(() => Push(r.A, 2031, new Body().I(ToInt(award[0])).I(ToInt(award[1]))));
                 }
                 r.After.Add(() => Push(r.A, 2035, new Body().I(r.A.I("exp")).I(r.A.I("money"))));
-                return new Body().I(ok ? 1 : 0).I(index);
+                return new Body().I(1).I(index);
             });
             H(2165, r =>
             {
