@@ -204,8 +204,7 @@ public class SocialTests
         string room = "UIRoot/UIL_Level0/UI_MyroomNew/";
         SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_MyRoomNew);
         int boards = PlayerData.Instance._newBoardDic.Count;
-        // The screen counts the units the tables know (a claimed chameleon has no row).
-        int animals = PlayerData.Instance._newActorDic.Keys.Count(TableAnimals.Instance.HasData);
+        int animals = PlayerData.Instance._newActorDic.Count;
         Assert.Equal(string.Format(Util.GetLanguageStr(440193), animals + boards, TableAnimals.Instance.GetMap().Count + TableBoards.Instance.GetMap().Count),
             player.Find(room + "_tTopLine/LB_Title").GetComponent<UILabel>().text);
         player.Run("tap " + room + "FR_Selects/4");
