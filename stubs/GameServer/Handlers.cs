@@ -23,6 +23,7 @@ namespace GameServer
         /// <summary>The spring event as the client's GameDefines holds it, and the CD keys the stand-in honours (key: coins).</summary>
         const int SpringOpenCost = 10;
         static readonly int[] SpringAwardRequest = { 4, 8, 16 };
+        static readonly string[] SpringOpenTimesAward = { "10000,500;20000,10", "10000,1000;20000,20", "10000,2000;20000,50" };
         static readonly string[] SpringAwardPool = { "10000,100", "10000,200", "10000,300", "10000,500", "20000,5", "20000,10", "20000,20", "20000,30",
             "10000,100", "10000,200", "10000,300", "10000,500", "20000,5", "20000,10", "20000,20", "20000,30" };
         static readonly Dictionary<string, int> CdKeys = new Dictionary<string, int> { { "SPRING2019", 30 }, { "SAKURA", 20 } };
@@ -74,6 +75,8 @@ namespace GameServer
                 r.After.Add(() => Push(a, 2043, Achievements(a, new Body().I(1))));
                 foreach (Account f in Friends(a)) r.After.Add(() => Push(f, 2113, new Body().I(1).S(a.S("name"))));
                 if (Ids(a, "friend_requests").Count > 0) r.After.Add(() => Push(a, 2087, RoleList(Ids(a, "friend_requests").Select(ById))));
+                // The chameleon the account claimed, as its claim's reply told it.
+                if (a.S("chameleon") != string.Empty) r.After.Add(() => Push(a, 2165, new Body().I(1).I(a.I("chameleon"))));
                 // The hidden switch of the GM box (Action2024): for accounts marked gm=1, or all with env GAME_SERVER_GM=1.
                 if (a.I("gm") > 0 || Environment.GetEnvironmentVariable("GAME_SERVER_GM") == "1")
                     r.After.Add(() => Push(a, 2024, new Body().S("crazymonkey_opengm").I(0)));
@@ -639,6 +642,7 @@ namespace GameServer
                     Add(r.A, "sprint_count", 1);
                     string[] award = SpringAwardPool[pool].Split(',');
                     Add(r.A, award[0] == "10000" ? "money" : "diamond", ToInt(award[1]));
+                    r.After.Add(() => Push(r.A, 2035, new Body().I(r.A.I("exp")).I(r.A.I("money"))));
                 }
                 return new Body().I(ok ? 1 : 0).I(index).I(pool).I(r.A.I("sprint_money")).I(r.A.I("sprint_count"));
             });
@@ -647,8 +651,16 @@ namespace GameServer
                 int index = r.I("index");
                 bool ok = index >= 0 && index < 3 && r.A.I("sprint_count") >= SpringAwardRequest[index]
                     && !r.A.S("sprint_award").Split(',').Contains(index.ToString(CultureInfo.InvariantCulture));
-                if (ok) r.A.Set("sprint_award", r.A.S("sprint_award") == string.Empty ? index.ToString(CultureInfo.InvariantCulture) : r.A.S("sprint_award") + "," + index);
-                return new Body().I(ok ? 1 : 0).I(index);
+                if (!ok) return new Body().I(0).I(index);
+                r.A.Set("sprint_award", r.A.S("sprint_award") == string.Empty ? index.ToString(CultureInfo.InvariantCulture) : r.A.S("sprint_award") + "," + index);
+                // The chest's award goes to the account; the client hears of each item and of its coins.
+                foreach (string[] award in SpringOpenTimesAward[index].Split(';').Select(x => x.Split(',')))
+                {
+                    Add(r.A, award[0] == "10000" ? "money" : "diamond", ToInt(award[1]));
+                    r.After.Add(() => Push(r.A, 2031, new Body().I(ToInt(award[0])).I(ToInt(award[1]))));
+                }
+                r.After.Add(() => Push(r.A, 2035, new Body().I(r.A.I("exp")).I(r.A.I("money"))));
+                return new Body().I(1).I(index);
             });
             H(2165, r =>
             {
@@ -666,10 +678,28 @@ namespace GameServer
                 {
                     r.A.Set("cdkeys_used", r.A.S("cdkeys_used") + "," + key);
                     Add(r.A, "sprint_money", CdKeys[key]);
+                    // A good key also starts (or lengthens) the account's half-hour double bonus.
+                    r.A.Set("double_bonus_end", Math.Max(Now, ToLong(r.A.S("double_bonus_end"))) + TimeSpan.FromMinutes(30).Ticks);
                 }
-                return new Body().I(result).I(result == 1 ? CdKeys[key] : 0).I(r.A.I("sprint_money"));
+                return new Body().I(result).I(result == 1 ? CdKeys[key] : 0).I(r.A.I("sprint_money")).L(ToLong(r.A.S("double_bonus_end")));
             });
-            Spec(2164, "sprint_video_awards+=1 | i:1");
+            H(2164, r =>
+            {
+                // A rewarded video gives an egg's worth of spring coins, twice a day.
+                string today = DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
+                if (r.A.S("sprint_video_day") != today)
+                {
+                    r.A.Set("sprint_video_day", today);
+                    r.A.Set("sprint_video_times", 0);
+                }
+                bool ok = r.A.I("sprint_video_times") < 2;
+                if (ok)
+                {
+                    Add(r.A, "sprint_money", SpringOpenCost);
+                    Add(r.A, "sprint_video_times", 1);
+                }
+                return new Body().I(ok ? 1 : 0).I(r.A.I("sprint_money")).I(r.A.I("sprint_video_times"));
+            });
             H(3002, r =>
             {
                 r.After.Add(() => RobotMatch(r.A, r.I("battle_type")));

@@ -80,6 +80,10 @@ public class EventsTests : IDisposable
         // The reward's OK opens the buff screen, as the coins went up.
         player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
         Assert.True(TestGame.RunUntil(() => SystemBasis<UIFactory>.Instance.GetUiPanel(EUIResID.UIID_Buff) != null, 5));
+        // It counts down to the end of the double bonus that the server keeps for the account.
+        Assert.Equal(new DateTime(long.Parse(TestGame.Server.ById(PlayerData.Instance.ID).S("double_bonus_end"))), PlayerData.Instance.DoubleBonusEndTime);
+        player.Run("wait 1");
+        Assert.Matches("^[0-5][0-9]:[0-5][0-9]$", Text("UIRoot/UIL_Level1/UI_Buff/_lTime"));
         SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Buff);
 
         Redeem(player, "SPRING2019");
@@ -91,12 +95,17 @@ public class EventsTests : IDisposable
     }
 
     [Fact]
-    public void ASpringEggOpensThroughTheServer()
+    public void ASpringEggOpensThroughTheServerAndTheCountOpensAChest()
     {
+        TestGame.LogIn();
+        GameServer.Account account = TestGame.Server.ById(PlayerData.Instance.ID);
+        // One egg short of the first chest, not claimed yet.
+        account.Set("sprint_count", GameDefines.SpringEventGetAwardRequestArr[0] - 1);
+        account.Set("sprint_award", string.Empty);
+        TestGame.ToRegisterScreen();
         TestGame.LogIn();
         Player player = TestGame.Start();
         player.Run("open UIID_SpringEvent");
-        GameServer.Account account = TestGame.Server.ById(PlayerData.Instance.ID);
         int egg = 0;
         while (PlayerData.Instance.EventSpring_OpenDic.ContainsKey(egg) || ("," + account.S("sprint_open")).Contains("," + egg + ":")) egg++;
         // Without coins an egg stays shut and says so.
@@ -119,8 +128,17 @@ public class EventsTests : IDisposable
         Assert.Equal(count + 1, PlayerData.Instance.EventSprint_OpenCount);
         string[] award = GameDefines.SpringEventAwardPool[PlayerData.Instance.EventSpring_OpenDic[egg]].Split(',');
         Assert.Equal(money + int.Parse(award[1]), account.I("money") + account.I("diamond"));
+        Assert.True(TestGame.Await(() => PlayerData.Instance.Money == account.I("money")));
         // The cover empties, then the reward shows.
         Assert.True(TestGame.RunUntil(() => Text("UIRoot/UIL_Level2/RewardPanel/lb_num") == "x" + award[1], 60));
+        player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
+        // The fourth egg opens the first chest: its award goes to the account and shows, and the chest is drawn open.
+        money = account.I("money");
+        int diamond = account.I("diamond");
+        UISprite chest = GameObject.Find(Spring + "/_tMain/FR_EggList/FR_Progress/BT_Chest_1/SP_Chest").GetComponent<UISprite>();
+        Assert.True(TestGame.Await(() => chest.spriteName == "Chest10_open" && Text("UIRoot/UIL_Level2/RewardPanel/lb_num") == "x500"));
+        Assert.Equal(new[] { money + 500, diamond + 10 }, new[] { account.I("money"), account.I("diamond") });
+        Assert.True(TestGame.Await(() => PlayerData.Instance.Money == money + 500));
         player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
         player.Run("pop UIID_SpringEvent");
     }
@@ -226,8 +244,11 @@ public class EventsTests : IDisposable
         player.Run("tap " + C + "/tGet" + offered + "/BT_Get");
         Assert.True(TestGame.Await(() => PlayerData.Instance.GetAnimalCount(10000 + offered) == 1));
         Assert.Equal("100" + offered, TestGame.Server.ById(PlayerData.Instance.ID).S("chameleon"));
-        // Claimed: the screen offers to put it in the formation instead.
+        // Claimed, and still after the next login: the screen offers to put it in the formation instead.
         player.Run("pop UIID_ChameleonEvent");
+        TestGame.ToRegisterScreen();
+        TestGame.LogIn();
+        Assert.True(TestGame.Await(() => PlayerData.Instance.GetAnimalCount(10000 + offered) == 1));
         player.Run("open UIID_ChameleonEvent");
         Assert.Null(GameObject.Find(C + "/tGet"));
         Assert.NotNull(GameObject.Find(C + "/tEquip"));
@@ -235,7 +256,7 @@ public class EventsTests : IDisposable
     }
 
     [Fact]
-    public void ABellaStageButtonStartsItsStageOnceTheOneBeforeIsCleared()
+    public void ABellaStageFieldsItsEnemyAndItsWinOpensTheNext()
     {
         TestGame.LogIn();
         Player player = TestGame.Start();
@@ -246,10 +267,19 @@ public class EventsTests : IDisposable
             player.Run("tap " + Stages + "Stage3");
             Assert.True(Shown(Util.GetLanguageStr(440011)));
         }
-        PlayerData.Instance.UpdateStage(501, 3, true);
+        player.Run("tap " + Stages + "Stage1");
+        Assert.True(TestGame.Await(() => SystemBasis<SceneLoadManager>.Instance.CurrentScene.SceneType == ESceneType.ST_Battle && GameManager.Instance != null
+            && GameManager.Instance.GameState == GameState.WaitingForLeftInput));
+        // The enemy is the stage's stage_tree row; the win goes to the server and the stages come back from it.
+        Assert.Equal(Util.GetJosnToFormationData(TableStage_tree.Instance.GetData(501).right_formation).actorsDic.Count, GameManager.Instance._rightAnimalList.Count);
+        GameManager.Instance.OnVictory();
+        Assert.True(TestGame.Await(() => TestGame.InMainScene && PlayerData.Instance.GetStage(501) != null && PlayerData.Instance.GetStage(501).stage_score > 0));
+        player.Run("open UIID_Bella");
         player.Run("tap " + Stages + "Stage2");
         Assert.Equal(502, GameConfige.stageID);
-        Assert.True(TestGame.Await(() => SystemBasis<SceneLoadManager>.Instance.CurrentScene.SceneType == ESceneType.ST_Battle));
+        Assert.True(TestGame.Await(() => SystemBasis<SceneLoadManager>.Instance.CurrentScene.SceneType == ESceneType.ST_Battle && GameManager.Instance.GameState == GameState.WaitingForLeftInput));
+        GameManager.Instance.OnGameOver();
+        Assert.True(TestGame.Await(() => TestGame.InMainScene));
     }
 
     [Fact]
