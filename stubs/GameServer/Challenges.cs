@@ -29,8 +29,8 @@ namespace GameServer
                 case "GetTickets":
                     return Tickets(a, b);
                 case "BuyTickets":
+                    Pay(r, "rmb_diamond", r.I("v_3"), "tickets");
                     Add(a, "tickets", Math.Max(1, r.I("v_2")));
-                    Add(a, "rmb_diamond", -r.I("v_3"));
                     return Tickets(a, b);
                 case "UseTicket":
                     if (a.I("tickets") > 0) Add(a, "tickets", -1);

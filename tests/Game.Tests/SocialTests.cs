@@ -162,6 +162,21 @@ public class SocialTests
     }
 
     [Fact]
+    public void TicketsCostingMoreDiamondsThanTheBalanceAreRefusedAndAPurchaseSyncsTheBalance()
+    {
+        TestGame.LogIn();
+        GameServer.Account me = TestGame.Server.ById(PlayerData.Instance.ID);
+        ChallengeService service = new ChallengeService();
+        service.RefreshVouchers();
+        Assert.True(TestGame.Await(() => OnServer(() => me.I("tickets")) > 0));
+        int tickets = OnServer(() => { me.Set("rmb_diamond", 10); return me.I("tickets"); });
+        service.BuyVouchorsResult(1, 99);
+        service.BuyVouchorsResult(1, 4);
+        Assert.True(TestGame.Await(() => ChallengeManager.Instance.TicketsCount == tickets + 1 && (int)PlayerData.Instance.RmbDiamond == 6));
+        Assert.Equal(tickets + 1, OnServer(() => me.I("tickets")));
+    }
+
+    [Fact]
     public void TheLadderListsTheFloorsStandingsFromTheServerBestFirst()
     {
         TestGame.LogIn();
