@@ -134,6 +134,7 @@ public class Action2540 : DefaultAction
                 break;
             case "CreateBattle":
                 cm.ChallengeId = (string)data[0];
+                GameConfige.BattleKey = cm.ChallengeId;
                 break;
         }
         return null;

@@ -1339,6 +1339,10 @@ public class GameManager : MonoBehaviour, ILocalAI
             Util.RecodeReplayData();
             NetManager.Instance.SendBattleStatistics(BuildStatistics(won), GameConfige._isPlayWithAI);
             NetManager.Instance.SendBattleResult(won, won ? 100 + 10 * localKills : 20, 0, string.Empty, string.Empty, won ? 20 : 5, OnResultSent);
+            if (GameConfige.BattleKey == ChallengeManager.Instance.ChallengeId)
+            {
+                new ChallengeService().OnBattleFinished(ChallengeManager.Instance.ChallengeId, won ? ChallengeBattle.Result.Success : ChallengeBattle.Result.Failed);
+            }
         }
         else
         {

@@ -1397,10 +1397,17 @@ public partial class Util
     }
 
     /// <summary>
-    /// Starts a ladder challenge against a stored guard formation, played by the AI.
+    /// Starts a ladder challenge against a stored guard formation, played by the AI: a new challenge uses a ticket, and the
+    /// server makes the battle's result id (ChallengeManager.ChallengeId, the battle's key).
     /// </summary>
     public static void LoadLeagueChallenge(string formation, int userID, int level, string name, string province, int score, string icon, int headframeID, int toprank, int grade, int rank)
     {
+        ChallengeService service = new ChallengeService();
+        if (ChallengeManager.Instance.isReduceTickets)
+        {
+            service.UseTicket(userID);
+        }
+        service.CreateBattleResult(userID, ChallengeManager.Instance.isWatch ? 1 : 0);
         GameConfige._isPVP = true;
         GameConfige.isReplay = false;
         GameConfige._isPlayWithAI = true;

@@ -80,6 +80,7 @@ namespace GameServer
                         challengeLogs.Add(battle);
                     }
                     string id = battle["CBattleID"] + "_" + (Results(battle).Count + 1).ToString(CultureInfo.InvariantCulture);
+                    a.Set("battle_key", id);
                     Results(battle).Add(new Dictionary<string, object> { { "ID", id }, { "FinishTime", DateTime.Now }, { "Result", 0 }, { "Readed", false },
                         { "AttackScoreBefore", a.I("score") }, { "AttackPower", GuardPower(a) }, { "AttackScoreAlter", 0 }, { "GuardScoreBefore", guard.I("score") },
                         { "GuardPower", GuardPower(guard) }, { "GuardScoreAlter", 0 }, { "StartByOthers", false } });
