@@ -159,7 +159,7 @@ namespace UnityEngine
         /// (NAME.prefab): a line "path TAB Type TAB member=value..." each, the path from the prefab's root ("." is the
         /// root), Type GameObject or a component class of the game or the engine (found or added), or Transform with parent=PATH; an object's value is its path from the root
         /// (the placeholder child that stood for it goes) or @ and an asset's Resources path, an array's its elements' comma-separated; GameObject's member "absent" names children (a,b) that Find
-        /// does not make; lines starting with # are notes.</summary>
+        /// does not make; a member "a.b" is the member b of the saved class in field a; lines starting with # are notes.</summary>
         internal static void Saved(GameObject prefab, string file)
         {
             foreach (string line in File.ReadAllLines(file))
@@ -179,8 +179,11 @@ namespace UnityEngine
 
         static void set(object target, string member, string text, GameObject prefab)
         {
+            int dot = member.IndexOf('.');
             for (Type t = target.GetType(); t != null; t = t.BaseType)
             {
+                FieldInfo saved = dot > 0 ? t.GetField(member.Substring(0, dot), AnyInstance | BindingFlags.DeclaredOnly) : null;
+                if (saved != null) { set(saved.GetValue(target), member.Substring(dot + 1), text, prefab); return; }
                 PropertyInfo p = t.GetProperty(member, AnyInstance | BindingFlags.DeclaredOnly);
                 if (p != null && p.CanWrite) { p.SetValue(target, value(text, p.PropertyType, prefab)); return; }
                 FieldInfo f = t.GetField(member, AnyInstance | BindingFlags.DeclaredOnly);
