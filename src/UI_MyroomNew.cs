@@ -175,7 +175,7 @@ internal partial class UI_MyroomNew : UIBasicPanel
                     this._currentTreeSelect = child;
                 child.gameObject.SetActive(true);
                 UIEventListener.Get(child.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnClickChangeFormation);
-                (!((UnityEngine.Object) this._tTeamPower.Find("LB_TeamNum") != (UnityEngine.Object) null) ? (Transform) null : this._tTeamPower.Find("LB_TeamNum")).GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20439), (object) PlayerData.Instance.playerSelectMapID);
+                (!((UnityEngine.Object) this._tTeamPower.Find("LB_TeamNum") != (UnityEngine.Object) null) ? (Transform) null : this._tTeamPower.Find("LB_TeamNum")).GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20439), (object) PlayerData.Instance.GetPlayerPower());
             }
         }
     }
