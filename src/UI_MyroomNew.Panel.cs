@@ -81,6 +81,9 @@ internal partial class UI_MyroomNew : UIBasicPanel
         for (int i = 0; i < tSelects.Length; i++)
             UIEventListener.Get(tSelects[i].gameObject).onClick = OnClickSelecte;
         UIEventListener.Get(tBack.gameObject).onClick = go => SystemBasis<UIFactory>.Instance.PopGamePanel(_resID);
+        foreach (Transform tree in _tTrees)
+            foreach (CanReplacedObj slot in tree.GetComponentsInChildren<CanReplacedObj>(true))
+                UIEventListener.Get(slot.gameObject).onClick = OnClickCanReplacedObj;
         UIEventListener.Get(_tDetail.Find("BT_Close").gameObject).onClick = OnClickBg;
     }
 
@@ -110,6 +113,15 @@ internal partial class UI_MyroomNew : UIBasicPanel
             if (resetDragAmountTimer <= 0f)
                 _tGoodsGrid.parent.GetComponent<UIScrollView>().SetDragAmount(0f, 0f, false);
         }
+    }
+
+    /// <summary>
+    /// A tap on a tree slot picks it, and its detail shows.
+    /// </summary>
+    private void OnClickCanReplacedObj(GameObject go)
+    {
+        _tempCanbeReplaceObj = go;
+        OnClickDisplayDetail_CanBeReplacedObj(go);
     }
 
     /// <summary>
