@@ -517,6 +517,7 @@ internal partial class UI_MyroomNew : UIBasicPanel
             PlayerData.Instance.playerFormationsList[PlayerData.Instance.playerSelectMapID - 1].formationID = ID;
             this.RefreshFormationSelect();
             this.RefreshTree();
+            this.SendFormation();
         }
     }
 
