@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -135,8 +136,9 @@ internal partial class UI_MyroomNew : UIBasicPanel
     }
 
     /// <summary>
-    /// One row a unit the player owns and has not placed, for the current tab: animals by type
-    /// (pieces of types 20000 and up on the pieces tab), boards one a row. Rows are reused by index.
+    /// One row a unit the player owns and has not placed, for the current tab: animals by type with
+    /// the count not placed (types 20000 and up on the pieces tab), boards one a row. Rows are reused
+    /// by index and named by type (the combine button reads it).
     /// </summary>
     private void RefreshGoods()
     {
@@ -144,20 +146,24 @@ internal partial class UI_MyroomNew : UIBasicPanel
         int index = 0;
         if (currentSelecteType == SelecteType.All || currentSelecteType == SelecteType.Animals || currentSelecteType == SelecteType.Peieces)
         {
-            foreach (NewActorTypeData actorType in GetSortActorTypeDataList())
+            List<NewActorTypeData> actorTypes = new List<NewActorTypeData>(PlayerData.Instance._newActorDic.Values);
+            actorTypes.Sort(sortActorTypeDataList);
+            foreach (NewActorTypeData actorType in actorTypes)
             {
-                if ((currentSelecteType == SelecteType.Peieces) != (actorType.typeID >= 20000))
+                int free = actorType.actorDic.Values.Count(a => !IsActorInFormation(a.KeyID, a.TypeID));
+                if (free == 0 || (currentSelecteType == SelecteType.Peieces) != (actorType.typeID >= 20000))
                     continue;
                 DataAnimals data = TableAnimals.Instance.GetData(actorType.typeID);
                 if (data == null)
                     continue;
                 Transform row = GoodsRow(index++);
+                row.name = actorType.typeID.ToString();
                 GoodsObj obj = row.GetComponent<GoodsObj>();
                 obj.typeID = actorType.typeID;
                 obj.keyID = string.Empty;
                 obj.beReplacedType = actorType.typeID >= 20000 ? BeReplacedType.AnimalPieces : BeReplacedType.Animal;
                 row.Find("SP_Icon").GetComponent<UISprite>().spriteName = data.icon;
-                row.Find("LB_Num").GetComponent<UILabel>().text = actorType.typeID >= 20000 ? actorType.nPiecesCount.ToString() : actorType.actorDic.Count.ToString();
+                row.Find("LB_Num").GetComponent<UILabel>().text = free.ToString();
                 row.Find("FR_UnitLevel/LB_Level").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20482), actorType.maxLevel);
             }
         }
@@ -167,6 +173,7 @@ internal partial class UI_MyroomNew : UIBasicPanel
             {
                 DataBoards data = TableBoards.Instance.GetData(board.TypeID);
                 Transform row = GoodsRow(index++);
+                row.name = board.TypeID.ToString();
                 GoodsObj obj = row.GetComponent<GoodsObj>();
                 obj.typeID = board.TypeID;
                 obj.keyID = board.KeyID;
