@@ -4,6 +4,7 @@
 public class Action2048 : GameAction
 {
 	private ActionResult actionResult;
+	private int itemId;
 
 	public Action2048()
 		: base(2048)
@@ -12,7 +13,8 @@ public class Action2048 : GameAction
 
 	protected override void SendParameter(NetWriter writer, ActionParam actionParam)
 	{
-		writer.writeInt32("item_id", actionParam.Get<int>("item_id"));
+		this.itemId = actionParam.Get<int>("item_id");
+		writer.writeInt32("item_id", this.itemId);
 		writer.writeInt32("item_type", actionParam.Get<int>("item_type"));
 	}
 
@@ -24,6 +26,19 @@ public class Action2048 : GameAction
 
 	public override ActionResult GetResponseData()
 	{
+		// A combine done: the animal joins the player's collection, and the formation editor redraws.
+		if (this.actionResult.Get<int>("result") > 0)
+		{
+			NewActorTypeData type;
+			if (!PlayerData.Instance._newActorDic.TryGetValue(this.itemId, out type))
+			{
+				type = new NewActorTypeData { typeID = this.itemId };
+				PlayerData.Instance._newActorDic[this.itemId] = type;
+			}
+			string key = "combined-" + this.itemId + "-" + type.actorDic.Count;
+			type.actorDic[key] = new NewActorData { KeyID = key, TypeID = this.itemId, Level = 1 };
+			SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_PieceCombineSucceed, null, false);
+		}
 		return this.actionResult;
 	}
 }

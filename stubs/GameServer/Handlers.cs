@@ -650,7 +650,16 @@ namespace GameServer
                 return new Body().I(1);
             });
             ShopHandlers();
-            foreach (int id in new int[] { 2037, 2039, 2046, 2047, 2048, 2054, 2056, 2063, 2064, 2067, 2068,
+            H(2048, r =>
+            {
+                // Combining an animal's pieces: as many as a unit of its quality costs at level 1 (unitlevel's unit_costN: level,count).
+                Dictionary<string, string> animal = Row("animals", r.S("item_id"));
+                if (animal == null) throw new Refused("no animal " + r.S("item_id"));
+                Pay(r, "piece_" + r.S("item_id"), ToInt(Row("unitlevel", "1")["unit_cost" + animal["quality"]].Split(',')[1]), "combine");
+                Add(r.A, "animal_" + r.S("item_id"), 1);
+                return new Body().I(1);
+            });
+            foreach (int id in new int[] { 2037, 2039, 2046, 2047, 2054, 2056, 2063, 2064, 2067, 2068,
                 2070, 2071, 2079, 2096, 2106, 2112, 2159, 2160, 2163, 2200, 2201, 2202, 2204, 2205,
                 4001, 4002, 4003, 4004 })
                 Spec(id, "* | i:1");
