@@ -39,7 +39,8 @@ public class Action2540 : DefaultAction
             case "GetPowerList":
             case "GetUnReadLog":
             case "GetAllLogs":
-                data.Add(reader.ReadString());//[0] json of the Model2540 list
+            case "GetReplays":
+                data.Add(reader.ReadString());//[0] json of the Model2540 list (GetReplays: of the result ids with a replay)
                 break;
             case "GetChallengeUserInfo":
                 data.Add(reader.ReadInt32());//[0] user id
@@ -112,6 +113,11 @@ public class Action2540 : DefaultAction
             case "GetAllLogs":
                 cm.challengeBattleLog = Logs((string)data[0]);
                 SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_RefreshChallengeBtn, null, false);
+                new ChallengeService().GetReplays();
+                break;
+            case "GetReplays":
+                // The log list shows the results whose replay the server keeps (ChallengeManager.IsShowLogInfo).
+                cm.voideIdList = JsonConvert.DeserializeObject<List<string>>((string)data[0]);
                 if (panel != null && cm.isShowLog)
                 {
                     panel.ShowLogInfo();
@@ -135,6 +141,9 @@ public class Action2540 : DefaultAction
             case "CreateBattle":
                 cm.ChallengeId = (string)data[0];
                 GameConfige.BattleKey = cm.ChallengeId;
+                // The battle's record, kept with its replay at the battle's end (the server asks for it, 2092).
+                PlayerData.Instance.CurRecordData = new PlayerData.RecordData { battle_type = (int)GameConfige._gameType, battle_key = cm.ChallengeId,
+                    left_role_name = PlayerData.Instance.Name, right_role_name = PlayerData.Instance.enemyName, left_userid = PlayerData.Instance.ID, right_userid = cm.UserID };
                 break;
         }
         return null;

@@ -47,6 +47,9 @@ namespace GameServer
                     return b.S(JsonSerializer.Serialize(LogsOf(a, true)));
                 case "GetAllLogs":
                     return b.S(JsonSerializer.Serialize(LogsOf(a, false)));
+                case "GetReplays":
+                    return b.S(JsonSerializer.Serialize(LogsOf(a, false).SelectMany(Results).Select(x => (string)x["ID"])
+                        .Where(id => records.Any(y => y["battle_key"] == id && y.ContainsKey("str_replay")))));
                 case "MsgReaded":
                     foreach (Dictionary<string, object> log in LogsOf(a, true)) foreach (Dictionary<string, object> x in Results(log)) x["Readed"] = true;
                     return b;
@@ -102,6 +105,11 @@ namespace GameServer
                 default:
                     return b;
             }
+        }
+
+        bool IsChallengeResult(string id)
+        {
+            return challengeLogs.Any(log => Results(log).Any(x => (string)x["ID"] == id));
         }
 
         static Body Tickets(Account a, Body b)

@@ -195,9 +195,11 @@ namespace GameServer
                 Add(a, "exp", r.I("exp_changed"));
                 Add(a, r.I("battle_result") > 0 ? "win_times" : "lose_times", 1);
                 r.After.Add(() => Push(a, 2032, new Body().I(a.I("win_times")).I(a.I("lose_times"))));
-                // A battle between players: each is asked for its replay (2092, answered with 2026); one is kept a battle.
+                // A battle between players: each is asked for its replay (2092, answered with 2026); one is kept a battle. A
+                // ladder challenge's is kept under its result's id (the battle's key).
                 Battle bt = BattleOf(a);
-                if (bt != null) r.After.Add(() => Push(a, 2092, new Body().S(bt.Key)));
+                string replay = bt != null ? bt.Key : IsChallengeResult(r.S("battle_key")) ? r.S("battle_key") : null;
+                if (replay != null) r.After.Add(() => Push(a, 2092, new Body().S(replay)));
                 return new Body().I(1).I(a.I("money")).I(a.I("diamond")).I(a.I("exp"));
             });
             H(1015, r =>
@@ -489,7 +491,8 @@ namespace GameServer
             H(2028, r =>
             {
                 Dictionary<string, string> x = records.FirstOrDefault(y => y["battle_key"] == r.S("battle_key"));
-                return new Body().S(x == null || !x.ContainsKey("str_replay") ? string.Empty : x["str_replay"]);
+                if (x == null || !x.ContainsKey("str_replay")) throw new Refused("no replay " + r.S("battle_key"));
+                return new Body().S(x["str_replay"]);
             });
             Spec(2040, "record_url=$URLPath | i:1");
             H(2034, r =>
