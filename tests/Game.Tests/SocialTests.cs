@@ -169,11 +169,14 @@ public class SocialTests
         ChallengeService service = new ChallengeService();
         service.RefreshVouchers();
         Assert.True(TestGame.Await(() => OnServer(() => me.I("tickets")) > 0));
-        int tickets = OnServer(() => { me.Set("rmb_diamond", 10); return me.I("tickets"); });
+        int rmb = PlayerData.Instance.RmbDiamond;
+        OnServer(() => { me.Set("rmb_diamond", 10); me.Set("tickets", 4); return true; });
         service.BuyVouchorsResult(1, 99);
         service.BuyVouchorsResult(1, 4);
-        Assert.True(TestGame.Await(() => ChallengeManager.Instance.TicketsCount == tickets + 1 && (int)PlayerData.Instance.RmbDiamond == 6));
-        Assert.Equal(tickets + 1, OnServer(() => me.I("tickets")));
+        Assert.True(TestGame.Await(() => ChallengeManager.Instance.TicketsCount == 5 && (int)PlayerData.Instance.RmbDiamond == 6));
+        Assert.Equal(5, OnServer(() => me.I("tickets")));
+        OnServer(() => { me.Set("rmb_diamond", rmb); return true; });
+        PlayerData.Instance.RmbDiamond = rmb;
     }
 
     [Fact]
