@@ -1282,6 +1282,10 @@ public class GameManager : MonoBehaviour, ILocalAI
             NetManager.Instance.SendBattleStatistics(BuildStatistics(won), GameConfige._isPlayWithAI);
             NetManager.Instance.SendBattleResult(won, won ? 100 + 10 * localKills : 20, 0, string.Empty, string.Empty, won ? 20 : 5, OnResultSent);
             ReportProgress(won, localKills);
+            if (GameConfige.BattleKey == ChallengeManager.Instance.ChallengeId)
+            {
+                new ChallengeService().OnBattleFinished(ChallengeManager.Instance.ChallengeId, won ? ChallengeBattle.Result.Success : ChallengeBattle.Result.Failed);
+            }
         }
         else if (GameConfige._gameType == GameType.Stage_tree)
         {

@@ -29,8 +29,8 @@ namespace GameServer
                 case "GetTickets":
                     return Tickets(a, b);
                 case "BuyTickets":
+                    Pay(r, "rmb_diamond", r.I("v_3"), "tickets");
                     Add(a, "tickets", Math.Max(1, r.I("v_2")));
-                    Add(a, "rmb_diamond", -r.I("v_3"));
                     return Tickets(a, b);
                 case "UseTicket":
                     if (a.I("tickets") > 0) Add(a, "tickets", -1);
@@ -47,6 +47,9 @@ namespace GameServer
                     return b.S(JsonSerializer.Serialize(LogsOf(a, true)));
                 case "GetAllLogs":
                     return b.S(JsonSerializer.Serialize(LogsOf(a, false)));
+                case "GetReplays":
+                    return b.S(JsonSerializer.Serialize(LogsOf(a, false).SelectMany(Results).Select(x => (string)x["ID"])
+                        .Where(id => records.Any(y => y["battle_key"] == id && y.ContainsKey("str_replay")))));
                 case "MsgReaded":
                     foreach (Dictionary<string, object> log in LogsOf(a, true)) foreach (Dictionary<string, object> x in Results(log)) x["Readed"] = true;
                     return b;
@@ -80,6 +83,7 @@ namespace GameServer
                         challengeLogs.Add(battle);
                     }
                     string id = battle["CBattleID"] + "_" + (Results(battle).Count + 1).ToString(CultureInfo.InvariantCulture);
+                    a.Set("battle_key", id);
                     Results(battle).Add(new Dictionary<string, object> { { "ID", id }, { "FinishTime", DateTime.Now }, { "Result", 0 }, { "Readed", false },
                         { "AttackScoreBefore", a.I("score") }, { "AttackPower", GuardPower(a) }, { "AttackScoreAlter", 0 }, { "GuardScoreBefore", guard.I("score") },
                         { "GuardPower", GuardPower(guard) }, { "GuardScoreAlter", 0 }, { "StartByOthers", false } });
@@ -101,6 +105,11 @@ namespace GameServer
                 default:
                     return b;
             }
+        }
+
+        bool IsChallengeResult(string id)
+        {
+            return challengeLogs.Any(log => Results(log).Any(x => (string)x["ID"] == id));
         }
 
         static Body Tickets(Account a, Body b)

@@ -198,9 +198,11 @@ namespace GameServer
                 Add(a, "exp", r.I("exp_changed"));
                 Add(a, r.I("battle_result") > 0 ? "win_times" : "lose_times", 1);
                 r.After.Add(() => Push(a, 2032, new Body().I(a.I("win_times")).I(a.I("lose_times"))));
-                // A battle between players: each is asked for its replay (2092, answered with 2026); one is kept a battle.
+                // A battle between players: each is asked for its replay (2092, answered with 2026); one is kept a battle. A
+                // ladder challenge's is kept under its result's id (the battle's key).
                 Battle bt = BattleOf(a);
-                if (bt != null) r.After.Add(() => Push(a, 2092, new Body().S(bt.Key)));
+                string replay = bt != null ? bt.Key : IsChallengeResult(r.S("battle_key")) ? r.S("battle_key") : null;
+                if (replay != null) r.After.Add(() => Push(a, 2092, new Body().S(replay)));
                 return new Body().I(1).I(a.I("money")).I(a.I("diamond")).I(a.I("exp"));
             });
             H(1015, r =>
@@ -518,7 +520,8 @@ namespace GameServer
             H(2028, r =>
             {
                 Dictionary<string, string> x = records.FirstOrDefault(y => y["battle_key"] == r.S("battle_key"));
-                return new Body().S(x == null || !x.ContainsKey("str_replay") ? string.Empty : x["str_replay"]);
+                if (x == null || !x.ContainsKey("str_replay")) throw new Refused("no replay " + r.S("battle_key"));
+                return new Body().S(x["str_replay"]);
             });
             Spec(2040, "record_url=$URLPath | i:1");
             H(2034, r =>
@@ -720,7 +723,16 @@ namespace GameServer
                 return new Body().I(1);
             });
             ShopHandlers();
-            foreach (int id in new int[] { 2037, 2039, 2046, 2047, 2048, 2054, 2056, 2063, 2064, 2067, 2068,
+            H(2048, r =>
+            {
+                // Combining an animal's pieces: as many as a unit of its quality costs at level 1 (unitlevel's unit_costN: level,count).
+                Dictionary<string, string> animal = Row("animals", r.S("item_id"));
+                if (animal == null) throw new Refused("no animal " + r.S("item_id"));
+                Pay(r, "piece_" + r.S("item_id"), ToInt(Row("unitlevel", "1")["unit_cost" + animal["quality"]].Split(',')[1]), "combine");
+                Add(r.A, "animal_" + r.S("item_id"), 1);
+                return new Body().I(1);
+            });
+            foreach (int id in new int[] { 2037, 2039, 2046, 2047, 2054, 2056, 2063, 2064, 2067, 2068,
                 2070, 2071, 2079, 2096, 2106, 2112, 2159, 2160, 2163, 2200, 2201, 2202, 2204, 2205,
                 4001, 4002, 4003, 4004 })
                 Spec(id, "* | i:1");
