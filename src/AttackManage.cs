@@ -1136,6 +1136,38 @@ public class AttackManage : MonoBehaviour
     public void Update()
     {
         if (!OPEN_COMPONENT) return;
+        // player 使用Input: on the side's own turn a press on one of its animals takes up the sling, moving the pointer
+        // pulls it (AttackDir: the pointer's place from the body) and locks the lion's target, the release shoots.
+        bool isLeftTurn = (GameManager.Instance._isLeftTurn && GameConfige._isClient) && (GameConfige._isPlayWithAIAtLeft || !GameConfige._isPlayWithAI);
+        bool isRightTurn = (GameManager.Instance._isRightTurn && !GameConfige._isClient) && (!GameConfige._isPlayWithAIAtLeft || !GameConfige._isPlayWithAI);
+        if (!(isLeftTurn || isRightTurn) || GameConfige.isReplay || GameManager.Instance.isTuoGuan || isTuoGuanActive)
+        {
+            return;
+        }
+        Vector3 pointer = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        if (Input.GetMouseButtonDown(0) && AnimalAttacker == null)
+        {
+            foreach (GameObject ani in isLeftTurn ? GameManager.Instance._leftAnimalList : GameManager.Instance._rightAnimalList)
+            {
+                if (GameManager.Instance.CanAniamlAttack(ani) && ani.transform.Find("monkeyBody").GetComponent<Collider2D>().OverlapPoint(pointer))
+                {
+                    AnimalAttacker = ani;
+                    AttackDir = Vector3.zero;
+                    InstantiteWeapon();
+                    break;
+                }
+            }
+        }
+        else if (Input.GetMouseButton(0) && AnimalAttacker != null)
+        {
+            AttackDir = (Vector2)(pointer - monkeyBody.transform.position);
+            AnimalAttacker.GetComponent<AnimalATKAndDamage>().WeaponTarget = GetTargettedGO(Input.mousePosition);
+            PullingWeapon();
+        }
+        else if (Input.GetMouseButtonUp(0) && AnimalAttacker != null)
+        {
+            ReleaseStone();
+        }
     }
     /// <summary>
     /// Safe to call with no aim in progress; it then only clears AnimalAttacker and the timer. Both

@@ -696,6 +696,8 @@ public class GameManager : MonoBehaviour, ILocalAI
         AddBody(body.gameObject, new Vector2(1.6f, 1.6f), true);
         Transform armLong = FindOrMake(body, "arm_long", body.position, layer);
         FindOrMake(armLong, "arm_long", body.position, layer).gameObject.SetActive(false);
+        // The drag's aim arrow (AttackManage turns it with the arm).
+        FindOrMake(body, "Triangle", body.position, layer);
         Vector3 handDir = isLeft ? Vector3.right : Vector3.left;
         Transform armShot = FindOrMake(animal.transform, "arm_shot", body.position + handDir, layer);
         AddBody(armShot.gameObject, new Vector2(0.3f, 0.3f), true);

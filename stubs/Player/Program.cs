@@ -164,6 +164,20 @@ public class Player
                 else { field.value = pt.Length > 1 ? pt[1] : ""; field.Submit(); }
                 Frames(1);
                 break;
+            // The pointer (Input's mouse): press at the screen point of the object at PATH (the main camera's view of
+            // it), move by DX, DY screen units over FRAMES frames (default 10), release.
+            case "drag":
+                string[] pd = arg.Split(' ');
+                if ((go = Find(pd[0])) == null) break;
+                Vector3 at = Camera.main.WorldToScreenPoint(go.transform.position);
+                Vector3 by = new Vector3(float.Parse(pd[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(pd[2], System.Globalization.CultureInfo.InvariantCulture), 0f);
+                int frames = pd.Length > 3 ? int.Parse(pd[3]) : 10;
+                Input.SetPointer(at, true);
+                Frames(1);
+                for (int i = 1; i <= frames; i++) { Input.SetPointer(at + by * ((float)i / frames), true); Frames(1); }
+                Input.SetPointer(at + by, false);
+                Frames(1);
+                break;
             case "gui": GUIInput.Press(arg); Frames(1); break;
             case "guitype": GUIInput.Type(arg); Frames(1); break;
             // The game's own client as a load-test robot (nothing in the game starts it).
