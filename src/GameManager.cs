@@ -418,6 +418,10 @@ public class GameManager : MonoBehaviour, ILocalAI
         Physics2D.IgnoreLayerCollision(left, right, true);
         Physics2D.IgnoreLayerCollision(left, left, true);
         Physics2D.IgnoreLayerCollision(right, right, true);
+        // A weapon made but given no side (it keeps its prefab's Default layer, as AttackManage.CheckCanShot's
+        // throwaway one at the AI attacker's body) meets no tree.
+        Physics2D.IgnoreLayerCollision(0, left, true);
+        Physics2D.IgnoreLayerCollision(0, right, true);
         foreach (int h in hidden)
         {
             Physics2D.IgnoreLayerCollision(leftStone, h, true);
