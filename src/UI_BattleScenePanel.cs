@@ -70,6 +70,8 @@ public partial class UI_BattleScene : UIBasicPanel
         transform.Find("TutorialTalk").gameObject.SetActive(false);
         _talked.Clear();
         SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_AddTutotialTalk, new EventCallBack(EventAddTutorialTalk), false);
+        transform.Find("BattleEvent").gameObject.SetActive(false);
+        SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_PlayBattleEvent, new EventCallBack(EventShowBattleEvent), false);
     }
 
     public override void OnPanelClose()
@@ -78,6 +80,7 @@ public partial class UI_BattleScene : UIBasicPanel
         SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_GetDargArmInfo, new EventCallBack(EventGetDragArmInfo), false);
         SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_InitHpBar, new EventCallBack(EventInitHpBar), false);
         SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_AddTutotialTalk, new EventCallBack(EventAddTutorialTalk), false);
+        SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_PlayBattleEvent, new EventCallBack(EventShowBattleEvent), false);
         SetDragState(DragState.Null);
     }
 
@@ -151,6 +154,23 @@ public partial class UI_BattleScene : UIBasicPanel
     private void HideTutorialTalk()
     {
         transform.Find("TutorialTalk").gameObject.SetActive(false);
+    }
+
+    // A battle event (a prop picked up, a special hit): its text and icon in the banner for a moment.
+    private void EventShowBattleEvent(EventParam param)
+    {
+        EventPlayBattleEvent e = (EventPlayBattleEvent)param;
+        Transform banner = transform.Find("BattleEvent");
+        banner.Find("LB_Content").GetComponent<UILabel>().text = e.content;
+        banner.Find("SP_Icon").GetComponent<UISprite>().spriteName = e.iconName;
+        banner.gameObject.SetActive(true);
+        CancelInvoke("HideBattleEvent");
+        Invoke("HideBattleEvent", 2f);
+    }
+
+    private void HideBattleEvent()
+    {
+        transform.Find("BattleEvent").gameObject.SetActive(false);
     }
 
     // Unlocked emotes first, then by id.
