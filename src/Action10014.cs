@@ -36,6 +36,7 @@ public class Action10014 : GameAction
 		this.actionResult["sprint_open"] = reader.readString();
 		this.actionResult["sprint_award"] = reader.readString();
 		this.actionResult["abtest"] = reader.readString();
+		this.actionResult["newbee"] = reader.readString();
 	}
 
 	public override ActionResult GetResponseData()
@@ -69,6 +70,11 @@ public class Action10014 : GameAction
 		foreach (string test in this.actionResult.Get<string>("abtest").Split(new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries))
 		{
 			GameDefines.ABTestDic[test.Split('=')[0]] = test.Split('=')[1];
+		}
+		// The tutorial's finished steps, as 2094 brings them, so a finished guide stays finished after a restart.
+		foreach (string step in this.actionResult.Get<string>("newbee").Split(new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries))
+		{
+			PlayerData.Instance.SetNewbeeFinish(int.Parse(step));
 		}
 		return this.actionResult;
 	}

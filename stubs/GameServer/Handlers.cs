@@ -81,7 +81,7 @@ namespace GameServer
                     .S(a.S("province")).I(a.I("win_times")).I(a.I("lose_times")).S(a.S("formation_str1")).S(a.S("formation_str2"))
                     .S(a.S("formation_str3")).I(a.I("formation_id"))
                     .I(a.I("sprint_money")).I(a.I("sprint_count")).S(a.S("sprint_open")).S(a.S("sprint_award"))
-                    .S("chameleon_live_test=" + (1 + a.Id % 2));
+                    .S("chameleon_live_test=" + (1 + a.Id % 2)).S(a.S("newbee").Replace(',', ';'));
             });
             H(10015, r =>
             {
