@@ -39,6 +39,7 @@ public class NewbeeGuide : SystemBasis<NewbeeGuide>
 		}
 		SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_NewbeeGuidance_OpenUI, OnOpenUI);
 		SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_NewbeeGuidance_CloseUI, OnCloseUI);
+		SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_LoadScene, OnLoadScene);
 		UICamera.onClick += OnUIClick;
 	}
 
@@ -58,6 +59,17 @@ public class NewbeeGuide : SystemBasis<NewbeeGuide>
 			return;
 		}
 		CheckTrigger("open_ui", e._ui_id.ToString());
+	}
+
+	// A scene change (a battle) stops a running guide unfinished, as the login does: the main screen starts it again.
+	private void OnLoadScene(EventParam param)
+	{
+		if (_guiding)
+		{
+			_guiding = false;
+			_curIdx = 0;
+			_panel.Hide();
+		}
 	}
 
 	private void OnCloseUI(EventParam param)
