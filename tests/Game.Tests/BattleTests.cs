@@ -4,11 +4,12 @@ using Xunit;
 
 public class BattleTests
 {
-    /// <summary>The rank screen's play button matches against the AI (the server's second round); the game's own
-    /// auto-play shoots for the player's side and the AI for its own, turn after turn, until one side has no animal
-    /// left; the result goes to the server and the game is back in the main scene.</summary>
+    /// <summary>The rank screen's play button matches against the AI (the server's second round); the player's first
+    /// shot is dragged by hand (the pointer through Input), then the game's own auto-play shoots for the player's side
+    /// and the AI for its own, turn after turn, until one side has no animal left; the result goes to the server and
+    /// the game is back in the main scene.</summary>
     [Fact]
-    public void MatchAgainstTheAILeftToAutoPlayRunsToItsResult()
+    public void MatchAgainstTheAIShotByHandThenLeftToAutoPlayRunsToItsResult()
     {
         TestGame.LogIn();
         Player player = new Player(TextWriter.Null);
@@ -19,6 +20,14 @@ public class BattleTests
         Assert.True(TestGame.Await(() => SystemBasis<SceneLoadManager>.Instance.CurrentScene.SceneType == ESceneType.ST_Battle && GameManager.Instance != null
             && GameManager.Instance.GameState == GameState.WaitingForLeftInput), "no battle against the AI");
         Assert.True(GameConfige._isPlayWithAI);
+        // A drag on the AI's animal takes up no sling; one on the player's own, pulled back, shoots it.
+        player.Run("drag " + Player.PathOf(GameManager.Instance._rightAnimalList[0].transform) + " 150 -80");
+        Assert.Equal(GameState.WaitingForLeftInput, GameManager.Instance.GameState);
+        GameObject shooter = GameManager.Instance._leftAnimalList[0];
+        player.Run("drag " + Player.PathOf(shooter.transform) + " -150 -80");
+        Assert.Equal(GameState.StoneFlying, GameManager.Instance.GameState);
+        Assert.Equal(shooter, GameManager.Instance._lastAttacker);
+        Assert.Equal(1, shooter.GetComponent<AnimalATKAndDamage>().AttackTimes);
         player.Run("tap UIRoot/UIL_Level0/UI_BattleScene/BTN_TuoGuan");
         Assert.True(GameManager.Instance.isTuoGuan);
         GameManager battle = GameManager.Instance;
