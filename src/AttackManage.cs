@@ -1136,32 +1136,28 @@ public class AttackManage : MonoBehaviour
     public void Update()
     {
         if (!OPEN_COMPONENT) return;
-        // player 使用Input: on the side's own turn a press on one of its animals takes up the sling, moving the pointer
-        // pulls it (AttackDir: the pointer's place from the body) and locks the lion's target, the release shoots.
+        // player 使用Input: on the side's own turn a press on one of its animals (GetTargettedGO: the body under the
+        // pointer, or the side's nearest one towards its edge) takes up the sling, moving the pointer pulls it
+        // (AttackDir: the pointer's place from the body), the release shoots.
         bool isLeftTurn = (GameManager.Instance._isLeftTurn && GameConfige._isClient) && (GameConfige._isPlayWithAIAtLeft || !GameConfige._isPlayWithAI);
         bool isRightTurn = (GameManager.Instance._isRightTurn && !GameConfige._isClient) && (!GameConfige._isPlayWithAIAtLeft || !GameConfige._isPlayWithAI);
         if (!(isLeftTurn || isRightTurn) || GameConfige.isReplay || GameManager.Instance.isTuoGuan || isTuoGuanActive)
         {
             return;
         }
-        Vector3 pointer = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         if (Input.GetMouseButtonDown(0) && AnimalAttacker == null)
         {
-            foreach (GameObject ani in isLeftTurn ? GameManager.Instance._leftAnimalList : GameManager.Instance._rightAnimalList)
+            GameObject pressed = GetTargettedGO(Input.mousePosition);
+            AnimalAttacker = (isLeftTurn ? GameManager.Instance._leftAnimalList : GameManager.Instance._rightAnimalList).Find(a => a.transform.Find("monkeyBody").gameObject == pressed && GameManager.Instance.CanAniamlAttack(a));
+            if (AnimalAttacker != null)
             {
-                if (GameManager.Instance.CanAniamlAttack(ani) && ani.transform.Find("monkeyBody").GetComponent<Collider2D>().OverlapPoint(pointer))
-                {
-                    AnimalAttacker = ani;
-                    AttackDir = Vector3.zero;
-                    InstantiteWeapon();
-                    break;
-                }
+                AttackDir = Vector3.zero;
+                InstantiteWeapon();
             }
         }
         else if (Input.GetMouseButton(0) && AnimalAttacker != null)
         {
-            AttackDir = (Vector2)(pointer - monkeyBody.transform.position);
-            AnimalAttacker.GetComponent<AnimalATKAndDamage>().WeaponTarget = GetTargettedGO(Input.mousePosition);
+            AttackDir = (Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition) - monkeyBody.transform.position);
             PullingWeapon();
         }
         else if (Input.GetMouseButtonUp(0) && AnimalAttacker != null)
