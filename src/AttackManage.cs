@@ -1134,6 +1134,34 @@ public class AttackManage : MonoBehaviour
     public void Update()
     {
         if (!OPEN_COMPONENT) return;
+        // player 使用Input: on the side's own turn a press on one of its animals (GetTargettedGO: the body under the
+        // pointer, or the side's nearest one towards its edge) takes up the sling, moving the pointer pulls it
+        // (AttackDir: the pointer's place from the body), the release shoots.
+        bool isLeftTurn = (GameManager.Instance._isLeftTurn && GameConfige._isClient) && (GameConfige._isPlayWithAIAtLeft || !GameConfige._isPlayWithAI);
+        bool isRightTurn = (GameManager.Instance._isRightTurn && !GameConfige._isClient) && (!GameConfige._isPlayWithAIAtLeft || !GameConfige._isPlayWithAI);
+        if (!(isLeftTurn || isRightTurn) || GameConfige.isReplay || GameManager.Instance.isTuoGuan || isTuoGuanActive)
+        {
+            return;
+        }
+        if (Input.GetMouseButtonDown(0) && AnimalAttacker == null)
+        {
+            GameObject pressed = GetTargettedGO(Input.mousePosition);
+            AnimalAttacker = (isLeftTurn ? GameManager.Instance._leftAnimalList : GameManager.Instance._rightAnimalList).Find(a => a.transform.Find("monkeyBody").gameObject == pressed && GameManager.Instance.CanAniamlAttack(a));
+            if (AnimalAttacker != null)
+            {
+                AttackDir = Vector3.zero;
+                InstantiteWeapon();
+            }
+        }
+        else if (Input.GetMouseButton(0) && AnimalAttacker != null)
+        {
+            AttackDir = (Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition) - monkeyBody.transform.position);
+            PullingWeapon();
+        }
+        else if (Input.GetMouseButtonUp(0) && AnimalAttacker != null)
+        {
+            ReleaseStone();
+        }
     }
     /// <summary>
     /// Safe to call with no aim in progress; it then only clears AnimalAttacker and the timer. Both
