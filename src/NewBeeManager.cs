@@ -9,8 +9,6 @@ public class NewBeeManager : SystemBasis<NewBeeManager>
 {
     public int MISSION_NEWBEE = 90000;
 
-    public int DAILY_NEWBEE = 80000;
-
     private Dictionary<int, Transform> _prefabs = new Dictionary<int, Transform>();
 
     /// <summary>

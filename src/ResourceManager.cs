@@ -170,11 +170,6 @@ public class ResourceManager : SystemBasis<ResourceManager>
     }
 
     /// <summary>
-    /// Loads every numbered screenshot from 0 up to MAX_SCREEN_SHOT_COUNT - 1; missing indices are
-    /// skipped, so the list can be shorter than the count. Each texture is named with its index,
-    /// and width and height are replaced by the image's own size once LoadImage succeeds.
-    /// </summary>
-    /// <summary>
     /// The captures kept in memory (Util.temp_chaptured_texs), oldest first, stamped now.
     /// </summary>
     public List<CapturedTexture> GetAllScreenShotsTemp(int width, int height)
@@ -187,6 +182,11 @@ public class ResourceManager : SystemBasis<ResourceManager>
         return list;
     }
 
+    /// <summary>
+    /// Loads every numbered screenshot from 0 up to MAX_SCREEN_SHOT_COUNT - 1; missing indices are
+    /// skipped, so the list can be shorter than the count. Each texture is named with its index,
+    /// and width and height are replaced by the image's own size once LoadImage succeeds.
+    /// </summary>
     public List<CapturedTexture> GetAllScreenShots(int width, int height)
     {
         List<CapturedTexture> list = new List<CapturedTexture>();
@@ -310,11 +310,6 @@ public class ResourceManager : SystemBasis<ResourceManager>
     }
 
     /// <summary>
-    /// Cached objects are shared, so pass instantiate = true before modifying the result. For
-    /// Component types the loaded object must be a GameObject that carries that component,
-    /// otherwise null is returned.
-    /// </summary>
-    /// <summary>
     /// A fresh instance of the resource.
     /// </summary>
     public T GetResource<T>(string res_name) where T : class
@@ -322,6 +317,11 @@ public class ResourceManager : SystemBasis<ResourceManager>
         return GetResource<T>(res_name, true);
     }
 
+    /// <summary>
+    /// Cached objects are shared, so pass instantiate = true before modifying the result. For
+    /// Component types the loaded object must be a GameObject that carries that component,
+    /// otherwise null is returned.
+    /// </summary>
     public T GetResource<T>(string res_name, bool instantiate, ResPath parentPath = ResPath.NULL) where T : class
     {
 

@@ -230,11 +230,6 @@ public class UIFactory : SystemBasis<UIFactory>
         return item != null ? item._panel : null;
     }
 
-    public int PanelCount
-    {
-        get { return _stack.Count; }
-    }
-
     private StackItem Find(EUIResID id)
     {
         for (int i = _stack.Count - 1; i >= 0; i--)

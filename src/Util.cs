@@ -1122,208 +1122,20 @@ public partial class Util
 
     #region 阵容
 
-    static System.Reflection.MethodInfo FindImplicit(Type from, Type to)
-    {
-        foreach (System.Reflection.MethodInfo m in from.GetMethods().Concat(to.GetMethods()))
-        {
-            if (m.IsStatic && m.Name == "op_Implicit" && m.ReturnType == to && m.GetParameters()[0].ParameterType == from)
-            {
-                return m;
-            }
-        }
-        return null;
-    }
-
-    static readonly Type[] JsonPrimitives = new Type[] { typeof(int), typeof(long), typeof(float), typeof(double), typeof(bool), typeof(string), typeof(uint) };
-
-    static void WriteJson(System.Text.StringBuilder json, object value)
-    {
-        if (value == null)
-        {
-            json.Append("null");
-            return;
-        }
-        Type t = value.GetType();
-        if (value is string)
-        {
-            json.Append(System.Text.Json.JsonSerializer.Serialize((string)value));
-        }
-        else if (value is bool)
-        {
-            json.Append((bool)value ? "true" : "false");
-        }
-        else if (t.IsPrimitive || t.IsEnum)
-        {
-            json.Append(Convert.ToString(t.IsEnum ? Convert.ToInt32(value) : value, System.Globalization.CultureInfo.InvariantCulture));
-        }
-        else if (value is System.Collections.IDictionary)
-        {
-            json.Append('{');
-            bool first = true;
-            foreach (System.Collections.DictionaryEntry e in (System.Collections.IDictionary)value)
-            {
-                json.Append(first ? "" : ",").Append(System.Text.Json.JsonSerializer.Serialize(Convert.ToString(e.Key, System.Globalization.CultureInfo.InvariantCulture))).Append(':');
-                WriteJson(json, e.Value);
-                first = false;
-            }
-            json.Append('}');
-        }
-        else if (value is System.Collections.IList)
-        {
-            json.Append('[');
-            bool first = true;
-            foreach (object o in (System.Collections.IList)value)
-            {
-                json.Append(first ? "" : ",");
-                WriteJson(json, o);
-                first = false;
-            }
-            json.Append(']');
-        }
-        else
-        {
-            foreach (Type p in JsonPrimitives)
-            {
-                System.Reflection.MethodInfo m = FindImplicit(t, p);
-                if (m != null)
-                {
-                    WriteJson(json, m.Invoke(null, new object[] { value }));
-                    return;
-                }
-            }
-            json.Append('{');
-            bool first = true;
-            foreach (System.Reflection.FieldInfo f in t.GetFields())
-            {
-                if (f.IsStatic)
-                {
-                    continue;
-                }
-                json.Append(first ? "" : ",").Append('"').Append(f.Name).Append("\":");
-                WriteJson(json, f.GetValue(value));
-                first = false;
-            }
-            json.Append('}');
-        }
-    }
-
-    static object ReadJson(System.Text.Json.JsonElement e, Type t)
-    {
-        if (e.ValueKind == System.Text.Json.JsonValueKind.Null)
-        {
-            return t.IsValueType ? Activator.CreateInstance(t) : null;
-        }
-        if (t == typeof(string))
-        {
-            return e.ValueKind == System.Text.Json.JsonValueKind.String ? e.GetString() : e.GetRawText();
-        }
-        if (t == typeof(bool))
-        {
-            return e.ValueKind == System.Text.Json.JsonValueKind.True || (e.ValueKind == System.Text.Json.JsonValueKind.Number && e.GetDouble() != 0);
-        }
-        if (t.IsEnum)
-        {
-            return Enum.ToObject(t, (int)e.GetDouble());
-        }
-        if (t.IsPrimitive)
-        {
-            string raw = e.ValueKind == System.Text.Json.JsonValueKind.String ? e.GetString() : e.GetRawText();
-            return Convert.ChangeType(double.Parse(raw, System.Globalization.CultureInfo.InvariantCulture), t, System.Globalization.CultureInfo.InvariantCulture);
-        }
-        if (typeof(System.Collections.IDictionary).IsAssignableFrom(t) && t.IsGenericType)
-        {
-            Type[] args = t.GetGenericArguments();
-            System.Collections.IDictionary dic = (System.Collections.IDictionary)Activator.CreateInstance(t);
-            foreach (System.Text.Json.JsonProperty p in e.EnumerateObject())
-            {
-                object key = args[0] == typeof(string) ? p.Name : Convert.ChangeType(p.Name, args[0], System.Globalization.CultureInfo.InvariantCulture);
-                dic[key] = ReadJson(p.Value, args[1]);
-            }
-            return dic;
-        }
-        if (typeof(System.Collections.IList).IsAssignableFrom(t))
-        {
-            Type item = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-            System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(item));
-            foreach (System.Text.Json.JsonElement o in e.EnumerateArray())
-            {
-                list.Add(ReadJson(o, item));
-            }
-            if (t.IsArray)
-            {
-                Array arr = Array.CreateInstance(item, list.Count);
-                list.CopyTo(arr, 0);
-                return arr;
-            }
-            return list;
-        }
-        if (e.ValueKind != System.Text.Json.JsonValueKind.Object)
-        {
-            foreach (Type p in JsonPrimitives)
-            {
-                System.Reflection.MethodInfo m = FindImplicit(p, t);
-                if (m != null)
-                {
-                    return m.Invoke(null, new object[] { ReadJson(e, p) });
-                }
-            }
-            return Activator.CreateInstance(t);
-        }
-        object obj = Activator.CreateInstance(t);
-        foreach (System.Reflection.FieldInfo f in t.GetFields())
-        {
-            System.Text.Json.JsonElement v;
-            if (!f.IsStatic && e.TryGetProperty(f.Name, out v))
-            {
-                f.SetValue(obj, ReadJson(v, f.FieldType));
-            }
-        }
-        return obj;
-    }
-
     /// <summary>
     /// A formation as JSON: its public fields by name, the slot dictionaries keyed by position.
     /// </summary>
     public static string GetFormationToJson(FormationData formation)
     {
-        System.Text.StringBuilder json = new System.Text.StringBuilder();
-        WriteJson(json, formation);
-        return json.ToString();
+        return Newtonsoft.Json.JsonConvert.SerializeObject(formation);
     }
 
     /// <summary>
-    /// The formation a JSON string holds; an empty or broken string gives an empty formation.
+    /// The formation a JSON string holds; an empty string gives an empty formation.
     /// </summary>
     public static FormationData GetJosnToFormationData(string json)
     {
-        FormationData data = null;
-        if (!string.IsNullOrEmpty(json))
-        {
-            try
-            {
-                using (System.Text.Json.JsonDocument doc = System.Text.Json.JsonDocument.Parse(json))
-                {
-                    data = (FormationData)ReadJson(doc.RootElement, typeof(FormationData));
-                }
-            }
-            catch (Exception e)
-            {
-                LogManager.LogError("formation json: " + e.Message);
-            }
-        }
-        if (data == null)
-        {
-            data = new FormationData();
-        }
-        if (data.actorsDic == null)
-        {
-            data.actorsDic = new Dictionary<int, NewActorData>();
-        }
-        if (data.boardsDic == null)
-        {
-            data.boardsDic = new Dictionary<int, NewBoardData>();
-        }
-        return data;
+        return string.IsNullOrEmpty(json) ? new FormationData() : Newtonsoft.Json.JsonConvert.DeserializeObject<FormationData>(json);
     }
 
     static readonly int[] ActorSlots = new int[] { 1, 2, 5, 8, 9, 12 };
@@ -1335,19 +1147,17 @@ public partial class Util
     /// </summary>
     public static FormationData MakeFormation(int formationID, IList<int> actorTypes, IList<int> boardTypes, string keyPrefix)
     {
-        System.Text.StringBuilder json = new System.Text.StringBuilder();
-        json.Append("{\"formationID\":").Append(formationID).Append(",\"actorsDic\":{");
+        FormationData data = new FormationData();
+        data.formationID = formationID;
         for (int i = 0; i < ActorSlots.Length && i < actorTypes.Count; i++)
         {
-            json.Append(i == 0 ? "" : ",").AppendFormat("\"{0}\":{{\"KeyID\":\"{1}-a{2}\",\"TypeID\":{3},\"PosID\":{0},\"Level\":1}}", ActorSlots[i], keyPrefix, i, actorTypes[i]);
+            data.actorsDic[ActorSlots[i]] = new NewActorData { KeyID = keyPrefix + "-a" + i, TypeID = actorTypes[i], PosID = ActorSlots[i], Level = 1 };
         }
-        json.Append("},\"boardsDic\":{");
         for (int i = 0; i < BoardSlots.Length && i < boardTypes.Count; i++)
         {
-            json.Append(i == 0 ? "" : ",").AppendFormat("\"{0}\":{{\"KeyID\":\"{1}-b{2}\",\"TypeID\":{3},\"PosID\":{0},\"Level\":1}}", BoardSlots[i], keyPrefix, i, boardTypes[i]);
+            data.boardsDic[BoardSlots[i]] = new NewBoardData { KeyID = keyPrefix + "-b" + i, TypeID = boardTypes[i], PosID = BoardSlots[i], Level = 1 };
         }
-        json.Append("}}");
-        return GetJosnToFormationData(json.ToString());
+        return data;
     }
 
     static FormationData RandomFormation(List<int> actorTypes, List<int> boardTypes, int formationID)
