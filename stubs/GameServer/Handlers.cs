@@ -20,12 +20,13 @@ namespace GameServer
         readonly Dictionary<string, string> languageCache = new Dictionary<string, string>();
         readonly List<Action<Body>> worldTalks = new List<Action<Body>>();
         int mailCount;
-        /// <summary>The spring event as the client's GameDefines holds it, and the CD keys the stand-in honours (key: coins).</summary>
+        /// <summary>The spring event as the client's GameDefines holds it.</summary>
         const int SpringOpenCost = 10;
         static readonly int[] SpringAwardRequest = { 4, 8, 16 };
         static readonly string[] SpringAwardPool = { "10000,100", "10000,200", "10000,300", "10000,500", "20000,5", "20000,10", "20000,20", "20000,30",
             "10000,100", "10000,200", "10000,300", "10000,500", "20000,5", "20000,10", "20000,20", "20000,30" };
-        static readonly Dictionary<string, int> CdKeys = new Dictionary<string, int> { { "SPRING2019", 30 }, { "SAKURA", 20 } };
+        /// <summary>The CD keys the stand-in honours (key: coins), read from cdkeys.txt beside the seed accounts.</summary>
+        public readonly Dictionary<string, int> CdKeys = new Dictionary<string, int>();
         readonly List<SharedPacket> sharedPackets = new List<SharedPacket>();
         int packetCount;
         /// <summary>The client's friend limit (GameDefines.MAX_FRIEND_COUNTS).</summary>

@@ -1,7 +1,7 @@
 // Stand-in for the game's server: a console program on 127.0.0.1 (port: env GAME_SERVER_PORT, default 9001) that
 // speaks stubs/Net's frames (layout in stubs/Net/Net.cs), keeps each account's state in memory (seeded from
 // accounts.txt beside the program, or the file named by env GAME_SERVER_ACCOUNTS; kept across restarts in the data
-// folder, env GAME_SERVER_DATA, default "data" beside the program), answers each action with the
+// folder, env GAME_SERVER_DATA, default "data" beside the program; the CD keys in cdkeys.txt beside the seed file), answers each action with the
 // fields its decoder in src reads (Handlers.cs), sends the pushes, pairs players for battle and relays their
 // battle messages. Each request and reply is logged to standard output.
 using System;
@@ -36,6 +36,9 @@ namespace GameServer
             Server.Port = port;
             Server server = new Server();
             server.DataFile = Path.Combine(dataDir, "accounts.txt");
+            string keys = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(file)), "cdkeys.txt");
+            foreach (string l in File.Exists(keys) ? File.ReadAllLines(keys) : new string[0])
+                if (l.Length > 0 && l[0] != '#') server.CdKeys[l.Split('\t')[0]] = int.Parse(l.Split('\t')[1]);
             if (File.Exists(server.DataFile)) file = server.DataFile;
             server.Load(file);
             TcpListener listener = new TcpListener(IPAddress.Loopback, port);

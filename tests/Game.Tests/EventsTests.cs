@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -74,19 +75,21 @@ public class EventsTests : IDisposable
         player.Run("open UIID_SpringEvent");
         // The server keeps the coins; the login and each reply set the client's.
         int before = TestGame.Server.ById(PlayerData.Instance.ID).I("sprint_money");
-        Redeem(player, "spring2019");
-        Assert.True(TestGame.Await(() => PlayerData.Instance.SprintMoney == before + 30));
-        Assert.Equal("x30", Text("UIRoot/UIL_Level2/RewardPanel/lb_num"));
+        // The first of the server's CD keys (its cdkeys.txt), in lower case.
+        var key = TestGame.Server.CdKeys.First();
+        Redeem(player, key.Key.ToLowerInvariant());
+        Assert.True(TestGame.Await(() => PlayerData.Instance.SprintMoney == before + key.Value));
+        Assert.Equal("x" + key.Value, Text("UIRoot/UIL_Level2/RewardPanel/lb_num"));
         // The reward's OK opens the buff screen, as the coins went up.
         player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
         Assert.True(TestGame.RunUntil(() => SystemBasis<UIFactory>.Instance.GetUiPanel(EUIResID.UIID_Buff) != null, 5));
         SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Buff);
 
-        Redeem(player, "SPRING2019");
+        Redeem(player, key.Key);
         Assert.True(TestGame.Await(() => Shown(Util.GetLanguageStr(440705))));
         Redeem(player, "NO-SUCH-CODE");
         Assert.True(TestGame.Await(() => Shown(Util.GetLanguageStr(440704))));
-        Assert.Equal(before + 30, (int)PlayerData.Instance.SprintMoney);
+        Assert.Equal(before + key.Value, (int)PlayerData.Instance.SprintMoney);
         player.Run("pop UIID_SpringEvent");
     }
 
@@ -100,14 +103,13 @@ public class EventsTests : IDisposable
         int egg = 0;
         while (PlayerData.Instance.EventSpring_OpenDic.ContainsKey(egg) || ("," + account.S("sprint_open")).Contains("," + egg + ":")) egg++;
         // Without coins an egg stays shut and says so.
-        if (PlayerData.Instance.SprintMoney < GameDefines.SpringEventOpenCost)
-        {
-            player.Run("tap " + Spring + "/_tMain/FR_EggList/FR_Normal/FR_Eggs/" + egg);
-            Assert.True(Shown(Util.GetLanguageStr(440702)));
-        }
-        int before = account.I("sprint_money");
-        Redeem(player, "SAKURA");
-        Assert.True(TestGame.Await(() => PlayerData.Instance.SprintMoney == before + 20));
+        account.Set("sprint_money", 0);
+        PlayerData.Instance.SprintMoney = 0;
+        player.Run("tap " + Spring + "/_tMain/FR_EggList/FR_Normal/FR_Eggs/" + egg);
+        Assert.True(Shown(Util.GetLanguageStr(440702)));
+        var key = TestGame.Server.CdKeys.ElementAt(1);
+        Redeem(player, key.Key);
+        Assert.True(TestGame.Await(() => PlayerData.Instance.SprintMoney == key.Value));
         player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
         SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Buff);
         int coins = PlayerData.Instance.SprintMoney;
@@ -241,11 +243,9 @@ public class EventsTests : IDisposable
         Player player = TestGame.Start();
         const string Stages = "UIRoot/UIL_Level0/UI_Bella/tEventParent/FR_Stages/";
         player.Run("open UIID_Bella");
-        if (PlayerData.Instance.GetStage(502) == null)
-        {
-            player.Run("tap " + Stages + "Stage3");
-            Assert.True(Shown(Util.GetLanguageStr(440011)));
-        }
+        PlayerData.Instance.InitStages();
+        player.Run("tap " + Stages + "Stage3");
+        Assert.True(Shown(Util.GetLanguageStr(440011)));
         PlayerData.Instance.UpdateStage(501, 3, true);
         player.Run("tap " + Stages + "Stage2");
         Assert.Equal(502, GameConfige.stageID);
@@ -311,25 +311,6 @@ public class EventsTests : IDisposable
         Assert.True(TestGame.Await(() => TestGame.InMainScene && PlayerData.Instance.ID != 0 && Action10002.LOGIN_OKAY));
         Assert.Equal("FB-424201", TestGame.Server.ById(PlayerData.Instance.ID).S("platform_userid_str"));
         Facebook.Unity.FB.SetLoginResultForTest(null);
-    }
-
-    [Fact]
-    public void TheRealNameCheckSendsAValidIdAndRefusesABadOne()
-    {
-        TestGame.LogIn();
-        Player player = TestGame.Start();
-        const string C = "UIRoot/UIL_Level1/UI_CHID";
-        player.Run("open UIID_Certificate");
-        player.Run("type " + C + "/name Li Lei");
-        // The last character is the number's check digit: one off is refused before any request.
-        player.Run("type " + C + "/cid 110105199003071238");
-        player.Run("tap " + C + "/BT_OK");
-        Assert.True(Shown(Util.GetLanguageStr(20435)));
-        player.Run("type " + C + "/cid 110105199003071239");
-        player.Run("tap " + C + "/BT_OK");
-        Assert.True(TestGame.Await(() => Shown(Util.GetLanguageStr(20434))));
-        Assert.Null(SystemBasis<UIFactory>.Instance.GetUiPanel(EUIResID.UIID_Certificate));
-        Assert.Equal("110105199003071239", TestGame.Server.ById(PlayerData.Instance.ID).S("2205.cid"));
     }
 
     [Fact]

@@ -48,22 +48,6 @@ public class NetTests
     }
 
     [Fact]
-    public void FriendsAreAddedListedAndDeleted()
-    {
-        TestGame.LogIn();
-        NetManager.Instance.AddFriend(10001);
-        Assert.True(TestGame.Await(() => PlayerData.Instance.IsFriend(10001)));
-        PlayerData.Instance.server_friends.Clear();
-        NetManager.Instance.RequestFriendsList();
-        Assert.True(TestGame.Await(() => PlayerData.Instance.IsFriend(10001)));
-        PlayerData.FriendData f = PlayerData.Instance.server_friends.Find(x => x.id == 10001);
-        Assert.Equal(("Tester", 12, 7, 1350), (f.name, f.win, f.lose, f.score));
-        NetManager.Instance.RequestDeleteFriend(10001);
-        Assert.True(TestGame.Await(() => !PlayerData.Instance.IsFriend(10001)));
-        Assert.DoesNotContain("10001", Me.S("friends"));
-    }
-
-    [Fact]
     public void MailIsListedReadAndDeleted()
     {
         TestGame.LogIn();

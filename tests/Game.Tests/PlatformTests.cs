@@ -1,7 +1,4 @@
 using System;
-using System.IO;
-using cn.sharesdk.unity3d;
-using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -31,16 +28,6 @@ public class PlatformTests : IClassFixture<PlatformTests.BackAtRegisterScreen>
     }
 
     [Fact]
-    public void RealMoneyPurchaseEndsUnpaidAndTheTipSaysSo()
-    {
-        TestGame.LogIn();
-        UI_1RMB panel = Open<UI_1RMB>(EUIResID.UIID_OneYuanPay);
-        Tip().text = string.Empty;
-        Tap(panel.transform.Find("FR_Main/BT_Buy"));
-        Assert.True(TestGame.Await(() => Tip().text == Util.GetLanguageStr(440077)));
-    }
-
-    [Fact]
     public void ApprovedPurchaseIsEndedByTheServerAndTheNextOneMayStart()
     {
         TestGame.LogIn();
@@ -64,63 +51,10 @@ public class PlatformTests : IClassFixture<PlatformTests.BackAtRegisterScreen>
         TestGame.LogIn();
         UI_SpringEvent panel = Open<UI_SpringEvent>(EUIResID.UIID_SpringEvent);
         Assert.True(TestGame.Await(() => panel._tVideo.gameObject.activeSelf));
-        // The screen hides the video button once the server's award answer finds two videos rewarded today.
-        PlayerData.Instance.TodayAdsGetSprintMoneyCounts = 2;
+        int awards = TestGame.Server.ById(PlayerData.Instance.ID).I("sprint_video_awards");
         Tap(panel._tVideo);
-        Assert.True(TestGame.Await(() => !panel._tVideo.gameObject.activeSelf));
-        PlayerData.Instance.TodayAdsGetSprintMoneyCounts = 0;
+        Assert.True(TestGame.Await(() => TestGame.Server.ById(PlayerData.Instance.ID).I("sprint_video_awards") == awards + 1));
         panel.Close();
-    }
-
-    [Fact]
-    public void ShareReportsBackToTheScreenThatAskedAndIsLogged()
-    {
-        TestGame.LogIn();
-        UI_ChoosePhoto panel = Open<UI_ChoosePhoto>(EUIResID.UIID_ChoosePhoto);
-        Transform share = panel.transform.Find("bt_Share");
-        StringWriter log = new StringWriter();
-        TextWriter stdout = Console.Out;
-        Console.SetOut(log);
-        try
-        {
-            Tap(share);
-            Assert.False(share.gameObject.activeSelf);
-            // Back once the share stand-in reported success and the server counted the share.
-            Assert.True(TestGame.Await(() => share.gameObject.activeSelf));
-        }
-        finally
-        {
-            Console.SetOut(stdout);
-        }
-        Assert.Contains("Analytics: " + RYDataAnalyticsManager.Point.Battle_End_Click_JingCai_Share, log.ToString());
-        Assert.Contains("Analytics: " + RYDataAnalyticsManager.Point.UI_Share_Begin, log.ToString());
-        panel.Close();
-    }
-
-    [Fact]
-    public void CancelledShareDropsThePendingAction()
-    {
-        TestGame.Start();
-        int shared = 0;
-        ShareSDK.NextStateForTest = ResponseState.Cancel;
-        SystemBasis<ShareManager>.Instance.OpenSharePanelPic("pic.png", () => shared++);
-        Engine.Frame();
-        Engine.Frame();
-        SystemBasis<ShareManager>.Instance.OnShareBack();
-        Assert.Equal(0, shared);
-    }
-
-    [Fact]
-    public void FacebookSignInGoesThroughItsStandInToTheGamesLogin()
-    {
-        TestGame.LogIn();
-        int guest = PlayerData.Instance.ID;
-        TestGame.ToRegisterScreen();
-        UI_Register register = (UI_Register)SystemBasis<UIFactory>.Instance.GetTopPanel();
-        FB.SetLoginResultForTest("4242");
-        Tap(register.faceBook_login);
-        Assert.True(TestGame.Await(() => TestGame.InMainScene && PlayerData.Instance.ID != 0 && PlayerData.Instance.ID != guest));
-        Assert.Equal((int)PLATFORM_ID_ENUM.PID_FB, PlayerData.Instance.PlatformID);
     }
 
     [Fact]

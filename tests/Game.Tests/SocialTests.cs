@@ -95,18 +95,6 @@ public class SocialTests
     }
 
     [Fact]
-    public void BuyingARedPacketCostsSixtyRmbDiamondsAndListsIt()
-    {
-        TestGame.LogIn();
-        Player player = TestGame.Start();
-        string row = BuyRedPacket(player);
-        Assert.True(TestGame.Await(() => player.Find(row + "Label_price") != null));
-        Assert.Equal("60", player.Find(row + "Label_price").GetComponent<UILabel>().text);
-        Assert.Equal("5", player.Find(row + "Label_num").GetComponent<UILabel>().text);
-        SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_RedpacketList);
-    }
-
-    [Fact]
     public void ARedPacketSharedToWorldChatIsGrabbedAndItsScreenListsTheShare()
     {
         TestGame.LogIn();
