@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
-using System.Text;
 
 /// <summary>
 /// One simulated role of the load test (ServerStressTest): its own connection to the game server,
@@ -229,21 +228,12 @@ public class role_entity
         {
             return false;
         }
-        MemoryStream ms = new MemoryStream();
-        BinaryWriter w = new BinaryWriter(ms);
-        w.Write(0);
-        w.Write(actionId);
-        w.Write(++_msgId);
-        w.Write(pairs.Length / 2);
-        foreach (string s in pairs)
+        NetWriter w = new NetWriter();
+        for (int i = 0; i + 1 < pairs.Length; i += 2)
         {
-            byte[] b = Encoding.UTF8.GetBytes(s ?? string.Empty);
-            w.Write(b.Length);
-            w.Write(b);
+            w.writeString(pairs[i], pairs[i + 1]);
         }
-        w.Flush();
-        byte[] frame = ms.ToArray();
-        BitConverter.GetBytes(frame.Length - 4).CopyTo(frame, 0);
+        byte[] frame = w.ToFrame(actionId, ++_msgId);
         try
         {
             _stream.Write(frame, 0, frame.Length);

@@ -1,20 +1,10 @@
-// Stand-in for NGUI: UIPanel, which collects the widgets under it, sorts them by depth, clips them
-// and gives each batch a render queue.
+// Stand-in for NGUI: UIPanel, which collects the widgets under it, sorts them by depth and clips them.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIPanel : UIRect
 {
-    public enum RenderQueue { Automatic, StartAt, Explicit }
-
-    public static List<UIPanel> list = new List<UIPanel>();
-
     public List<UIWidget> widgets = new List<UIWidget>();
-    public List<UIDrawCall> drawCalls = new List<UIDrawCall>();
-
-    public RenderQueue renderQueue = RenderQueue.Automatic;
-    public int startingRenderQueue = 3000;
-    [System.NonSerialized] public bool changed = true;
 
     [SerializeField] float mAlpha = 1f;
     [SerializeField] int mDepth = 0;
@@ -43,7 +33,6 @@ public class UIPanel : UIRect
         {
             if (mDepth == value) return;
             mDepth = value;
-            sortList();
             MarkAsChanged();
         }
     }
@@ -66,13 +55,13 @@ public class UIPanel : UIRect
     public Vector4 baseClipRegion
     {
         get { return mClipRange; }
-        set { mClipRange = value; MarkAsChanged(); MovedClip(); }
+        set { mClipRange = value; MarkAsChanged(); }
     }
 
     public Vector2 clipOffset
     {
         get { return mClipOffset; }
-        set { if (mClipOffset.x != value.x || mClipOffset.y != value.y) { mClipOffset = value; MovedClip(); } }
+        set { mClipOffset = value; }
     }
 
     public Vector2 clipSoftness
@@ -118,28 +107,9 @@ public class UIPanel : UIRect
         baseClipRegion = new Vector4(x, y, width, height);
     }
 
-    void MovedClip()
-    {
-        changed = true;
-    }
-
     public override void MarkAsChanged()
     {
-        changed = true;
         foreach (UIWidget w in widgets) w.mChanged = true;
-    }
-
-    // Keeps the list ordered by depth; panels of equal depth keep the order they were enabled in.
-    static void sortList()
-    {
-        List<UIPanel> sorted = new List<UIPanel>(list);
-        list.Clear();
-        foreach (UIPanel p in sorted)
-        {
-            int i = list.Count;
-            while (i > 0 && list[i - 1].mDepth > p.mDepth) --i;
-            list.Insert(i, p);
-        }
     }
 
     public void AddWidget(UIWidget w)
@@ -147,17 +117,11 @@ public class UIPanel : UIRect
         if (w == null || widgets.Contains(w)) return;
         widgets.Add(w);
         SortWidgets();
-        changed = true;
     }
 
     public void RemoveWidget(UIWidget w)
     {
-        if (widgets.Remove(w))
-        {
-            if (w.drawCall != null) w.drawCall.widgets.Remove(w);
-            w.drawCall = null;
-            changed = true;
-        }
+        widgets.Remove(w);
     }
 
     public void SortWidgets()
@@ -171,7 +135,6 @@ public class UIPanel : UIRect
             while (i > 0 && widgets[i - 1].depth > w.depth) --i;
             widgets.Insert(i, w);
         }
-        changed = true;
     }
 
     /// <summary>Whether a point (world space) lies inside the shown region.</summary>
@@ -196,7 +159,7 @@ public class UIPanel : UIRect
         return maxX >= r.x - r.z * 0.5f && minX <= r.x + r.z * 0.5f && maxY >= r.y - r.w * 0.5f && minY <= r.y + r.w * 0.5f;
     }
 
-    /// <summary>Re-finds the widgets under this panel and rebuilds its draw calls.</summary>
+    /// <summary>Re-finds the widgets under this panel and rebuilds their geometry.</summary>
     public void Refresh()
     {
         foreach (UIWidget w in GetComponentsInChildren<UIWidget>()) w.CreatePanel();
@@ -206,57 +169,20 @@ public class UIPanel : UIRect
 
     protected override void OnEnable()
     {
-        if (!list.Contains(this)) { list.Add(this); sortList(); }
         foreach (UIWidget w in GetComponentsInChildren<UIWidget>()) w.CreatePanel();
-        changed = true;
         base.OnEnable();
     }
 
     protected override void OnDisable()
     {
-        list.Remove(this);
-        foreach (UIWidget w in widgets.ToArray()) { w.drawCall = null; w.panel = null; }
+        foreach (UIWidget w in widgets.ToArray()) w.panel = null;
         widgets.Clear();
-        drawCalls.Clear();
     }
 
-    /// <summary>Rebuilds changed widgets and batches them: widgets with the same material in a row
-    /// share a draw call; a widget that occupies a draw call gets one of its own.</summary>
+    /// <summary>Rebuilds the changed widgets' geometry.</summary>
     void LateUpdate()
     {
         foreach (UIWidget w in widgets.ToArray())
-            if (w != null && w.enabled && w.gameObject.activeInHierarchy && w.UpdateGeometry()) changed = true;
-        if (!changed) return;
-        changed = false;
-        int queue = startingRenderQueue;
-        if (renderQueue == RenderQueue.Automatic)
-        {
-            queue = 3000;
-            foreach (UIPanel p in list)
-            {
-                if (p == this) break;
-                queue += Mathf.Max(1, p.drawCalls.Count);
-            }
-        }
-        drawCalls.Clear();
-        UIDrawCall dc = null;
-        foreach (UIWidget w in widgets)
-        {
-            bool own = w.OccupyDC();
-            if (dc == null || own || dc.baseMaterial != w.material || dc.widgets.size > 0 && dc.widgets[dc.widgets.size - 1].OccupyDC())
-            {
-                dc = new UIDrawCall();
-                dc.manager = this;
-                dc.baseMaterial = w.material;
-                dc.mainTexture = w.mainTexture;
-                dc.renderQueue = renderQueue == RenderQueue.Explicit ? startingRenderQueue : queue + drawCalls.Count;
-                drawCalls.Add(dc);
-            }
-            dc.widgets.Add(w);
-            dc.depthStart = Mathf.Min(dc.depthStart, w.depth);
-            dc.depthEnd = Mathf.Max(dc.depthEnd, w.depth);
-            w.drawCall = dc;
-            if (own) w.FillOccupiedDC();
-        }
+            if (w != null && w.enabled && w.gameObject.activeInHierarchy) w.UpdateGeometry();
     }
 }

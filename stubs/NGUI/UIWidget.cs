@@ -174,7 +174,6 @@ public class UIWidget : UIRect
     public override void MarkAsChanged()
     {
         mChanged = true;
-        if (panel != null) panel.changed = true;
     }
 
     public virtual void MakePixelPerfect()

@@ -31,7 +31,7 @@ public class NetWriter
     internal IList<KeyValuePair<string, string>> Pairs { get { return pairs; } }
 
     /// <summary>The request frame: length, action id, msg id, pair count, then each key and value.</summary>
-    internal byte[] ToFrame(int actionId, int msgId)
+    public byte[] ToFrame(int actionId, int msgId)
     {
         FrameBuilder b = new FrameBuilder();
         b.Int(actionId);

@@ -1,11 +1,9 @@
 using System;
-using System.Buffers.Binary;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -75,11 +73,12 @@ public class PvpTests
             // A world invitation (no one named): the game posts it to the world talk (2038), which reaches the other player
             // (2144: count, id, name, content, then the key "id;battle key;type;0"); it accepts and the battle starts, the game at the left.
             NetManager.Instance.RequestInvateIntoFight(0, GameType.FriendBattle, false);
-            Frame talk = b.Wait(2144);
-            int at = 8;
-            talk.Next(ref at);
-            talk.Next(ref at);
-            string world = talk.Next(ref at).Split(';')[1];
+            NetReader talk = b.Wait(2144);
+            talk.getInt();
+            talk.getInt();
+            talk.readString();
+            talk.readString();
+            string world = talk.readString().Split(';')[1];
             b.Game.Send(2014, "b_accept", "1", "battle_key", world, "battle_type", ((int)GameType.FriendBattle).ToString());
             b.BattleStart(TestGame.Server);
             Assert.True(TestGame.Await(() => InBattle && GameManager.Instance.GameState == GameState.WaitingForLeftInput));
@@ -102,30 +101,14 @@ public class PvpTests
         get { return SystemBasis<SceneLoadManager>.Instance.CurrentScene.SceneType == ESceneType.ST_Battle && GameManager.Instance != null && GameManager.Instance.GameState != GameState.Null; }
     }
 
-    /// <summary>A frame from the server: its action id and fields.</summary>
-    public class Frame
-    {
-        public int Id;
-        public byte[] Body;
-
-        public int Int(int offset) { return BinaryPrimitives.ReadInt32LittleEndian(Body.AsSpan(offset)); }
-
-        public string Next(ref int offset)
-        {
-            string v = Encoding.UTF8.GetString(Body, offset + 4, Int(offset));
-            offset += 4 + Int(offset);
-            return v;
-        }
-    }
-
     /// <summary>One TCP connection speaking the wire format; frames read on a thread.</summary>
     public class Conn : IDisposable
     {
         readonly TcpClient client = new TcpClient();
-        readonly ConcurrentQueue<Frame> frames;
+        readonly ConcurrentQueue<NetReader> frames;
         int msg;
 
-        public Conn(ConcurrentQueue<Frame> frames)
+        public Conn(ConcurrentQueue<NetReader> frames)
         {
             this.frames = frames;
             client.Connect("127.0.0.1", int.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT")));
@@ -136,20 +119,9 @@ public class PvpTests
 
         public void Send(int id, params string[] pairs)
         {
-            MemoryStream ms = new MemoryStream();
-            BinaryWriter w = new BinaryWriter(ms);
-            w.Write(0);
-            w.Write(id);
-            w.Write(Interlocked.Increment(ref msg));
-            w.Write(pairs.Length / 2);
-            foreach (string s in pairs)
-            {
-                byte[] b = Encoding.UTF8.GetBytes(s);
-                w.Write(b.Length);
-                w.Write(b);
-            }
-            byte[] f = ms.ToArray();
-            BinaryPrimitives.WriteInt32LittleEndian(f, f.Length - 4);
+            NetWriter w = new NetWriter();
+            for (int i = 0; i < pairs.Length; i += 2) w.writeString(pairs[i], pairs[i + 1]);
+            byte[] f = w.ToFrame(id, Interlocked.Increment(ref msg));
             client.GetStream().Write(f, 0, f.Length);
         }
 
@@ -160,10 +132,8 @@ public class PvpTests
                 BinaryReader r = new BinaryReader(client.GetStream());
                 while (true)
                 {
-                    byte[] f = r.ReadBytes(r.ReadInt32());
-                    int m = BinaryPrimitives.ReadInt32LittleEndian(f.AsSpan(4));
-                    int id = BinaryPrimitives.ReadInt32LittleEndian(f.AsSpan(8 + m));
-                    if (BinaryPrimitives.ReadInt32LittleEndian(f) == 0) frames.Enqueue(new Frame { Id = id, Body = f.Skip(16 + m).ToArray() });
+                    NetReader f = new NetReader(r.ReadBytes(r.ReadInt32()));
+                    if (f.Head.StatusCode == 0) frames.Enqueue(f);
                 }
             }
             catch (Exception)
@@ -177,8 +147,8 @@ public class PvpTests
     /// <summary>The other player: a guest account on its own game connection, and its battle connection.</summary>
     public class Wire : IDisposable
     {
-        readonly ConcurrentQueue<Frame> frames = new ConcurrentQueue<Frame>();
-        public readonly List<Frame> Received = new List<Frame>();
+        readonly ConcurrentQueue<NetReader> frames = new ConcurrentQueue<NetReader>();
+        public readonly List<NetReader> Received = new List<NetReader>();
         public readonly Conn Game;
         public Conn Battle;
         public int Id;
@@ -188,20 +158,20 @@ public class PvpTests
         {
             Game = new Conn(frames);
             Game.Send(10001, "device_id", device);
-            Id = Wait(10001).Int(0);
+            Id = Wait(10001).getInt();
         }
 
-        public Frame Wait(int id)
+        public NetReader Wait(int id)
         {
-            Frame f = null;
-            Assert.True(TestGame.Await(() => { Take(); return (f = Received.LastOrDefault(x => x.Id == id)) != null; }), "no " + id);
+            NetReader f = null;
+            Assert.True(TestGame.Await(() => { Take(); return (f = Received.LastOrDefault(x => x.Head.ActionId == id)) != null; }), "no " + id);
             Received.Remove(f);
             return f;
         }
 
         void Take()
         {
-            Frame f;
+            NetReader f;
             while (frames.TryDequeue(out f)) Received.Add(f);
         }
 
