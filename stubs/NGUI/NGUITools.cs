@@ -33,8 +33,6 @@ public static class NGUITools
         if (go != null) go.SetActive(state);
     }
 
-    public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
-
     /// <summary>The first component of the type on the object or above it.</summary>
     public static T FindInParents<T>(GameObject go) where T : Component
     {
@@ -67,11 +65,6 @@ public static class NGUITools
     public static T FindInParents<T>(Transform trans) where T : Component
     {
         return trans == null ? null : FindInParents<T>(trans.gameObject);
-    }
-
-    public static GameObject GetRoot(GameObject go)
-    {
-        return go == null ? null : go.transform.root.gameObject;
     }
 
     /// <summary>The camera that draws this layer: a UICamera's first, then any camera.</summary>

@@ -6,7 +6,6 @@ public class UIAnchor : MonoBehaviour
 {
     public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
 
-    public Camera uiCamera = null;
     public GameObject container = null;
     public Side side = Side.Center;
     public bool runOnlyOnce = true;

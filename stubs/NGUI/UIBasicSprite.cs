@@ -5,7 +5,6 @@ public abstract class UIBasicSprite : UIWidget
 {
     public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
     public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-    public enum AdvancedType { Invisible, Sliced, Tiled }
     public enum Flip { Nothing, Horizontally, Vertically, Both }
 
     [SerializeField] protected Type mType = Type.Simple;
@@ -26,12 +25,6 @@ public abstract class UIBasicSprite : UIWidget
         set { if (mFlip != value) { mFlip = value; MarkAsChanged(); } }
     }
 
-    public FillDirection fillDirection
-    {
-        get { return mFillDirection; }
-        set { if (mFillDirection != value) { mFillDirection = value; MarkAsChanged(); } }
-    }
-
     /// <summary>The filled part, 0 to 1 (a Filled sprite draws only that part).</summary>
     public float fillAmount
     {
@@ -41,12 +34,6 @@ public abstract class UIBasicSprite : UIWidget
             float v = Mathf.Clamp01(value);
             if (mFillAmount != v) { mFillAmount = v; MarkAsChanged(); }
         }
-    }
-
-    public bool invert
-    {
-        get { return mInvert; }
-        set { if (mInvert != value) { mInvert = value; MarkAsChanged(); } }
     }
 
     /// <summary>Outer texture coordinates of the drawn image (0..1 of the texture).</summary>

@@ -14,7 +14,6 @@ public class UIButton : MonoBehaviour
     public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
     public Color disabledColor = new Color(0.5f, 0.5f, 0.5f, 1f);
     public float duration = 0.2f;
-    public bool dragHighlight = false;
     public string hoverSprite;
     public string pressedSprite;
     public string disabledSprite;
@@ -28,28 +27,6 @@ public class UIButton : MonoBehaviour
     UIWidget mWidget;
 
     public State state { get { return mState; } set { SetState(value, false); } }
-
-    public Color defaultColor
-    {
-        get { if (!mInit) Init(); return mDefaultColor; }
-        set
-        {
-            if (!mInit) Init();
-            mDefaultColor = value;
-            if (mState == State.Normal) SetState(State.Normal, true);
-        }
-    }
-
-    public string normalSprite
-    {
-        get { if (!mInit) Init(); return mNormalSprite; }
-        set
-        {
-            if (!mInit) Init();
-            mNormalSprite = value;
-            if (mState == State.Normal && mSprite != null) mSprite.spriteName = value;
-        }
-    }
 
     /// <summary>Whether the button reacts: its collider, if it has one, is enabled.</summary>
     public bool isEnabled

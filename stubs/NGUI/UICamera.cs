@@ -10,15 +10,12 @@ public class UICamera : MonoBehaviour
         public Vector2 pos;
         public Vector2 lastPos;
         public Vector2 delta;
-        public Vector2 totalDelta;
         public Camera pressedCam;
         public GameObject last;
         public GameObject current;
         public GameObject pressed;
-        public GameObject dragged;
         public float pressTime;
         public float clickTime;
-        public bool dragStarted;
     }
 
     public delegate void VoidDelegate(GameObject go);
@@ -58,8 +55,6 @@ public class UICamera : MonoBehaviour
             return (culling & eventReceiveMask) | eventReceiveMaskOR;
         }
     }
-
-    public static int touchCount { get { return mTouches; } }
 
     public static GameObject selectedObject
     {

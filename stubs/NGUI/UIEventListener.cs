@@ -9,8 +9,6 @@ public class UIEventListener : MonoBehaviour
     public delegate void VectorDelegate(GameObject go, Vector2 delta);
     public delegate void ObjectDelegate(GameObject go, GameObject obj);
 
-    public object parameter;
-
     public VoidDelegate onSubmit;
     public VoidDelegate onClick;
     public VoidDelegate onDoubleClick;

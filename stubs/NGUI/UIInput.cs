@@ -13,7 +13,6 @@ public class UIInput : MonoBehaviour
     public UILabel label;
     public InputType inputType = InputType.Standard;
     public int characterLimit = 0;
-    public Color activeTextColor = new Color(1f, 1f, 1f, 1f);
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
 

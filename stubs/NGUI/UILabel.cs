@@ -54,30 +54,6 @@ public class UILabel : UIWidget
         set { if (mOverflow != value) { mOverflow = value; ProcessText(); MarkAsChanged(); } }
     }
 
-    public Effect effectStyle
-    {
-        get { return mEffectStyle; }
-        set { if (mEffectStyle != value) { mEffectStyle = value; MarkAsChanged(); } }
-    }
-
-    public Color effectColor
-    {
-        get { return mEffectColor; }
-        set { mEffectColor = value; MarkAsChanged(); }
-    }
-
-    public Vector2 effectDistance
-    {
-        get { return mEffectDistance; }
-        set { mEffectDistance = value; MarkAsChanged(); }
-    }
-
-    public bool applyGradient
-    {
-        get { return mApplyGradient; }
-        set { mApplyGradient = value; MarkAsChanged(); }
-    }
-
     public Color gradientTop
     {
         get { return mGradientTop; }
@@ -89,21 +65,6 @@ public class UILabel : UIWidget
         get { return mGradientBottom; }
         set { mGradientBottom = value; if (mApplyGradient) MarkAsChanged(); }
     }
-
-    public int maxLineCount
-    {
-        get { return mMaxLineCount; }
-        set { if (mMaxLineCount != value) { mMaxLineCount = Mathf.Max(value, 0); ProcessText(); MarkAsChanged(); } }
-    }
-
-    public bool supportEncoding
-    {
-        get { return mEncoding; }
-        set { if (mEncoding != value) { mEncoding = value; ProcessText(); MarkAsChanged(); } }
-    }
-
-    public int spacingX { get { return mSpacingX; } set { mSpacingX = value; ProcessText(); MarkAsChanged(); } }
-    public int spacingY { get { return mSpacingY; } set { mSpacingY = value; ProcessText(); MarkAsChanged(); } }
 
     /// <summary>The text as shown: colour and url tags removed when encoding is on.</summary>
     public string processedText { get { return mEncoding ? StripSymbols(mText) : mText; } }

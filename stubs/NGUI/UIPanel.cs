@@ -49,15 +49,6 @@ public class UIPanel : UIRect
         set { if (mClipping != value) { mClipping = value; MarkAsChanged(); } }
     }
 
-    public bool hasClipping { get { return mClipping == UIDrawCall.Clipping.SoftClip || mClipping == UIDrawCall.Clipping.TextureMask; } }
-
-    /// <summary>The clipped region: centre x, centre y, width, height (without the offset).</summary>
-    public Vector4 baseClipRegion
-    {
-        get { return mClipRange; }
-        set { mClipRange = value; MarkAsChanged(); }
-    }
-
     public Vector2 clipOffset
     {
         get { return mClipOffset; }
@@ -99,12 +90,6 @@ public class UIPanel : UIRect
         UIRoot rt = root;
         float h = rt != null ? rt.activeHeight : Screen.height;
         return new Vector2(h * Screen.width / Mathf.Max(1, Screen.height), h);
-    }
-
-    /// <summary>Sets the clipped region from its centre and size.</summary>
-    public void SetRect(float x, float y, float width, float height)
-    {
-        baseClipRegion = new Vector4(x, y, width, height);
     }
 
     public override void MarkAsChanged()

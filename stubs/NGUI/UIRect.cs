@@ -62,9 +62,6 @@ public abstract class UIRect : MonoBehaviour
     public abstract float alpha { get; set; }
     public abstract void MarkAsChanged();
 
-    public GameObject cachedGameObject { get { return gameObject; } }
-    public Transform cachedTransform { get { return transform; } }
-
     /// <summary>The nearest UIRect above this one.</summary>
     public UIRect parent
     {

@@ -42,12 +42,6 @@ public class UIRoot : MonoBehaviour
         get { return Screen.height > 0 ? (float)activeHeight / Screen.height : 1f; }
     }
 
-    public static float GetPixelSizeAdjustment(GameObject go)
-    {
-        UIRoot root = NGUITools.FindInParents<UIRoot>(go);
-        return root != null ? root.pixelSizeAdjustment : 1f;
-    }
-
     protected virtual void Awake() { }
     protected virtual void OnEnable() { list.Add(this); }
     protected virtual void OnDisable() { list.Remove(this); }

@@ -7,15 +7,11 @@ public class UIScrollView : MonoBehaviour
 {
     public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
 
-    public delegate void OnDragNotification();
-
     public Movement movement = Movement.Horizontal;
     public Vector2 customMovement = new Vector2(1f, 0f);
     public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
     public UIScrollBar horizontalScrollBar;
     public UIScrollBar verticalScrollBar;
-    public OnDragNotification onDragStarted;
-    public OnDragNotification onDragFinished;
 
     [System.NonSerialized] public Vector3 currentMomentum = Vector3.zero;
     [System.NonSerialized] public bool isDragging = false;
@@ -37,8 +33,6 @@ public class UIScrollView : MonoBehaviour
     {
         get { return movement == Movement.Vertical || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.y != 0f); }
     }
-
-    public void InvalidateBounds() { }
 
     /// <summary>Moves the content by the offset; the clip region stays where it was on screen.</summary>
     public virtual void MoveRelative(Vector3 relative)

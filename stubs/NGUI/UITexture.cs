@@ -51,18 +51,6 @@ public class UITexture : UIBasicSprite
         }
     }
 
-    /// <summary>The part of the texture drawn, in 0..1 texture coordinates.</summary>
-    public Rect uvRect
-    {
-        get { return mRect; }
-        set
-        {
-            if (mRect.Equals(value)) return;
-            mRect = value;
-            MarkAsChanged();
-        }
-    }
-
     protected override Rect outerUV { get { return mRect; } }
 
     public override bool UpdateGeometry()

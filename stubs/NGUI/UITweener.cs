@@ -18,7 +18,6 @@ public abstract class UITweener : MonoBehaviour
     public float delay = 0f;
     public float duration = 1f;
     public bool steeperCurves = false;
-    public int tweenGroup = 0;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     public GameObject eventReceiver;
     public string callWhenFinished;
@@ -27,9 +26,6 @@ public abstract class UITweener : MonoBehaviour
     float mStartTime = 0f;
     float mFactor = 0f;
     float mDirection = 1f;
-
-    /// <summary>How far the tween has run, 0 to 1.</summary>
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
 
     /// <summary>The factor's change per second: 1/duration, negative when playing in reverse.</summary>
     public float amountPerDelta { get { return mDirection * (duration > 0f ? 1f / duration : 1000f); } }
@@ -78,7 +74,6 @@ public abstract class UITweener : MonoBehaviour
     public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
     public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
     public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
-    public void RemoveOnFinished(EventDelegate del) { EventDelegate.Remove(onFinished, del); }
 
     /// <summary>Applies the value for the factor, shaped by the method and the curve.</summary>
     public void Sample(float factor, bool isFinished)
@@ -139,13 +134,6 @@ public abstract class UITweener : MonoBehaviour
         mStarted = false;
         mFactor = mDirection < 0f ? 1f : 0f;
         Sample(mFactor, false);
-    }
-
-    public void Toggle()
-    {
-        if (mFactor > 0f) mDirection = -mDirection;
-        else mDirection = 1f;
-        enabled = true;
     }
 
     public abstract void OnUpdate(float factor, bool isFinished);

@@ -163,14 +163,6 @@ public class UIWidget : UIRect
     public virtual Texture mainTexture { get { Material mat = material; return mat != null ? mat.mainTexture : null; } set { } }
     public virtual Shader shader { get { Material mat = material; return mat != null ? mat.shader : null; } set { } }
 
-    public bool isVisible
-    {
-        get
-        {
-            return enabled && gameObject.activeInHierarchy && finalAlpha > 0.001f && (panel == null || panel.IsVisible(this));
-        }
-    }
-
     public override void MarkAsChanged()
     {
         mChanged = true;

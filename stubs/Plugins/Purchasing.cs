@@ -46,9 +46,6 @@ namespace UnityEngine.Purchasing
 
     public class ProductMetadata
     {
-        public string localizedPriceString = "";
-        public string localizedTitle = "";
-        public string isoCurrencyCode = "";
     }
 
     public class Product

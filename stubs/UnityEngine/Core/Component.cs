@@ -31,7 +31,6 @@ namespace UnityEngine
     {
         internal bool enabledFlag = true;
         public bool enabled { get { return enabledFlag; } set { Engine.SetEnabled(this, value); } }
-        public bool isActiveAndEnabled { get { return enabledFlag && go != null && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

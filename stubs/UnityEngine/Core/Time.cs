@@ -14,10 +14,8 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = FrameSeconds;
         public static float time { get { return inFixed ? fixedAt : scaledTime; } }
-        public static float fixedTime { get { return fixedAt; } }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static int frameCount { get { return Engine.FrameCount; } }
         public static float maximumDeltaTime { get; set; } = 1f / 3f;
         static float scaledTime;
 

@@ -50,8 +50,6 @@ namespace UnityEngine
             return AddKey(new Keyframe(time, value, slope, slope));
         }
 
-        public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
-
         public float Evaluate(float time)
         {
             int n = m_Keys.Count;
@@ -96,11 +94,6 @@ namespace UnityEngine
         {
             if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
-        }
-
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-        {
-            return Linear(timeStart, value, timeEnd, value);
         }
     }
 }

@@ -7,8 +7,6 @@ namespace UnityEngine
     public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public bool usedByEffector;
-        public float density = 1f;
         public Vector2 offset;
         public PhysicsMaterial2D sharedMaterial;
 
@@ -77,7 +75,6 @@ namespace UnityEngine
     {
         public Vector2 size = new Vector2(1f, 1f);
         public float edgeRadius;
-        public bool autoTiling;
 
         internal override List<Shape2D> shapes()
         {
@@ -97,17 +94,6 @@ namespace UnityEngine
             get { return (Vector2[])paths[0].Clone(); }
             set { SetPath(0, value); }
         }
-        public int pathCount
-        {
-            get { return paths.Length; }
-            set
-            {
-                Vector2[][] n = new Vector2[Math.Max(0, value)][];
-                for (int i = 0; i < n.Length; i++) n[i] = i < paths.Length ? paths[i] : new Vector2[0];
-                paths = n;
-            }
-        }
-        public int GetTotalPointCount() { int n = 0; foreach (Vector2[] p in paths) n += p.Length; return n; }
         public Vector2[] GetPath(int index) { return (Vector2[])paths[index].Clone(); }
         public void SetPath(int index, Vector2[] points)
         {
@@ -136,8 +122,6 @@ namespace UnityEngine
             get { return (Vector2[])pts.Clone(); }
             set { pts = value == null || value.Length < 2 ? pts : (Vector2[])value.Clone(); }
         }
-        public int pointCount { get { return pts.Length; } }
-        public int edgeCount { get { return pts.Length - 1; } }
         public void Reset() { pts = new[] { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) }; }
 
         internal override List<Shape2D> shapes()
@@ -148,7 +132,6 @@ namespace UnityEngine
 
     public sealed class PhysicsMaterial2D : Object
     {
-        public float friction = 0.4f;
         public float bounciness;
         public PhysicsMaterial2D() { }
         public PhysicsMaterial2D(string name) { this.name = name; }

@@ -16,14 +16,6 @@ namespace UnityEngine
         public Vector2 relativeVelocity { get; internal set; }
         public bool enabled { get; internal set; } = true;
         public ContactPoint2D[] contacts { get { return (ContactPoint2D[])points.Clone(); } }
-        public int contactCount { get { return points.Length; } }
-        public ContactPoint2D GetContact(int index) { return points[index]; }
-        public int GetContacts(ContactPoint2D[] contacts)
-        {
-            int n = System.Math.Min(contacts.Length, points.Length);
-            System.Array.Copy(points, contacts, n);
-            return n;
-        }
     }
 
     public struct ContactPoint2D
@@ -32,8 +24,6 @@ namespace UnityEngine
         public Vector2 normal { get; internal set; }
         public float separation { get; internal set; }
         public Vector2 relativeVelocity { get; internal set; }
-        public float normalImpulse { get; internal set; }
-        public float tangentImpulse { get; internal set; }
         public Collider2D collider { get; internal set; }
         public Collider2D otherCollider { get; internal set; }
         public Rigidbody2D rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }

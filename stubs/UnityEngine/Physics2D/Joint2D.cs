@@ -4,20 +4,6 @@ using System;
 
 namespace UnityEngine
 {
-    public enum JointLimitState2D { Inactive = 0, LowerLimit = 1, UpperLimit = 2, EqualLimits = 3 }
-
-    public struct JointMotor2D
-    {
-        public float motorSpeed { get; set; }
-        public float maxMotorTorque { get; set; }
-    }
-
-    public struct JointAngleLimits2D
-    {
-        public float min { get; set; }
-        public float max { get; set; }
-    }
-
     public abstract class Joint2D : Behaviour
     {
         Rigidbody2D connected;
@@ -26,15 +12,9 @@ namespace UnityEngine
         internal readonly Setup setup = new Setup();
 
         public bool enableCollision;
-        public float breakForce = float.PositiveInfinity;
-        public float breakTorque = float.PositiveInfinity;
 
         public Rigidbody2D connectedBody { get { return connected; } set { connected = value; setup.configured = false; } }
         public Rigidbody2D attachedRigidbody { get { return World2D.bodyOf(go, false); } }
-        public Vector2 reactionForce { get { return Vector2.zero; } }
-        public float reactionTorque { get { return 0f; } }
-        public Vector2 GetReactionForce(float timeStep) { return Vector2.zero; }
-        public float GetReactionTorque(float timeStep) { return 0f; }
 
         internal override void attach(GameObject owner) { base.attach(owner); World2D.add(this); }
         internal bool live { get { return !destroyed && go != null && enabledFlag && go.activeInHierarchy; } }
@@ -82,38 +62,11 @@ namespace UnityEngine
 
     public class HingeJoint2D : AnchoredJoint2D
     {
-        public bool useMotor;
-        public bool useLimits;
-        public JointMotor2D motor;
-        public JointAngleLimits2D limits;
         public float referenceAngle { get { return refAngle; } }
-
-        public float jointAngle { get { return Mathf.DeltaAngle(0f, relativeAngle() - refAngle); } }
-        public float jointSpeed
-        {
-            get
-            {
-                Rigidbody2D a = attachedRigidbody;
-                return (a != null ? a.angularVelocity : 0f) - (connectedBody != null ? connectedBody.angularVelocity : 0f);
-            }
-        }
-        public JointLimitState2D limitState
-        {
-            get
-            {
-                if (!useLimits) return JointLimitState2D.Inactive;
-                if (Math.Abs(limits.max - limits.min) < 1e-4f) return JointLimitState2D.EqualLimits;
-                float a = jointAngle;
-                return a <= limits.min ? JointLimitState2D.LowerLimit : a >= limits.max ? JointLimitState2D.UpperLimit : JointLimitState2D.Inactive;
-            }
-        }
-        public float GetMotorTorque(float timeStep) { return 0f; }
     }
 
     public class FixedJoint2D : AnchoredJoint2D
     {
-        public float dampingRatio;
-        public float frequency;
         public float referenceAngle { get { return refAngle; } }
     }
 }

@@ -24,25 +24,10 @@ namespace UnityEngine
             return World2D.raycast(origin, direction, distance, layerMask, minDepth, maxDepth);
         }
 
-        public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return Raycast(start, end - start, (end - start).magnitude, layerMask, minDepth, maxDepth);
-        }
-
         public static RaycastHit2D GetRayIntersection(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             RaycastHit2D[] hits = World2D.rayIntersection(ray, distance, layerMask);
             return hits.Length > 0 ? hits[0] : new RaycastHit2D();
-        }
-
-        public static RaycastHit2D[] GetRayIntersectionAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return World2D.rayIntersection(ray, distance, layerMask);
-        }
-
-        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return first(OverlapCircleAll(point, radius, layerMask, minDepth, maxDepth));
         }
 
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
@@ -60,17 +45,6 @@ namespace UnityEngine
             return Array.FindAll(World2D.candidates(layerMask, minDepth, maxDepth).ToArray(), c => c.OverlapPoint(point));
         }
 
-        public static Collider2D OverlapArea(Vector2 pointA, Vector2 pointB, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return first(OverlapAreaAll(pointA, pointB, layerMask, minDepth, maxDepth));
-        }
-
-        public static Collider2D[] OverlapAreaAll(Vector2 pointA, Vector2 pointB, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            Vector2[] box = { pointA, new Vector2(pointB.x, pointA.y), pointB, new Vector2(pointA.x, pointB.y) };
-            return World2D.overlap(new Shape2D(box, true, 0f), layerMask, minDepth, maxDepth);
-        }
-
         static Collider2D first(Collider2D[] found) { return found.Length > 0 ? found[0] : null; }
 
         public static void IgnoreCollision(Collider2D collider1, Collider2D collider2) { IgnoreCollision(collider1, collider2, true); }
@@ -80,7 +54,6 @@ namespace UnityEngine
             World2D.Pair p = new World2D.Pair(collider1, collider2);
             if (ignore) World2D.ignored.Add(p); else World2D.ignored.Remove(p);
         }
-        public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2) { return World2D.ignored.Contains(new World2D.Pair(collider1, collider2)); }
 
         public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
@@ -88,12 +61,6 @@ namespace UnityEngine
             if (layer1 < 0 || layer1 > 31 || layer2 < 0 || layer2 > 31) throw new ArgumentException("Layer numbers must be between 0 and 31.");
             if (ignore) { World2D.layerMatrix[layer1] &= ~(1 << layer2); World2D.layerMatrix[layer2] &= ~(1 << layer1); }
             else { World2D.layerMatrix[layer1] |= 1 << layer2; World2D.layerMatrix[layer2] |= 1 << layer1; }
-        }
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return (World2D.layerMatrix[layer1] & (1 << layer2)) == 0; }
-        public static int GetLayerCollisionMask(int layer) { return World2D.layerMatrix[layer]; }
-        public static void SetLayerCollisionMask(int layer, int layerMask)
-        {
-            for (int i = 0; i < 32; i++) IgnoreLayerCollision(layer, i, (layerMask & (1 << i)) == 0);
         }
     }
 }

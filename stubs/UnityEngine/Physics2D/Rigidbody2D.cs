@@ -7,9 +7,6 @@ namespace UnityEngine
     public enum ForceMode2D { Force = 0, Impulse = 1 }
     [Flags]
     public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
-    public enum RigidbodyInterpolation2D { None = 0, Interpolate = 1, Extrapolate = 2 }
-    public enum CollisionDetectionMode2D { Discrete = 0, Continuous = 1 }
-    public enum RigidbodySleepMode2D { NeverSleep = 0, StartAwake = 1, StartAsleep = 2 }
 
     public sealed class Rigidbody2D : Component
     {
@@ -32,14 +29,9 @@ namespace UnityEngine
         public float angularDrag = 0.05f;
         public RigidbodyType2D bodyType;
         public bool simulated = true;
-        public bool useAutoMass;
         public bool useFullKinematicContacts;
         public RigidbodyConstraints2D constraints;
-        public Vector2 centerOfMass;
         public PhysicsMaterial2D sharedMaterial;
-        public RigidbodyInterpolation2D interpolation;
-        public CollisionDetectionMode2D collisionDetectionMode;
-        public RigidbodySleepMode2D sleepMode = RigidbodySleepMode2D.StartAwake;
 
         internal override void attach(GameObject owner) { base.attach(owner); World2D.add(this); }
 
@@ -48,11 +40,6 @@ namespace UnityEngine
         /// <summary>Clamped as the engine does: at least 0.0001.</summary>
         public float mass { get { return m; } set { m = Math.Max(0.0001f, Math.Min(1000000f, value)); } }
         public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
-        public bool freezeRotation
-        {
-            get { return (constraints & RigidbodyConstraints2D.FreezeRotation) != 0; }
-            set { constraints = value ? constraints | RigidbodyConstraints2D.FreezeRotation : constraints & ~RigidbodyConstraints2D.FreezeRotation; }
-        }
 
         public Vector2 position
         {
@@ -64,7 +51,6 @@ namespace UnityEngine
             get { return transform.eulerAngles.z; }
             set { Vector3 e = transform.eulerAngles; transform.rotation = Quaternion.Euler(new Vector3(e.x, e.y, value)); }
         }
-        public Vector2 worldCenterOfMass { get { Vector3 p = transform.TransformPoint(new Vector3(centerOfMass.x, centerOfMass.y, 0f)); return new Vector2(p.x, p.y); } }
 
         /// <summary>Rotational inertia: set, or that of a uniform box over the body's colliders.</summary>
         public float inertia
@@ -91,31 +77,8 @@ namespace UnityEngine
             if (mode == ForceMode2D.Impulse) s.v += f * (1f / m); else s.force += f;
             s.sleeping = false;
         }
-        public void AddRelativeForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
-        {
-            Vector3 d = transform.TransformDirection(new Vector3(f.x, f.y, 0f));
-            AddForce(new Vector2(d.x, d.y), mode);
-        }
-        public void AddTorque(float t, ForceMode2D mode = ForceMode2D.Force)
-        {
-            if (!dynamic) return;
-            if (mode == ForceMode2D.Impulse) s.w += t / inertia * Mathf.Rad2Deg; else s.torque += t;
-            s.sleeping = false;
-        }
-        public void AddForceAtPosition(Vector2 f, Vector2 position, ForceMode2D mode = ForceMode2D.Force)
-        {
-            AddForce(f, mode);
-            Vector2 r = position - worldCenterOfMass;
-            AddTorque(r.x * f.y - r.y * f.x, mode);
-        }
-
-        public void MovePosition(Vector2 p) { s.movePosition = p; s.hasMovePosition = true; s.sleeping = false; }
-        public void MoveRotation(float angle) { s.moveRotation = angle; s.hasMoveRotation = true; s.sleeping = false; }
 
         public void Sleep() { s.sleeping = true; s.v = Vector2.zero; s.w = 0f; }
-        public void WakeUp() { s.sleeping = false; }
-        public bool IsSleeping() { return s.sleeping; }
-        public bool IsAwake() { return !s.sleeping; }
 
         public bool IsTouching(Collider2D collider)
         {
@@ -131,12 +94,6 @@ namespace UnityEngine
         {
             foreach (Collider2D c in World2D.collidersOf(this)) if (c.OverlapPoint(point)) return true;
             return false;
-        }
-        public Vector2 GetPointVelocity(Vector2 point)
-        {
-            Vector2 r = point - worldCenterOfMass;
-            float wr = s.w * Mathf.Deg2Rad;
-            return s.v + new Vector2(-wr * r.y, wr * r.x);
         }
     }
 }

@@ -25,7 +25,6 @@ namespace UnityEngine
         public float length { get; internal set; }
         public bool loop { get; internal set; }
         public float speed { get; internal set; }
-        public bool IsName(string name) { return name == stateName || (stateName != null && stateName.EndsWith("." + name)); }
     }
 
     public class Animator : Behaviour
@@ -40,14 +39,10 @@ namespace UnityEngine
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
         /// <summary>A trigger stays set until reset (no state machine consumes it here).</summary>
         public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
@@ -128,7 +123,6 @@ namespace UnityEngine
         public AnimationState this[string name] { get { foreach (AnimationState s in states) if (s.name == name) return s; return null; } }
 
         public bool isPlaying { get { foreach (AnimationState s in states) if (s.running) return true; return false; } }
-        public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.running; }
 
         public bool Play() { return defaultClip != null ? Play(defaultClip.name) : states.Count > 0 && Play(states[0].name); }
         /// <summary>Plays the named clip; a name the object lacks (its art is missing) gets an empty clip, as a placeholder.</summary>

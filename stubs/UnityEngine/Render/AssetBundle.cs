@@ -21,10 +21,6 @@ namespace UnityEngine
             return b;
         }
 
-        public static AssetBundle LoadFromFile(string path)
-        {
-            return System.IO.File.Exists(path) ? open(System.IO.Path.GetFileName(path)) : null;
-        }
         public static AssetBundle LoadFromMemory(byte[] binary)
         {
             return binary == null ? null : open("memory");
@@ -46,13 +42,6 @@ namespace UnityEngine
             return a;
         }
 
-        public string[] GetAllAssetNames()
-        {
-            List<string> names = new List<string>();
-            foreach (Object a in assets.Values) if (!names.Contains(a.name)) names.Add(a.name);
-            return names.ToArray();
-        }
-
         /// <summary>Unloads the bundle; with true the assets loaded from it are destroyed too.</summary>
         public void Unload(bool unloadAllLoadedObjects)
         {
@@ -66,6 +55,5 @@ namespace UnityEngine
     public class AssetBundleManifest : Object
     {
         public string[] GetAllDependencies(string assetBundleName) { return new string[0]; }
-        public string[] GetAllAssetBundles() { return new string[0]; }
     }
 }

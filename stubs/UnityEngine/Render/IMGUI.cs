@@ -18,8 +18,6 @@ namespace UnityEngine
         public static void Press(string label) { pressed.Add(label); }
         /// <summary>The next GUILayout.TextField returns this text.</summary>
         public static void Type(string text) { typed.Add(text); }
-        /// <summary>Every text shown (labels, buttons, windows, text fields) in the last frame that drew any.</summary>
-        public static IReadOnlyList<string> LastLabels { get { return labels.AsReadOnly(); } }
         /// <summary>The button labels shown in the last frame that drew any.</summary>
         public static IReadOnlyList<string> LastButtons { get { return buttons.AsReadOnly(); } }
 

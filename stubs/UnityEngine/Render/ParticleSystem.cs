@@ -15,12 +15,9 @@ namespace UnityEngine
         internal bool loopValue = true, unscaled, emissionOn = true;
 
         public MainModule main { get { return mainModule; } }
-        public EmissionModule emission { get { return emissionModule; } }
 
         public bool isPlaying { get { tick(); return playing && !paused; } }
-        public bool isStopped { get { tick(); return !playing && !IsAlive(false); } }
         public float time { get { tick(); return clock; } set { tick(); clock = value; } }
-        public int particleCount { get { return 0; } }
         public float duration { get { return durationValue; } }
 
         // Advances the clock by the frames passed since it was last read, while playing.
@@ -98,9 +95,6 @@ namespace UnityEngine
             internal MainModule(ParticleSystem ps) { this.ps = ps; }
             public float duration { get { return ps.durationValue; } set { ps.durationValue = value; } }
             public bool loop { get { return ps.loopValue; } set { ps.loopValue = value; } }
-            public MinMaxCurve startLifetime { get { return new MinMaxCurve(ps.lifetimeValue); } set { ps.lifetimeValue = value.constant; } }
-            public float simulationSpeed { get { return ps.speedValue; } set { ps.speedValue = value; } }
-            public bool useUnscaledTime { get { return ps.unscaled; } set { ps.tick(); ps.unscaled = value; ps.lastTick = value ? Time.unscaledTime : Time.time; } }
         }
 
         public sealed class EmissionModule

@@ -10,7 +10,6 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
         /// <summary>The shared material; reading material gives this renderer its own copy first, as Unity does.</summary>
@@ -19,7 +18,6 @@ namespace UnityEngine
             get { return shared.Length > 0 ? shared[0] : null; }
             set { if (shared.Length == 0) shared = new Material[1]; shared[0] = value; instanced = false; }
         }
-        public Material[] sharedMaterials { get { return (Material[])shared.Clone(); } set { shared = value == null ? new Material[0] : (Material[])value.Clone(); instanced = false; } }
         public Material material
         {
             get
@@ -30,7 +28,6 @@ namespace UnityEngine
             }
             set { sharedMaterial = value; instanced = true; }
         }
-        public Material[] materials { get { instance(); return (Material[])shared.Clone(); } set { sharedMaterials = value; instanced = true; } }
 
         void instance()
         {

@@ -32,14 +32,7 @@ namespace UnityEngine
         public override int width { get { return w; } set { } }
         public override int height { get { return h; } set { } }
 
-        public Color GetPixel(int x, int y)
-        {
-            if (w == 0 || h == 0) return new Color(0f, 0f, 0f, 0f);
-            return pixels[Math.Max(0, Math.Min(h - 1, y)) * w + Math.Max(0, Math.Min(w - 1, x))];
-        }
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = c; }
-        public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-        public void SetPixels(Color[] colors) { if (colors != null && colors.Length == pixels.Length) Array.Copy(colors, pixels, colors.Length); }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
         public void Compress(bool highQuality) { }

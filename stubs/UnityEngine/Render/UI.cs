@@ -9,8 +9,6 @@ namespace UnityEngine.Events
     public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
-        public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
     }
 }
@@ -21,13 +19,6 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
     }
-
-    public class PointerEventData
-    {
-        public Vector2 position { get; set; }
-    }
-
-    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
 }
 
 namespace UnityEngine.UI

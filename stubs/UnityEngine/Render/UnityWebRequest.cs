@@ -20,8 +20,6 @@ namespace UnityEngine.Networking
         public bool isDone { get; private set; }
         public string error { get; private set; }
         public long responseCode { get; private set; }
-        public bool isNetworkError { get { return isDone && error != null && responseCode == 0; } }
-        public bool isHttpError { get { return isDone && responseCode >= 400; } }
 
         public static UnityWebRequest Get(string uri)
         {

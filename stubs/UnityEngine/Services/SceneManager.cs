@@ -12,8 +12,6 @@ namespace UnityEngine.SceneManagement
     {
         static Scene active = new Scene { name = "Start" };
 
-        public static Scene GetActiveScene() { return active; }
-
         public static void LoadScene(string sceneName)
         {
             Engine.AtEndOfFrame(() => { Engine.UnloadScene(); active = new Scene { name = sceneName }; });
