@@ -19,12 +19,6 @@ public abstract class UIBasicSprite : UIWidget
         set { if (mType != value) { mType = value; MarkAsChanged(); } }
     }
 
-    public Flip flip
-    {
-        get { return mFlip; }
-        set { if (mFlip != value) { mFlip = value; MarkAsChanged(); } }
-    }
-
     /// <summary>The filled part, 0 to 1 (a Filled sprite draws only that part).</summary>
     public float fillAmount
     {

@@ -11,8 +11,6 @@ public class UICenterOnChild : MonoBehaviour
     GameObject mCenteredObject;
     UIScrollView mScrollView;
 
-    public GameObject centeredObject { get { return mCenteredObject; } }
-
     protected virtual void OnEnable() { Recenter(); }
 
     /// <summary>Centres on the active child nearest to the panel's centre.</summary>

@@ -94,7 +94,6 @@ namespace UnityEngine
             get { return (Vector2[])paths[0].Clone(); }
             set { SetPath(0, value); }
         }
-        public Vector2[] GetPath(int index) { return (Vector2[])paths[index].Clone(); }
         public void SetPath(int index, Vector2[] points)
         {
             Vector2[][] n = (Vector2[][])paths.Clone();
