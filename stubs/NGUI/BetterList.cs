@@ -40,15 +40,6 @@ public class BetterList<T> : IEnumerable<T>
         buffer[size++] = item;
     }
 
-    public void Insert(int index, T item)
-    {
-        if (buffer == null || size == buffer.Length) grow();
-        if (index < 0 || index >= size) { Add(item); return; }
-        Array.Copy(buffer, index, buffer, index + 1, size - index);
-        buffer[index] = item;
-        ++size;
-    }
-
     public bool Contains(T item) { return IndexOf(item) >= 0; }
 
     public int IndexOf(T item)

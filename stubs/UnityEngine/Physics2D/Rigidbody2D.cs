@@ -78,8 +78,6 @@ namespace UnityEngine
             s.sleeping = false;
         }
 
-        public void Sleep() { s.sleeping = true; s.v = Vector2.zero; s.w = 0f; }
-
         public bool IsTouching(Collider2D collider)
         {
             foreach (Collider2D c in World2D.collidersOf(this)) if (c.IsTouching(collider)) return true;
