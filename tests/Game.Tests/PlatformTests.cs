@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Purchases, ads, sharing, analytics, sign-in and sound, each from where the game calls it.</summary>
+/// <summary>Purchases, ads and sound, each from where the game calls it.</summary>
 public class PlatformTests : IClassFixture<PlatformTests.BackAtRegisterScreen>
 {
     /// <summary>The tests after these find the register screen that the start leaves them.</summary>
