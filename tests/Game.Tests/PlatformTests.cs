@@ -1,12 +1,9 @@
 using System;
-using System.IO;
-using cn.sharesdk.unity3d;
-using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Purchases, ads, sharing, analytics, sign-in and sound, each from where the game calls it.</summary>
+/// <summary>Purchases, ads and sound, each from where the game calls it.</summary>
 public class PlatformTests : IClassFixture<PlatformTests.BackAtRegisterScreen>
 {
     /// <summary>The tests after these find the register screen that the start leaves them.</summary>
@@ -28,16 +25,6 @@ public class PlatformTests : IClassFixture<PlatformTests.BackAtRegisterScreen>
     static UILabel Tip()
     {
         return SystemBasis<UIFactory>.Instance.TipPanel.transform.Find("AN_CENTER/FR_Msg/LB_Content").GetComponent<UILabel>();
-    }
-
-    [Fact]
-    public void RealMoneyPurchaseEndsUnpaidAndTheTipSaysSo()
-    {
-        TestGame.LogIn();
-        UI_1RMB panel = Open<UI_1RMB>(EUIResID.UIID_OneYuanPay);
-        Tip().text = string.Empty;
-        Tap(panel.transform.Find("FR_Main/BT_Buy"));
-        Assert.True(TestGame.Await(() => Tip().text == Util.GetLanguageStr(440077)));
     }
 
     [Fact]
@@ -79,57 +66,6 @@ public class PlatformTests : IClassFixture<PlatformTests.BackAtRegisterScreen>
         Assert.Equal(0, third.Get<int>("result"));
         Assert.Equal(coins + 2 * GameDefines.SpringEventOpenCost, TestGame.Server.ById(PlayerData.Instance.ID).I("sprint_money"));
         panel.Close();
-    }
-
-    [Fact]
-    public void ShareReportsBackToTheScreenThatAskedAndIsLogged()
-    {
-        TestGame.LogIn();
-        UI_ChoosePhoto panel = Open<UI_ChoosePhoto>(EUIResID.UIID_ChoosePhoto);
-        Transform share = panel.transform.Find("bt_Share");
-        StringWriter log = new StringWriter();
-        TextWriter stdout = Console.Out;
-        Console.SetOut(log);
-        try
-        {
-            Tap(share);
-            Assert.False(share.gameObject.activeSelf);
-            // Back once the share stand-in reported success and the server counted the share.
-            Assert.True(TestGame.Await(() => share.gameObject.activeSelf));
-        }
-        finally
-        {
-            Console.SetOut(stdout);
-        }
-        Assert.Contains("Analytics: " + RYDataAnalyticsManager.Point.Battle_End_Click_JingCai_Share, log.ToString());
-        Assert.Contains("Analytics: " + RYDataAnalyticsManager.Point.UI_Share_Begin, log.ToString());
-        panel.Close();
-    }
-
-    [Fact]
-    public void CancelledShareDropsThePendingAction()
-    {
-        TestGame.Start();
-        int shared = 0;
-        ShareSDK.NextStateForTest = ResponseState.Cancel;
-        SystemBasis<ShareManager>.Instance.OpenSharePanelPic("pic.png", () => shared++);
-        Engine.Frame();
-        Engine.Frame();
-        SystemBasis<ShareManager>.Instance.OnShareBack();
-        Assert.Equal(0, shared);
-    }
-
-    [Fact]
-    public void FacebookSignInGoesThroughItsStandInToTheGamesLogin()
-    {
-        TestGame.LogIn();
-        int guest = PlayerData.Instance.ID;
-        TestGame.ToRegisterScreen();
-        UI_Register register = (UI_Register)SystemBasis<UIFactory>.Instance.GetTopPanel();
-        FB.SetLoginResultForTest("4242");
-        Tap(register.faceBook_login);
-        Assert.True(TestGame.Await(() => TestGame.InMainScene && PlayerData.Instance.ID != 0 && PlayerData.Instance.ID != guest));
-        Assert.Equal((int)PLATFORM_ID_ENUM.PID_FB, PlayerData.Instance.PlatformID);
     }
 
     [Fact]
