@@ -172,8 +172,8 @@ public class ShopTests : IDisposable
     {
         OpenShop();
         Tap(Shop + "_tGrid/FR_Specials/FR_GiftGroup/FR_Buy/BT_Buy");
-        Assert.Equal("Pick one reward (bonus: 100 bananas)", Label("UIRoot/UIL_Level1/UI_GroupGift/_tChooseLabel"));
-        Assert.Equal("Rabbit", Label("UIRoot/UIL_Level1/UI_GroupGift/_tItemParent/FR_Item_3/LB_Name"));
+        Assert.Equal("Pick one reward (bonus: 100 bananas)", Label("UIRoot/UIL_Level1/UI_GroupGift/_tBuyParent/_tChooseLabel"));
+        Assert.Equal("Rabbit", Label("UIRoot/UIL_Level1/UI_GroupGift/_tBuyParent/_tItemParent/FR_Item_3/LB_Name"));
         // Gift 101: its hundreds digit picks the first title.
         Transform title = TestGame.Start().Find("UIRoot/UIL_Level1/UI_GroupGift/_tTitle").transform;
         Assert.True(title.GetChild(0).gameObject.activeSelf && !title.GetChild(1).gameObject.activeSelf);
