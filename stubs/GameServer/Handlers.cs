@@ -529,7 +529,6 @@ namespace GameServer
             H(2000, Gm);
 
             // ---- shop, awards, events and the rest: stored, then answered from the account ----
-            Spec(2007, "shop_items,=$id | i:1 i:$id");
             Spec(2029, "unlock_maps,=$id unlock_map_count+=1 | s:@unlock_map_count");
             Spec(2085, "invite_from=$str_id | i:@invate_count");
             Spec(2086, "deleted_missions,=$id | i:$id");

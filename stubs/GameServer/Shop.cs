@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the shop. Chests, goods and the free gift are paid for and granted from the account's
-// fields, at the prices of the tables that the client ships (copied beside the server: championconfig, shoprandom, gift, groupgift);
+// fields, at the prices of the tables that the client ships (copied beside the server: championconfig, shoprandom, gift, groupgift, shopitems);
 // the shop's state goes to the client in the pushes whose decoders src holds, after login and after each purchase.
 using System;
 using System.Collections.Generic;
@@ -54,6 +54,16 @@ namespace GameServer
                 r.A.Set("group_gift_select", 0);
                 Grant(r, ToInt(award[0]), ToInt(award[1]));
                 return new Body().S(GroupGifts(r.A)).I(0);
+            });
+            H(2007, r =>
+            {
+                // A shop item (bananas for premium diamonds, units for coins) at the price the client checks, its items granted.
+                Dictionary<string, string> item = Row("shopitems", r.S("id"));
+                if (item == null) throw new Refused("no shop item " + r.S("id"));
+                Pay(r, item["pricetype"] == "10000" ? "money" : "rmb_diamond", ToInt(item["price"]), "shop_" + r.S("id"));
+                string[] ids = item["item_id"].Split(','), nums = item["number"].Split(',');
+                for (int i = 0; i < ids.Length; i++) Grant(r, ToInt(ids[i]), ToInt(nums[i]));
+                return new Body().I(1).I(r.I("id"));
             });
             H(2100, r =>
             {
