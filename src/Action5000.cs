@@ -30,6 +30,9 @@ protected override void DecodePackage(NetReader reader)
         case "SyncLevelPackage":
             data.Add(reader.ReadString());//[1] id,state,onsale_end_time;...
             break;
+        case "SyncSeed":
+            data.Add(reader.ReadInt32());//[1] bananas
+            break;
     }
 
 }
@@ -43,6 +46,10 @@ protected override ActionResult Response()
             break;
         case "SyncLevelPackage":
             SyncLevelPackage((string)data[1]);
+            break;
+        case "SyncSeed":
+            PlayerData.Instance.Seed = (int)data[1];
+            SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_PlayerBaseDataChanged, null, false);
             break;
     }
 

@@ -92,6 +92,7 @@ namespace GameServer
             Add(a, currency, -price);
             if (currency == "rmb_diamond") r.After.Add(() => Push(a, 5000, new Body().S("SyncRMBDiamond").I(a.I("rmb_diamond")).I(-price).S(reason)));
             if (currency == "money") r.After.Add(() => Push(a, 2035, new Body().I(a.I("exp")).I(a.I("money"))));
+            if (currency == "seed") r.After.Add(() => Push(a, 5000, new Body().S("SyncSeed").I(a.I("seed"))));
         }
 
         /// <summary>An item into the account (coins and premium diamonds as their fields) and its reward push.</summary>
@@ -103,9 +104,10 @@ namespace GameServer
             r.After.Add(() => Push(a, 2031, new Body().I(item).I(num)));
             if (item == 10000) r.After.Add(() => Push(a, 2035, new Body().I(a.I("exp")).I(a.I("money"))));
             if (item == 30000) r.After.Add(() => Push(a, 5000, new Body().S("SyncRMBDiamond").I(a.I("rmb_diamond")).I(num).S("gift")));
+            if (item == 70000) r.After.Add(() => Push(a, 5000, new Body().S("SyncSeed").I(a.I("seed"))));
         }
 
-        /// <summary>The shop's state after login: premium diamonds, the free gift, the goods, group gifts, month cards,
+        /// <summary>The shop's state after login: premium diamonds, bananas, the free gift, the goods, group gifts, month cards,
         /// purchase totals and VIP level, and the level packs (group gifts and level-pack sales end two days after the first login).</summary>
         void ShopState(Account a)
         {
@@ -120,6 +122,7 @@ namespace GameServer
             Push(a, 2136, new Body().I(a.I("today_purchase_RMB")).I(0).I(a.I("total_month_purchase_RMB")).I(a.I("total_purchase_RMB")).S(a.S("total_purchase_str")).L(0));
             Push(a, 2140, new Body().S(a.S("vip_award")).I(a.I("vip_level")));
             Push(a, 5000, new Body().S("SyncLevelPackage").S(packs));
+            Push(a, 5000, new Body().S("SyncSeed").I(a.I("seed")));
         }
 
         /// <summary>The league grade of the account's score, as the client works it out (TableChampionConfig.GetGradeByScore).</summary>
