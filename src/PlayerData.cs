@@ -184,7 +184,9 @@ public class PlayerData
     public int CurrentLevel = 1;
     public int Exp;
     public int CurrentExp;
-    public int Money;
+    /// <summary>Coins; a change raises EID_PlayerBaseDataChanged, as no decoder of the server's money does.</summary>
+    public int Money { get { return money; } set { if (money == value) return; money = value; SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_PlayerBaseDataChanged, null, false); } }
+    private int money;
     public int Diamond;
     public ObscuredInt RmbDiamond;
     public ObscuredInt Lolipop;
