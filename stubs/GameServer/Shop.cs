@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the shop. Chests, goods and the free gift are paid for and granted from the account's
-// fields, at the prices of the tables that the client ships (copied beside the server: championconfig, shoprandom, gift, groupgift, shopitems);
+// fields, at the prices of the tables that the client ships (copied beside the server: championconfig, shoprandom, gift, groupgift, shopitems, unitchest, item);
 // the shop's state goes to the client in the pushes whose decoders src holds, after login and after each purchase.
 using System;
 using System.Collections.Generic;
@@ -13,6 +13,7 @@ namespace GameServer
     {
         /// <summary>The chests in the client's order (UI_ShopNewB.chestIdOrderArr): index i prices at priceArr_ABB[i], six at i + 4.</summary>
         static readonly int[] chestOrder = { 1008, 1003, 1004, 1002 };
+        readonly Random random = new Random();
         readonly Dictionary<string, List<Dictionary<string, string>>> tables = new Dictionary<string, List<Dictionary<string, string>>>();
 
         void ShopHandlers()
@@ -20,15 +21,25 @@ namespace GameServer
             H(2133, r =>
             {
                 int index = Array.IndexOf(chestOrder, r.I("id"));
-                if (index < 0) throw new Refused("no chest " + r.S("id"));
+                Dictionary<string, string> chest = Row("unitchest", r.S("id"));
+                if (index < 0 || chest == null) throw new Refused("no chest " + r.S("id"));
                 int count = r.I("counts") == 6 ? 6 : 1;
-                string[] prices = Grade(r.A)["priceArr_ABB"].Split(',');
-                int price = ToInt(prices[index + (count == 6 ? 4 : 0) + (r.A.I("chest_vip_days") > 0 ? 8 : 0)]);
+                Dictionary<string, string> grade = Grade(r.A);
+                int price = ToInt(grade["priceArr_ABB"].Split(',')[index + (count == 6 ? 4 : 0) + (r.A.I("chest_vip_days") > 0 ? 8 : 0)]);
                 Pay(r, r.I("id") == 1002 ? "seed" : "rmb_diamond", price, "chest_" + r.S("id"));
-                Add(r.A, "seed", 50 * count);
-                Add(r.A, "piece_50003", count);
-                r.After.Add(() => Push(r.A, 2031, new Body().I(50003).I(count)));
-                r.After.Add(() => Push(r.A, 2031, new Body().I(70000).I(50 * count)));
+                // The chest's row: each of its times draws a unit (an animal or board of item.txt) of the rarity its rates give,
+                // and its banana award times a multiplier of the league grade's range.
+                SortedDictionary<int, int> units = new SortedDictionary<int, int>();
+                for (int i = 0; i < ToInt(chest["times"]) * count; i++)
+                {
+                    double roll = random.NextDouble(), ssr = ToDouble(chest["SSR_Rate"]);
+                    int color = roll < ssr ? 3 : roll < ssr + ToDouble(chest["SR_Rate"]) ? 2 : 1;
+                    List<Dictionary<string, string>> pool = Table("item").Where(x => (x["itemtype"] == "2" || x["itemtype"] == "3") && ToInt(x["itemColor"]) == color).ToList();
+                    int unit = ToInt(pool[random.Next(pool.Count)]["id"]);
+                    units[unit] = (units.ContainsKey(unit) ? units[unit] : 0) + 1;
+                }
+                foreach (KeyValuePair<int, int> u in units) Grant(r, u.Key, u.Value);
+                Grant(r, 70000, ToInt(chest["banana_base_award"]) * count * random.Next(ToInt(grade["min_banana_award_multi"]), ToInt(grade["max_banana_award_multi"]) + 1));
                 return new Body();
             });
             H(2134, r =>

@@ -74,16 +74,19 @@ public class ShopTests : IDisposable
         UI_ShopNewB shop = OpenShop();
         int diamonds = PlayerData.Instance.RmbDiamond;
         Assert.True(diamonds >= 260, "the guest starts with too few diamonds");
+        int bananas = PlayerData.Instance.Seed;
         Tap(Shop + "_tGrid/FR_Chests/FR_ChestPerfab_2");
         GameObject reward = SystemBasis<UIFactory>.Instance.RewardPanel;
         UILabel shown = shop.GetComponentsInChildren<PlayerWealthBar>(true)[0].Label_RMBDiamond;
         Assert.True(shown.gameObject.activeInHierarchy, "the wealth bar is hidden");
-        Assert.True(TestGame.Await(() => shown.text == (diamonds - 260).ToString() && reward.activeSelf && PlayerData.Instance.rewardQueue.Count == 1));
+        Assert.True(TestGame.Await(() => shown.text == (diamonds - 260).ToString() && reward.activeSelf && PlayerData.Instance.Seed > bananas));
         Assert.Equal(diamonds - 260, (int)PlayerData.Instance.RmbDiamond);
-        // The piece shows first; OK shows the queued bananas.
-        Assert.Equal("x1", reward.GetComponent<UI_Get>().lb_num.text);
-        UICamera.Tap(reward.GetComponent<UI_Get>().bt_Okay.gameObject);
-        Assert.Equal("x50", reward.GetComponent<UI_Get>().lb_num.text);
+        // The silver chest's row: its two units drawn by its rates show first, then its 100 bananas times the grade's multiplier (1 or 2).
+        int got = PlayerData.Instance.Seed - bananas;
+        Assert.True(got == 100 || got == 200, "bananas " + got);
+        Assert.InRange(PlayerData.Instance.rewardQueue.Count, 1, 2);
+        while (PlayerData.Instance.rewardQueue.Count > 0) UICamera.Tap(reward.GetComponent<UI_Get>().bt_Okay.gameObject);
+        Assert.Equal("x" + got, reward.GetComponent<UI_Get>().lb_num.text);
         UICamera.Tap(reward.GetComponent<UI_Get>().bt_Okay.gameObject);
         Assert.False(reward.activeSelf);
     }
@@ -100,11 +103,12 @@ public class ShopTests : IDisposable
             Assert.True(TestGame.Await(() => PlayerData.Instance.RmbDiamond == 1000), "the GM's diamonds are not the shop's");
             Tap(Shop + "_tGrid/FR_Chests/FR_ChestPerfab_2");
             Assert.Equal("660", Label(Shop + "_tDetails/_tChestBuyParent/BT_Buy_2/LB_Price"));
+            int bananas = PlayerData.Instance.Seed;
             Tap(Shop + "_tDetails/_tChestBuyParent/BT_Buy_2/SP_Button");
             UI_Get reward = SystemBasis<UIFactory>.Instance.RewardPanel.GetComponent<UI_Get>();
-            Assert.True(TestGame.Await(() => PlayerData.Instance.RmbDiamond == 340 && reward.gameObject.activeSelf));
-            Assert.Equal("x6", reward.lb_num.text);
-            for (int i = 0; i < 5 && reward.gameObject.activeSelf; i++) UICamera.Tap(reward.bt_Okay.gameObject);
+            Assert.True(TestGame.Await(() => PlayerData.Instance.RmbDiamond == 340 && reward.gameObject.activeSelf && PlayerData.Instance.Seed > bananas));
+            Assert.True(PlayerData.Instance.Seed - bananas == 600 || PlayerData.Instance.Seed - bananas == 1200);
+            for (int i = 0; i < 13 && reward.gameObject.activeSelf; i++) UICamera.Tap(reward.bt_Okay.gameObject);
         }
         finally
         {
@@ -127,8 +131,8 @@ public class ShopTests : IDisposable
         OpenShop();
         UI_Tips tips = SystemBasis<UIFactory>.Instance.TipPanel.GetComponent<UI_Tips>();
         tips.tBananaLack.gameObject.SetActive(false);
-        Assert.Equal(0, (int)PlayerData.Instance.Seed);
-        // The wooden chest (fourth slot) costs bananas.
+        // The wooden chest (fourth slot) costs bananas; none on the client (the other tests' chests give some).
+        PlayerData.Instance.Seed = 0;
         string log = Logged(() =>
         {
             Tap(Shop + "_tGrid/FR_Chests/FR_ChestPerfab_4");
