@@ -33,6 +33,10 @@ protected override void DecodePackage(NetReader reader)
         case "SyncSeed":
             data.Add(reader.ReadInt32());//[1] bananas
             break;
+        case "SyncMonthCard":
+            data.Add(reader.ReadInt32());//[1] days left of the chest card (30)
+            data.Add(reader.ReadInt32());//[2] days left of the battle card (68)
+            break;
     }
 
 }
@@ -50,6 +54,11 @@ protected override ActionResult Response()
         case "SyncSeed":
             PlayerData.Instance.Seed = (int)data[1];
             SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_PlayerBaseDataChanged, null, false);
+            break;
+        case "SyncMonthCard":
+            PlayerData.Instance.VipRest[0] = (int)data[1];
+            PlayerData.Instance.VipRest[1] = (int)data[2];
+            SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_GetCardAwardStateChanged, null, false);
             break;
     }
 

@@ -553,7 +553,6 @@ namespace GameServer
             Spec(2135, "* | i:@sum_chest_r i:@sum_chest_sr i:@sum_chest_ssr s:@sum_chest_str s:@sum_chest_times_str");
             Spec(2136, "total_purchase_str,=$id | i:@today_purchase_RMB i:0 i:@total_month_purchase_RMB i:@total_purchase_RMB s:@total_purchase_str l:0");
             Spec(2137, "grow_fund,=$id | s:@grow_fund");
-            Spec(2138, "* | i:@month_card_1 i:@month_card_2");
             Spec(2140, "vip_award,=$index | s:@vip_award i:$index");
             Spec(2141, "* |");
             Spec(2142, "|");

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the shop. Chests, goods and the free gift are paid for and granted from the account's
-// fields, at the prices of the tables that the client ships (copied beside the server: championconfig, shoprandom, gift, groupgift, shopitems, unitchest, item);
+// fields, at the prices of the tables that the client ships (copied beside the server: championconfig, shoprandom, gift, groupgift, shopitems, unitchest, item, recharge);
 // the shop's state goes to the client in the pushes whose decoders src holds, after login and after each purchase.
 using System;
 using System.Collections.Generic;
@@ -76,6 +76,17 @@ namespace GameServer
                 for (int i = 0; i < ids.Length; i++) Grant(r, ToInt(ids[i]), ToInt(nums[i]));
                 return new Body().I(1).I(r.I("id"));
             });
+            H(2138, r =>
+            {
+                // A month card's daily award (its recharge row's gain, in premium diamonds), once a day while its days last.
+                int type = r.I("type");
+                if (type < 1 || type > 2 || MonthCardRest(r.A, type) == 0) throw new Refused("no month card award " + type);
+                r.A.Set("month_card_on_" + type, DateTime.Now.ToString("yyyyMMdd"));
+                Add(r.A, CardDays[type - 1], -1);
+                Grant(r, 30000, ToInt(Row("recharge", type == 1 ? "20025" : "20098")["gain"]));
+                r.After.Add(() => Push(r.A, 5000, MonthCards(r.A)));
+                return new Body().I(MonthCardRest(r.A, 1)).I(MonthCardRest(r.A, 2));
+            });
             H(2100, r =>
             {
                 Dictionary<string, string> gift = Row("gift", r.S("id"));
@@ -129,11 +140,26 @@ namespace GameServer
             Push(a, 2107, new Body().I(a.I("gift_id")).S(a.S("gift_ids")));
             Push(a, 2134, new Body().S(a.S("shop_random_str")).S(a.S("shop_buy_times")));
             Push(a, 2150, new Body().S(GroupGifts(a)).I(a.I("group_gift_select")));
-            Push(a, 2138, new Body().I(a.I("month_card_1")).I(a.I("month_card_2")));
+            Push(a, 5000, MonthCards(a));
+            Push(a, 2138, new Body().I(MonthCardRest(a, 1)).I(MonthCardRest(a, 2)));
             Push(a, 2136, new Body().I(a.I("today_purchase_RMB")).I(0).I(a.I("total_month_purchase_RMB")).I(a.I("total_purchase_RMB")).S(a.S("total_purchase_str")).L(0));
             Push(a, 2140, new Body().S(a.S("vip_award")).I(a.I("vip_level")));
             Push(a, 5000, new Body().S("SyncLevelPackage").S(packs));
             Push(a, 5000, new Body().S("SyncSeed").I(a.I("seed")));
+        }
+
+        /// <summary>The days left of the month cards (30: the chest card, 68: the battle card), as Action5000 reads them.</summary>
+        static readonly string[] CardDays = { "chest_vip_days", "battle_vip_days" };
+
+        static Body MonthCards(Account a)
+        {
+            return new Body().S("SyncMonthCard").I(a.I(CardDays[0])).I(a.I(CardDays[1]));
+        }
+
+        /// <summary>1 while month card 1 or 2 has days left and its award was not claimed today.</summary>
+        static int MonthCardRest(Account a, int type)
+        {
+            return a.I(CardDays[type - 1]) > 0 && a.S("month_card_on_" + type) != DateTime.Now.ToString("yyyyMMdd") ? 1 : 0;
         }
 
         /// <summary>The league grade of the account's score, as the client works it out (TableChampionConfig.GetGradeByScore).</summary>
