@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the shop. Chests, goods and the free gift are paid for and granted from the account's
-// fields, at the prices of the tables that the client ships (copied beside the server: championconfig, shoprandom, gift, groupgift, shopitems, unitchest, item, recharge);
+// fields, at the prices of the tables that the client ships (copied beside the server: championconfig, shoprandom, gift, groupgift, shopitems, unitchest, item, recharge, missionshop, missionshopextra);
 // the shop's state goes to the client in the pushes whose decoders src holds, after login and after each purchase.
 using System;
 using System.Collections.Generic;
@@ -13,6 +13,8 @@ namespace GameServer
     {
         /// <summary>The chests in the client's order (UI_ShopNewB.chestIdOrderArr): index i prices at priceArr_ABB[i], six at i + 4.</summary>
         static readonly int[] chestOrder = { 1008, 1003, 1004, 1002 };
+        /// <summary>The mission shop's first week (GameDefines.silverStartTime): week N sells missionshopextra row N.</summary>
+        static readonly DateTime SilverStart = new DateTime(2018, 1, 1);
         readonly Random random = new Random();
         readonly Dictionary<string, List<Dictionary<string, string>>> tables = new Dictionary<string, List<Dictionary<string, string>>>();
 
@@ -86,6 +88,33 @@ namespace GameServer
                 Grant(r, 30000, ToInt(Row("recharge", type == 1 ? "20025" : "20098")["gain"]));
                 r.After.Add(() => Push(r.A, 5000, MonthCards(r.A)));
                 return new Body().I(MonthCardRest(r.A, 1)).I(MonthCardRest(r.A, 2));
+            });
+            H(2160, r =>
+            {
+                // Type 3 buys slot INDEX (1-5) of this week's missionshopextra row for its fee in silver; types 1 and 2 claim
+                // the gifts of this week's spend (500 and 1000 silver). The reply tells the silver, the spend and the gifts claimed.
+                Account a = r.A;
+                string week = ((int)((DateTime.Now - SilverStart).TotalDays / 7) + 1).ToString(CultureInfo.InvariantCulture);
+                List<string> got = (a.S("silver_award_" + week) == string.Empty ? "0,0,0" : a.S("silver_award_" + week)).Split(',').ToList();
+                int type = r.I("type"), result = 0;
+                if (type == 3)
+                {
+                    Dictionary<string, string> row = Row("missionshopextra", week);
+                    Dictionary<string, string> goods = row == null ? null : Row("missionshop", row["item" + Math.Max(1, Math.Min(5, r.I("index")))]);
+                    Dictionary<string, string> item = goods == null ? null : Table("item").FirstOrDefault(x => x["itemName_id"] == goods["item_name_id"]);
+                    if (item == null || goods["buy_type"] != "1") throw new Refused("no silver goods " + r.S("index"));
+                    Pay(r, "silver", ToInt(goods["fee"]), "mission_shop");
+                    Add(a, "silver_use_" + week, ToInt(goods["fee"]));
+                    Grant(r, ToInt(item["id"]), ToInt(goods["item_number"].TrimStart('x')));
+                    result = 1;
+                }
+                else if ((type == 1 || type == 2) && a.I("silver_use_" + week) >= 500 * type && got[type - 1] == "0")
+                {
+                    got[type - 1] = "1";
+                    a.Set("silver_award_" + week, string.Join(",", got));
+                    result = 1;
+                }
+                return new Body().I(result).I(a.I("silver")).I(a.I("silver_use_" + week)).S(string.Join(",", got));
             });
             H(2100, r =>
             {
