@@ -1,5 +1,6 @@
-// Stand-in for the game's server: the shop. Chests, goods and the free gift are paid for and granted from the account's
-// fields, at the prices of the tables that the client ships (copied beside the server: championconfig, shoprandom, gift, groupgift, shopitems, unitchest, item, recharge, missionshop, missionshopextra);
+// Stand-in for the game's server: the shop. Chests, goods, shop items, the free gift, month card awards and the mission
+// shop are paid for and granted from the account's fields, at the prices of the tables that the client ships (copied beside
+// the server: championconfig, shoprandom, gift, groupgift, shopitems, unitchest, item, recharge, missionshop, missionshopextra);
 // the shop's state goes to the client in the pushes whose decoders src holds, after login and after each purchase.
 using System;
 using System.Collections.Generic;
