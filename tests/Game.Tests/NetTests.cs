@@ -144,10 +144,10 @@ public class NetTests
     {
         TestGame.LogIn();
         ActionResult bought = null;
-        NetManager.Instance.BuyShopItem(5, 100, 1, 0, r => bought = r);
+        NetManager.Instance.BuyShopItem(201, 10, 100, 0, r => bought = r);
         NetManager.Instance.ChooseGift(2);
         Assert.True(TestGame.Await(() => bought != null && PlayerData.Instance.CurrtenGiftID == 2));
-        Assert.Equal((1, 5), (bought.Get<int>("result"), bought.Get<int>("id")));
+        Assert.Equal((1, 201), (bought.Get<int>("result"), bought.Get<int>("id")));
         Assert.Equal(Me.S("gift_time"), PlayerData.Instance.LastChooseGiftTimedate.ToString());
     }
 }
