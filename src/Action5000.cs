@@ -30,6 +30,13 @@ protected override void DecodePackage(NetReader reader)
         case "SyncLevelPackage":
             data.Add(reader.ReadString());//[1] id,state,onsale_end_time;...
             break;
+        case "SyncSeed":
+            data.Add(reader.ReadInt32());//[1] bananas
+            break;
+        case "SyncMonthCard":
+            data.Add(reader.ReadInt32());//[1] days left of the chest card (30)
+            data.Add(reader.ReadInt32());//[2] days left of the battle card (68)
+            break;
     }
 
 }
@@ -43,6 +50,15 @@ protected override ActionResult Response()
             break;
         case "SyncLevelPackage":
             SyncLevelPackage((string)data[1]);
+            break;
+        case "SyncSeed":
+            PlayerData.Instance.Seed = (int)data[1];
+            SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_PlayerBaseDataChanged, null, false);
+            break;
+        case "SyncMonthCard":
+            PlayerData.Instance.VipRest[0] = (int)data[1];
+            PlayerData.Instance.VipRest[1] = (int)data[2];
+            SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_GetCardAwardStateChanged, null, false);
             break;
     }
 

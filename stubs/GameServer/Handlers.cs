@@ -562,7 +562,6 @@ namespace GameServer
             H(2000, Gm);
 
             // ---- shop, awards, events and the rest: stored, then answered from the account ----
-            Spec(2007, "shop_items,=$id | i:1 i:$id");
             Spec(2029, "unlock_maps,=$id unlock_map_count+=1 | s:@unlock_map_count");
             Spec(2085, "invite_from=$str_id | i:@invate_count");
             Spec(2086, "deleted_missions,=$id | i:$id");
@@ -587,7 +586,6 @@ namespace GameServer
             Spec(2135, "* | i:@sum_chest_r i:@sum_chest_sr i:@sum_chest_ssr s:@sum_chest_str s:@sum_chest_times_str");
             Spec(2136, "total_purchase_str,=$id | i:@today_purchase_RMB i:0 i:@total_month_purchase_RMB i:@total_purchase_RMB s:@total_purchase_str l:0");
             Spec(2137, "grow_fund,=$id | s:@grow_fund");
-            Spec(2138, "* | i:@month_card_1 i:@month_card_2");
             Spec(2140, "vip_award,=$index | s:@vip_award i:$index");
             Spec(2141, "* |");
             Spec(2142, "|");
@@ -734,7 +732,7 @@ namespace GameServer
                 return new Body().I(1);
             });
             foreach (int id in new int[] { 2037, 2039, 2046, 2047, 2054, 2056, 2063, 2064, 2067, 2068,
-                2070, 2071, 2079, 2096, 2106, 2112, 2159, 2160, 2163, 2200, 2201, 2202, 2204, 2205,
+                2070, 2071, 2079, 2096, 2106, 2112, 2159, 2163, 2200, 2201, 2202, 2204, 2205,
                 4001, 4002, 4003, 4004 })
                 Spec(id, "* | i:1");
         }
