@@ -24,6 +24,8 @@ namespace UnityEngine
             go.placeholder = true;
             Engine.Register(go);
             carry(go);
+            string saved = Resources.find(name + ".prefab");
+            if (saved != null) Saved(go, saved);
             return go;
         }
 
@@ -159,7 +161,7 @@ namespace UnityEngine
         /// (NAME.prefab): a line "path TAB Type TAB member=value..." each, the path from the prefab's root ("." is the
         /// root), Type GameObject or a component class of the game or the engine (found or added), or Transform with parent=PATH; an object's value is its path from the root
         /// (the placeholder child that stood for it goes) or @ and an asset's Resources path, an array's its elements' comma-separated; a list's its plain elements' comma-separated, each "field:value;..."; GameObject's member "absent" names children (a,b) that Find
-        /// does not make, "placeholder=False" ends its lookups making what is missing (its file gave all its parts); a member "a.b" is the member b of the saved class in field a; a path @ and a Resources path sets that asset (a material's texture); lines starting with # are notes.</summary>
+        /// does not make, "placeholder=False" ends its lookups making what is missing (its file gave all its parts); a member "a.b" is the member b of the saved class in field a; a curve's keys "time:value" comma-separated; a path @ and a Resources path sets that asset (a material's texture); lines starting with # are notes.</summary>
         internal static void Saved(GameObject prefab, string file)
         {
             foreach (string line in File.ReadAllLines(file))
@@ -221,6 +223,8 @@ namespace UnityEngine
                 }
                 return list;
             }
+            if (type == typeof(AnimationCurve))
+                return new AnimationCurve(Array.ConvertAll(text.Split(','), k => new Keyframe(float.Parse(k.Split(':')[0], CultureInfo.InvariantCulture), float.Parse(k.Split(':')[1], CultureInfo.InvariantCulture))));
             if (!typeof(Object).IsAssignableFrom(type))
                 return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
             if (text.StartsWith("@")) return Resources.Load(text.Substring(1), type);

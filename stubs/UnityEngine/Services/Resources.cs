@@ -54,7 +54,7 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        static string find(string key)
+        internal static string find(string key)
         {
             string root = Path.Combine(Application.dataPath, "Resources");
             foreach (string ext in textExtensions)
