@@ -14,7 +14,8 @@ public class RoleInfo
 
     public int isOnline;
 
-    public int championshipGradeID;
+    // The recommend and search replies (Action2084, 2166) carry no grade: such a player shows at the lowest grade.
+    public int championshipGradeID = 1;
 
     public int power;
 
