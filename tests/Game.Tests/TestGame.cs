@@ -79,6 +79,9 @@ public static class TestGame
     public static void LogIn()
     {
         Start();
+        // A reward an earlier test left showing would queue the next ones behind it.
+        GameObject reward = SystemBasis<UIFactory>.Instance.RewardPanel;
+        while (reward != null && reward.activeSelf) UICamera.Tap(reward.GetComponent<UI_Get>().bt_Okay.gameObject);
         if (InMainScene && PlayerData.Instance.ID != 0 && PlayerPrefs.GetInt("login_mode") == (int)UI_Register.LoginMode.guest) return;
         ToRegisterScreen();
         player.Run("tap UIRoot/UIL_Level0/UI_Register/bt_Guest");
