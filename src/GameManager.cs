@@ -697,7 +697,9 @@ public class GameManager : MonoBehaviour, ILocalAI
         FindOrMake(body, "Triangle", body.position, layer).gameObject.SetActive(false);
         Vector3 handDir = isLeft ? Vector3.right : Vector3.left;
         Transform armShot = FindOrMake(animal.transform, "arm_shot", body.position + handDir, layer);
-        AddBody(armShot.gameObject, new Vector2(0.3f, 0.3f), true);
+        // The shooting hand holds its string (a body) but takes no hits: after a shot the local release leaves it on
+        // the body's layer and a played-back one on arm_hang's, so a collider would be hit on one machine only.
+        GetOrAdd<Rigidbody2D>(armShot.gameObject).isKinematic = true;
         Transform armHang = FindOrMake(animal.transform, "arm_hang", hangPos, layer);
         AddBody(armHang.gameObject, new Vector2(0.3f, 0.3f), true);
         // The hanging arm's sprite carries the animal's alpha (the face follows it; a Bella stage's face re-cuts it).
