@@ -213,8 +213,7 @@ public class PlayerData
     public int MaxWinStreak;
     public int CurWinStreak;
     public int OtherModeWinStreak;
-    // The battles played since the account began: its wins and losses (the login, 2032).
-    public int SumBattleTimesFromBeginning { get { return SumWin + SumLose; } }
+    public int SumBattleTimesFromBeginning;
     public int relaxWinCountFromBeginning;
     public int relaxLoseCountFromBeginning;
     public ObscuredInt RankAndRelaxWinTimesToday;
