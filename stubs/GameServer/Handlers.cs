@@ -367,10 +367,7 @@ namespace GameServer
                 if (t != null && !Ids(r.A, "give_money").Contains(t.Id))
                 {
                     SetList(r.A, "give_money", Ids(r.A, "give_money").Concat(new int[] { t.Id }));
-                    int coins = ToInt(Table("gift").First(x => x["item_id"] == "10000")["counts"]);
-                    Add(t, "money", coins);
-                    r.After.Add(() => Push(t, 2031, new Body().I(10000).I(coins)));
-                    r.After.Add(() => Push(t, 2035, new Body().I(t.I("exp")).I(t.I("money"))));
+                    Grant(r, 10000, ToInt(Table("gift").First(x => x["item_id"] == "10000")["counts"]), t);
                 }
                 return new Body().S(r.A.S("give_money"));
             });
