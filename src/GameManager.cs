@@ -873,6 +873,14 @@ public class GameManager : MonoBehaviour, ILocalAI
         Turns = turn;
         ResetRoundFlags();
         CurrentWeapon = null;
+        // A copy of the other player's shot still flying when the server turns (PvP) is gone: its sync set the field.
+        foreach (Weapon w in FindObjectsOfType<Weapon>())
+        {
+            if (w.weaponState == WeaponState.Flying && w.transform.root != WeaponHolder)
+            {
+                Destroy(w.gameObject);
+            }
+        }
         CurrentTurnSumDamage = 0;
         _currentTurnKills.Clear();
         // A rabbit's death counts for the turn after it; then it is forgotten.

@@ -213,7 +213,8 @@ public class PlayerData
     public int MaxWinStreak;
     public int CurWinStreak;
     public int OtherModeWinStreak;
-    public int SumBattleTimesFromBeginning;
+    // The battles played since the account began: its wins and losses (the login, 2032).
+    public int SumBattleTimesFromBeginning { get { return SumWin + SumLose; } }
     public int relaxWinCountFromBeginning;
     public int relaxLoseCountFromBeginning;
     public ObscuredInt RankAndRelaxWinTimesToday;

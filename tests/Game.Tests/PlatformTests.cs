@@ -36,12 +36,16 @@ public class PlatformTests : IClassFixture<PlatformTests.BackAtRegisterScreen>
         SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_PurchaseSucceed, handler);
         FakeStore.ApproveNextPurchaseForTest();
         SystemBasis<PurchaseManager>.Instance.Purchase(101);
-        Assert.True(TestGame.Await(() => done == 1));
+        // Any diamond change raises the event too (an earlier test's may come late): the purchase is over when its
+        // cached charge is cleared, and its event is handed on at the next frame.
+        Assert.True(TestGame.Await(() => done >= 1 && GameDefines.CHARGE_Info_cache_kv == null));
+        Engine.Frame();
+        int paid = done;
         // The store declines the next one again: the purchase check holds without the test's approval.
         Tip().text = string.Empty;
         SystemBasis<PurchaseManager>.Instance.Purchase(102);
         Assert.True(TestGame.Await(() => Tip().text == Util.GetLanguageStr(440077)));
-        Assert.Equal(1, done);
+        Assert.Equal(paid, done);
         SystemBasis<EventManager>.Instance.UnregisterEvent(EventID.EID_PurchaseSucceed, handler);
     }
 

@@ -18,6 +18,12 @@ public class PvpTests
     {
         TestGame.LogIn();
         Player player = TestGame.Start();
+        // An account past its first battles: the fifth one's newbie damage help (Weapon.GetNewbeeDamageCOE) is in the
+        // live battle, not in its replay.
+        GameServer.Account me = TestGame.Server.ById(PlayerData.Instance.ID);
+        me.Set("win_times", 10);
+        TestGame.Server.Push(me, 2032, new GameServer.Body().I(10).I(me.I("lose_times")));
+        Assert.True(TestGame.Await(() => PlayerData.Instance.SumWin == 10));
         using (Wire b = new Wire("pvp-b"))
         {
             // The other player, with the game's formation, asks first: it plays the left side and begins.

@@ -163,9 +163,11 @@ public class ShopTests : IDisposable
         int diamonds = PlayerData.Instance.RmbDiamond;
         Tap(Shop + "_tGrid/FR_Sunscriptions/FR_CardDailyReward_30/FR_Buy/BT_BuyFirst");
         Assert.IsType<UI_MonthCard>(SystemBasis<UIFactory>.Instance.GetTopPanel());
+        // The tip is set empty first: an earlier one may have shown the same text.
+        UILabel tip = SystemBasis<UIFactory>.Instance.TipPanel.transform.Find("AN_CENTER/FR_Msg/LB_Content").GetComponent<UILabel>();
+        tip.text = string.Empty;
         Tap("UIRoot/UIL_Level1/UI_MonthCard/_tFrcard/FR_CardPerfab_30tobuy/FR_Able/BT_Buy");
-        Assert.True(TestGame.Await(() => TestGame.Start().Find("UIRoot/UIL_Level3/TipPanel/AN_CENTER/FR_Msg") != null));
-        Assert.Equal(Util.GetLanguageStr(440077), Label("UIRoot/UIL_Level3/TipPanel/AN_CENTER/FR_Msg/LB_Content"));
+        Assert.True(TestGame.Await(() => tip.gameObject.activeInHierarchy && tip.text == Util.GetLanguageStr(440077)));
         Assert.Equal(diamonds, (int)PlayerData.Instance.RmbDiamond);
         SystemBasis<UIFactory>.Instance.TipPanel.GetComponent<UI_Tips>().CloseMsgPanel();
         SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_MonthCard);

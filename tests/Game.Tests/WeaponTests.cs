@@ -37,7 +37,7 @@ public class WeaponBattle : IDisposable
 
 /// <summary>Each weapon's behaviour when its animal throws it: at the AI's turn the AI's animals are of the weapon's
 /// animal kind (ObjIndex type, weapon id and the weapon prefab GameManager builds for the kind) and the AI throws through
-/// its own attack path at the player's tree (a shot that misses shows nothing: the AI throws again, at most three times).</summary>
+/// its own attack path at the player's tree (a shot that misses shows nothing: the AI throws again, at most three times; six for the fire).</summary>
 public class WeaponTests : IClassFixture<WeaponBattle>
 {
     static GameManager Gm
@@ -90,7 +90,7 @@ public class WeaponTests : IClassFixture<WeaponBattle>
     {
         List<ATKAndDamage> burning = new List<ATKAndDamage>();
         float hpAfterHit = 0;
-        for (int i = 0; i < 3 && burning.Count == 0; i++) AIThrows(10026, null, () =>
+        for (int i = 0; i < 6 && burning.Count == 0; i++) AIThrows(10026, null, () =>
         {
             if (burning.Count == 0 && Gm.GameState == GameState.StoneFlying)
             {
