@@ -874,12 +874,9 @@ public class GameManager : MonoBehaviour, ILocalAI
         ResetRoundFlags();
         CurrentWeapon = null;
         // A copy of the other player's shot still flying when the server turns (PvP) is gone: its sync set the field.
-        foreach (Weapon w in FindObjectsOfType<Weapon>())
+        foreach (Weapon w in Array.FindAll(FindObjectsOfType<Weapon>(), IsFlying))
         {
-            if (w.weaponState == WeaponState.Flying && w.transform.root != WeaponHolder)
-            {
-                Destroy(w.gameObject);
-            }
+            Destroy(w.gameObject);
         }
         CurrentTurnSumDamage = 0;
         _currentTurnKills.Clear();
@@ -1064,14 +1061,13 @@ public class GameManager : MonoBehaviour, ILocalAI
 
     private bool HasFlyingWeapon()
     {
-        foreach (Weapon w in FindObjectsOfType<Weapon>())
-        {
-            if (w.weaponState == WeaponState.Flying && w.transform.root != WeaponHolder)
-            {
-                return true;
-            }
-        }
-        return false;
+        return Array.Exists(FindObjectsOfType<Weapon>(), IsFlying);
+    }
+
+    // A shot in flight (not a weapon template).
+    private bool IsFlying(Weapon w)
+    {
+        return w.weaponState == WeaponState.Flying && w.transform.root != WeaponHolder;
     }
 
     private Transform WeaponHolder
