@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -1102,8 +1103,24 @@ public class GameManager : MonoBehaviour, ILocalAI
         {
             NetSync.Instance.SendSyncOnAttackOver();
         }
+        // A replayed turn ends in the state its battle recorded (key 2), applied as that turn's receiver applied it.
+        Dictionary<int, string> record;
+        if (GameConfige.isReplay && PlayerData.Instance._rePlayBattleDataDic.TryGetValue(Turns, out record) && record.ContainsKey(2))
+        {
+            bool isClient = GameConfige._isClient;
+            GameConfige._isClient = !LeftPlays;
+            string[] state = record[2].Split('&');
+            NetSync.Instance.AttackOverNetSet(state[0], state[1]);
+            GameConfige._isClient = isClient;
+        }
         if (CheckGameEnd())
         {
+            return;
+        }
+        // A replay whose recorded turns ran out without an end ends there.
+        if (GameConfige.isReplay && Turns >= PlayerData.Instance._rePlayBattleDataDic.Keys.DefaultIfEmpty().Max())
+        {
+            OnBattleFinish(LeftAliveAnimalCount > RightAliveAnimalCount);
             return;
         }
         if (_getFireRainThisRound)

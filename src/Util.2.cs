@@ -735,7 +735,7 @@ public partial class Util
         data += (int)GameConfige._gameType + ";";
 
         //战斗过程记录
-        for (int i = 0; i < PlayerData.Instance._rePlayBattleDataDic.Count; i++)
+        foreach (int i in PlayerData.Instance._rePlayBattleDataDic.Keys)
         {
             int key = i;
 
