@@ -25,7 +25,7 @@ public class Action2042 : GameAction
 	}
 
 	/// <summary>
-	/// The missions as comma lists read in parallel (ids, progress, states, award types), then the chests' count and flags.
+	/// The missions as comma lists read in parallel (ids, progress, states, award types), then the chests' count and flags and today's refreshes.
 	/// </summary>
 	public static void ReadMissions(NetReader reader, ActionResult result)
 	{
@@ -35,6 +35,7 @@ public class Action2042 : GameAction
 		result["mission_types"] = reader.readString();
 		result["mission_award_count"] = reader.getInt();
 		result["mission_award_str"] = reader.readString();
+		result["refresh_mission_times"] = reader.getInt();
 	}
 
 	public static void UpdateMissions(ActionResult result)
@@ -43,6 +44,7 @@ public class Action2042 : GameAction
 			result.Get<string>("mission_states"), result.Get<string>("mission_types"));
 		PlayerData.Instance.MissionAwardCount = result.Get<int>("mission_award_count");
 		PlayerData.Instance.MissionAwardStr = result.Get<string>("mission_award_str");
+		PlayerData.Instance.TodayRefreshMissionTimes = result.Get<int>("refresh_mission_times");
 		SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_RefreshMissionUI, null, false);
 	}
 

@@ -95,6 +95,7 @@ namespace GameServer
                             {
                                 x["Result"] = r.I("v_3");
                                 x["FinishTime"] = DateTime.Now;
+                                if (r.I("v_3") == 2) ScoreAlter(r, x, ById((int)log["GuardUserID"]));
                             }
                     return b;
                 case "GetAchievedCount":
@@ -110,6 +111,24 @@ namespace GameServer
         bool IsChallengeResult(string id)
         {
             return challengeLogs.Any(log => Results(log).Any(x => (string)x["ID"] == id));
+        }
+
+        /// <summary>A win's league score, as UI_RankMode's pop-up promises it (clientconfig 10138 and 10139, in floats): the attacker
+        /// gains it, the guard loses as much, the result's log carries both changes and both are told the standings (2168).</summary>
+        void ScoreAlter(Req r, Dictionary<string, object> x, Account guard)
+        {
+            Account attacker = r.A;
+            int score1 = attacker.I("league_score"), score2 = guard.I("league_score");
+            float rate = float.Parse(Row("clientconfig", "10138")["value"].Split(',')[0], CultureInfo.InvariantCulture);
+            float k = float.Parse(Row("clientconfig", "10139")["value"], CultureInfo.InvariantCulture);
+            float arctan = (float)Math.Atan((score2 - score1) / (float)score1 * k);
+            int reward = (int)(score2 * (rate * (arctan * 2 / MathF.PI + 1)));
+            Add(attacker, "league_score", reward);
+            Add(guard, "league_score", -reward);
+            x["AttackScoreAlter"] = reward;
+            x["GuardScoreAlter"] = -reward;
+            r.After.Add(() => Push(attacker, 2168, League(attacker, new Body().I(1))));
+            r.After.Add(() => Push(guard, 2168, League(guard, new Body().I(1))));
         }
 
         static Body Tickets(Account a, Body b)

@@ -589,7 +589,7 @@ namespace GameServer
             H(2143, r =>
             {
                 // The mission gives way to the first of the table's that the account does not hold, new (its award type stays);
-                // the missions follow as 2041.
+                // the missions follow as 2041, with today's refreshes counted.
                 List<string>[] m = MissionLists(r.A);
                 int i = m[0].IndexOf(r.S("id"));
                 Dictionary<string, string> row = Table("mission").FirstOrDefault(x => !m[0].Contains(x["id"]));
@@ -598,6 +598,7 @@ namespace GameServer
                 m[1][i] = m[2][i] = "0";
                 m[4][i] = row["analysis_str"].Split(';')[1];
                 for (int k = 0; k < m.Length; k++) r.A.Set(MissionKeys[k], string.Join(",", m[k]));
+                Add(r.A, "mission_refreshes_" + DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture), 1);
                 r.After.Add(() => Push(r.A, 2041, Missions(r.A, new Body().I(1))));
                 return new Body();
             });
@@ -858,7 +859,8 @@ namespace GameServer
         static Body Missions(Account a, Body b)
         {
             for (int k = 0; k < 4; k++) b.S(a.S(MissionKeys[k]));
-            return b.I(a.I("mission_award_count")).S(a.S("mission_award") == string.Empty ? "0,0,0" : a.S("mission_award"));
+            return b.I(a.I("mission_award_count")).S(a.S("mission_award") == string.Empty ? "0,0,0" : a.S("mission_award"))
+                .I(a.I("mission_refreshes_" + DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture)));
         }
 
         static Body Achievements(Account a, Body b)

@@ -54,7 +54,9 @@ namespace GameServer
                 Dictionary<string, string> goods = Row("shoprandom", ids[slot]);
                 if (goods == null) throw new Refused("no goods " + ids[slot]);
                 string[] multi = { "R_award_multi", "SR_award_multi", "SSR_award_multi" };
-                int price = (int)Math.Ceiling(ToDouble(goods["price"]) * ToInt(Grade(r.A)[multi[Math.Max(0, Math.Min(2, ToInt(goods["rarity"]) - 1))]]));
+                // As UI_ShopNewB.GetGoodsPrice shows it: the chest card's 0.8 times the multiplier, in floats, rounded up.
+                float rate = (r.A.I("chest_vip_days") > 0 ? 0.8f : 1f) * ToInt(Grade(r.A)[multi[Math.Max(0, Math.Min(2, ToInt(goods["rarity"]) - 1))]]);
+                int price = (int)Math.Ceiling(ToInt(goods["price"]) * rate);
                 Pay(r, goods["priceType"] == "10000" ? "money" : "rmb_diamond", price, "goods_" + ids[slot]);
                 times[slot] = "1";
                 r.A.Set("shop_buy_times", string.Join(",", times));

@@ -142,6 +142,39 @@ public class ShopTests : IDisposable
         Assert.DoesNotContain("[Net] -> 2133", log);
     }
 
+    /// <summary>The chest card's days, on the server and told to the client as at login.</summary>
+    static void ChestCard(GameServer.Account me, int days)
+    {
+        lock (TestGame.Server)
+        {
+            me.Set("chest_vip_days", days);
+            TestGame.Server.Push(me, 5000, new GameServer.Body().S("SyncMonthCard").I(days).I(0));
+        }
+        Assert.True(TestGame.Await(() => PlayerData.Instance.IsChestVip() == days > 0));
+    }
+
+    [Fact]
+    public void TheChestCardsGoodsCostWhatTheShopShows()
+    {
+        TestGame.LogIn();
+        GameServer.Account me = TestGame.Server.ById(PlayerData.Instance.ID);
+        ChestCard(me, 30);
+        try
+        {
+            OpenShop();
+            // The cat's 100 coins at the card's 0.8.
+            Assert.Equal("80", Label(Shop + "_tGoodsParent/1/FR_Open/BT_Buy/LB_Price"));
+            int money = PlayerData.Instance.Money;
+            Tap(Shop + "_tGoodsParent/1");
+            Tap(Shop + "_tDetails/_tBuyParent/SP_Button");
+            Assert.True(TestGame.Await(() => PlayerData.Instance.Money == money - 80 && me.I("money") == money - 80));
+        }
+        finally
+        {
+            ChestCard(me, 0);
+        }
+    }
+
     [Fact]
     public void ClaimingTheFreeGiftRewardsItsCoins()
     {

@@ -169,6 +169,36 @@ public class SocialTests
     }
 
     [Fact]
+    public void RefreshingAMissionCountsTodaysRefreshes()
+    {
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        string mission = "UIRoot/UIL_Level0/UI_Mission/";
+        GameServer.Account me = TestGame.Server.ById(PlayerData.Instance.ID);
+        // Mission 2 gives way to another; the other tests' missions are put back after.
+        string[] keys = { "mission_ids", "mission_progress", "mission_states", "mission_targets" };
+        string[] missions = OnServer(() => keys.Select(k => me.S(k)).ToArray());
+        Assert.True(TestGame.Await(() => SystemBasis<MissionManager>.Instance.missionDic.ContainsKey(2)));
+        int refreshes = PlayerData.Instance.TodayRefreshMissionTimes;
+        try
+        {
+            SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_Mission);
+            player.Run("tap " + mission + "_tMissionsParent/2/BT_Cancel/bg");
+            Assert.Equal(Util.GetLanguageStr(20392) + Util.GetLanguageStr(20389), player.Find("UIRoot/UIL_Level3/TipPanel/AN_CENTER/FR_Msg/LB_Content").GetComponent<UILabel>().text);
+            player.Run("tap UIRoot/UIL_Level3/TipPanel/AN_CENTER/FR_Msg/BT_Okay");
+            string rest = string.Format(Util.GetLanguageStr(20394), PlayerData.Instance.Level - refreshes - 1, PlayerData.Instance.Level);
+            Assert.True(TestGame.Await(() => PlayerData.Instance.TodayRefreshMissionTimes == refreshes + 1 && player.Find(mission + "_tRestLabel").GetComponent<UILabel>().text == rest));
+        }
+        finally
+        {
+            SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_Mission);
+            OnServer(() => { for (int i = 0; i < keys.Length; i++) me.Set(keys[i], missions[i]); return 0; });
+            NetManager.Instance.RequestGetMissionData();
+            Assert.True(TestGame.Await(() => SystemBasis<MissionManager>.Instance.missionDic.ContainsKey(2)));
+        }
+    }
+
+    [Fact]
     public void TheLadderShowsThePlayersGradeAndTheTicketsTheServerKeeps()
     {
         TestGame.LogIn();
