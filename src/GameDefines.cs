@@ -31,7 +31,7 @@ public static class GameDefines
     public static bool OPEN_FACEBOOK_LOGIN = true;
     public static bool WXInstalled = false;
     public static bool QQInstalled = false;
-    public static bool RealRolesPVPLevelActive = true;
+    public static bool RealRolesPVPLevelActive = false;
     public static bool _isDebugAIStrategy = false;
 
     //服务器
