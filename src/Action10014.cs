@@ -37,6 +37,7 @@ public class Action10014 : GameAction
 		this.actionResult["sprint_award"] = reader.readString();
 		this.actionResult["abtest"] = reader.readString();
 		this.actionResult["newbee"] = reader.readString();
+		this.actionResult["units"] = reader.readString();
 	}
 
 	public override ActionResult GetResponseData()
@@ -51,6 +52,12 @@ public class Action10014 : GameAction
 		NetManager.Instance.RecievePlayerProvince(this.actionResult.Get<string>("province"));
 		NetManager.Instance.RecieveWinTimes(this.actionResult.Get<int>("win_times"));
 		NetManager.Instance.RecieveLoseTime(this.actionResult.Get<int>("lose_times"));
+		// The animals and boards granted ("animal_ID=N;board_ID=N"), before the formations that may hold some of them.
+		foreach (string unit in this.actionResult.Get<string>("units").Split(new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] f = unit.Split('_', '=');
+			PlayerData.Instance.AddGrantedUnits(f[0] == "animal", int.Parse(f[1]), int.Parse(f[2]));
+		}
 		NetManager.Instance.ReceiveRoleFormation(this.actionResult.Get<string>("formation_str1"), this.actionResult.Get<string>("formation_str2"),
 			this.actionResult.Get<string>("formation_str3"), this.actionResult.Get<int>("formation_id"));
 		// The spring event as the server keeps it: coins, eggs opened ("egg:pool,..."), the open count, chests claimed.

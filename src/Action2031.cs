@@ -29,6 +29,9 @@ public class Action2031 : GameAction {
             return actionResult;
         }
 
+        // A granted animal (item type 2) or board (3) joins the collection as its unit (itemId).
+        if (data.itemtype == 2 || data.itemtype == 3) PlayerData.Instance.AddGrantedUnits(data.itemtype == 2, data.itemId, itemNum);
+
         // When the panel is already showing a reward, the new one is queued rather than replacing
         // it.
         if (!SystemBasis<UIFactory>.Instance.RewardPanel.activeInHierarchy)

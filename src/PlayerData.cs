@@ -790,6 +790,23 @@ public class PlayerData
     }
 
     /// <summary>
+    /// Animals (or boards) of a type the server granted join the collection, keyed by their number among the type's granted
+    /// ones: the login tells the account's count before the formations, whose copy of a placed one takes its place.
+    /// </summary>
+    public void AddGrantedUnits(bool isActor, int typeID, int num)
+    {
+        if (isActor && !_newActorDic.ContainsKey(typeID)) _newActorDic[typeID] = new NewActorTypeData { typeID = typeID };
+        if (!isActor && !_newBoardDic.ContainsKey(typeID)) _newBoardDic[typeID] = new NewBoardTypeData { typeID = typeID };
+        string prefix = "granted-" + typeID + "-";
+        int granted = (isActor ? (IEnumerable<string>)_newActorDic[typeID].actorDic.Keys : _newBoardDic[typeID].boardDic.Keys).Count(k => k.StartsWith(prefix));
+        for (int i = granted; i < granted + num; i++)
+        {
+            if (isActor) _newActorDic[typeID].actorDic[prefix + i] = new NewActorData { KeyID = prefix + i, TypeID = typeID, Level = 1 };
+            else _newBoardDic[typeID].boardDic[prefix + i] = new NewBoardData { KeyID = prefix + i, TypeID = typeID, Level = 1 };
+        }
+    }
+
+    /// <summary>
     /// How many owned units of the type are still at level 1.
     /// </summary>
     public int GetSumCountsLevel1(int typeID, bool isActor)

@@ -78,6 +78,13 @@ namespace GameServer
                 if (Ids(a, "friend_requests").Count > 0) r.After.Add(() => Push(a, 2087, RoleList(Ids(a, "friend_requests").Select(ById))));
                 // The chameleon the account claimed, as its claim's reply told it.
                 if (a.S("chameleon") != string.Empty) r.After.Add(() => Push(a, 2165, new Body().I(1).I(a.I("chameleon"))));
+                // The stages won (LoginScene cleared them), as their request's reply tells them.
+                r.After.Add(() => Push(a, 2034, Stages(a)));
+                // The red packets bought, as a purchase's reply lists them.
+                r.After.Add(() => Push(a, 2117, Packets(new Body().I(0), a.List("redpackets"))));
+                // The lines kept while the account was offline, as a live line comes (2051); then dropped.
+                foreach (Dictionary<string, string> t in a.List("talks")) r.After.Add(() => Push(a, 2051, new Body().I(ToInt(t["from_id"])).S(t["from"]).S(t["msg"])));
+                a.List("talks").Clear();
                 // The hidden switch of the GM box (Action2024): for accounts marked gm=1, or all with env GAME_SERVER_GM=1.
                 if (a.I("gm") > 0 || Environment.GetEnvironmentVariable("GAME_SERVER_GM") == "1")
                     r.After.Add(() => Push(a, 2024, new Body().S("crazymonkey_opengm").I(0)));
@@ -85,7 +92,8 @@ namespace GameServer
                     .S(a.S("province")).I(a.I("win_times")).I(a.I("lose_times")).S(a.S("formation_str1")).S(a.S("formation_str2"))
                     .S(a.S("formation_str3")).I(a.I("formation_id"))
                     .I(a.I("sprint_money")).I(a.I("sprint_count")).S(a.S("sprint_open")).S(a.S("sprint_award"))
-                    .S("chameleon_live_test=" + (1 + a.Id % 2)).S(a.S("newbee").Replace(',', ';'));
+                    .S("chameleon_live_test=" + (1 + a.Id % 2)).S(a.S("newbee").Replace(',', ';'))
+                    .S(string.Join(";", a.V.Where(kv => kv.Key.StartsWith("animal_") || kv.Key.StartsWith("board_")).Select(kv => kv.Key + "=" + kv.Value)));
             });
             H(10015, r =>
             {
@@ -307,7 +315,7 @@ namespace GameServer
             {
                 Account t = ByField("name", r.S("str_rolename"));
                 if (t != null && t.Game == null)
-                    t.List("talks").Add(new Dictionary<string, string> { { "from", r.A.S("name") }, { "msg", r.S("str_msg") } });
+                    t.List("talks").Add(new Dictionary<string, string> { { "from_id", r.A.S("user_id") }, { "from", r.A.S("name") }, { "msg", r.S("str_msg") } });
                 if (t != null) r.After.Add(() => Push(t, 2051, new Body().I(r.A.Id).S(r.A.S("name")).S(r.S("str_msg"))));
                 return new Body().I(r.A.Id).S(r.S("str_rolename")).S(r.S("str_msg"));
             });
@@ -398,11 +406,13 @@ namespace GameServer
             {
                 SharedPacket p = sharedPackets.FirstOrDefault(x => x.Id == r.I("packet_id"));
                 if (p == null) return new Body().I(0).I(0).I(0).S(string.Empty).I(0);
-                int[] kind = PacketKinds[p.LogicId];
+                // Its kind's row of the redpacket table: how many grab it (num) and the diamonds shared (total_price).
+                Dictionary<string, string> kind = Row("redpacket", p.LogicId.ToString(CultureInfo.InvariantCulture));
+                int num = ToInt(kind["num"]), total = ToInt(kind["total_price"]);
                 bool got = p.Users.Any(u => u.Key == r.A);
-                if (!got && p.Users.Count < kind[0])
+                if (!got && p.Users.Count < num)
                 {
-                    int money = kind[1] / kind[0] + (p.Users.Count == 0 ? kind[1] % kind[0] : 0);
+                    int money = total / num + (p.Users.Count == 0 ? total % num : 0);
                     p.Users.Add(new KeyValuePair<Account, int>(r.A, money));
                     Add(r.A, "diamond", money);
                 }
@@ -522,13 +532,7 @@ namespace GameServer
                 return new Body().S(x["str_replay"]);
             });
             Spec(2040, "record_url=$URLPath | i:1");
-            H(2034, r =>
-            {
-                List<Dictionary<string, string>> l = r.A.List("stages");
-                Body b = new Body().I(l.Count);
-                foreach (Dictionary<string, string> x in l) b.I(int.Parse(x["stage_id"])).I(int.Parse(x["score"])).I(1);
-                return b;
-            });
+            H(2034, r => Stages(r.A));
             H(2035, r =>
             {
                 List<Dictionary<string, string>> l = r.A.List("stages");
@@ -861,6 +865,15 @@ namespace GameServer
             return b.I(a.I("mission_award_count")).S(a.S("mission_award") == string.Empty ? "0,0,0" : a.S("mission_award"));
         }
 
+        /// <summary>The stages held (each open) as Action2034 reads them.</summary>
+        static Body Stages(Account a)
+        {
+            List<Dictionary<string, string>> l = a.List("stages");
+            Body b = new Body().I(l.Count);
+            foreach (Dictionary<string, string> x in l) b.I(int.Parse(x["stage_id"])).I(int.Parse(x["score"])).I(1);
+            return b;
+        }
+
         static Body Achievements(Account a, Body b)
         {
             string[] l = a.S("achievements").Split(';', StringSplitOptions.RemoveEmptyEntries);
@@ -879,9 +892,6 @@ namespace GameServer
             foreach (Account x in l) b.I(x.Id).S(x.S("name")).I(x.I("league_score")).L(x.Game != null ? 0 : Now).L(0);
             return b;
         }
-
-        /// <summary>The red packets sold: logic id to count and diamonds (the redpacket table's num and total_price).</summary>
-        static readonly Dictionary<int, int[]> PacketKinds = new Dictionary<int, int[]> { { 1, new int[] { 5, 60 } }, { 2, new int[] { 10, 120 } } };
 
         class SharedPacket
         {

@@ -87,6 +87,8 @@ namespace GameServer
                 }
                 string mail;
                 if (parts[0] == "+" && target.TryGetValue("mail_id", out mail)) mailCount = Math.Max(mailCount, ToInt(mail));
+                // Packet ids go on from the highest an account keeps, so a restart gives none of them again.
+                if (parts[0] == "+" && parts[1] == "redpackets") packetCount = Math.Max(packetCount, ToInt(target["id"]));
             }
             saved = Text();
         }

@@ -152,7 +152,10 @@ namespace GameServer
         void Grant(Req r, int item, int num, Account to = null)
         {
             Account a = to ?? r.A;
-            string field = item == 10000 ? "money" : item == 30000 ? "rmb_diamond" : item == 70000 ? "seed" : "item_" + item;
+            // An animal or board (item type 2 or 3) counts as its unit (itemId), in the field the login tells the collection of.
+            Dictionary<string, string> row = Row("item", item.ToString(CultureInfo.InvariantCulture));
+            string field = item == 10000 ? "money" : item == 30000 ? "rmb_diamond" : item == 70000 ? "seed"
+                : row["itemtype"] == "2" ? "animal_" + row["itemId"] : row["itemtype"] == "3" ? "board_" + row["itemId"] : "item_" + item;
             Add(a, field, num);
             r.After.Add(() => Push(a, 2031, new Body().I(item).I(num)));
             if (item == 10000) r.After.Add(() => Push(a, 2035, new Body().I(a.I("exp")).I(a.I("money"))));
