@@ -141,9 +141,10 @@ public class Action2540 : DefaultAction
             case "CreateBattle":
                 cm.ChallengeId = (string)data[0];
                 GameConfige.BattleKey = cm.ChallengeId;
-                // The battle's record, kept with its replay at the battle's end (the server asks for it, 2092).
+                // The battle's record, kept with its replay at the battle's end (the server asks for it, 2092). The guard is played
+                // by the AI: its id is 0, as a matched AI's (NetManager), so the replay weighs the levels as the battle did.
                 PlayerData.Instance.CurRecordData = new PlayerData.RecordData { battle_type = (int)GameConfige._gameType, battle_key = cm.ChallengeId,
-                    left_role_name = PlayerData.Instance.Name, right_role_name = PlayerData.Instance.enemyName, left_userid = PlayerData.Instance.ID, right_userid = cm.UserID };
+                    left_role_name = PlayerData.Instance.Name, right_role_name = PlayerData.Instance.enemyName, left_userid = PlayerData.Instance.ID };
                 break;
         }
         return null;

@@ -227,6 +227,9 @@ public class GameManager : MonoBehaviour, ILocalAI
         _rightRoot = BuildSide(PlayerData.Instance.GetRightFormationData(), false);
         InitPieces(_leftRoot);
         InitPieces(_rightRoot);
+        // The trees as built, kept inactive: NetSync rebuilds a side from them when a sync has alive a piece that died here.
+        NetSync.Instance._originalTree_Left = KeepTemplate(_leftRoot);
+        NetSync.Instance._originalTree_Right = KeepTemplate(_rightRoot);
         _stageInitDeathAnimal = 0;
         bInitAnimalFace = true;
         Debug.Log(string.Format("[Battle] start: left {0} animals, right {1} animals", _leftAnimalList.Count, _rightAnimalList.Count));
@@ -1200,6 +1203,14 @@ public class GameManager : MonoBehaviour, ILocalAI
             _rightJuJiTimes--;
         }
         StartTurn(next);
+    }
+
+    private static GameObject KeepTemplate(GameObject root)
+    {
+        root.SetActive(false);
+        GameObject template = Instantiate(root);
+        root.SetActive(true);
+        return template;
     }
 
     private static void ForEachPiece(GameObject root, Action<ATKAndDamage> action)
