@@ -52,7 +52,10 @@ public class Action10014 : GameAction
 		NetManager.Instance.RecievePlayerProvince(this.actionResult.Get<string>("province"));
 		NetManager.Instance.RecieveWinTimes(this.actionResult.Get<int>("win_times"));
 		NetManager.Instance.RecieveLoseTime(this.actionResult.Get<int>("lose_times"));
-		// The animals and boards granted ("animal_ID=N;board_ID=N"), before the formations that may hold some of them.
+		// The account's collection: the animals and boards granted ("animal_ID=N;board_ID=N"), before the formations that may
+		// hold some of them (an account logged in before leaves none of its own).
+		PlayerData.Instance._newActorDic.Clear();
+		PlayerData.Instance._newBoardDic.Clear();
 		foreach (string unit in this.actionResult.Get<string>("units").Split(new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries))
 		{
 			string[] f = unit.Split('_', '=');

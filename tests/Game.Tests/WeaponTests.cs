@@ -56,8 +56,8 @@ public class WeaponTests : IClassFixture<WeaponBattle>
     }
 
     /// <summary>Runs to the AI's next turn, makes the AI's animals of the kind and the player's all of one kind, the
-    /// plain stone thrower (living animals healed, no piece with a buff left from an earlier group), runs prepare, then
-    /// the frames to the end of the AI's turn (during runs each frame).</summary>
+    /// plain stone thrower (living pieces healed, so that no earlier group's damage fells the tree, and none with a buff
+    /// left), runs prepare, then the frames to the end of the AI's turn (during runs each frame).</summary>
     static void AIThrows(int aiKind, Action prepare = null, Action during = null)
     {
         Assert.True(TestGame.RunUntil(() => Gm.GameState == GameState.WaitingForRightInput, 3000), "no AI turn: " + Gm.GameState);
@@ -68,11 +68,11 @@ public class WeaponTests : IClassFixture<WeaponBattle>
             a.GetComponent<ObjIndex>().typeID = kind;
             atk.WeaponID = TableAnimals.Instance.GetData(kind).weapon_id;
             atk._weapon = Gm.GetWeaponPrefab(kind);
-            atk.RecoverHp(atk.InitialHp);
         }
         foreach (ATKAndDamage piece in Gm._leftList.Concat(Gm._rightList).SelectMany(g => g.GetComponentsInChildren<ATKAndDamage>()))
         {
             piece._continueDamageList.Clear();
+            piece.RecoverHp(piece.InitialHp);
         }
         if (prepare != null) prepare();
         int turn = Gm.Turns;
