@@ -244,7 +244,8 @@ public class EventsTests : IDisposable
         player.Run("tap " + C + "/tGet");
         Assert.Null(GameObject.Find(C + "/tGet" + (195 - offered)));
         player.Run("tap " + C + "/tGet" + offered + "/BT_Get");
-        Assert.True(TestGame.Await(() => PlayerData.Instance.GetAnimalCount(10000 + offered) == 1));
+        // The claim's reply (an earlier test's GM grant of every animal may have given the account one already).
+        Assert.True(TestGame.Await(() => PlayerData.Instance.bGainChameleon && PlayerData.Instance.GetAnimalCount(10000 + offered) == 1));
         Assert.Equal("100" + offered, TestGame.Server.ById(PlayerData.Instance.ID).S("chameleon"));
         // Claimed, and still after the next login: the screen offers to put it in the formation instead.
         player.Run("pop UIID_ChameleonEvent");

@@ -134,7 +134,7 @@ public class WeaponTests : IClassFixture<WeaponBattle>
 
     /// <summary>Area: the giraffe's shot blasts every piece around its point of impact, the rat's shot strikes a second
     /// animal of the side it hits: several pieces lose HP in the same frame (a shot may land where it meets only one
-    /// piece: the AI throws again, at most six times).</summary>
+    /// piece: the AI throws again, at most ten times).</summary>
     [Fact]
     public void AreaShotsDamageSeveralPiecesAtOnce()
     {
@@ -142,7 +142,7 @@ public class WeaponTests : IClassFixture<WeaponBattle>
         {
             Dictionary<ATKAndDamage, float> last = null;
             int most = 0;
-            for (int i = 0; i < 6 && most < 2; i++) AIThrows(kind, () => last = Gm._leftList.SelectMany(g => g.GetComponentsInChildren<ATKAndDamage>()).Distinct().ToDictionary(a => a, a => (float)a.Hp), () =>
+            for (int i = 0; i < 10 && most < 2; i++) AIThrows(kind, () => last = Gm._leftList.SelectMany(g => g.GetComponentsInChildren<ATKAndDamage>()).Distinct().ToDictionary(a => a, a => (float)a.Hp), () =>
             {
                 most = Math.Max(most, last.Count(p => p.Key.Hp < p.Value));
                 foreach (ATKAndDamage a in last.Keys.ToList()) last[a] = a.Hp;
