@@ -602,7 +602,7 @@ namespace GameServer
                 m[1][i] = m[2][i] = "0";
                 m[4][i] = row["analysis_str"].Split(';')[1];
                 for (int k = 0; k < m.Length; k++) r.A.Set(MissionKeys[k], string.Join(",", m[k]));
-                Add(r.A, "mission_refreshes_" + DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture), 1);
+                Add(r.A, TodaysRefreshes(), 1);
                 r.After.Add(() => Push(r.A, 2041, Missions(r.A, new Body().I(1))));
                 return new Body();
             });
@@ -864,7 +864,13 @@ namespace GameServer
         {
             for (int k = 0; k < 4; k++) b.S(a.S(MissionKeys[k]));
             return b.I(a.I("mission_award_count")).S(a.S("mission_award") == string.Empty ? "0,0,0" : a.S("mission_award"))
-                .I(a.I("mission_refreshes_" + DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture)));
+                .I(a.I(TodaysRefreshes()));
+        }
+
+        /// <summary>The account's field counting today's mission refreshes.</summary>
+        static string TodaysRefreshes()
+        {
+            return "mission_refreshes_" + DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
         }
 
         /// <summary>The stages held (each open) as Action2034 reads them.</summary>
