@@ -1101,7 +1101,7 @@ public class AITacticManager : SystemBasis<AITacticManager>
 		float childrenHp = 0f ;
 		foreach(Transform tras in transformList)
 		{
-			if(tras.GetComponent<AnimalATKAndDamage>() && tras.GetComponent<AnimalATKAndDamage>().Hp > 0)
+			if(tras != null && tras.GetComponent<AnimalATKAndDamage>() && tras.GetComponent<AnimalATKAndDamage>().Hp > 0)
 			{
 				childrenHp += tras.GetComponent<ATKAndDamage>().Hp ;
 			}

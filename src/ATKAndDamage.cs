@@ -1706,8 +1706,9 @@ public class ATKAndDamage : MonoBehaviour
         
 		foreach (Transform t in this._ChildrenList)
 		{
-			// Every _ChildrenList entry must still exist with an ATKAndDamage. A destroyed child
-			// throws here, although TakeDamage's death loop skips nulls.
+			// Every live _ChildrenList entry must carry an ATKAndDamage. Destroyed children are
+			// skipped, as in TakeDamage's death loop.
+			if (t == null) continue;
 			if(t.GetComponent<ATKAndDamage>().Hp>0)
 			{
 				if(GameManager.Instance.IsObjGetBuff(t.gameObject, BuffType.修理))
