@@ -22,8 +22,8 @@ public class Action2153 : GameAction
 
 	public override ActionResult GetResponseData()
 	{
-		// An empty string splits into one empty item, and long.Parse throws on it.
-		string[] array = actionResult.Get<string>("watch_videoTimeDateListStr").Split(',');
+		// Empty items are dropped, so an empty string yields an empty list.
+		string[] array = actionResult.Get<string>("watch_videoTimeDateListStr").Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
 		PlayerData.Instance.watchVideoTimeDateList.Clear();
 		for (int i = 0; i < array.Length; i++)
 		{
