@@ -237,9 +237,9 @@ public class AnimalFaces : MonoBehaviour
             t_left_hand.gameObject.SetActive(false);
             t_right_hand.gameObject.SetActive(false);
             m_sprite_body.atlas = GameRoot.Root.GetComponent<AtlasDefine>().LumiAtlas;
-            // The sprite name is id - 10001, zero-padded to two digits when id - 10000 is 9 or
+            // The sprite name is id - 10001, zero-padded to two digits when id - 10001 is 9 or
             // less. For example id 10005 gives item_04 and id 10012 gives item_11.
-            string spt = id - 10000 > 9 ? (id - 10001).ToString() : string.Format("0{0}", id - 10001);
+            string spt = id - 10001 > 9 ? (id - 10001).ToString() : string.Format("0{0}", id - 10001);
             m_sprite_body.spriteName = string.Format("item_{0}", spt);
             m_sprite_body.width = m_sprite_body.height = 100;
 
@@ -1113,8 +1113,9 @@ public class AnimalFaces : MonoBehaviour
                 if (increase_blink)
                 {
                     blink_index++;
-                    if (blink_index == blink_index_max)
+                    if (blink_index >= blink_index_max)
                     {
+                        blink_index = blink_index_max;
                         increase_blink = false;
                     }
                     cur_blink_Interval = blink_Interval;
