@@ -712,8 +712,8 @@ public class AnimalMovements : MonoBehaviour {
 			}
 		}
 		// If fMovingTime is drawn as 0, it never counts down, and the action only ends when an
-		// edge is reached. A stay action with 0 time would never end.
-		if (fMovingTime > 0) {
+		// edge is reached. A stay action with 0 time ends on its first frame.
+		if (fMovingTime > 0 || eMoveState == MoveState.stay) {
 			fMovingTime -= Time.deltaTime;
 			if (fMovingTime <= 0) {
 				isMoving = false;
