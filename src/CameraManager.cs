@@ -320,13 +320,13 @@ public class CameraManager : MonoBehaviour {
         if (_cameraState == CameraState.LeftPullingStone)
         {
             // Pull-back starts once the arm scale passes 1, and after that startPolling keeps it
-            // going even if the scale drops again. Both blocks clear the flag whenever the state
-            // is not theirs.
+            // going even if the scale drops again. The flag is cleared once neither pulling state
+            // is active.
             if(_手指到动物长度大于阈值允许镜头移() || startPolling) {
                 startPolling = true;
                 UpdatePlayerPullingStone();
             }
-        } else {
+        } else if (_cameraState != CameraState.RightPullingStone) {
             startPolling = false;
         }
         if (_cameraState == CameraState.RightPullingStone)
@@ -335,7 +335,7 @@ public class CameraManager : MonoBehaviour {
                 startPolling = true;
                 UpdateEnemyPullingStone();
             }
-        } else {
+        } else if (_cameraState != CameraState.LeftPullingStone) {
             startPolling = false;
         }
         if (_cameraState == CameraState.PlayStartAnimation)
