@@ -71,10 +71,9 @@ public class TableCountryHost : DataTableBase<DataCountryHost>
 
         if (allHost.Count == 0)
         {
-            // This stops only when there is no saved host id; otherwise it carries on with an
-            // empty list.
+            // This stops whenever no host is left to try, saved host id or not.
             int prefId = UnityEngine.PlayerPrefs.GetInt("lastHostId");
-            if (prefId == 0)
+            if (prefId == 0 || allHost.Count == 0)
             {
                 Debug.LogError("all server can't connect");
                 Util.ShowMessageYesNo(TipType.Okay, Util.GetLocalisedLanguageStr(20143), null, () =>
@@ -120,6 +119,7 @@ public class TableCountryHost : DataTableBase<DataCountryHost>
             return;
         }
 
+        bool pingFinished = false;
         for (int i = 0; i < allHost.Count; i++)
         {
             // Only the ip part before ':' is pinged; the callback string is expected to be
@@ -147,8 +147,9 @@ public class TableCountryHost : DataTableBase<DataCountryHost>
 
                 // Finishes once every host has answered or any reply is slower than 1500, choosing
                 // the fastest reply seen so far.
-                if (pingDic.Count == allHost.Count || timeout > 1500)
+                if (!pingFinished && (pingDic.Count == allHost.Count || timeout > 1500))
                 {
+                    pingFinished = true;
                     uint finalDataId = 0;
                     int minTimeOut = int.MaxValue;
                     foreach (var item in pingDic)
