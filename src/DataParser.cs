@@ -125,7 +125,7 @@ public class DataParser
 					}
 					else if (field.FieldType == typeof(float))
 					{
-						_value = cols[i] == string.Empty ? 0 : float.Parse(cols[i]);
+						_value = cols[i] == string.Empty ? 0 : float.Parse(cols[i], System.Globalization.CultureInfo.InvariantCulture);
 					}
 					else if (field.FieldType == typeof(float[]))
 					{

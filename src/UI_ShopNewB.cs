@@ -1806,8 +1806,8 @@ public class UI_ShopNewB : UIBasicPanel
 			UISprite component = gameObject.transform.Find("leg").GetComponent<UISprite>();
 			Util.SetAniamlFaceIcon(component, data.hang_leg_info[0, 0]);
 			component.MakePixelPerfect();
-			component.width = (int)(float.Parse(data.hang_leg_info[1, 0]) * (float)component.width);
-			component.height = (int)(float.Parse(data.hang_leg_info[1, 0]) * (float)component.height);
+			component.width = (int)(float.Parse(data.hang_leg_info[1, 0], System.Globalization.CultureInfo.InvariantCulture) * (float)component.width);
+			component.height = (int)(float.Parse(data.hang_leg_info[1, 0], System.Globalization.CultureInfo.InvariantCulture) * (float)component.height);
 		}
 		else if (type == EShopItemType.board)
 		{

@@ -17,6 +17,19 @@ public class GameStartTests
         DataAnimals monkey = TableAnimals.Instance.GetData(10001);
         Assert.Equal(3, monkey.weapon_id);
         Assert.Equal(1, monkey.quality);
+        // Where the device's decimal mark is a comma, the table's decimal points read the same.
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            var rows = new System.Collections.Generic.Dictionary<uint, DataAnimals>();
+            DataParser._Init(DataParser._ReadFile("animals.zip"), rows);
+            Assert.Equal(0.8f, rows[10001].ai_tactic_coe_to_knot);
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
