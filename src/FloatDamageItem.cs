@@ -146,6 +146,7 @@ public class FloatDamageItem : MonoBehaviour
     public void Hide()
     {
         damage = string.Empty;
+        target = null;
         FloatDamage.RecyleFloatWord(this);
         TweenReset();
         // The item stays active and is parked far off screen instead of being deactivated.
