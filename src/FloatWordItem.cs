@@ -108,7 +108,7 @@ public class FloatWordItem : MonoBehaviour{
             UIEventListener.Get(this.gameObject).onClick = delegate(GameObject go)
             {
                 on_click();
-                this.gameObject.SetActive(false);
+                Hide();
             };
         }
     }
