@@ -107,9 +107,9 @@ public class HuoLieNiaoWeapon : Weapon
 						 (float)Math.Round(dir.x, 2),
 						 (float)Math.Round(dir.y, 2),
 						 (float)Math.Round(dir.z, 2));
-			// Moves the shot to the body of the animal just hit before applying the rebound
+			// Moves the shot to the body of the animal or balloon just hit before applying the rebound
 			// velocity.
-			transform.position = enemy.transform.GetComponent<AnimalATKAndDamage>().GetBodyTrans().position;
+			transform.position = enemy.transform.GetComponent<ATKAndDamage>().GetBodyTrans().position;
 			GameRoot.AddVelocity(_Rigidbody2D, dir * velocityCOE);
 			CameraManager.Instance._lockWeaponFlyCam = false;
             // 这是野猪武器的特殊逻辑。
