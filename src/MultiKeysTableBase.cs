@@ -45,6 +45,7 @@ public class MultiKeysTableBase<T> : DataTableBase<T> where T : class, new()
 				LogManager.LogError(ex.ToString());
 			}
 		}
+		_init = true;
 	}
 
 	/// <summary>
