@@ -623,7 +623,7 @@ public class NewbeeGuidePanel : UI_BasicObj
 
     private IEnumerator TryAgain()
     {
-        yield return new WaitForSeconds(0.5f);
+        yield return new WaitForSecondsRealtime(0.5f);
         SetShowData(_rcd);
     }
 

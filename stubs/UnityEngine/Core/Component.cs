@@ -73,5 +73,13 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
+    /// <summary>Waits the given seconds of real time, whatever the time scale.</summary>
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        readonly float waitUntil;
+        public WaitForSecondsRealtime(float time) { waitUntil = Time.realtimeSinceStartup + time; }
+        public override bool keepWaiting { get { return Time.realtimeSinceStartup < waitUntil; } }
+    }
+
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 }
