@@ -233,7 +233,7 @@ public static class PlayerPrefsX
             {
                 // A null field value throws here.
                 string value = fields[j].GetValue(datalist[i]).ToString();
-                if (row != string.Empty)
+                if (j > 0)
                 {
                     row = Util.ConcatString(new object[] { row, separator1, value });
                 }
