@@ -77,6 +77,7 @@ public class SoundItem
         if (_go == null)
         {
             LogManager.LogError("!");
+            CreateGO();
         }
         _go.transform.position = pos;
         _targetFollow = null;
@@ -195,7 +196,8 @@ class BGMSoundItem
     }
     public void Resume()
     {
-        _audioSrc.Play();
+        if (SystemBasis<AudioManager>.Instance._BGMEnable)
+            _audioSrc.Play();
     }
 }
 
@@ -369,7 +371,7 @@ public class AudioManager : SystemBasis<AudioManager>
     {
         for (int i = 0; i < _activeList.Count; i++)
         {
-            if (_activeList[i]._type == ESoundType.EST_SFX)
+            if (_activeList[i]._type == ESoundType.EST_SFX && _SFXEnable)
             {
                 _activeList[i].Play();
             }
@@ -392,7 +394,7 @@ public class AudioManager : SystemBasis<AudioManager>
     {
         for (int i = 0; i < _activeList.Count; i++)
         {
-            if (_activeList[i]._type == ESoundType.EST_BGM)
+            if (_activeList[i]._type == ESoundType.EST_BGM && _BGMEnable)
             {
                 _activeList[i].Play();
             }
