@@ -87,7 +87,7 @@ public class SyncIconItem : MonoBehaviour {
         if ( ContainsIcon() ) return;
         parentPanel = parentScrollView;
 
-        _callback = new System.Action<ActionResult>(CallBack);
+        _callback = result => { if (user_id == _userID) CallBack(result); };
         SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_SecondTicking,UpdateTicking);
 	}
 
