@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class TablePVPAI : DataTableBase<DataPvPAI>
@@ -84,7 +85,7 @@ public class TablePVPAI : DataTableBase<DataPvPAI>
         if (dataPvPAIs.Count == 0)
         {
             Debug.LogError("不应该进这里，没找到阵容");
-            jsonStr = GetMap()[(uint)Util.RandomRange(0, GetMap().Count)].formation;
+            jsonStr = GetMap().Values.ElementAt(Util.RandomRange(0, GetMap().Count)).formation;
         }
         else
         {
