@@ -27,6 +27,9 @@ public class TimedEvent
 	
 	public void Update(float deltaTime)
 	{
+		if (!b_Tricking)
+			return;
+
 		f_CurTime += deltaTime;
 		
 		if ((int)f_CurTime > (int)f_LastTime)
@@ -117,7 +120,7 @@ public class TimeEventManager : SystemBasis<TimeEventManager>
 	{
 		HandleBefore();
 
-		IEnumerator<TimedEvent> enumerator = _timedEventList.GetEnumerator();
+		IEnumerator<TimedEvent> enumerator = new List<TimedEvent>(_timedEventList).GetEnumerator();
 		while(enumerator.MoveNext())
 		{
 			if(!enumerator.Current.B_IsMarkedDeleted)
