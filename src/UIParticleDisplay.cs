@@ -45,8 +45,8 @@ public class UIParticleDisplay : UIWidget
     }
 
     /// <summary>
-    /// When ignoreTimeScale is false, particles are stepped by real elapsed time; lastTime starts
-    /// at zero, so the first step can cover the whole time since startup.
+    /// When ignoreTimeScale is false, particles are stepped by real elapsed time; lastTime is reset
+    /// when the effect is created or the widget is enabled.
     /// </summary>
     void Update()
     {
@@ -154,6 +154,7 @@ public class UIParticleDisplay : UIWidget
                 if (null != effectObj)
                 {
                     UnityEngine.Object.Destroy(effectObj);
+                    ClearMaterialCache();
 
                     effectObj = null;
 
@@ -208,6 +209,7 @@ public class UIParticleDisplay : UIWidget
                         effectObj.transform.parent = this.transform;
                         effectObj.transform.localScale = Vector3.one;
                         effectObj.transform.localPosition = Vector3.zero;
+                        lastTime = Time.realtimeSinceStartup;
 
                         NGUITools.SetLayer(effectObj, this.gameObject.layer);
 
@@ -251,6 +253,21 @@ public class UIParticleDisplay : UIWidget
     protected override void OnEnable()
     {
         base.OnEnable();
+        lastTime = Time.realtimeSinceStartup;
+    }
+
+    private void ClearMaterialCache()
+    {
+        foreach (var m in cache_mat.Values)
+        {
+            UnityEngine.Object.Destroy(m);
+        }
+        cache_mat.Clear();
+        foreach (var m in cache_meshMat.Values)
+        {
+            UnityEngine.Object.Destroy(m);
+        }
+        cache_meshMat.Clear();
     }
 
     protected override void OnDisable()
@@ -274,10 +291,10 @@ public class UIParticleDisplay : UIWidget
                 {
                     if (!cache_mat.ContainsKey(ps))
                     {
-                        // Renderer.material already yields an instance; the copy kept in the cache
-                        // is what gets the render queue and is reassigned as sharedMaterial.
-                        var m = new Material(ps.GetComponent<Renderer>().material);
-                        m.CopyPropertiesFromMaterial(ps.GetComponent<Renderer>().material);
+                        // The copy of the shared material kept in the cache is what gets the
+                        // render queue and is reassigned as sharedMaterial.
+                        var m = new Material(ps.GetComponent<Renderer>().sharedMaterial);
+                        m.CopyPropertiesFromMaterial(ps.GetComponent<Renderer>().sharedMaterial);
                         cache_mat.Add(ps, m);
                     }
 
@@ -292,8 +309,8 @@ public class UIParticleDisplay : UIWidget
                     {
                         if (!cache_meshMat.ContainsKey(mr))
                         {
-                            var m = new Material(mr.GetComponent<Renderer>().material);
-                            m.CopyPropertiesFromMaterial(mr.GetComponent<Renderer>().material);
+                            var m = new Material(mr.GetComponent<Renderer>().sharedMaterial);
+                            m.CopyPropertiesFromMaterial(mr.GetComponent<Renderer>().sharedMaterial);
                             cache_meshMat.Add(mr, m);
                         }
 
