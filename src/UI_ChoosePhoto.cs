@@ -257,6 +257,7 @@ public class UI_ChoosePhoto : UIBasicPanel
         bt_Next.gameObject.SetActive(true);
         bt_Prev.gameObject.SetActive(true);
         cur_photo_page = 1;
+        last_photo_page = 1;
         UpdatePage();
         UpdateLeftRightButtons();
     }
