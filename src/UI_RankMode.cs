@@ -478,7 +478,7 @@ public class UI_RankMode : UIBasicPanel
 
             // Bananas fall linearly from maxBananaAward for rank 1 toward the floor below's award.
             // For example, ad 100, max 200 and 10 players give 200 for i=0 and 110 for i=9.
-            int count = (int)(((float)(ad + (_infoList.Count - (i)) * (floor.maxBananaAward - ad)) / _infoList.Count));
+            int count = (int)(((float)(ad * _infoList.Count + (_infoList.Count - (i)) * (floor.maxBananaAward - ad)) / _infoList.Count));
             tra.Find("FR_Award/SP_Banana/LB_Num").GetComponent<UILabel>().text = count.ToString();
 
 
@@ -1285,7 +1285,7 @@ public class UI_RankMode : UIBasicPanel
             // runs until current_matching is false.
             NetManager.Instance.JoinMatching((int)type, callback =>
             {
-                StartCoroutine(matching_time_out(type, revengeNextMatch, cb));
+                StartCoroutine(matching_time_out(type, revengeNextMatch, callback));
             }, revengeNextMatch);
         }
     }

@@ -245,6 +245,24 @@ public class SocialTests
         Assert.Equal("60", player.Find(rank + "tGrid/9001/FR_Score/LB_Score").GetComponent<UILabel>().text);
         Assert.Equal(9001, PlayerData.Instance.LeagueInfoList[0].id);
         SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_RankMode);
+
+        // On a floor above the first the best row shows the floor's whole banana award.
+        GameServer.Account me = TestGame.Server.ById(PlayerData.Instance.ID), kiwi = TestGame.Server.ById(9001);
+        int floor = OnServer(() => { int f = me.I("league_floor"); me.Set("league_floor", 2); kiwi.Set("league_floor", 2); return f; });
+        try
+        {
+            NetManager.Instance.GetLeagueAward();
+            Assert.True(TestGame.Await(() => PlayerData.Instance.LeagueFloor == 2 && PlayerData.Instance.LeagueInfoList.Count == 2));
+            SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_RankMode);
+            Assert.Equal("400", player.Find(rank + "tGrid/" + PlayerData.Instance.LeagueInfoList[0].id + "/FR_Award/SP_Banana/LB_Num").GetComponent<UILabel>().text);
+            SystemBasis<UIFactory>.Instance.PopGamePanel(EUIResID.UIID_RankMode);
+        }
+        finally
+        {
+            OnServer(() => { me.Set("league_floor", floor); kiwi.Set("league_floor", 1); return 0; });
+            NetManager.Instance.GetLeagueAward();
+            TestGame.Await(() => PlayerData.Instance.LeagueFloor == floor);
+        }
     }
 
     [Fact]
