@@ -1007,9 +1007,9 @@ public class UI_ShopNewB : UIBasicPanel
 				transform.localScale = Vector3.one;
 				transform.gameObject.SetActive(true);
 			}
-			// Checks unlock by loop position i + 1, not by the sorted slot's index. Every entry in
-			// the list was added as unlocked, so this is true for each one.
-			bool flag5 = TableShopUnlock.Instance.GetData(i + 1).unluck_level <= PlayerData.Instance.Level;
+			// Checks unlock by the sorted slot's index; VIP slots 6 and 7 are always open. Every
+			// entry in the list was added as unlocked, so this is true for each one.
+			bool flag5 = sortCanBuyShopList[i].index >= 6 || TableShopUnlock.Instance.GetData(sortCanBuyShopList[i].index + 1).unluck_level <= PlayerData.Instance.Level;
 			transform.Find("FR_Locked").gameObject.SetActive(!flag5);
 			transform.Find("FR_Open").gameObject.SetActive(flag5);
 			if (flag5)
