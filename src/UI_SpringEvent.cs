@@ -134,6 +134,10 @@ public class UI_SpringEvent : UIBasicPanel
 			var szinfo = itemArr[i];
 			if (string.IsNullOrEmpty(szinfo))
 			{
+				if (grid.childCount > i)
+				{
+					grid.GetChild(i).gameObject.SetActive(false);
+				}
 				continue;
 			}
 			Transform t = null;
@@ -148,6 +152,7 @@ public class UI_SpringEvent : UIBasicPanel
 				t = UnityEngine.Object.Instantiate(temp.gameObject, grid).transform;
 				t.localScale = Vector3.one;
 			}
+			t.gameObject.SetActive(true);
 			int id = int.Parse(szinfo.Split(',')[0]);
 			var dbItem = TableItem.Instance.GetData(id);
 			Util.SetItemIcon(t.Find("SP_Icon").GetComponent<UISprite>(), dbItem.icon_little);
@@ -332,9 +337,8 @@ public class UI_SpringEvent : UIBasicPanel
 	private int bCheckOpenChest = -1;
 	private IEnumerator PlayGetSumAward(int index)
 	{
-		// Runs after bCheckOpenChest has been reset to -1 by Update, so this always tweens
-		// BT_Chest_0's path rather than index.
-		var tween = _tMain.Find(string.Format("FR_EggList/FR_Progress/BT_Chest_{0}/SP_Chest", bCheckOpenChest + 1)).GetComponent<TweenScale>();
+		// Tweens the chest at index, whether started from Update or from a click.
+		var tween = _tMain.Find(string.Format("FR_EggList/FR_Progress/BT_Chest_{0}/SP_Chest", index + 1)).GetComponent<TweenScale>();
 		tween.ResetToBeginning();
 		tween.PlayForward();
 		yield return new WaitForSeconds(tween.duration);

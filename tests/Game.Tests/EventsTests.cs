@@ -146,6 +146,25 @@ public class EventsTests : IDisposable
     }
 
     [Fact]
+    public void TappingAReachedChestClaimsIt()
+    {
+        TestGame.LogIn();
+        GameServer.Account account = TestGame.Server.ById(PlayerData.Instance.ID);
+        account.Set("sprint_count", GameDefines.SpringEventGetAwardRequestArr[0]);
+        account.Set("sprint_award", string.Empty);
+        TestGame.ToRegisterScreen();
+        TestGame.LogIn();
+        Player player = TestGame.Start();
+        player.Run("open UIID_SpringEvent");
+        int money = account.I("money");
+        player.Run("tap " + Spring + "/_tMain/FR_EggList/FR_Progress/BT_Chest_1");
+        Assert.True(TestGame.Await(() => Text("UIRoot/UIL_Level2/RewardPanel/lb_num") == "x500"));
+        Assert.Equal(money + 500, account.I("money"));
+        player.Run("tap UIRoot/UIL_Level2/RewardPanel/bt_Okay");
+        player.Run("pop UIID_SpringEvent");
+    }
+
+    [Fact]
     public void TheLoginBringsTheSpringEventAsTheServerKeepsIt()
     {
         TestGame.LogIn();
