@@ -24,5 +24,9 @@ public class UnscaledParticleSystem : MonoBehaviour
         {
             particleSystem.Simulate(Time.unscaledDeltaTime, true, false);
         }
+        else if (particleSystem.isPaused)
+        {
+            particleSystem.Play(true);
+        }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: ParticleSystem. No particles are made or drawn:
-// the system keeps its settings and its play state and clock (Play, Stop, Pause, Simulate, IsAlive).
+// the system keeps its settings and its play state and clock (Play, Stop, Pause, Simulate, IsAlive, isPaused).
 namespace UnityEngine
 {
     public class ParticleSystem : Component
@@ -17,6 +17,7 @@ namespace UnityEngine
         public MainModule main { get { return mainModule; } }
 
         public bool isPlaying { get { tick(); return playing && !paused; } }
+        public bool isPaused { get { return playing && paused; } }
         public float time { get { tick(); return clock; } set { tick(); clock = value; } }
         public float duration { get { return durationValue; } }
 
