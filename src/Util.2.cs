@@ -238,7 +238,7 @@ public partial class Util
                     // last one in list order is kept, not the nearest.
                     for (int i = 0; i < surviveStringATKAndDamageRight.Count; i++)
                     {
-                        if (surviveStringATKAndDamageRight[i]._layer == 1)
+                        if (surviveStringATKAndDamageRight[i]._layer == 1 && surviveStringATKAndDamageRight[i].Hp > 0)
                         {
                             shortStringAmount++;
                             float tmpDis = Vector2.Distance(surviveStringATKAndDamageRight[i].GetBodyTrans().position, attackerAtkDamage.GetBodyTrans().position);
@@ -249,7 +249,7 @@ public partial class Util
                             }
                         }
 
-                        if (surviveStringATKAndDamageRight[i]._layer == 0)
+                        if (surviveStringATKAndDamageRight[i]._layer == 0 && surviveStringATKAndDamageRight[i].Hp > 0)
                         {
                             targetStringAtkAndDamage = surviveStringATKAndDamageRight[i];
                         }
@@ -261,7 +261,7 @@ public partial class Util
                     {
                         target = backupStringAtkAndDamage.GetBodyTrans();
                     }
-                    else if (targetStringAtkAndDamage.GetComponent<ObjIndex>().typeID != 10003)
+                    else if (targetStringAtkAndDamage != null && targetStringAtkAndDamage.GetComponent<ObjIndex>().typeID != 10003)
                     {
                         target = targetStringAtkAndDamage.GetBodyTrans();
                     }
@@ -298,7 +298,7 @@ public partial class Util
                         }
                     }
 
-                    target = targetknotAtkAndDamage.transform;
+                    target = targetknotAtkAndDamage != null ? targetknotAtkAndDamage.transform : null;
                     break;
 
             }
@@ -624,7 +624,7 @@ public partial class Util
         nextDayTicks = dt_1.Ticks;
 
         //当前时间距离第二天0点的时间间隔（秒）
-        long deltaTick = (nextDayTicks - DateTime.Now.Ticks) / GameDefines._tick_to_sec;
+        long deltaTick = (nextDayTicks - dt_2.Ticks) / GameDefines._tick_to_sec;
 
         return deltaTick;
     }
