@@ -603,9 +603,9 @@ public partial class Util
 			}
 		}
 		var w0 = Mathf.Abs(v1.x - v2.x);
-		var width = int.Parse(w0.ToString());
+		var width = (int)w0;
 		var h0 = Mathf.Abs(v1.y - v2.y);
-		var height = int.Parse(h0.ToString());
+		var height = (int)h0;
 		Texture2D tex = new Texture2D(width, height, TextureFormat.RGB24, false);
 		var x = v1.x > v2.x ? v2.x : v1.x;
 		var y = v1.y > v2.y ? v2.y : v1.y;
