@@ -18,7 +18,7 @@ public class VersionInfo
 	public static readonly int kMinorVersion = 2;
 	public static readonly int kModVersion = 2;
 	public static string kUpdateDownloadPath = "www.updates.example/uploade_version_address.txt";
-    public static string APKCdnUrl = "http://apk.updates.example/newestapk.apk";
+    public static string APKCdnUrl = "https://apk.updates.example/newestapk.apk";
 	public static readonly int kResourcesServerAddrPort =  80;
 	public static readonly string kResourcesServerAssetPath = "resources";
 	public static readonly string kResourceServerAssetIdx = "asset.idx";
