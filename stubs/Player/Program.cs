@@ -1,4 +1,4 @@
-// Stand-in for the Unity player (PLAN.md): makes the first scene's root object, a placeholder GameObject
+// Stand-in for the Unity player: makes the first scene's root object, a placeholder GameObject
 // named GameRoot (so it carries the game's GameRoot component), and runs the frame loop while it reads
 // commands, one a line, from standard input or from the file named as its argument. When nothing answers on
 // 127.0.0.1:GAME_SERVER_PORT (default 9001) it starts the server stand-in beside it (GameServer.dll from its own

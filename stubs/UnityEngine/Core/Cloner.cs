@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Instantiate's copy of an object tree (PLAN.md). The game's components get
+// Stand-in for the Unity engine: Instantiate's copy of an object tree. The game's components get
 // their saved (serialized) fields copied, as Unity copies a prefab; the stand-ins' components copy all their
 // fields of values, engine objects, arrays, lists and [Serializable] classes. Arrays, lists and those classes
 // are copied, not shared; references into the copied tree are re-pointed to the copies.

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Debug writes to standard output (PLAN.md).
+// Stand-in for the Unity engine: Debug writes to standard output.
 using System;
 
 namespace UnityEngine

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the object registry and the frame loop (PLAN.md, the engine stand-in).
+// Stand-in for the Unity engine: the object registry and the frame loop.
 // Plain, single-threaded and deterministic: the Player (stubs/Player) calls Engine.Frame() once a frame.
 using System;
 using System.Collections;

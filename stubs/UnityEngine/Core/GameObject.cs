@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
-        // Placeholder objects (missing art): lookups make what is missing (PLAN.md). An asset is a prefab
+        // Placeholder objects (missing art): lookups make what is missing. An asset is a prefab
         // held by Resources, outside the scene: never active in the hierarchy, so never awake.
         internal bool placeholder, asset;
         // A placeholder's children that its prefab lacks (names, comma-separated): Find does not make them.

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: blank placeholders for the game's missing art and prefabs (PLAN.md).
+// Stand-in for the Unity engine: blank placeholders for the game's missing art and prefabs.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Time, a fixed 1/30 s a frame (PLAN.md); timeScale scales it, fixed steps
+// Stand-in for the Unity engine: Time, a fixed 1/30 s a frame; timeScale scales it, fixed steps
 // of fixedDeltaTime follow the scaled time, and inside them deltaTime reads fixedDeltaTime, as in Unity.
 namespace UnityEngine
 {

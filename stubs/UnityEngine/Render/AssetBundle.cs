@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: AssetBundle and AssetBundleManifest. The bundles' contents are not here: a bundle
 // hands back a named placeholder of the asked type (Placeholders.Blank: a GameObject is a placeholder prefab that
-// carries the game's behaviour of that name, PLAN.md), and a manifest knows no dependencies.
+// carries the game's behaviour of that name), and a manifest knows no dependencies.
 using System;
 using System.Collections.Generic;
 

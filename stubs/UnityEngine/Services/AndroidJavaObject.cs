@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: AndroidJavaObject, a handle on a Java object of the phone. There is no
-// phone behind it (PLAN.md): each call is logged and returns the default of its type; a Java object asked
+// phone behind it: each call is logged and returns the default of its type; a Java object asked
 // for is another such handle, so chained calls log too.
 using System;
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Application on an Android phone with no phone behind it (PLAN.md). The
+// Stand-in for the Unity engine: Application on an Android phone with no phone behind it. The
 // paths come from settings (environment variables) with defaults in a folder under the output.
 using System;
 using System.IO;

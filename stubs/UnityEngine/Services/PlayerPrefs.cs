@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: PlayerPrefs, kept in a file in Application.persistentDataPath (PLAN.md),
+// Stand-in for the Unity engine: PlayerPrefs, kept in a file in Application.persistentDataPath,
 // a line a key: the key, its kind (i or s) and its value, tab-separated, with \t \n \\ escaped.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Resources (PLAN.md). Text files under the output's Resources/ (copied from
+// Stand-in for the Unity engine: Resources. Text files under the output's Resources/ (copied from
 // src/Resources) load as TextAssets; any other asset, being missing art, loads as a blank placeholder of the
 // asked type, held outside the scene: a GameObject is a placeholder prefab that Instantiate copies, with the saved
 // values that a NAME.prefab text file beside it gives (Placeholders.Saved).
