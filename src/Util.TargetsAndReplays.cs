@@ -69,8 +69,8 @@ public partial class Util
 
         //右方表格里面存活的結Table
         List<StringATKAndDamage> surviveStringATKAndDamageRight = new List<StringATKAndDamage>();
-        // Strings are collected without an Hp filter, unlike the other lists. The Hp > 0 test in
-        // the fallback below depends on this.
+        // Strings are collected without an Hp filter, unlike the other lists, so the choices below
+        // test Hp > 0 themselves.
         for (int i = 0; i < rightList.Count; i++)
         {
             if (rightList[i].GetComponent<StringATKAndDamage>())
@@ -234,8 +234,8 @@ public partial class Util
                     StringATKAndDamage targetStringAtkAndDamage = null;
                     StringATKAndDamage backupStringAtkAndDamage = null;
                     float stringShort = float.MaxValue;
-                    // Layer-1 strings are counted and the nearest one is kept. For layer 0, the
-                    // last one in list order is kept, not the nearest.
+                    // Living layer-1 strings are counted and the nearest one is kept. For layer 0, the
+                    // last living one in list order is kept, not the nearest.
                     for (int i = 0; i < surviveStringATKAndDamageRight.Count; i++)
                     {
                         if (surviveStringATKAndDamageRight[i]._layer == 1 && surviveStringATKAndDamageRight[i].Hp > 0)
