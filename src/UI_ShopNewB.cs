@@ -350,49 +350,49 @@ public class UI_ShopNewB : UIBasicPanel
 			{
 				// The saved value is "ticks,count": the ticks of the last time the offer was shown
 				// and how many times it was shown that day.
-				string @string = string.Empty;
+				string savedOffer = string.Empty;
 				if (PlayerPrefs.HasKey("ShowShopIAPPackage"))
 				{
-					@string = PlayerPrefs.GetString("ShowShopIAPPackage");
+					savedOffer = PlayerPrefs.GetString("ShowShopIAPPackage");
 				}
 				// With nothing saved, the last-shown time starts two days back, so the one-hour
 				// gap below is already met on the first leave.
-				DateTime t = Util.GetCurrentDateTime().AddDays(-2.0);
-				int num2 = 0;
-				if (@string != string.Empty)
+				DateTime lastShownTime = Util.GetCurrentDateTime().AddDays(-2.0);
+				int shownCount = 0;
+				if (savedOffer != string.Empty)
 				{
 					// Split(',') is taken at index 0 and 1 with long.Parse and int.Parse, so a
 					// saved value without a comma or with non-numeric parts throws here and the
 					// panel is never popped.
-					t = new DateTime(long.Parse(@string.Split(new char[]
+					lastShownTime = new DateTime(long.Parse(savedOffer.Split(new char[]
 					{
 						','
 					})[0]));
-					num2 = int.Parse(@string.Split(new char[]
+					shownCount = int.Parse(savedOffer.Split(new char[]
 					{
 						','
 					})[1]);
 				}
 				// Only the day of the year is compared, so the count also resets when the same day
 				// number comes round in a later year.
-				if (Util.GetCurrentDateTime().DayOfYear != t.DayOfYear)
+				if (Util.GetCurrentDateTime().DayOfYear != lastShownTime.DayOfYear)
 				{
-					num2 = 0;
+					shownCount = 0;
 				}
 				// At most two offers a day (count 0 and 1 pass), each at least one hour after the
 				// last one shown.
-				if ((Util.GetCurrentDateTime() - t).TotalHours > 1.0 && num2 <= 1)
+				if ((Util.GetCurrentDateTime() - lastShownTime).TotalHours > 1.0 && shownCount <= 1)
 				{
 					// Rounds total spend up to the next multiple of 100, with a floor of 100; for
 					// example 0 or 100 gives 100, 150 gives 200, and 200 gives 300, because an
 					// exact multiple still moves up one step.
-					int num3 = (PlayerData.Instance.TotalPurchaseRMB <= 100) ? 100 : (PlayerData.Instance.TotalPurchaseRMB + 100 - PlayerData.Instance.TotalPurchaseRMB % 100);
+					int roundedSpend = (PlayerData.Instance.TotalPurchaseRMB <= 100) ? 100 : (PlayerData.Instance.TotalPurchaseRMB + 100 - PlayerData.Instance.TotalPurchaseRMB % 100);
 					// The count and time are saved only when PushIAPPackage returns true, so a
 					// failed push does not use up one of the day's offers.
-					if (Util.PushIAPPackage(string.Format("LeaveShop_Poor_Charge{0}", num3)))
+					if (Util.PushIAPPackage(string.Format("LeaveShop_Poor_Charge{0}", roundedSpend)))
 					{
-						num2++;
-						PlayerPrefs.SetString("ShowShopIAPPackage", string.Format("{0},{1}", Util.GetCurrentDateTime().Ticks, num2));
+						shownCount++;
+						PlayerPrefs.SetString("ShowShopIAPPackage", string.Format("{0},{1}", Util.GetCurrentDateTime().Ticks, shownCount));
 					}
 				}
 			}
@@ -485,32 +485,32 @@ public class UI_ShopNewB : UIBasicPanel
 			return;
 		}
 		Transform packageFlag = this.PackageFlag;
-		float num = this.BananaFlag.position.x - packageFlag.position.x;
+		float flagSpan = this.BananaFlag.position.x - packageFlag.position.x;
 		// The 0.01 nudge makes a scroll that lands just short of a flag count as having reached
 		// it.
-		float num2 = value + 0.01f;
+		float nudgedValue = value + 0.01f;
 		float state = 0f;
-		if (num2 < (this.tMonthCardFlag.transform.position.x - packageFlag.position.x) / num)
+		if (nudgedValue < (this.tMonthCardFlag.transform.position.x - packageFlag.position.x) / flagSpan)
 		{
 			state = -1f;
 		}
-		else if (num2 < (this.ChestFlag.transform.position.x - packageFlag.position.x) / num)
+		else if (nudgedValue < (this.ChestFlag.transform.position.x - packageFlag.position.x) / flagSpan)
 		{
 			state = 0f;
 		}
-		else if (num2 < (this.GoodsFlag.transform.position.x - packageFlag.position.x) / num)
+		else if (nudgedValue < (this.GoodsFlag.transform.position.x - packageFlag.position.x) / flagSpan)
 		{
 			state = 1f;
 		}
-		else if (num2 < (this.LevelFlag.transform.position.x - packageFlag.position.x) / num)
+		else if (nudgedValue < (this.LevelFlag.transform.position.x - packageFlag.position.x) / flagSpan)
 		{
 			state = 2f;
 		}
-		else if (num2 < (this.DiamondFlag.transform.position.x - packageFlag.position.x) / num)
+		else if (nudgedValue < (this.DiamondFlag.transform.position.x - packageFlag.position.x) / flagSpan)
 		{
 			state = 2.5f;
 		}
-		else if (num2 < (this.BananaFlag.transform.position.x - packageFlag.position.x) / num)
+		else if (nudgedValue < (this.BananaFlag.transform.position.x - packageFlag.position.x) / flagSpan)
 		{
 			state = 3f;
 		}
@@ -581,10 +581,10 @@ public class UI_ShopNewB : UIBasicPanel
 	{
 		if (this.targetAmount >= 0f)
 		{
-			float num = 0.3f;
+			float minSpeed = 0.3f;
 			if (this.curAmount < this.targetAmount)
 			{
-				this.curAmount += Mathf.Max(num, 4f * Mathf.Abs(this.curAmount - this.targetAmount)) * Time.deltaTime;
+				this.curAmount += Mathf.Max(minSpeed, 4f * Mathf.Abs(this.curAmount - this.targetAmount)) * Time.deltaTime;
 				if (this.curAmount >= this.targetAmount)
 				{
 					this.curAmount = this.targetAmount;
@@ -593,7 +593,7 @@ public class UI_ShopNewB : UIBasicPanel
 			}
 			else
 			{
-				this.curAmount -= Mathf.Max(num, 4f * Mathf.Abs(this.curAmount - this.targetAmount)) * Time.deltaTime;
+				this.curAmount -= Mathf.Max(minSpeed, 4f * Mathf.Abs(this.curAmount - this.targetAmount)) * Time.deltaTime;
 				if (this.curAmount <= this.targetAmount)
 				{
 					this.curAmount = this.targetAmount;
@@ -624,25 +624,25 @@ public class UI_ShopNewB : UIBasicPanel
 		// scene must have FR_LevelPackPerfab_1 to _7.
 		for (int i = 0; i < 7; i++)
 		{
-			Transform transform = this._tGrid.Find(string.Format("Others/FR_LevelPackPerfab_{0}", i + 1));
+			Transform levelPack = this._tGrid.Find(string.Format("Others/FR_LevelPackPerfab_{0}", i + 1));
 			// A pack in state 1 shows its discount frame while onsale_end_time is still in the
 			// future, and its normal frame once it has passed; it never shows both.
-			transform.Find("FR_Discount").gameObject.SetActive(PlayerData.Instance.LevelEventList[i].state == 1 && PlayerData.Instance.LevelEventList[i].onsale_end_time > Util.GetCurrentDateTime().Ticks);
-			transform.Find("FR_Normal").gameObject.SetActive(PlayerData.Instance.LevelEventList[i].state == 1 && PlayerData.Instance.LevelEventList[i].onsale_end_time <= Util.GetCurrentDateTime().Ticks);
-			DataLevelEvent data = TableLevelEvent.Instance.GetData(PlayerData.Instance.LevelEventList[i].id);
+			levelPack.Find("FR_Discount").gameObject.SetActive(PlayerData.Instance.LevelEventList[i].state == 1 && PlayerData.Instance.LevelEventList[i].onsale_end_time > Util.GetCurrentDateTime().Ticks);
+			levelPack.Find("FR_Normal").gameObject.SetActive(PlayerData.Instance.LevelEventList[i].state == 1 && PlayerData.Instance.LevelEventList[i].onsale_end_time <= Util.GetCurrentDateTime().Ticks);
+			DataLevelEvent levelEvent = TableLevelEvent.Instance.GetData(PlayerData.Instance.LevelEventList[i].id);
 			if (PlayerData.Instance.LevelEventList[i].state == 1)
 			{
 				if (PlayerData.Instance.LevelEventList[i].onsale_end_time <= Util.GetCurrentDateTime().Ticks)
 				{
-					transform.Find("FR_Normal/LB_Price").GetComponent<UILabel>().text = SystemBasis<PurchaseManager>.Instance.getItemPrice(data.rmb_recharge_id);
+					levelPack.Find("FR_Normal/LB_Price").GetComponent<UILabel>().text = SystemBasis<PurchaseManager>.Instance.getItemPrice(levelEvent.rmb_recharge_id);
 				}
 				else
 				{
-					transform.Find("FR_Discount/LB_Price").GetComponent<UILabel>().text = SystemBasis<PurchaseManager>.Instance.getItemPrice(data.rmb_recharge_onsale_id);
+					levelPack.Find("FR_Discount/LB_Price").GetComponent<UILabel>().text = SystemBasis<PurchaseManager>.Instance.getItemPrice(levelEvent.rmb_recharge_onsale_id);
 					// Dividing by _tick_to_sec turns the tick difference into whole seconds for
 					// the countdown label.
-					long ticks = (PlayerData.Instance.LevelEventList[i].onsale_end_time - Util.GetCurrentDateTime().Ticks) / GameDefines._tick_to_sec;
-					transform.Find("FR_Discount/LB_Rule").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(440092), Util.GetTime08((int)ticks));
+					long secondsLeft = (PlayerData.Instance.LevelEventList[i].onsale_end_time - Util.GetCurrentDateTime().Ticks) / GameDefines._tick_to_sec;
+					levelPack.Find("FR_Discount/LB_Rule").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(440092), Util.GetTime08((int)secondsLeft));
 				}
 			}
 		}
@@ -684,13 +684,13 @@ public class UI_ShopNewB : UIBasicPanel
 	/// </summary>
 	private List<UI_ShopNewB.ShopGoodsSortInfo> GetSortCanBuyShopList()
 	{
-		List<UI_ShopNewB.ShopGoodsSortInfo> list = new List<UI_ShopNewB.ShopGoodsSortInfo>();
+		List<UI_ShopNewB.ShopGoodsSortInfo> buyableGoods = new List<UI_ShopNewB.ShopGoodsSortInfo>();
 		for (int i = 0; i < 6; i++)
 		{
-			bool flag = TableShopUnlock.Instance.GetData(i + 1).unluck_level <= PlayerData.Instance.Level;
-			if (flag)
+			bool isUnlocked = TableShopUnlock.Instance.GetData(i + 1).unluck_level <= PlayerData.Instance.Level;
+			if (isUnlocked)
 			{
-				list.Add(new UI_ShopNewB.ShopGoodsSortInfo
+				buyableGoods.Add(new UI_ShopNewB.ShopGoodsSortInfo
 				{
 					BuyTimesToday = PlayerData.Instance.ShopGoodsList[i].BuyTimesToday,
 					id = PlayerData.Instance.ShopGoodsList[i].id,
@@ -700,7 +700,7 @@ public class UI_ShopNewB : UIBasicPanel
 		}
 		if (PlayerData.Instance.VipData.value13 >= 1)
 		{
-			list.Add(new UI_ShopNewB.ShopGoodsSortInfo
+			buyableGoods.Add(new UI_ShopNewB.ShopGoodsSortInfo
 			{
 				BuyTimesToday = PlayerData.Instance.ShopGoodsList[6].BuyTimesToday,
 				id = PlayerData.Instance.ShopGoodsList[6].id,
@@ -709,15 +709,15 @@ public class UI_ShopNewB : UIBasicPanel
 		}
 		if (PlayerData.Instance.VipData.value13 >= 2)
 		{
-			list.Add(new UI_ShopNewB.ShopGoodsSortInfo
+			buyableGoods.Add(new UI_ShopNewB.ShopGoodsSortInfo
 			{
 				BuyTimesToday = PlayerData.Instance.ShopGoodsList[7].BuyTimesToday,
 				id = PlayerData.Instance.ShopGoodsList[7].id,
 				index = 7
 			});
 		}
-		list.Sort(new Comparison<UI_ShopNewB.ShopGoodsSortInfo>(this.sortShopGoodsInfo));
-		return list;
+		buyableGoods.Sort(new Comparison<UI_ShopNewB.ShopGoodsSortInfo>(this.sortShopGoodsInfo));
+		return buyableGoods;
 	}
 
 	/// <summary>
@@ -727,26 +727,26 @@ public class UI_ShopNewB : UIBasicPanel
 	/// </summary>
 	private int sortShopGoodsInfo(UI_ShopNewB.ShopGoodsSortInfo a, UI_ShopNewB.ShopGoodsSortInfo b)
 	{
-		DataShopRandom data = TableShopRandom.Instance.GetData(a.id);
-		DataShopRandom data2 = TableShopRandom.Instance.GetData(b.id);
+		DataShopRandom goodsA = TableShopRandom.Instance.GetData(a.id);
+		DataShopRandom goodsB = TableShopRandom.Instance.GetData(b.id);
 		if (a.BuyTimesToday != b.BuyTimesToday)
 		{
 			return a.BuyTimesToday.CompareTo(b.BuyTimesToday);
 		}
-		if (data.priceType != data2.priceType)
+		if (goodsA.priceType != goodsB.priceType)
 		{
-			return data.priceType.CompareTo(data2.priceType);
+			return goodsA.priceType.CompareTo(goodsB.priceType);
 		}
-		float num = 1f;
+		float priceFactor = 1f;
 		if (PlayerData.Instance.IsChestVip())
 		{
-			num = 0.8f;
+			priceFactor = 0.8f;
 		}
 		// Both prices are cut with the same factor, so with equal price types the discount only
 		// matters through truncation; for example 99 and 100 both become 79 and 80.
-		int value = (int)((float)data.price * num);
-		int value2 = (int)((float)data2.price * num);
-		return value.CompareTo(value2);
+		int priceA = (int)((float)goodsA.price * priceFactor);
+		int priceB = (int)((float)goodsB.price * priceFactor);
+		return priceA.CompareTo(priceB);
 	}
 
 	/// <summary>
@@ -755,9 +755,9 @@ public class UI_ShopNewB : UIBasicPanel
 	/// </summary>
 	private int sortGiftGroup(GroupGiftData a, GroupGiftData b)
 	{
-		long timeLimitDate = a.timeLimitDate;
-		long timeLimitDate2 = b.timeLimitDate;
-		return timeLimitDate.CompareTo(timeLimitDate2);
+		long timeLimitA = a.timeLimitDate;
+		long timeLimitB = b.timeLimitDate;
+		return timeLimitA.CompareTo(timeLimitB);
 	}
 
 	private void EventRefreshShopUI(EventParam param)
@@ -776,32 +776,32 @@ public class UI_ShopNewB : UIBasicPanel
 	}
 
 	/// <summary>
-	/// Rebuilds the whole strip from left to right. num tracks the running x position in pixels,
+	/// Rebuilds the whole strip from left to right. stripX tracks the running x position in pixels,
 	/// and each section is placed at the total reached so far, so moving or hiding a section shifts
 	/// everything after it.
 	/// </summary>
 	private void RefreshUI()
 	{
-		bool flag = PlayerData.Instance.isNewbeeFinished(100000) && PlayerData.Instance.isNewbeeFinished(200000) && PlayerData.Instance.isNewbeeFinished(300000) && PlayerData.Instance.isNewbeeFinished(400000);
+		bool isNewbeeDone = PlayerData.Instance.isNewbeeFinished(100000) && PlayerData.Instance.isNewbeeFinished(200000) && PlayerData.Instance.isNewbeeFinished(300000) && PlayerData.Instance.isNewbeeFinished(400000);
 		// Hidden while the purchase AB flag is on, until all four newbee steps are done, for the
 		// Banana and Gift details, and for players who already have chest VIP.
-		this._tDetails.Find("BT_BattleVip").gameObject.SetActive(!GameConfige.bPurchaseAbB && flag && this._curType != UI_ShopNewB.curSelectType.Banana && !PlayerData.Instance.IsChestVip() && this._curType != UI_ShopNewB.curSelectType.Gift);
+		this._tDetails.Find("BT_BattleVip").gameObject.SetActive(!GameConfige.bPurchaseAbB && isNewbeeDone && this._curType != UI_ShopNewB.curSelectType.Banana && !PlayerData.Instance.IsChestVip() && this._curType != UI_ShopNewB.curSelectType.Gift);
 		// PackageFlag and BananaFlag fix the two ends of the span that the tab fractions and
 		// scroll targets are measured against.
 		this.PackageFlag.localPosition = new Vector3(-1230f, this.PackageFlag.localPosition.y, this.PackageFlag.localPosition.z);
 		this.BananaFlag.localPosition = new Vector3(-10f, this.PackageFlag.localPosition.y, this.PackageFlag.localPosition.z);
 		this.RefreshMyVIP();
-		DataChampionConfig data = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group);
-		int num = -840;
-		int num2 = 15;
-		this._tGrid.Find("FR_Sunscriptions").transform.localPosition = new Vector3((float)num, this._tGrid.Find("FR_Sunscriptions").localPosition.y, this._tGrid.Find("FR_Sunscriptions").localPosition.z);
+		DataChampionConfig groupConfig = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group);
+		int stripX = -840;
+		int specialFlagY = 15;
+		this._tGrid.Find("FR_Sunscriptions").transform.localPosition = new Vector3((float)stripX, this._tGrid.Find("FR_Sunscriptions").localPosition.y, this._tGrid.Find("FR_Sunscriptions").localPosition.z);
 		// The Buy frame shows only when no days remain and no awards are waiting. BT_BuyFirst
 		// replaces BT_Buy while VipBuyTimes[0] is 0.
-		bool flag2 = PlayerData.Instance.BaoxiangVIPRestDay() <= 0 && PlayerData.Instance.RestCanGetMonthCardAwardCounts_30 <= 0;
-		bool flag3 = PlayerData.Instance.VipBuyTimes[0] == 0;
-		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_30/FR_Buy").gameObject.SetActive(flag2);
-		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_30/FR_Buy/BT_Buy").gameObject.SetActive(!flag3);
-		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_30/FR_Buy/BT_BuyFirst").gameObject.SetActive(flag3);
+		bool showBuyFrame = PlayerData.Instance.BaoxiangVIPRestDay() <= 0 && PlayerData.Instance.RestCanGetMonthCardAwardCounts_30 <= 0;
+		bool isFirstBuy = PlayerData.Instance.VipBuyTimes[0] == 0;
+		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_30/FR_Buy").gameObject.SetActive(showBuyFrame);
+		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_30/FR_Buy/BT_Buy").gameObject.SetActive(!isFirstBuy);
+		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_30/FR_Buy/BT_BuyFirst").gameObject.SetActive(isFirstBuy);
 		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_30/FR_Able").gameObject.SetActive(PlayerData.Instance.RestCanGetMonthCardAwardCounts_30 > 0);
 		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_30/FR_Finish").gameObject.SetActive(PlayerData.Instance.BaoxiangVIPRestDay() > 0 && PlayerData.Instance.RestCanGetMonthCardAwardCounts_30 <= 0);
 		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_30/FR_Finish/LB_TimeLeft").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(440113), PlayerData.Instance.BaoxiangVIPRestDay());
@@ -842,12 +842,12 @@ public class UI_ShopNewB : UIBasicPanel
 			});
 		};
 		// The second subscription card sits 310 px to the right of the first.
-		num += 310;
-		flag2 = (PlayerData.Instance.MaoxianVIPRestDay() <= 0 && PlayerData.Instance.RestCanGetMonthCardAwardCounts_68 <= 0);
-		flag3 = (PlayerData.Instance.VipBuyTimes[1] == 0);
-		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_68/FR_Buy").gameObject.SetActive(flag2);
-		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_68/FR_Buy/BT_Buy").gameObject.SetActive(!flag3);
-		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_68/FR_Buy/BT_BuyFirst").gameObject.SetActive(flag3);
+		stripX += 310;
+		showBuyFrame = (PlayerData.Instance.MaoxianVIPRestDay() <= 0 && PlayerData.Instance.RestCanGetMonthCardAwardCounts_68 <= 0);
+		isFirstBuy = (PlayerData.Instance.VipBuyTimes[1] == 0);
+		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_68/FR_Buy").gameObject.SetActive(showBuyFrame);
+		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_68/FR_Buy/BT_Buy").gameObject.SetActive(!isFirstBuy);
+		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_68/FR_Buy/BT_BuyFirst").gameObject.SetActive(isFirstBuy);
 		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_68/FR_Able").gameObject.SetActive(PlayerData.Instance.RestCanGetMonthCardAwardCounts_68 > 0);
 		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_68/FR_Finish").gameObject.SetActive(PlayerData.Instance.MaoxianVIPRestDay() > 0 && PlayerData.Instance.RestCanGetMonthCardAwardCounts_68 <= 0);
 		this._tGrid.Find("FR_Sunscriptions/FR_CardDailyReward_68/FR_Finish/LB_TimeLeft").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(440113), PlayerData.Instance.MaoxianVIPRestDay());
@@ -884,52 +884,52 @@ public class UI_ShopNewB : UIBasicPanel
 				MonthCardID = 68
 			});
 		};
-		num += this.goodsOffset;
-		num += 300;
-		this._tGrid.Find("FR_Specials").transform.localPosition = new Vector3((float)(num - 200), this._tGrid.Find("FR_Specials").transform.localPosition.y, this._tGrid.Find("FR_Specials").transform.localPosition.z);
-		this.SpecialFlag.localPosition = new Vector3(59f, (float)num2, 0f);
+		stripX += this.goodsOffset;
+		stripX += 300;
+		this._tGrid.Find("FR_Specials").transform.localPosition = new Vector3((float)(stripX - 200), this._tGrid.Find("FR_Specials").transform.localPosition.y, this._tGrid.Find("FR_Specials").transform.localPosition.z);
+		this.SpecialFlag.localPosition = new Vector3(59f, (float)specialFlagY, 0f);
 		// The first-purchase card shows only while CanGetFirstRechargeAwardState is 0; each
 		// special card that is shown moves the next one right by goodsOffset.
 		this._tGrid.Find("FR_Specials/FR_FirstPurchase").gameObject.SetActive(PlayerData.Instance.CanGetFirstRechargeAwardState == 0);
-		int num3 = 150;
-		this._tGrid.Find("FR_Specials/FR_FirstPurchase").transform.localPosition = new Vector3((float)num3, 0f, 0f);
+		int specialX = 150;
+		this._tGrid.Find("FR_Specials/FR_FirstPurchase").transform.localPosition = new Vector3((float)specialX, 0f, 0f);
 		if (PlayerData.Instance.CanGetFirstRechargeAwardState == 0)
 		{
-			num3 += this.goodsOffset;
+			specialX += this.goodsOffset;
 		}
 		UIEventListener.Get(this._tGrid.Find("FR_Specials/FR_FirstPurchase/FR_Buy/BT_Buy").gameObject).onClick = delegate(GameObject g)
 		{
 			SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_EventFirstPay, null);
 		};
 		this._tGrid.Find("FR_Specials/FR_GiftGroup").gameObject.SetActive(PlayerData.Instance.groupGiftList.Count > 0);
-		this._tGrid.Find("FR_Specials/FR_GiftGroup").transform.localPosition = new Vector3((float)num3, 0f, 0f);
+		this._tGrid.Find("FR_Specials/FR_GiftGroup").transform.localPosition = new Vector3((float)specialX, 0f, 0f);
 		if (PlayerData.Instance.groupGiftList.Count > 0)
 		{
-			num3 += this.goodsOffset;
+			specialX += this.goodsOffset;
 		}
-		List<GroupGiftData> list = PlayerData.Instance.groupGiftList;
+		List<GroupGiftData> groupGifts = PlayerData.Instance.groupGiftList;
 		// Sorts PlayerData's own list in place, not a copy.
-		list.Sort(new Comparison<GroupGiftData>(this.sortGiftGroup));
-		string text = string.Empty;
-		foreach (GroupGiftData current in list)
+		groupGifts.Sort(new Comparison<GroupGiftData>(this.sortGiftGroup));
+		string groupGiftPrice = string.Empty;
+		foreach (GroupGiftData groupGift in groupGifts)
 		{
 			// Takes the first gift, in expiry order, that has not yet expired. If all have
 			// expired, the countdown and price keep their earlier values and the price text is
 			// empty.
-			if (current.timeLimitDate > Util.GetCurrentDateTime().Ticks)
+			if (groupGift.timeLimitDate > Util.GetCurrentDateTime().Ticks)
 			{
-				this.restGiftGroupTime = (current.timeLimitDate - Util.GetCurrentDateTime().Ticks) / GameDefines._tick_to_sec;
-				text = SystemBasis<PurchaseManager>.Instance.getItemPrice(TableGroupGift.Instance.GetData(current.id).price_iap);
+				this.restGiftGroupTime = (groupGift.timeLimitDate - Util.GetCurrentDateTime().Ticks) / GameDefines._tick_to_sec;
+				groupGiftPrice = SystemBasis<PurchaseManager>.Instance.getItemPrice(TableGroupGift.Instance.GetData(groupGift.id).price_iap);
 				break;
 			}
 		}
 		this._tGrid.Find("FR_Specials/FR_GiftGroup/FR_Buy/LB_Des").GetComponent<UILabel>().text = Util.GetTime((int)this.restGiftGroupTime);
-		this._tGrid.Find("FR_Specials/FR_GiftGroup/FR_Buy/BT_Buy/LB_Price").GetComponent<UILabel>().text = text;
+		this._tGrid.Find("FR_Specials/FR_GiftGroup/FR_Buy/BT_Buy/LB_Price").GetComponent<UILabel>().text = groupGiftPrice;
 		UIEventListener.Get(this._tGrid.Find("FR_Specials/FR_GiftGroup/FR_Buy/BT_Buy").gameObject).onClick = delegate(GameObject g)
 		{
 			SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_GroupGift, null);
 		};
-		this._tGrid.Find("FR_Specials/FR_GiftLevel").transform.localPosition = new Vector3((float)num3, 0f, 0f);
+		this._tGrid.Find("FR_Specials/FR_GiftLevel").transform.localPosition = new Vector3((float)specialX, 0f, 0f);
 		int nearestLevelGiftIndex = this.GetNearestLevelGiftIndex();
 		if (nearestLevelGiftIndex >= 0)
 		{
@@ -937,11 +937,11 @@ public class UI_ShopNewB : UIBasicPanel
 			// LevelEventList[i].id == i + 1.
 			this.restGiftLevelTime = (PlayerData.Instance.LevelEventList[nearestLevelGiftIndex].onsale_end_time - Util.GetCurrentDateTime().Ticks) / GameDefines._tick_to_sec;
 			this._tGrid.Find("FR_Specials/FR_GiftLevel/FR_Buy/LB_Des").GetComponent<UILabel>().text = Util.GetTime((int)this.restGiftLevelTime);
-			int num4 = TableLevelEvent.Instance.GetData(PlayerData.Instance.LevelEventList[nearestLevelGiftIndex].id).awardList[2][0];
+			int pieceItemID = TableLevelEvent.Instance.GetData(PlayerData.Instance.LevelEventList[nearestLevelGiftIndex].id).awardList[2][0];
 			this._tGrid.Find("FR_Specials/FR_GiftLevel/FR_Buy/BT_Buy/LB_Price").GetComponent<UILabel>().text = SystemBasis<PurchaseManager>.Instance.getItemPrice(TableLevelEvent.Instance.GetData(PlayerData.Instance.LevelEventList[nearestLevelGiftIndex].id).rmb_recharge_onsale_id);
 			// Picks the shard sprite from the first item of the third award entry; the award list
 			// must have at least three entries.
-			this._tGrid.Find("FR_Specials/FR_GiftLevel/FR_Buy/SP_Piece").GetComponent<UISprite>().spriteName = ((num4 == 50003) ? "animal_piece_03" : ((num4 == 50004) ? "animal_piece_04" : "animal_piece_11"));
+			this._tGrid.Find("FR_Specials/FR_GiftLevel/FR_Buy/SP_Piece").GetComponent<UISprite>().spriteName = ((pieceItemID == 50003) ? "animal_piece_03" : ((pieceItemID == 50004) ? "animal_piece_04" : "animal_piece_11"));
 			UIEventListener.Get(this._tGrid.Find("FR_Specials/FR_GiftLevel/FR_Buy/BT_Buy").gameObject).onClick = delegate(GameObject g)
 			{
 				SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_LevelGift, null);
@@ -954,141 +954,141 @@ public class UI_ShopNewB : UIBasicPanel
 		// Space left after the special section: three card steps (630) when all three special
 		// cards show, 1.8 steps (378) otherwise, and -210 when none show, which pulls the chests
 		// back over the empty gap.
-		int num5 = (nearestLevelGiftIndex >= 0 && PlayerData.Instance.CanGetFirstRechargeAwardState == 0 && PlayerData.Instance.groupGiftList.Count > 0) ? ((int)((float)this.goodsOffset * 3f)) : ((int)((float)this.goodsOffset * 1.8f));
+		int specialsGap = (nearestLevelGiftIndex >= 0 && PlayerData.Instance.CanGetFirstRechargeAwardState == 0 && PlayerData.Instance.groupGiftList.Count > 0) ? ((int)((float)this.goodsOffset * 3f)) : ((int)((float)this.goodsOffset * 1.8f));
 		if (nearestLevelGiftIndex < 0 && PlayerData.Instance.CanGetFirstRechargeAwardState != 0 && PlayerData.Instance.groupGiftList.Count <= 0)
 		{
-			num5 = -this.goodsOffset;
+			specialsGap = -this.goodsOffset;
 		}
-		num += num5;
-		this._tGrid.Find("FR_Chests").localPosition = new Vector3((float)num, this._tGrid.Find("FR_Chests").localPosition.y, this._tGrid.Find("FR_Chests").localPosition.z);
-		num += 1585;
-		this._tGrid.Find("FR_Unit").localPosition = new Vector3((float)num, 15f, 0f);
-		num += 35;
-		int num6 = 0;
-		bool flag4 = PlayerData.Instance.CurrtenGiftID > 0;
+		stripX += specialsGap;
+		this._tGrid.Find("FR_Chests").localPosition = new Vector3((float)stripX, this._tGrid.Find("FR_Chests").localPosition.y, this._tGrid.Find("FR_Chests").localPosition.z);
+		stripX += 1585;
+		this._tGrid.Find("FR_Unit").localPosition = new Vector3((float)stripX, 15f, 0f);
+		stripX += 35;
+		int goodsX = 0;
+		bool hasFreeGift = PlayerData.Instance.CurrtenGiftID > 0;
 		int giftID = PlayerData.Instance.GiftIDList[0];
-		this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free/FR_Able").gameObject.SetActive(flag4);
-		this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free/FR_Finish").gameObject.SetActive(!flag4);
-		DataGift data2 = TableGift.Instance.GetData(giftID);
-		this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free").gameObject.SetActive(flag4);
-		Util.SetItemIcon(this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free/FR_Able/SP_Icon").GetComponent<UISprite>(), TableItem.Instance.GetData(data2.item_id).icon);
-		this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free/FR_Able/LB_Num").GetComponent<UILabel>().text = Util.GetLanguageStr(data2.Des_id);
-		this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free/FR_Able/LB_Name").GetComponent<UILabel>().text = Util.GetLanguageStr(data2.name_id);
-		this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free/FR_Able/LB_Name/LB_NameShadow").GetComponent<UILabel>().text = Util.GetLanguageStr(data2.name_id);
+		this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free/FR_Able").gameObject.SetActive(hasFreeGift);
+		this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free/FR_Finish").gameObject.SetActive(!hasFreeGift);
+		DataGift freeGift = TableGift.Instance.GetData(giftID);
+		this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free").gameObject.SetActive(hasFreeGift);
+		Util.SetItemIcon(this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free/FR_Able/SP_Icon").GetComponent<UISprite>(), TableItem.Instance.GetData(freeGift.item_id).icon);
+		this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free/FR_Able/LB_Num").GetComponent<UILabel>().text = Util.GetLanguageStr(freeGift.Des_id);
+		this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free/FR_Able/LB_Name").GetComponent<UILabel>().text = Util.GetLanguageStr(freeGift.name_id);
+		this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free/FR_Able/LB_Name/LB_NameShadow").GetComponent<UILabel>().text = Util.GetLanguageStr(freeGift.name_id);
 		this._tGrid.Find("FR_Unit/FR_UnitPerfab_Free").localPosition = new Vector3(150f, 0f, 0f);
-		if (flag4)
+		if (hasFreeGift)
 		{
-			num += this.goodsOffset;
-			num6 += this.goodsOffset;
+			stripX += this.goodsOffset;
+			goodsX += this.goodsOffset;
 		}
 		List<UI_ShopNewB.ShopGoodsSortInfo> sortCanBuyShopList = this.GetSortCanBuyShopList();
 		for (int i = 0; i < sortCanBuyShopList.Count; i++)
 		{
-			Transform transform = null;
+			Transform goodsCard = null;
 			if (this._tGoodsParent.childCount > i)
 			{
-				transform = this._tGoodsParent.GetChild(i);
+				goodsCard = this._tGoodsParent.GetChild(i);
 			}
 			else
 			{
-				transform = UnityEngine.Object.Instantiate(this._tGoodsPrefab.gameObject).transform;
-				transform.SetParent(this._tGoodsParent);
-				transform.localScale = Vector3.one;
-				transform.gameObject.SetActive(true);
+				goodsCard = UnityEngine.Object.Instantiate(this._tGoodsPrefab.gameObject).transform;
+				goodsCard.SetParent(this._tGoodsParent);
+				goodsCard.localScale = Vector3.one;
+				goodsCard.gameObject.SetActive(true);
 			}
 			if (this._tGoodsParent.childCount > i)
 			{
-				transform = this._tGoodsParent.GetChild(i);
+				goodsCard = this._tGoodsParent.GetChild(i);
 			}
 			else
 			{
-				transform = UnityEngine.Object.Instantiate(this._tGoodsPrefab.gameObject).transform;
-				transform.SetParent(this._tGoodsParent);
-				transform.localScale = Vector3.one;
-				transform.gameObject.SetActive(true);
+				goodsCard = UnityEngine.Object.Instantiate(this._tGoodsPrefab.gameObject).transform;
+				goodsCard.SetParent(this._tGoodsParent);
+				goodsCard.localScale = Vector3.one;
+				goodsCard.gameObject.SetActive(true);
 			}
 			// Checks unlock by the sorted slot's index; VIP slots 6 and 7 are always open. Every
 			// entry in the list was added as unlocked, so this is true for each one.
-			bool flag5 = sortCanBuyShopList[i].index >= 6 || TableShopUnlock.Instance.GetData(sortCanBuyShopList[i].index + 1).unluck_level <= PlayerData.Instance.Level;
-			transform.Find("FR_Locked").gameObject.SetActive(!flag5);
-			transform.Find("FR_Open").gameObject.SetActive(flag5);
-			if (flag5)
+			bool isUnlocked = sortCanBuyShopList[i].index >= 6 || TableShopUnlock.Instance.GetData(sortCanBuyShopList[i].index + 1).unluck_level <= PlayerData.Instance.Level;
+			goodsCard.Find("FR_Locked").gameObject.SetActive(!isUnlocked);
+			goodsCard.Find("FR_Open").gameObject.SetActive(isUnlocked);
+			if (isUnlocked)
 			{
-				DataShopRandom data3 = TableShopRandom.Instance.GetData(sortCanBuyShopList[i].id);
-				Util.SetItemIcon(transform.Find("FR_Open/SP_Icon").GetComponent<UISprite>(), data3.item_pic);
-				UILabel component = transform.Find("FR_Open/LB_Name").GetComponent<UILabel>();
-				string languageStr = Util.GetLanguageStr(data3.name_id);
-				transform.Find("FR_Open/LB_Name/LB_NameShadow").GetComponent<UILabel>().text = languageStr;
-				component.text = languageStr;
-				transform.Find("FR_Open/SP_Quality").GetComponent<UISprite>().spriteName = GameDefines.QualitySpriteNameArr[data3.rarity - 1];
-				transform.Find("FR_Open/BT_Buy").gameObject.SetActive(sortCanBuyShopList[i].BuyTimesToday == 0);
-				transform.Find("FR_Open/LB_Finish").gameObject.SetActive(sortCanBuyShopList[i].BuyTimesToday > 0);
-				transform.Find("FR_Open/BT_Buy/SP_PriceIcon").GetComponent<UISprite>().spriteName = data3.priceType.ToString();
-				for (int j = 0; j < transform.Find("FR_Open/BT_Buy/SP_PriceIcon").childCount; j++)
+				DataShopRandom goodsData = TableShopRandom.Instance.GetData(sortCanBuyShopList[i].id);
+				Util.SetItemIcon(goodsCard.Find("FR_Open/SP_Icon").GetComponent<UISprite>(), goodsData.item_pic);
+				UILabel nameLabel = goodsCard.Find("FR_Open/LB_Name").GetComponent<UILabel>();
+				string goodsName = Util.GetLanguageStr(goodsData.name_id);
+				goodsCard.Find("FR_Open/LB_Name/LB_NameShadow").GetComponent<UILabel>().text = goodsName;
+				nameLabel.text = goodsName;
+				goodsCard.Find("FR_Open/SP_Quality").GetComponent<UISprite>().spriteName = GameDefines.QualitySpriteNameArr[goodsData.rarity - 1];
+				goodsCard.Find("FR_Open/BT_Buy").gameObject.SetActive(sortCanBuyShopList[i].BuyTimesToday == 0);
+				goodsCard.Find("FR_Open/LB_Finish").gameObject.SetActive(sortCanBuyShopList[i].BuyTimesToday > 0);
+				goodsCard.Find("FR_Open/BT_Buy/SP_PriceIcon").GetComponent<UISprite>().spriteName = goodsData.priceType.ToString();
+				for (int j = 0; j < goodsCard.Find("FR_Open/BT_Buy/SP_PriceIcon").childCount; j++)
 				{
-					transform.Find("FR_Open/BT_Buy/SP_PriceIcon").GetChild(j).GetComponent<UISprite>().spriteName = data3.priceType.ToString();
+					goodsCard.Find("FR_Open/BT_Buy/SP_PriceIcon").GetChild(j).GetComponent<UISprite>().spriteName = goodsData.priceType.ToString();
 				}
-				int num7 = 0;
-				int num8 = 1;
-				int num9 = 1;
-				int num10 = 1;
-				if (data3.type == 2)
+				int spareCount = 0;
+				int awardMulti = 1;
+				int quality = 1;
+				int upgradeCost = 1;
+				if (goodsData.type == 2)
 				{
-					num9 = TableAnimals.Instance.GetData(data3.include[0]).quality;
-					num7 = PlayerData.Instance.GetSumCountsLevel1(data3.include[0], true);
-					num7 -= PlayerData.Instance.GetObjOwnCountsInformation(data3.include[0], true);
+					quality = TableAnimals.Instance.GetData(goodsData.include[0]).quality;
+					spareCount = PlayerData.Instance.GetSumCountsLevel1(goodsData.include[0], true);
+					spareCount -= PlayerData.Instance.GetObjOwnCountsInformation(goodsData.include[0], true);
 					int reqlevel = 1;
-					if (PlayerData.Instance._newActorDic.ContainsKey(data3.include[0]))
+					if (PlayerData.Instance._newActorDic.ContainsKey(goodsData.include[0]))
 					{
-						reqlevel = Mathf.Max(1, PlayerData.Instance._newActorDic[data3.include[0]].maxLevel);
+						reqlevel = Mathf.Max(1, PlayerData.Instance._newActorDic[goodsData.include[0]].maxLevel);
 					}
-					int[] levelUpUnitCost = TableUnitLevel.Instance.GetLevelUpUnitCost(reqlevel, data3.rarity);
-					num10 = levelUpUnitCost[1];
+					int[] levelUpUnitCost = TableUnitLevel.Instance.GetLevelUpUnitCost(reqlevel, goodsData.rarity);
+					upgradeCost = levelUpUnitCost[1];
 				}
 				else
 				{
-					num9 = TableBoards.Instance.GetData(data3.include[0]).quality;
-					num7 = PlayerData.Instance.GetSumCountsLevel1(data3.include[0], false);
-					num7 -= PlayerData.Instance.GetObjOwnCountsInformation(data3.include[0], false);
-					int reqlevel2 = 1;
-					if (PlayerData.Instance._newBoardDic.ContainsKey(data3.include[0]))
+					quality = TableBoards.Instance.GetData(goodsData.include[0]).quality;
+					spareCount = PlayerData.Instance.GetSumCountsLevel1(goodsData.include[0], false);
+					spareCount -= PlayerData.Instance.GetObjOwnCountsInformation(goodsData.include[0], false);
+					int reqlevel = 1;
+					if (PlayerData.Instance._newBoardDic.ContainsKey(goodsData.include[0]))
 					{
-						reqlevel2 = Mathf.Max(1, PlayerData.Instance._newBoardDic[data3.include[0]].maxLevel);
+						reqlevel = Mathf.Max(1, PlayerData.Instance._newBoardDic[goodsData.include[0]].maxLevel);
 					}
-					int[] levelUpUnitCost2 = TableUnitLevel.Instance.GetLevelUpUnitCost(reqlevel2, data3.rarity);
-					num10 = levelUpUnitCost2[1];
+					int[] levelUpUnitCost = TableUnitLevel.Instance.GetLevelUpUnitCost(reqlevel, goodsData.rarity);
+					upgradeCost = levelUpUnitCost[1];
 				}
-				switch (num9)
+				switch (quality)
 				{
 				case 1:
-					num8 = data.R_award_multi;
+					awardMulti = groupConfig.R_award_multi;
 					break;
 				case 2:
-					num8 = data.SR_award_multi;
+					awardMulti = groupConfig.SR_award_multi;
 					break;
 				case 3:
-					num8 = data.SSR_award_multi;
+					awardMulti = groupConfig.SSR_award_multi;
 					break;
 				}
 				// The shown count is the base amount times the group's multiplier for the item's
 				// quality; qualities other than 1 to 3 keep a multiplier of 1.
-				transform.Find("FR_Open/LB_Num").GetComponent<UILabel>().text = string.Format("x{0}", data3.include[1] * num8);
-				Transform transform2 = transform.Find("FR_Open/FR_Value");
-				transform2.Find("FR_Max").gameObject.SetActive(num7 >= num10);
-				transform2.Find("FR_unMax").gameObject.SetActive(num7 < num10);
-				// num10 comes from the level-up cost table; a zero cost would give a fill of
+				goodsCard.Find("FR_Open/LB_Num").GetComponent<UILabel>().text = string.Format("x{0}", goodsData.include[1] * awardMulti);
+				Transform valueFrame = goodsCard.Find("FR_Open/FR_Value");
+				valueFrame.Find("FR_Max").gameObject.SetActive(spareCount >= upgradeCost);
+				valueFrame.Find("FR_unMax").gameObject.SetActive(spareCount < upgradeCost);
+				// upgradeCost comes from the level-up cost table; a zero cost would give a fill of
 				// infinity or NaN.
-				transform2.Find("FR_unMax/SP_Value").GetComponent<UISprite>().fillAmount = (float)num7 / (float)num10;
-				transform2.Find("FR_unMax/LB_Num").GetComponent<UILabel>().text = num7 + "/" + num10;
-				transform2.Find("FR_Max/LB_Num").GetComponent<UILabel>().text = num7 + "/" + num10;
-				transform.Find("FR_Open/BT_Buy/LB_Price").GetComponent<UILabel>().text = this.GetGoodsPrice(data3, data).ToString();
+				valueFrame.Find("FR_unMax/SP_Value").GetComponent<UISprite>().fillAmount = (float)spareCount / (float)upgradeCost;
+				valueFrame.Find("FR_unMax/LB_Num").GetComponent<UILabel>().text = spareCount + "/" + upgradeCost;
+				valueFrame.Find("FR_Max/LB_Num").GetComponent<UILabel>().text = spareCount + "/" + upgradeCost;
+				goodsCard.Find("FR_Open/BT_Buy/LB_Price").GetComponent<UILabel>().text = this.GetGoodsPrice(goodsData, groupConfig).ToString();
 				// The card is named after its slot index, which OnClickGoods parses back into
 				// selecteID to index ShopGoodsList.
-				transform.name = sortCanBuyShopList[i].index.ToString();
-				transform.transform.localPosition = new Vector3((float)num6, 0f, 0f);
-				num += this.goodsOffset;
-				num6 += this.goodsOffset;
-				UIEventListener.Get(transform.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnClickGoods);
+				goodsCard.name = sortCanBuyShopList[i].index.ToString();
+				goodsCard.transform.localPosition = new Vector3((float)goodsX, 0f, 0f);
+				stripX += this.goodsOffset;
+				goodsX += this.goodsOffset;
+				UIEventListener.Get(goodsCard.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnClickGoods);
 			}
 		}
 		int levelUnlockGoodsCounts = this.GetLevelUnlockGoodsCounts();
@@ -1096,200 +1096,200 @@ public class UI_ShopNewB : UIBasicPanel
 		// the bought-or-buyable cards in the pool.
 		for (int k = levelUnlockGoodsCounts + 1; k <= 6; k++)
 		{
-			Transform transform3 = null;
+			Transform lockedCard = null;
 			if (this._tGoodsParent.childCount > sortCanBuyShopList.Count + (k - levelUnlockGoodsCounts) - 1)
 			{
-				transform3 = this._tGoodsParent.GetChild(sortCanBuyShopList.Count + (k - levelUnlockGoodsCounts) - 1);
+				lockedCard = this._tGoodsParent.GetChild(sortCanBuyShopList.Count + (k - levelUnlockGoodsCounts) - 1);
 			}
 			else
 			{
-				transform3 = UnityEngine.Object.Instantiate(this._tGoodsPrefab.gameObject).transform;
-				transform3.SetParent(this._tGoodsParent);
-				transform3.localScale = Vector3.one;
-				transform3.gameObject.SetActive(true);
+				lockedCard = UnityEngine.Object.Instantiate(this._tGoodsPrefab.gameObject).transform;
+				lockedCard.SetParent(this._tGoodsParent);
+				lockedCard.localScale = Vector3.one;
+				lockedCard.gameObject.SetActive(true);
 			}
-			transform3.Find("FR_Locked").gameObject.SetActive(true);
-			transform3.Find("FR_Open").gameObject.SetActive(false);
-			transform3.Find("FR_Locked/BT_Buy/LB_Price").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20495), TableShopUnlock.Instance.GetData(k).unluck_level);
-			transform3.transform.localPosition = new Vector3((float)num6, 0f, 0f);
-			num += this.goodsOffset;
-			num6 += this.goodsOffset;
+			lockedCard.Find("FR_Locked").gameObject.SetActive(true);
+			lockedCard.Find("FR_Open").gameObject.SetActive(false);
+			lockedCard.Find("FR_Locked/BT_Buy/LB_Price").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20495), TableShopUnlock.Instance.GetData(k).unluck_level);
+			lockedCard.transform.localPosition = new Vector3((float)goodsX, 0f, 0f);
+			stripX += this.goodsOffset;
+			goodsX += this.goodsOffset;
 		}
 		// Others is placed one card step right of the last pooled card and 35 px lower, so it
 		// follows the goods list whatever its length.
 		this._tGrid.Find("Others").transform.position = this._tGoodsParent.GetChild(this._tGoodsParent.childCount - 1).transform.position;
 		this._tGrid.Find("Others").transform.localPosition += new Vector3((float)this.goodsOffset, -35f, 0f);
-		for (int l = 0; l < this.chestIdOrderArr.Length; l++)
+		for (int chestIndex = 0; chestIndex < this.chestIdOrderArr.Length; chestIndex++)
 		{
-			Transform transform4 = this._tGrid.Find(string.Format("FR_Chests/FR_ChestPerfab_{0}", l + 1));
-			int num11 = this.chestIdOrderArr[l];
-			int num12 = new List<int>(this.chestIdOrderArr).IndexOf(num11);
+			Transform chestCard = this._tGrid.Find(string.Format("FR_Chests/FR_ChestPerfab_{0}", chestIndex + 1));
+			int chestID = this.chestIdOrderArr[chestIndex];
+			int priceIndex = new List<int>(this.chestIdOrderArr).IndexOf(chestID);
 			// Chest-VIP prices are 8 entries further into priceArr_ABB. Single buys use indices
 			// 0-3, tens use 4-7, and the VIP versions use 8-15.
-			num12 = (PlayerData.Instance.IsChestVip() ? (num12 + 8) : num12);
-			int num13 = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group).priceArr_ABB[num12];
-			transform4.Find("BT_Buy/LB_Price").GetComponent<UILabel>().text = num13.ToString();
-			transform4.Find("FR_Rank/SP_GroupIcon").GetComponent<UISprite>().spriteName = data.grade_cup_icon;
-			transform4.Find("FR_Rank/LB_GroupName").GetComponent<UILabel>().text = Util.GetLanguageStr(data.grade_name_id);
+			priceIndex = (PlayerData.Instance.IsChestVip() ? (priceIndex + 8) : priceIndex);
+			int chestPrice = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group).priceArr_ABB[priceIndex];
+			chestCard.Find("BT_Buy/LB_Price").GetComponent<UILabel>().text = chestPrice.ToString();
+			chestCard.Find("FR_Rank/SP_GroupIcon").GetComponent<UISprite>().spriteName = groupConfig.grade_cup_icon;
+			chestCard.Find("FR_Rank/LB_GroupName").GetComponent<UILabel>().text = Util.GetLanguageStr(groupConfig.grade_name_id);
 		}
-		for (int m = 0; m < 7; m++)
+		for (int packIndex = 0; packIndex < 7; packIndex++)
 		{
-			Transform transform5 = this._tGrid.Find(string.Format("Others/FR_LevelPackPerfab_{0}", m + 1));
-			DataLevelEvent data4 = TableLevelEvent.Instance.GetData(PlayerData.Instance.LevelEventList[m].id);
-			float[] array = new float[]
+			Transform levelPack = this._tGrid.Find(string.Format("Others/FR_LevelPackPerfab_{0}", packIndex + 1));
+			DataLevelEvent levelEvent = TableLevelEvent.Instance.GetData(PlayerData.Instance.LevelEventList[packIndex].id);
+			float[] threeSlotX = new float[]
 			{
 				-82f,
 				0f,
 				82f
 			};
-			float[] array2 = new float[]
+			float[] fourSlotX = new float[]
 			{
 				-126f,
 				-42f,
 				42f,
 				126f
 			};
-			for (int n = 0; n < data4.awardList.Count; n++)
+			for (int awardIndex = 0; awardIndex < levelEvent.awardList.Count; awardIndex++)
 			{
-				Transform child = transform5.Find("FR_Items").GetChild(n);
-				DataItem data5 = TableItem.Instance.GetData(data4.awardList[n][0]);
-				child.transform.GetComponent<FloatGoodsItem>().InitGoods(data4.awardList[n][0]);
-				Util.SetItemIcon(child.transform.Find("SP_Icon").GetComponent<UISprite>(), data5.icon_little);
-				child.transform.Find("SP_Frame").GetComponent<UISprite>().color = ((data5.itemColor == 1) ? new Color32(255, 255, 255, 255) : GameDefines.QualityDefColor[data5.itemColor - 1]);
-				child.transform.Find("LB_Num").GetComponent<UILabel>().text = data4.awardList[n][1].ToString();
+				Transform awardSlot = levelPack.Find("FR_Items").GetChild(awardIndex);
+				DataItem awardItem = TableItem.Instance.GetData(levelEvent.awardList[awardIndex][0]);
+				awardSlot.transform.GetComponent<FloatGoodsItem>().InitGoods(levelEvent.awardList[awardIndex][0]);
+				Util.SetItemIcon(awardSlot.transform.Find("SP_Icon").GetComponent<UISprite>(), awardItem.icon_little);
+				awardSlot.transform.Find("SP_Frame").GetComponent<UISprite>().color = ((awardItem.itemColor == 1) ? new Color32(255, 255, 255, 255) : GameDefines.QualityDefColor[awardItem.itemColor - 1]);
+				awardSlot.transform.Find("LB_Num").GetComponent<UILabel>().text = levelEvent.awardList[awardIndex][1].ToString();
 				// Award items use the 3-slot layout when there are exactly three, otherwise the
-				// 4-slot layout; a fifth award would overrun array2.
-				child.localPosition = new Vector3((float)((data4.awardList.Count == 3) ? array[n] : array2[n]), 6f, 0f);
+				// 4-slot layout; a fifth award would overrun fourSlotX.
+				awardSlot.localPosition = new Vector3((float)((levelEvent.awardList.Count == 3) ? threeSlotX[awardIndex] : fourSlotX[awardIndex]), 6f, 0f);
 			}
-			transform5.Find("FR_Items").GetChild(3).gameObject.SetActive(data4.awardList.Count > 3);
-			UILabel component2 = transform5.Find("LB_Name").GetComponent<UILabel>();
-			string str = string.Format(Util.GetLanguageStr(440090), data4.level_request);
-			transform5.Find("LB_Name/LB_NameShadow").GetComponent<UILabel>().text = str;
-			component2.text = str;
-			transform5.Find("FR_Discount").gameObject.SetActive(PlayerData.Instance.LevelEventList[m].state == 1 && PlayerData.Instance.LevelEventList[m].onsale_end_time > Util.GetCurrentDateTime().Ticks);
-			transform5.Find("FR_Finished").gameObject.SetActive(PlayerData.Instance.LevelEventList[m].state == 2);
-			transform5.Find("FR_Locked").gameObject.SetActive(PlayerData.Instance.LevelEventList[m].state == 0);
-			transform5.Find("FR_Normal").gameObject.SetActive(PlayerData.Instance.LevelEventList[m].state == 1 && PlayerData.Instance.LevelEventList[m].onsale_end_time <= Util.GetCurrentDateTime().Ticks);
-			if (PlayerData.Instance.LevelEventList[m].state == 0)
+			levelPack.Find("FR_Items").GetChild(3).gameObject.SetActive(levelEvent.awardList.Count > 3);
+			UILabel packNameLabel = levelPack.Find("LB_Name").GetComponent<UILabel>();
+			string packName = string.Format(Util.GetLanguageStr(440090), levelEvent.level_request);
+			levelPack.Find("LB_Name/LB_NameShadow").GetComponent<UILabel>().text = packName;
+			packNameLabel.text = packName;
+			levelPack.Find("FR_Discount").gameObject.SetActive(PlayerData.Instance.LevelEventList[packIndex].state == 1 && PlayerData.Instance.LevelEventList[packIndex].onsale_end_time > Util.GetCurrentDateTime().Ticks);
+			levelPack.Find("FR_Finished").gameObject.SetActive(PlayerData.Instance.LevelEventList[packIndex].state == 2);
+			levelPack.Find("FR_Locked").gameObject.SetActive(PlayerData.Instance.LevelEventList[packIndex].state == 0);
+			levelPack.Find("FR_Normal").gameObject.SetActive(PlayerData.Instance.LevelEventList[packIndex].state == 1 && PlayerData.Instance.LevelEventList[packIndex].onsale_end_time <= Util.GetCurrentDateTime().Ticks);
+			if (PlayerData.Instance.LevelEventList[packIndex].state == 0)
 			{
-				transform5.Find("FR_Locked/LB_Rule").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(440091), data4.level_request);
+				levelPack.Find("FR_Locked/LB_Rule").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(440091), levelEvent.level_request);
 			}
-			else if (PlayerData.Instance.LevelEventList[m].state == 1)
+			else if (PlayerData.Instance.LevelEventList[packIndex].state == 1)
 			{
-				transform5.Find("FR_Normal/LB_Price").GetComponent<UILabel>().text = SystemBasis<PurchaseManager>.Instance.getItemPrice(data4.rmb_recharge_id);
-				transform5.Find("FR_Discount/LB_Price").GetComponent<UILabel>().text = SystemBasis<PurchaseManager>.Instance.getItemPrice(data4.rmb_recharge_onsale_id);
-				long ticks2 = (PlayerData.Instance.LevelEventList[m].onsale_end_time - Util.GetCurrentDateTime().Ticks) / GameDefines._tick_to_sec;
-				transform5.Find("FR_Discount/LB_Rule").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(440092), Util.GetTime08((int)ticks2));
-				UIEventListener.Get(transform5.gameObject).onClick = delegate(GameObject go)
+				levelPack.Find("FR_Normal/LB_Price").GetComponent<UILabel>().text = SystemBasis<PurchaseManager>.Instance.getItemPrice(levelEvent.rmb_recharge_id);
+				levelPack.Find("FR_Discount/LB_Price").GetComponent<UILabel>().text = SystemBasis<PurchaseManager>.Instance.getItemPrice(levelEvent.rmb_recharge_onsale_id);
+				long secondsLeft = (PlayerData.Instance.LevelEventList[packIndex].onsale_end_time - Util.GetCurrentDateTime().Ticks) / GameDefines._tick_to_sec;
+				levelPack.Find("FR_Discount/LB_Rule").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(440092), Util.GetTime08((int)secondsLeft));
+				UIEventListener.Get(levelPack.gameObject).onClick = delegate(GameObject go)
 				{
 					// Takes the pack index from the last character of the object name, which only
 					// works for one-digit suffixes 1-9.
 					int index = int.Parse(go.name[go.name.Length - 1].ToString()) - 1;
 					if (PlayerData.Instance.LevelEventList[index].state == 1)
 					{
-						DataLevelEvent data6 = TableLevelEvent.Instance.GetData(PlayerData.Instance.LevelEventList[index].id);
+						DataLevelEvent clickedEvent = TableLevelEvent.Instance.GetData(PlayerData.Instance.LevelEventList[index].id);
 						// The price is chosen again at click time, so a discount that has ended
 						// since the last refresh is charged at the normal price.
-						int rechargeID = (PlayerData.Instance.LevelEventList[index].onsale_end_time <= Util.GetCurrentDateTime().Ticks) ? data6.rmb_recharge_id : data6.rmb_recharge_onsale_id;
+						int rechargeID = (PlayerData.Instance.LevelEventList[index].onsale_end_time <= Util.GetCurrentDateTime().Ticks) ? clickedEvent.rmb_recharge_id : clickedEvent.rmb_recharge_onsale_id;
 						NetManager.Instance.BuyLevelPackage(rechargeID);
 					}
 				};
 			}
 		}
-		for (int num14 = 0; num14 < 6; num14++)
+		for (int diamondIndex = 0; diamondIndex < 6; diamondIndex++)
 		{
-			Transform transform6 = this._tGrid.Find(string.Format("Others/FR_DiamondPerfab_{0}", num14 + 1 + 6));
-			transform6.Find("LB_Des").gameObject.SetActive(false);
+			Transform diamondCard = this._tGrid.Find(string.Format("Others/FR_DiamondPerfab_{0}", diamondIndex + 1 + 6));
+			diamondCard.Find("LB_Des").gameObject.SetActive(false);
 		}
 		// The banana cards are made only once, the first time this runs; later refreshes keep the
 		// cards and goodsTotalOffest from that first build.
 		if (!this._tGrid.Find("Others/FR_BananaPerfab_1"))
 		{
 			List<DataRecharge> rMBToBananaList = TableRecharge.Instance.GetRMBToBananaList();
-			Transform transform7 = this._tGrid.Find("Others/FR_BananaPerfab");
-			for (int num15 = 0; num15 < rMBToBananaList.Count; num15++)
+			Transform bananaTemplate = this._tGrid.Find("Others/FR_BananaPerfab");
+			for (int bananaIndex = 0; bananaIndex < rMBToBananaList.Count; bananaIndex++)
 			{
-				Transform transform8 = UnityEngine.Object.Instantiate(transform7.gameObject).transform;
-				transform8.parent = transform7.parent;
-				transform8.localScale = Vector3.one;
-				transform8.localPosition = transform7.localPosition + new Vector3((float)(this.goodsOffset * num15), 0f, 0f);
-				transform8.gameObject.name = string.Format("FR_BananaPerfab_{0}", num15 + 1);
-				transform8.Find("LB_Num").GetComponent<UILabel>().text = rMBToBananaList[num15].gain.ToString();
-				transform8.Find("SP_Icon").GetComponent<UISprite>().spriteName = rMBToBananaList[num15].icon;
-				transform8.Find("BT_Buy/LB_Price").GetComponent<UILabel>().text = rMBToBananaList[num15].cost.ToString();
-				transform8.gameObject.SetActive(true);
-				UIEventListener.Get(transform8.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnClickBanana);
-				this.goodsTotalOffest = transform8.localPosition.x;
+				Transform bananaCard = UnityEngine.Object.Instantiate(bananaTemplate.gameObject).transform;
+				bananaCard.parent = bananaTemplate.parent;
+				bananaCard.localScale = Vector3.one;
+				bananaCard.localPosition = bananaTemplate.localPosition + new Vector3((float)(this.goodsOffset * bananaIndex), 0f, 0f);
+				bananaCard.gameObject.name = string.Format("FR_BananaPerfab_{0}", bananaIndex + 1);
+				bananaCard.Find("LB_Num").GetComponent<UILabel>().text = rMBToBananaList[bananaIndex].gain.ToString();
+				bananaCard.Find("SP_Icon").GetComponent<UISprite>().spriteName = rMBToBananaList[bananaIndex].icon;
+				bananaCard.Find("BT_Buy/LB_Price").GetComponent<UILabel>().text = rMBToBananaList[bananaIndex].cost.ToString();
+				bananaCard.gameObject.SetActive(true);
+				UIEventListener.Get(bananaCard.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnClickBanana);
+				this.goodsTotalOffest = bananaCard.localPosition.x;
 			}
 			// Adds 538 px of trailing space after the last banana card.
 			this.goodsTotalOffest += 538f;
 		}
-		Vector3 localPosition = this.tBackToTop.transform.localPosition;
+		Vector3 backToTopPosition = this.tBackToTop.transform.localPosition;
 		// Puts the back-to-top button one screen width past BananaFlag's parent, taking the UI
 		// height as 720; for example 16:9 gives about 1280 px.
-		localPosition.x = this.BananaFlag.transform.parent.localPosition.x + (float)Screen.width / (float)Screen.height * 720f;
-		this.tBackToTop.transform.localPosition = localPosition;
-		DateTime dateTime = new DateTime(Util.GetCurrentDateTime().Year, Util.GetCurrentDateTime().Month, Util.GetCurrentDateTime().Day);
-		DateTime dateTime2 = dateTime.AddHours(12.0);
+		backToTopPosition.x = this.BananaFlag.transform.parent.localPosition.x + (float)Screen.width / (float)Screen.height * 720f;
+		this.tBackToTop.transform.localPosition = backToTopPosition;
+		DateTime today = new DateTime(Util.GetCurrentDateTime().Year, Util.GetCurrentDateTime().Month, Util.GetCurrentDateTime().Day);
+		DateTime nextRefresh = today.AddHours(12.0);
 		// The shop refreshes at 12:00, 18:00, 21:00 and midnight; the timer counts down to the
 		// next of these. For example, at 19:30 it counts down 1.5 hours to 21:00.
-		int num16 = (int)(Util.GetCurrentDateTime() - dateTime).TotalHours;
-		if (num16 >= 0 && num16 < 12)
+		int hourOfDay = (int)(Util.GetCurrentDateTime() - today).TotalHours;
+		if (hourOfDay >= 0 && hourOfDay < 12)
 		{
-			dateTime2 = dateTime.AddHours(12.0);
+			nextRefresh = today.AddHours(12.0);
 		}
-		else if (num16 >= 12 && num16 < 18)
+		else if (hourOfDay >= 12 && hourOfDay < 18)
 		{
-			dateTime2 = dateTime.AddHours(18.0);
+			nextRefresh = today.AddHours(18.0);
 		}
-		else if (num16 >= 18 && num16 < 21)
+		else if (hourOfDay >= 18 && hourOfDay < 21)
 		{
-			dateTime2 = dateTime.AddHours(21.0);
+			nextRefresh = today.AddHours(21.0);
 		}
 		else
 		{
-			dateTime2 = dateTime.AddHours(24.0);
+			nextRefresh = today.AddHours(24.0);
 		}
-		long num17 = (dateTime2.Ticks - Util.GetCurrentDateTime().Ticks) / GameDefines._tick_to_sec;
+		long secondsToRefresh = (nextRefresh.Ticks - Util.GetCurrentDateTime().Ticks) / GameDefines._tick_to_sec;
 		// The label is written with the old refreshTimer before it is reset on the next line, so
 		// it shows the new time only from the next frame.
 		this._tGrid.Find("FR_Unit/FR_Flag_Item/LB_Time").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20538), Util.GetTime05((int)this.refreshTimer));
-		this.refreshTimer = (float)num17;
-		Transform transform9 = this._tGrid.Find("FR_Chests/FR_ChestFriend");
-		int num18 = 0;
-		int num19 = 0;
-		int num20 = 0;
-		TableFriendsInvateChest.Instance.RefCurrentValueAndThreshold(PlayerData.Instance.InvateOthersCounts, ref num18, ref num19, ref num20);
+		this.refreshTimer = (float)secondsToRefresh;
+		Transform friendChest = this._tGrid.Find("FR_Chests/FR_ChestFriend");
+		int inviteProgress = 0;
+		int inviteThreshold = 0;
+		int openChestCount = 0;
+		TableFriendsInvateChest.Instance.RefCurrentValueAndThreshold(PlayerData.Instance.InvateOthersCounts, ref inviteProgress, ref inviteThreshold, ref openChestCount);
 		// A negative threshold means there is no next invite chest; the card is hidden.
-		if (num19 < 0)
+		if (inviteThreshold < 0)
 		{
-			transform9.gameObject.SetActive(false);
+			friendChest.gameObject.SetActive(false);
 		}
 		else
 		{
-			transform9.gameObject.SetActive(true);
-			transform9.Find("FR_Value/LB_Num").GetComponent<UILabel>().text = num18 + "/" + num19;
+			friendChest.gameObject.SetActive(true);
+			friendChest.Find("FR_Value/LB_Num").GetComponent<UILabel>().text = inviteProgress + "/" + inviteThreshold;
 			// The bar width is filled up to 170 px by progress toward the threshold; a threshold
 			// of zero divides by zero.
-			float num21 = (float)num18 / (float)num19;
-			transform9.Find("FR_Value/FR_Bar/SP_Value").GetComponent<UISprite>().width = (int)(170f * num21);
-			Transform transform10 = transform9.Find("BT_Info");
-			UIEventListener.Get(transform10.gameObject).onClick = delegate(GameObject g)
+			float fillRatio = (float)inviteProgress / (float)inviteThreshold;
+			friendChest.Find("FR_Value/FR_Bar/SP_Value").GetComponent<UISprite>().width = (int)(170f * fillRatio);
+			Transform infoButton = friendChest.Find("BT_Info");
+			UIEventListener.Get(infoButton.gameObject).onClick = delegate(GameObject g)
 			{
 				SystemBasis<UIFactory>.Instance.TipPanel.GetComponent<UI_Tips>().OpenChestDetailInvateFriends(true, 2);
 			};
-			UIEventListener.Get(transform9.gameObject).onClick = delegate(GameObject g)
+			UIEventListener.Get(friendChest.gameObject).onClick = delegate(GameObject g)
 			{
 				SystemBasis<UIFactory>.Instance.TipPanel.GetComponent<UI_Tips>().OpenChestDetailInvateFriends(true, 2);
 			};
-			Transform transform11 = transform9.Find("BT_Share");
+			Transform shareButton = friendChest.Find("BT_Share");
 			if (GameDefines.BAN_GIF_SHARE)
 			{
-				transform9.gameObject.SetActive(false);
+				friendChest.gameObject.SetActive(false);
 			}
 			else
 			{
-				UIEventListener.Get(transform11.gameObject).onClick = delegate(GameObject g)
+				UIEventListener.Get(shareButton.gameObject).onClick = delegate(GameObject g)
 				{
 					GameRoot.Root.GetComponent<ThirdPlatformSDKManager>().OpenShareByMegacool(2);
 				};
@@ -1303,34 +1303,34 @@ public class UI_ShopNewB : UIBasicPanel
 	/// </summary>
 	private int GetNearestLevelGiftIndex()
 	{
-		int num = -1;
-		foreach (PlayerData.LevelEvent current in PlayerData.Instance.LevelEventList)
+		int nearestIndex = -1;
+		foreach (PlayerData.LevelEvent levelEvent in PlayerData.Instance.LevelEventList)
 		{
-			if (current.state == 1)
+			if (levelEvent.state == 1)
 			{
-				if (current.onsale_end_time > Util.GetCurrentDateTime().Ticks)
+				if (levelEvent.onsale_end_time > Util.GetCurrentDateTime().Ticks)
 				{
-					if (num == -1 || current.onsale_end_time >= PlayerData.Instance.LevelEventList[num].onsale_end_time)
+					if (nearestIndex == -1 || levelEvent.onsale_end_time >= PlayerData.Instance.LevelEventList[nearestIndex].onsale_end_time)
 					{
-						num = current.id - 1;
+						nearestIndex = levelEvent.id - 1;
 					}
 				}
 			}
 		}
-		return num;
+		return nearestIndex;
 	}
 
 	private int GetLevelUnlockGoodsCounts()
 	{
-		int num = 0;
+		int unlockedCount = 0;
 		for (int i = 0; i < 6; i++)
 		{
 			if (TableShopUnlock.Instance.GetData(i + 1).unluck_level <= PlayerData.Instance.Level)
 			{
-				num++;
+				unlockedCount++;
 			}
 		}
-		return num;
+		return unlockedCount;
 	}
 
 	/// <summary>
@@ -1339,33 +1339,33 @@ public class UI_ShopNewB : UIBasicPanel
 	/// </summary>
 	private int GetGoodsPrice(DataShopRandom data, DataChampionConfig groupData)
 	{
-		float num = 1f;
+		float priceFactor = 1f;
 		if (PlayerData.Instance.IsChestVip())
 		{
-			num = 0.8f;
+			priceFactor = 0.8f;
 		}
-		int num2 = 1;
+		int quality = 1;
 		if (data.type == 2)
 		{
-			num2 = TableAnimals.Instance.GetData(data.include[0]).quality;
+			quality = TableAnimals.Instance.GetData(data.include[0]).quality;
 		}
 		else
 		{
-			num2 = TableBoards.Instance.GetData(data.include[0]).quality;
+			quality = TableBoards.Instance.GetData(data.include[0]).quality;
 		}
-		switch (num2)
+		switch (quality)
 		{
 		case 1:
-			num *= (float)groupData.R_award_multi;
+			priceFactor *= (float)groupData.R_award_multi;
 			break;
 		case 2:
-			num *= (float)groupData.SR_award_multi;
+			priceFactor *= (float)groupData.SR_award_multi;
 			break;
 		case 3:
-			num *= (float)groupData.SSR_award_multi;
+			priceFactor *= (float)groupData.SSR_award_multi;
 			break;
 		}
-		return (int)Mathf.Ceil((float)data.price * num);
+		return (int)Mathf.Ceil((float)data.price * priceFactor);
 	}
 
 	/// <summary>
@@ -1375,13 +1375,13 @@ public class UI_ShopNewB : UIBasicPanel
 	private void RefreshDisplay(GameObject go)
 	{
 		this._tDetails.gameObject.SetActive(true);
-		bool flag = PlayerData.Instance.isNewbeeFinished(100000) && PlayerData.Instance.isNewbeeFinished(200000) && PlayerData.Instance.isNewbeeFinished(300000) && PlayerData.Instance.isNewbeeFinished(400000);
-		this._tDetails.Find("BT_BattleVip").gameObject.SetActive(flag && this._curType != UI_ShopNewB.curSelectType.Banana && !PlayerData.Instance.IsChestVip() && this._curType != UI_ShopNewB.curSelectType.Gift);
+		bool isNewbeeDone = PlayerData.Instance.isNewbeeFinished(100000) && PlayerData.Instance.isNewbeeFinished(200000) && PlayerData.Instance.isNewbeeFinished(300000) && PlayerData.Instance.isNewbeeFinished(400000);
+		this._tDetails.Find("BT_BattleVip").gameObject.SetActive(isNewbeeDone && this._curType != UI_ShopNewB.curSelectType.Banana && !PlayerData.Instance.IsChestVip() && this._curType != UI_ShopNewB.curSelectType.Gift);
 		this.lastClicked = go;
 		if (this._curType == UI_ShopNewB.curSelectType.Chest)
 		{
 			// For chests, selecteID is 1-based, taken from the object name.
-			int num = this.chestIdOrderArr[this.selecteID - 1];
+			int chestID = this.chestIdOrderArr[this.selecteID - 1];
 			if (this.tCurrentComeinObj != null)
 			{
 				UnityEngine.Object.Destroy(this.tCurrentComeinObj.gameObject);
@@ -1391,37 +1391,37 @@ public class UI_ShopNewB : UIBasicPanel
 			this._tRightIcon_Chest.gameObject.SetActive(true);
 			this._tDetails.Find("SP_Icon").gameObject.SetActive(false);
 			this._tRightIcon_Chest.GetComponent<Animator>().SetTrigger("play");
-			DataUnitChest data = TableUnitChest.Instance.GetData(num);
-			DataChampionConfig data2 = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group);
+			DataUnitChest chestData = TableUnitChest.Instance.GetData(chestID);
+			DataChampionConfig groupConfig = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group);
 			this._tIntor.parent.gameObject.SetActive(true);
 			this._tReceive.gameObject.SetActive(false);
 			this._tBuyParent.gameObject.SetActive(false);
 			this._tChestBuyParent.gameObject.SetActive(true);
-			int num2 = this.selecteID - 1;
-			num2 = (PlayerData.Instance.IsChestVip() ? (num2 + 8) : num2);
-			this._tChestBuyParent.Find("BT_Buy_1/LB_Price").GetComponent<UILabel>().text = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group).priceArr_ABB[num2].ToString();
+			int priceIndex = this.selecteID - 1;
+			priceIndex = (PlayerData.Instance.IsChestVip() ? (priceIndex + 8) : priceIndex);
+			this._tChestBuyParent.Find("BT_Buy_1/LB_Price").GetComponent<UILabel>().text = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group).priceArr_ABB[priceIndex].ToString();
 			// Chest 1002 is priced with sprite "70000" and the others with "30000"; the same id
 			// split sends purchases to SeedEoungh or RMBDiamondEnough.
-			this._tChestBuyParent.Find("BT_Buy_1/SP_PriceIcon").GetComponent<UISprite>().spriteName = ((num == 1002) ? "70000" : "30000");
-			num2 += 4;
-			this._tChestBuyParent.Find("BT_Buy_2/LB_Price").GetComponent<UILabel>().text = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group).priceArr_ABB[num2].ToString();
-			this._tChestBuyParent.Find("BT_Buy_2/SP_PriceIcon").GetComponent<UISprite>().spriteName = ((num == 1002) ? "70000" : "30000");
+			this._tChestBuyParent.Find("BT_Buy_1/SP_PriceIcon").GetComponent<UISprite>().spriteName = ((chestID == 1002) ? "70000" : "30000");
+			priceIndex += 4;
+			this._tChestBuyParent.Find("BT_Buy_2/LB_Price").GetComponent<UILabel>().text = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group).priceArr_ABB[priceIndex].ToString();
+			this._tChestBuyParent.Find("BT_Buy_2/SP_PriceIcon").GetComponent<UISprite>().spriteName = ((chestID == 1002) ? "70000" : "30000");
 			this._tDetailBottom.gameObject.SetActive(true);
 			this._tDetails.Find("FR_NumType").gameObject.SetActive(false);
-			this._tDetails.Find("FR_Bg/LB_Name").GetComponent<UILabel>().text = Util.GetLanguageStr(data.name_id);
-			this._tDetails.Find("FR_Bg/LB_Name/LB_NameShadow").GetComponent<UILabel>().text = Util.GetLanguageStr(data.name_id);
+			this._tDetails.Find("FR_Bg/LB_Name").GetComponent<UILabel>().text = Util.GetLanguageStr(chestData.name_id);
+			this._tDetails.Find("FR_Bg/LB_Name/LB_NameShadow").GetComponent<UILabel>().text = Util.GetLanguageStr(chestData.name_id);
 			// Expected unit count per chest: the R rate is taken as 1 minus the SR and SSR rates,
 			// and each rate is weighted by the actor and board yields, times times_ABB and
 			// multi_ABB.
-			int value = (int)(((1f - data.SR_Rate_ABB - data.SSR_Rate_ABB) * data2.R_rate_actor_ABB + data.SR_Rate_ABB * data2.SR_rate_actor_ABB + data.SSR_Rate_ABB * data2.SSR_rate_actor_ABB) * data.times_ABB * data.multi_ABB + ((1f - data.SR_Rate_ABB - data.SSR_Rate_ABB) * data2.R_rate_board_ABB + data.SR_Rate_ABB * data2.SR_rate_board_ABB + data.SSR_Rate_ABB * data2.SSR_rate_board_ABB) * data.times_ABB * data.multi_ABB);
-			if (num == 1003 || num == 1004 || num == 1005 || num == 1006)
+			int unitCount = (int)(((1f - chestData.SR_Rate_ABB - chestData.SSR_Rate_ABB) * groupConfig.R_rate_actor_ABB + chestData.SR_Rate_ABB * groupConfig.SR_rate_actor_ABB + chestData.SSR_Rate_ABB * groupConfig.SSR_rate_actor_ABB) * chestData.times_ABB * chestData.multi_ABB + ((1f - chestData.SR_Rate_ABB - chestData.SSR_Rate_ABB) * groupConfig.R_rate_board_ABB + chestData.SR_Rate_ABB * groupConfig.SR_rate_board_ABB + chestData.SSR_Rate_ABB * groupConfig.SSR_rate_board_ABB) * chestData.times_ABB * chestData.multi_ABB);
+			if (chestID == 1003 || chestID == 1004 || chestID == 1005 || chestID == 1006)
 			{
-				value = (int)((float)value / data2.DivideRate);
+				unitCount = (int)((float)unitCount / groupConfig.DivideRate);
 			}
 			// Banana amount shown is the base award times the average of the min and max
 			// multipliers, rounded up.
-			int num3 = (int)Mathf.Ceil((float)(data2.min_banana_award_multi + data2.max_banana_award_multi) / 2f * (float)data.banana_base_award_ABB);
-			this._tIntor.GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(data.des_id), Util.GetLanguageStr(data2.grade_name_simple_id), value) + string.Format(Util.GetLanguageStr(20513), num3);
+			int bananaAward = (int)Mathf.Ceil((groupConfig.min_banana_award_multi + groupConfig.max_banana_award_multi) / 2f * (float)chestData.banana_base_award_ABB);
+			this._tIntor.GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(chestData.des_id), Util.GetLanguageStr(groupConfig.grade_name_simple_id), unitCount) + string.Format(Util.GetLanguageStr(20513), bananaAward);
 		}
 		else if (this._curType == UI_ShopNewB.curSelectType.Goods)
 		{
@@ -1447,48 +1447,48 @@ public class UI_ShopNewB : UIBasicPanel
 			}
 			else
 			{
-				DataShopRandom data3 = TableShopRandom.Instance.GetData(PlayerData.Instance.ShopGoodsList[this.selecteID].id);
-				this.SetComeIn(data3.include[0], (EShopItemType)data3.type);
+				DataShopRandom goodsData = TableShopRandom.Instance.GetData(PlayerData.Instance.ShopGoodsList[this.selecteID].id);
+				this.SetComeIn(goodsData.include[0], (EShopItemType)goodsData.type);
 				this._tRightIcon_Gift.gameObject.SetActive(false);
 				this._tRightIcon_Chest.gameObject.SetActive(false);
 				this._tDetails.Find("SP_Icon").gameObject.SetActive(false);
-				this._tIntor.GetComponent<UILabel>().text = Util.GetLanguageStr(data3.intor);
+				this._tIntor.GetComponent<UILabel>().text = Util.GetLanguageStr(goodsData.intor);
 				this._tIntor.parent.gameObject.SetActive(true);
 				this._tReceive.gameObject.SetActive(false);
 				this._tBuyParent.gameObject.SetActive(true);
 				this._tChestBuyParent.gameObject.SetActive(false);
-				DataChampionConfig data4 = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group);
-				int goodsPrice = this.GetGoodsPrice(data3, data4);
+				DataChampionConfig groupConfig = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group);
+				int goodsPrice = this.GetGoodsPrice(goodsData, groupConfig);
 				this._tBuyParent.Find("LB_Price").GetComponent<UILabel>().text = goodsPrice.ToString();
-				this._tBuyParent.Find("SP_PriceIcon").GetComponent<UISprite>().spriteName = data3.priceType.ToString();
-				UILabel component = this._tDetails.Find("FR_Bg/LB_Name").GetComponent<UILabel>();
-				string languageStr = Util.GetLanguageStr(data3.name_id);
-				this._tDetails.Find("FR_Bg/LB_Name/LB_NameShadow").GetComponent<UILabel>().text = languageStr;
-				component.text = languageStr;
-				int num4 = 1;
-				float num5 = 1f;
-				if (data3.type == 2)
+				this._tBuyParent.Find("SP_PriceIcon").GetComponent<UISprite>().spriteName = goodsData.priceType.ToString();
+				UILabel nameLabel = this._tDetails.Find("FR_Bg/LB_Name").GetComponent<UILabel>();
+				string goodsName = Util.GetLanguageStr(goodsData.name_id);
+				this._tDetails.Find("FR_Bg/LB_Name/LB_NameShadow").GetComponent<UILabel>().text = goodsName;
+				nameLabel.text = goodsName;
+				int quality = 1;
+				float awardMulti = 1f;
+				if (goodsData.type == 2)
 				{
-					num4 = TableAnimals.Instance.GetData(data3.include[0]).quality;
+					quality = TableAnimals.Instance.GetData(goodsData.include[0]).quality;
 				}
 				else
 				{
-					num4 = TableBoards.Instance.GetData(data3.include[0]).quality;
+					quality = TableBoards.Instance.GetData(goodsData.include[0]).quality;
 				}
-				switch (num4)
+				switch (quality)
 				{
 				case 1:
-					num5 = (float)data4.R_award_multi;
+					awardMulti = (float)groupConfig.R_award_multi;
 					break;
 				case 2:
-					num5 = (float)data4.SR_award_multi;
+					awardMulti = (float)groupConfig.SR_award_multi;
 					break;
 				case 3:
-					num5 = (float)data4.SSR_award_multi;
+					awardMulti = (float)groupConfig.SSR_award_multi;
 					break;
 				}
 				this._tDetails.Find("FR_NumType").gameObject.SetActive(true);
-				this._tDetails.Find("FR_NumType/LB_ItemNum").GetComponent<UILabel>().text = string.Format("x{0}", data3.include[1] * num5);
+				this._tDetails.Find("FR_NumType/LB_ItemNum").GetComponent<UILabel>().text = string.Format("x{0}", goodsData.include[1] * awardMulti);
 				this._tDetailBottom.gameObject.SetActive(true);
 			}
 		}
@@ -1498,12 +1498,12 @@ public class UI_ShopNewB : UIBasicPanel
 			{
 				UnityEngine.Object.Destroy(this.tCurrentComeinObj.gameObject);
 			}
-			DataItem data5 = TableItem.Instance.GetData(TableGift.Instance.GetData(PlayerData.Instance.GiftIDList[0]).item_id);
-			Util.SetItemIcon(this._tRightIcon_Gift.Find("SP_Icon").GetComponent<UISprite>(), data5.icon);
+			DataItem giftItem = TableItem.Instance.GetData(TableGift.Instance.GetData(PlayerData.Instance.GiftIDList[0]).item_id);
+			Util.SetItemIcon(this._tRightIcon_Gift.Find("SP_Icon").GetComponent<UISprite>(), giftItem.icon);
 			this._tRightIcon_Gift.gameObject.SetActive(true);
 			this._tRightIcon_Chest.gameObject.SetActive(false);
-			Animation component2 = this._tRightIcon_Gift.GetComponent<Animation>();
-			component2.Play("ChestAppear");
+			Animation giftAnimation = this._tRightIcon_Gift.GetComponent<Animation>();
+			giftAnimation.Play("ChestAppear");
 			this._tReceive.gameObject.SetActive(true);
 			this._tDetails.Find("SP_Icon").gameObject.SetActive(false);
 			this._tBuyParent.gameObject.SetActive(false);
@@ -1513,11 +1513,11 @@ public class UI_ShopNewB : UIBasicPanel
 			this._tChestBuyParent.gameObject.SetActive(false);
 			this._tDetails.Find("FR_NumType").gameObject.SetActive(true);
 			this._tDetails.Find("FR_NumType/LB_ItemNum").GetComponent<UILabel>().text = "x" + TableGift.Instance.GetData(PlayerData.Instance.GiftIDList[0]).counts;
-			UILabel component3 = this._tDetails.Find("FR_Bg/LB_Name").GetComponent<UILabel>();
-			string languageStr2 = Util.GetLanguageStr(data5.itemName_id);
-			this._tDetails.Find("FR_Bg/LB_Name/LB_NameShadow").GetComponent<UILabel>().text = languageStr2;
-			component3.text = languageStr2;
-			this._tIntor.GetComponent<UILabel>().text = Util.GetLanguageStr(data5.des_id);
+			UILabel nameLabel = this._tDetails.Find("FR_Bg/LB_Name").GetComponent<UILabel>();
+			string giftName = Util.GetLanguageStr(giftItem.itemName_id);
+			this._tDetails.Find("FR_Bg/LB_Name/LB_NameShadow").GetComponent<UILabel>().text = giftName;
+			nameLabel.text = giftName;
+			this._tIntor.GetComponent<UILabel>().text = Util.GetLanguageStr(giftItem.des_id);
 		}
 		else if (this._curType == UI_ShopNewB.curSelectType.Banana)
 		{
@@ -1533,10 +1533,10 @@ public class UI_ShopNewB : UIBasicPanel
 			this._tReceive.gameObject.SetActive(false);
 			this._tDetailBottom.gameObject.SetActive(false);
 			this._tChestBuyParent.gameObject.SetActive(false);
-			UILabel component4 = this._tDetails.Find("FR_Bg/LB_Name").GetComponent<UILabel>();
-			string languageStr3 = Util.GetLanguageStr(TableItem.Instance.GetData(80001).itemName_id);
-			this._tDetails.Find("FR_Bg/LB_Name/LB_NameShadow").GetComponent<UILabel>().text = languageStr3;
-			component4.text = languageStr3;
+			UILabel nameLabel = this._tDetails.Find("FR_Bg/LB_Name").GetComponent<UILabel>();
+			string bananaName = Util.GetLanguageStr(TableItem.Instance.GetData(80001).itemName_id);
+			this._tDetails.Find("FR_Bg/LB_Name/LB_NameShadow").GetComponent<UILabel>().text = bananaName;
+			nameLabel.text = bananaName;
 			this._tIntor.GetComponent<UILabel>().text = Util.GetLanguageStr(TableItem.Instance.GetData(80001).des_id);
 			List<DataRecharge> rMBToBananaList = TableRecharge.Instance.GetRMBToBananaList();
 			// For bananas, selecteID is 1-based from the last character of the card name, so only
@@ -1597,8 +1597,8 @@ public class UI_ShopNewB : UIBasicPanel
 	{
 		// Until the newbee tutorial is done, clicking a chest buys one at once without showing
 		// details.
-		bool flag = PlayerPrefs.GetInt("NEWBEE_IS_DONE") == 1;
-		if (flag)
+		bool isNewbeeDone = PlayerPrefs.GetInt("NEWBEE_IS_DONE") == 1;
+		if (isNewbeeDone)
 		{
 			this._curType = UI_ShopNewB.curSelectType.Chest;
 			this.selecteID = int.Parse(go.name[go.name.Length - 1].ToString());
@@ -1627,24 +1627,24 @@ public class UI_ShopNewB : UIBasicPanel
 	/// </summary>
 	private void OnClickBuy2(GameObject go)
 	{
-		int num = this.selecteID - 1;
-		int num2 = this.chestIdOrderArr[this.selecteID - 1];
-		num = this.selecteID - 1;
-		SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.Shop_Chest_.ToString() + num2 + "liulian", null);
-		num += 4;
-		num = (PlayerData.Instance.IsChestVip() ? (num + 8) : num);
-		int num3 = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group).priceArr_ABB[num];
-		if (num2 == 1002)
+		int priceIndex = this.selecteID - 1;
+		int chestID = this.chestIdOrderArr[this.selecteID - 1];
+		priceIndex = this.selecteID - 1;
+		SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.Shop_Chest_.ToString() + chestID + "liulian", null);
+		priceIndex += 4;
+		priceIndex = (PlayerData.Instance.IsChestVip() ? (priceIndex + 8) : priceIndex);
+		int chestPrice = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group).priceArr_ABB[priceIndex];
+		if (chestID == 1002)
 		{
-			if (Util.SeedEoungh(num3))
+			if (Util.SeedEoungh(chestPrice))
 			{
-				NetManager.Instance.RequestSuperUnitChest(num2, 6);
+				NetManager.Instance.RequestSuperUnitChest(chestID, 6);
 				SystemBasis<AudioManager>.Instance.play(AudioFile.start, Vector3.zero, 1f, false);
 			}
 		}
-		else if (Util.RMBDiamondEnough(num3))
+		else if (Util.RMBDiamondEnough(chestPrice))
 		{
-			NetManager.Instance.RequestSuperUnitChest(num2, 6);
+			NetManager.Instance.RequestSuperUnitChest(chestID, 6);
 			SystemBasis<AudioManager>.Instance.play(AudioFile.start, Vector3.zero, 1f, false);
 		}
 	}
@@ -1653,33 +1653,33 @@ public class UI_ShopNewB : UIBasicPanel
 	{
 		if (this._curType == UI_ShopNewB.curSelectType.Chest)
 		{
-			int num = this.selecteID - 1;
-			int num2 = this.chestIdOrderArr[this.selecteID - 1];
-			num = this.selecteID - 1;
-			SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.Shop_Chest_.ToString() + num2 + "danchou", null);
-			num = (PlayerData.Instance.IsChestVip() ? (num + 8) : num);
-			int num3 = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group).priceArr_ABB[num];
-			if (num2 == 1002)
+			int priceIndex = this.selecteID - 1;
+			int chestID = this.chestIdOrderArr[this.selecteID - 1];
+			priceIndex = this.selecteID - 1;
+			SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.Shop_Chest_.ToString() + chestID + "danchou", null);
+			priceIndex = (PlayerData.Instance.IsChestVip() ? (priceIndex + 8) : priceIndex);
+			int chestPrice = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group).priceArr_ABB[priceIndex];
+			if (chestID == 1002)
 			{
-				if (Util.SeedEoungh(num3))
+				if (Util.SeedEoungh(chestPrice))
 				{
-					NetManager.Instance.RequestSuperUnitChest(num2, 1);
+					NetManager.Instance.RequestSuperUnitChest(chestID, 1);
 					SystemBasis<AudioManager>.Instance.play(AudioFile.start, Vector3.zero, 1f, false);
 				}
 			}
-			else if (Util.RMBDiamondEnough(num3))
+			else if (Util.RMBDiamondEnough(chestPrice))
 			{
-				NetManager.Instance.RequestSuperUnitChest(num2, 1);
+				NetManager.Instance.RequestSuperUnitChest(chestID, 1);
 				SystemBasis<AudioManager>.Instance.play(AudioFile.start, Vector3.zero, 1f, false);
 			}
 		}
 		else if (this._curType == UI_ShopNewB.curSelectType.Goods)
 		{
-			DataShopRandom data = TableShopRandom.Instance.GetData(PlayerData.Instance.ShopGoodsList[this.selecteID].id);
-			DataChampionConfig data2 = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group);
-			int goodsPrice = this.GetGoodsPrice(data, data2);
+			DataShopRandom goodsData = TableShopRandom.Instance.GetData(PlayerData.Instance.ShopGoodsList[this.selecteID].id);
+			DataChampionConfig groupConfig = TableChampionConfig.Instance.GetData(PlayerData.Instance.Group);
+			int goodsPrice = this.GetGoodsPrice(goodsData, groupConfig);
 			// Only price types 30000 and 10000 can be bought; any other type does nothing.
-			if (data.priceType == 30000)
+			if (goodsData.priceType == 30000)
 			{
 				if (Util.RMBDiamondEnough(goodsPrice))
 				{
@@ -1688,7 +1688,7 @@ public class UI_ShopNewB : UIBasicPanel
 					SystemBasis<AudioManager>.Instance.play(AudioFile.start, Vector3.zero, 1f, false);
 				}
 			}
-			else if (data.priceType == 10000 && Util.MoneyEnough(goodsPrice))
+			else if (goodsData.priceType == 10000 && Util.MoneyEnough(goodsPrice))
 			{
 				SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.Shop_Buy_Wupin.ToString(), null);
 				NetManager.Instance.NewBuyShopItem(this.selecteID);
@@ -1699,8 +1699,8 @@ public class UI_ShopNewB : UIBasicPanel
 		{
 			List<DataRecharge> rMBToBananaList = TableRecharge.Instance.GetRMBToBananaList();
 			int itemID = (int)rMBToBananaList[this.selecteID - 1].id;
-			DataShopItem data3 = TableShopItems.Instance.GetData(itemID);
-			Util.BuyGO(data3, null, 0, 0, 0);
+			DataShopItem shopItem = TableShopItems.Instance.GetData(itemID);
+			Util.BuyGO(shopItem, null, 0, 0, 0);
 		}
 	}
 
@@ -1714,34 +1714,34 @@ public class UI_ShopNewB : UIBasicPanel
 		float state = float.Parse(go.name);
 		this.ChangeTag(state);
 		Transform packageFlag = this.PackageFlag;
-		float num = this.BananaFlag.position.x - packageFlag.position.x;
-		float num2 = 0f;
-		string name = go.name;
-		switch (name)
+		float flagSpan = this.BananaFlag.position.x - packageFlag.position.x;
+		float flagOffset = 0f;
+		string tagName = go.name;
+		switch (tagName)
 		{
 		case "-1":
-			num2 = 0f;
+			flagOffset = 0f;
 			break;
 		case "0":
-			num2 = this.SpecialFlag.transform.position.x - packageFlag.position.x;
+			flagOffset = this.SpecialFlag.transform.position.x - packageFlag.position.x;
 			break;
 		case "1":
-			num2 = this.ChestFlag.transform.position.x - packageFlag.position.x;
+			flagOffset = this.ChestFlag.transform.position.x - packageFlag.position.x;
 			break;
 		case "2":
-			num2 = this.GoodsFlag.transform.position.x - packageFlag.position.x;
+			flagOffset = this.GoodsFlag.transform.position.x - packageFlag.position.x;
 			break;
 		case "2.5":
-			num2 = this.LevelFlag.transform.position.x - packageFlag.position.x;
+			flagOffset = this.LevelFlag.transform.position.x - packageFlag.position.x;
 			break;
 		case "3":
-			num2 = this.DiamondFlag.transform.position.x - packageFlag.position.x;
+			flagOffset = this.DiamondFlag.transform.position.x - packageFlag.position.x;
 			break;
 		case "4":
-			num2 = this.BananaFlag.transform.position.x - packageFlag.position.x;
+			flagOffset = this.BananaFlag.transform.position.x - packageFlag.position.x;
 			break;
 		}
-		this.targetAmount = num2 / num;
+		this.targetAmount = flagOffset / flagSpan;
 		this.curAmount = this._tGrid.parent.GetComponent<UIScrollBar>().value;
 	}
 
@@ -1749,12 +1749,12 @@ public class UI_ShopNewB : UIBasicPanel
 	{
 		// Diamond cards are named FR_DiamondPerfab_7 to _12, so the third part minus 1 gives 6 to
 		// 11 as the diamond list index.
-		int num = int.Parse(go.name.Split(new char[]
+		int diamondIndex = int.Parse(go.name.Split(new char[]
 		{
 			'_'
 		})[2].ToString()) - 1;
 		List<DataRecharge> rMBToDiamondList = TableRecharge.Instance.GetRMBToDiamondList();
-		NetManager.Instance.BuyRMBItem((int)rMBToDiamondList[num].id);
+		NetManager.Instance.BuyRMBItem((int)rMBToDiamondList[diamondIndex].id);
 	}
 
 	private void OnClickCloseDetails(GameObject go)
@@ -1787,71 +1787,71 @@ public class UI_ShopNewB : UIBasicPanel
 		{
 			this._goOutDisList.Add(this.tCurrentComeinObj);
 		}
-		GameObject gameObject = null;
+		GameObject preview = null;
 		if (type == EShopItemType.actor)
 		{
-			gameObject = UnityEngine.Object.Instantiate<GameObject>(this._tDisAnimal.gameObject, this._tComPos.position, Quaternion.identity);
-			DataAnimalFace data = TableAnimalFace.Instance.GetData(itemID);
-			gameObject.SetActive(true);
-			AnimalFaces animal = gameObject.GetComponentInChildren<AnimalFaces>();
+			preview = UnityEngine.Object.Instantiate<GameObject>(this._tDisAnimal.gameObject, this._tComPos.position, Quaternion.identity);
+			DataAnimalFace faceData = TableAnimalFace.Instance.GetData(itemID);
+			preview.SetActive(true);
+			AnimalFaces animal = preview.GetComponentInChildren<AnimalFaces>();
 			if (animal != null)
 			{
-				animal.InitAnimal(itemID, 10, 1f, animal.transform, data, GameDefines.AnimalArmAngleInShopDic[itemID]);
+				animal.InitAnimal(itemID, 10, 1f, animal.transform, faceData, GameDefines.AnimalArmAngleInShopDic[itemID]);
 				if (animal.animal_id == 10015)
 				{
 					(animal.transform.parent.parent.Find("SP_RopeHang").GetComponent<HingeJoint2D>() as AnchoredJoint2D).anchor = new Vector2(0f, -300f);
 					animal.transform.parent.parent.Find("SP_RopeHang").GetComponent<UISprite>().height = 600;
 				}
 			}
-			UISprite component = gameObject.transform.Find("leg").GetComponent<UISprite>();
-			Util.SetAniamlFaceIcon(component, data.hang_leg_info[0, 0]);
-			component.MakePixelPerfect();
-			component.width = (int)(float.Parse(data.hang_leg_info[1, 0], System.Globalization.CultureInfo.InvariantCulture) * (float)component.width);
-			component.height = (int)(float.Parse(data.hang_leg_info[1, 0], System.Globalization.CultureInfo.InvariantCulture) * (float)component.height);
+			UISprite legSprite = preview.transform.Find("leg").GetComponent<UISprite>();
+			Util.SetAniamlFaceIcon(legSprite, faceData.hang_leg_info[0, 0]);
+			legSprite.MakePixelPerfect();
+			legSprite.width = (int)(float.Parse(faceData.hang_leg_info[1, 0], System.Globalization.CultureInfo.InvariantCulture) * (float)legSprite.width);
+			legSprite.height = (int)(float.Parse(faceData.hang_leg_info[1, 0], System.Globalization.CultureInfo.InvariantCulture) * (float)legSprite.height);
 		}
 		else if (type == EShopItemType.board)
 		{
-			gameObject = UnityEngine.Object.Instantiate<GameObject>(this._tDisBoard.gameObject, this._tComPos.position, Quaternion.identity);
-			DataBoards data2 = TableBoards.Instance.GetData(itemID);
-			UISprite component2 = gameObject.transform.Find("rope").GetComponent<UISprite>();
-			Util.SetItemIcon(component2, data2.ropeIcon);
-			component2.MakePixelPerfect();
-			component2 = gameObject.transform.Find("body/SP_Board").GetComponent<UISprite>();
-			Util.SetItemIcon(component2, data2.icon);
-			component2.MakePixelPerfect();
-			component2.width = 180;
-			component2 = gameObject.transform.Find("body/SP_Knot").GetComponent<UISprite>();
-			Util.SetItemIcon(component2, data2.knotIcon);
-			component2.MakePixelPerfect();
-			gameObject.transform.Find("rope").localScale = new Vector3(1f, 1.45f, 1f);
+			preview = UnityEngine.Object.Instantiate<GameObject>(this._tDisBoard.gameObject, this._tComPos.position, Quaternion.identity);
+			DataBoards boardData = TableBoards.Instance.GetData(itemID);
+			UISprite partSprite = preview.transform.Find("rope").GetComponent<UISprite>();
+			Util.SetItemIcon(partSprite, boardData.ropeIcon);
+			partSprite.MakePixelPerfect();
+			partSprite = preview.transform.Find("body/SP_Board").GetComponent<UISprite>();
+			Util.SetItemIcon(partSprite, boardData.icon);
+			partSprite.MakePixelPerfect();
+			partSprite.width = 180;
+			partSprite = preview.transform.Find("body/SP_Knot").GetComponent<UISprite>();
+			Util.SetItemIcon(partSprite, boardData.knotIcon);
+			partSprite.MakePixelPerfect();
+			preview.transform.Find("rope").localScale = new Vector3(1f, 1.45f, 1f);
 		}
-		gameObject.transform.parent = this._tDisAnimal.parent;
-		float num = 0.65f;
+		preview.transform.parent = this._tDisAnimal.parent;
+		float previewScale = 0.65f;
 		if (type == EShopItemType.actor)
 		{
 			// Unit id 10015, matched on id % 10000 + 10000, is drawn at 80% of the normal preview
 			// scale.
-			gameObject.transform.localScale = ((itemID % 10000 + 10000 != 10015) ? (Vector3.one * 1.5f * num) : (Vector3.one * 0.8f * 1.5f * num));
+			preview.transform.localScale = ((itemID % 10000 + 10000 != 10015) ? (Vector3.one * 1.5f * previewScale) : (Vector3.one * 0.8f * 1.5f * previewScale));
 		}
 		else
 		{
-			gameObject.transform.localScale = Vector3.one * 1.5f * num;
+			preview.transform.localScale = Vector3.one * 1.5f * previewScale;
 		}
-		gameObject.transform.Find("root").position = this._tComPos.position;
-		this.tCurrentComeinObj = gameObject.transform;
-		gameObject.gameObject.SetActive(true);
+		preview.transform.Find("root").position = this._tComPos.position;
+		this.tCurrentComeinObj = preview.transform;
+		preview.gameObject.SetActive(true);
 	}
 
 	private void UpdateDisplay()
 	{
 		// Speed in world units per second that covers the distance from _tComPos to _tDisPos in
 		// 0.2 s.
-		float num = (this._tDisPos.position - this._tComPos.position).x / 0.2f;
+		float slideSpeed = (this._tDisPos.position - this._tComPos.position).x / 0.2f;
 		if (this.tCurrentComeinObj != null)
 		{
 			if (this.tCurrentComeinObj.transform.Find("root").position.x < this._tDisPos.position.x)
 			{
-				this.tCurrentComeinObj.transform.Find("root").position += new Vector3(1f, 0f, 0f) * num * Time.deltaTime;
+				this.tCurrentComeinObj.transform.Find("root").position += new Vector3(1f, 0f, 0f) * slideSpeed * Time.deltaTime;
 				if (this.tCurrentComeinObj.transform.Find("root").position.x >= this._tDisPos.position.x)
 				{
 					// Stops just past _tDisPos, so the root is no longer left of it and the slide
@@ -1861,12 +1861,12 @@ public class UI_ShopNewB : UIBasicPanel
 			}
 			// Turns the light to point at the preview body. Vector2.Angle gives no sign, so it is
 			// negated when the body is to the left.
-			float z = Vector2.Angle(this.tCurrentComeinObj.Find("body").position - this._tLightRoot.position, Vector2.down);
+			float lightAngle = Vector2.Angle(this.tCurrentComeinObj.Find("body").position - this._tLightRoot.position, Vector2.down);
 			if (this.tCurrentComeinObj.Find("body").position.x < this._tLightRoot.position.x)
 			{
-				z = -z;
+				lightAngle = -lightAngle;
 			}
-			this._tLight.rotation = Quaternion.Euler(new Vector3(this._tLight.rotation.eulerAngles.x, this._tLight.rotation.eulerAngles.y, z));
+			this._tLight.rotation = Quaternion.Euler(new Vector3(this._tLight.rotation.eulerAngles.x, this._tLight.rotation.eulerAngles.y, lightAngle));
 		}
 		else
 		{
@@ -1876,15 +1876,15 @@ public class UI_ShopNewB : UIBasicPanel
 		{
 			// Only the oldest leaving preview is checked each frame; it is destroyed once it
 			// reaches _tDisPos, while the rest keep sliding.
-			Transform transform = this._goOutDisList[0];
-			if (transform.Find("root").position.x >= this._tDisPos.position.x)
+			Transform oldestLeaving = this._goOutDisList[0];
+			if (oldestLeaving.Find("root").position.x >= this._tDisPos.position.x)
 			{
 				this._goOutDisList.RemoveAt(0);
-				UnityEngine.Object.Destroy(transform.gameObject);
+				UnityEngine.Object.Destroy(oldestLeaving.gameObject);
 			}
-			foreach (Transform current in this._goOutDisList)
+			foreach (Transform leaving in this._goOutDisList)
 			{
-				current.transform.Find("root").position += new Vector3(1f, 0f, 0f) * num * Time.deltaTime;
+				leaving.transform.Find("root").position += new Vector3(1f, 0f, 0f) * slideSpeed * Time.deltaTime;
 			}
 		}
 	}
@@ -1895,8 +1895,8 @@ public class UI_ShopNewB : UIBasicPanel
 	/// </summary>
 	public override void OnEscapeClickedTopPanelCallBack()
 	{
-		UI_Tips componentInChildren = SystemBasis<UIFactory>.Instance.TipPanel.GetComponent<UI_Tips>();
-		GameObject gameObject = componentInChildren.transform.Find("AN_CENTER/FR_CommonReferfriends").gameObject;
+		UI_Tips tips = SystemBasis<UIFactory>.Instance.TipPanel.GetComponent<UI_Tips>();
+		GameObject referFriendsTip = tips.transform.Find("AN_CENTER/FR_CommonReferfriends").gameObject;
 		if (this._tUnitInformation.gameObject.activeInHierarchy)
 		{
 			this._tUnitInformation.gameObject.SetActive(false);
@@ -1905,13 +1905,13 @@ public class UI_ShopNewB : UIBasicPanel
 		{
 			this.OnClickCloseDetails(null);
 		}
-		else if (componentInChildren.tIntroParent.gameObject.activeInHierarchy)
+		else if (tips.tIntroParent.gameObject.activeInHierarchy)
 		{
-			componentInChildren.tIntroParent.gameObject.SetActive(false);
+			tips.tIntroParent.gameObject.SetActive(false);
 		}
-		else if (gameObject.activeInHierarchy)
+		else if (referFriendsTip.activeInHierarchy)
 		{
-			gameObject.SetActive(false);
+			referFriendsTip.SetActive(false);
 		}
 		else
 		{
@@ -1924,19 +1924,19 @@ public class UI_ShopNewB : UIBasicPanel
 		if (this._curType == UI_ShopNewB.curSelectType.Goods)
 		{
 			SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.Shop_Wupin_Shuoming.ToString(), null);
-			DataShopRandom data = TableShopRandom.Instance.GetData(PlayerData.Instance.ShopGoodsList[this.selecteID].id);
-			int num = data.include[0];
-			int num2 = 1;
+			DataShopRandom goodsData = TableShopRandom.Instance.GetData(PlayerData.Instance.ShopGoodsList[this.selecteID].id);
+			int itemID = goodsData.include[0];
+			int quality = 1;
 			DataShopItem dataShopItem;
-			if (data.type == 3)
+			if (goodsData.type == 3)
 			{
-				dataShopItem = TableShopItems.Instance.GetDataBuyTypeAndID(3, num);
-				num2 = TableBoards.Instance.GetData(num).quality;
+				dataShopItem = TableShopItems.Instance.GetDataBuyTypeAndID(3, itemID);
+				quality = TableBoards.Instance.GetData(itemID).quality;
 			}
 			else
 			{
-				dataShopItem = TableShopItems.Instance.GetDataBuyTypeAndID(2, num);
-				num2 = TableAnimals.Instance.GetData(num).quality;
+				dataShopItem = TableShopItems.Instance.GetDataBuyTypeAndID(2, itemID);
+				quality = TableAnimals.Instance.GetData(itemID).quality;
 			}
 			this.curDetailData = dataShopItem;
 			if (this._isInItemDetail)
@@ -1946,17 +1946,17 @@ public class UI_ShopNewB : UIBasicPanel
 			this._tUnitInformation.gameObject.SetActive(true);
 			this._tUnitInformation.Find("LB_Name").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20483), Util.GetLanguageStr(dataShopItem.name_id));
 			// Uses the fallback text 20060 when the description string is empty.
-			string text = (Util.GetLanguageStr(dataShopItem.des_id) != string.Empty) ? Util.GetLanguageStr(dataShopItem.des_id) : Util.GetLanguageStr(20060);
-			this._tUnitInformation.Find("FR_Introduce/FR_Detail/LB_Des").GetComponent<UILabel>().text = text;
-			this._tUnitInformation.Find("FR_Introduce/FR_Detail (1)/LB_Des").GetComponent<UILabel>().text = Util.GetObjPower(num, 1, data.type == 2, false).ToString();
-			this._tUnitInformation.Find("FR_Introduce/FR_Detail (1)/LB_Title").GetComponent<UILabel>().text = ((data.type == 2) ? Util.GetLanguageStr(20486) : Util.GetLanguageStr(20487));
+			string description = (Util.GetLanguageStr(dataShopItem.des_id) != string.Empty) ? Util.GetLanguageStr(dataShopItem.des_id) : Util.GetLanguageStr(20060);
+			this._tUnitInformation.Find("FR_Introduce/FR_Detail/LB_Des").GetComponent<UILabel>().text = description;
+			this._tUnitInformation.Find("FR_Introduce/FR_Detail (1)/LB_Des").GetComponent<UILabel>().text = Util.GetObjPower(itemID, 1, goodsData.type == 2, false).ToString();
+			this._tUnitInformation.Find("FR_Introduce/FR_Detail (1)/LB_Title").GetComponent<UILabel>().text = ((goodsData.type == 2) ? Util.GetLanguageStr(20486) : Util.GetLanguageStr(20487));
 			Util.SetItemIcon(this._tUnitInformation.Find("SP_Item").GetComponent<UISprite>(), dataShopItem.icon[0]);
 			this._tUnitInformation.Find("LB_Level").gameObject.SetActive(true);
 			this._tUnitInformation.Find("LB_Level").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20482), 1);
-			this._tUnitInformation.Find("SP_UnitName_Bg").GetComponent<UISprite>().color = GameDefines.QualityDefColor[num2 - 1];
-			Transform transform = this._tUnitInformation.Find("FR_Bottom");
-			transform.Find("FR_UpGrade_1").gameObject.SetActive(false);
-			transform.Find("FR_UpGrade_0").gameObject.SetActive(false);
+			this._tUnitInformation.Find("SP_UnitName_Bg").GetComponent<UISprite>().color = GameDefines.QualityDefColor[quality - 1];
+			Transform bottomFrame = this._tUnitInformation.Find("FR_Bottom");
+			bottomFrame.Find("FR_UpGrade_1").gameObject.SetActive(false);
+			bottomFrame.Find("FR_UpGrade_0").gameObject.SetActive(false);
 		}
 		else if (this._curType == UI_ShopNewB.curSelectType.Chest)
 		{
@@ -1969,52 +1969,52 @@ public class UI_ShopNewB : UIBasicPanel
 		this.CloseItemDetails();
 		if (item.type_id == 2)
 		{
-			Transform transform = this._tUnitInformation.Find("FR_Intro_Animal");
-			transform.gameObject.SetActive(true);
-			DataAnimals data = TableAnimals.Instance.GetData(item.item_id);
-			DataWeapons data2 = TableWeapons.Instance.GetData(data.weapon_id);
+			Transform animalIntro = this._tUnitInformation.Find("FR_Intro_Animal");
+			animalIntro.gameObject.SetActive(true);
+			DataAnimals animalData = TableAnimals.Instance.GetData(item.item_id);
+			DataWeapons weapon = TableWeapons.Instance.GetData(animalData.weapon_id);
 			float objLevelValue = Util.GetObjLevelValue(item.item_id, level, true);
-			int num = (int)Mathf.Ceil((float)data2.base_atn_to_rope * (1f + objLevelValue * 0.01f));
+			int statValue = (int)Mathf.Ceil((float)weapon.base_atn_to_rope * (1f + objLevelValue * 0.01f));
 			// Bar scale is sqrt((level + quality bonus + 9) / 34). Each bar is 240 * display
 			// factor * scale wide, plus a 60 px minimum.
-			float num2 = Mathf.Pow(((float)level + (float)GameDefines.Quality_Level_Add_Arr[data.quality - 1] + 9f) / 34f, 0.5f);
-			transform.Find("FR_Rope_Damage/FR_Value/SP_Value").GetComponent<UISprite>().width = (int)(240f * data2.display_atn_to_rope * num2) + 60;
-			transform.Find("FR_Rope_Damage/LB_Value").GetComponent<UILabel>().text = num.ToString();
-			transform.Find("FR_Stick_Damage/FR_Value/SP_Value").GetComponent<UISprite>().width = (int)(240f * data2.display_atn_to_board * num2) + 60;
-			num = (int)Mathf.Ceil((float)data2.base_atn_to_board * (1f + objLevelValue * 0.01f));
-			transform.Find("FR_Stick_Damage/LB_Value").GetComponent<UILabel>().text = num.ToString();
-			transform.Find("FR_Animal_Damage/FR_Value/SP_Value").GetComponent<UISprite>().width = (int)(240f * data2.display_atn_to_aniaml * num2) + 60;
-			num = (int)Mathf.Ceil((float)data2.base_atn_to_animal * (1f + objLevelValue * 0.01f));
-			transform.Find("FR_Animal_Damage/LB_Value").GetComponent<UILabel>().text = num.ToString();
+			float barScale = Mathf.Pow(((float)level + (float)GameDefines.Quality_Level_Add_Arr[animalData.quality - 1] + 9f) / 34f, 0.5f);
+			animalIntro.Find("FR_Rope_Damage/FR_Value/SP_Value").GetComponent<UISprite>().width = (int)(240f * weapon.display_atn_to_rope * barScale) + 60;
+			animalIntro.Find("FR_Rope_Damage/LB_Value").GetComponent<UILabel>().text = statValue.ToString();
+			animalIntro.Find("FR_Stick_Damage/FR_Value/SP_Value").GetComponent<UISprite>().width = (int)(240f * weapon.display_atn_to_board * barScale) + 60;
+			statValue = (int)Mathf.Ceil((float)weapon.base_atn_to_board * (1f + objLevelValue * 0.01f));
+			animalIntro.Find("FR_Stick_Damage/LB_Value").GetComponent<UILabel>().text = statValue.ToString();
+			animalIntro.Find("FR_Animal_Damage/FR_Value/SP_Value").GetComponent<UISprite>().width = (int)(240f * weapon.display_atn_to_aniaml * barScale) + 60;
+			statValue = (int)Mathf.Ceil((float)weapon.base_atn_to_animal * (1f + objLevelValue * 0.01f));
+			animalIntro.Find("FR_Animal_Damage/LB_Value").GetComponent<UILabel>().text = statValue.ToString();
 			// Unit 10017 always shows HP at level 1; the others show HP at the given level. The
 			// base HP is 90.
-			num = ((item.item_id % 10000 + 10000 == 10017) ? ((int)Mathf.Ceil(90f * (1f + Util.GetObjLevelValue(item.item_id, 1, true) * 0.01f))) : ((int)Mathf.Ceil(90f * (1f + objLevelValue * 0.01f))));
-			transform.Find("FR_Animal_HP/LB_Value").GetComponent<UILabel>().text = num.ToString();
-			transform.Find("FR_Animal_HP/FR_Value/SP_Value").GetComponent<UISprite>().width = (int)(120f * num2) + 60;
-			string languageStr = Util.GetLanguageStr(item.details1_id);
-			transform.Find("FR_Special/LB_SkillName").GetComponent<UILabel>().text = languageStr;
-			transform.Find("FR_Special/LB_SkillDes").GetComponent<UILabel>().text = TableShopItems.Instance.Getdetails2Str(item, 1);
-			transform.Find("FR_Special").gameObject.SetActive(languageStr != "null");
-			this._tUnitInformation.Find("FR_Introduce/Quliaty/Sprite").GetComponent<UISprite>().spriteName = GameDefines.QualitySpriteNameArr[data.quality - 1];
+			statValue = ((item.item_id % 10000 + 10000 == 10017) ? ((int)Mathf.Ceil(90f * (1f + Util.GetObjLevelValue(item.item_id, 1, true) * 0.01f))) : ((int)Mathf.Ceil(90f * (1f + objLevelValue * 0.01f))));
+			animalIntro.Find("FR_Animal_HP/LB_Value").GetComponent<UILabel>().text = statValue.ToString();
+			animalIntro.Find("FR_Animal_HP/FR_Value/SP_Value").GetComponent<UISprite>().width = (int)(120f * barScale) + 60;
+			string skillName = Util.GetLanguageStr(item.details1_id);
+			animalIntro.Find("FR_Special/LB_SkillName").GetComponent<UILabel>().text = skillName;
+			animalIntro.Find("FR_Special/LB_SkillDes").GetComponent<UILabel>().text = TableShopItems.Instance.Getdetails2Str(item, 1);
+			animalIntro.Find("FR_Special").gameObject.SetActive(skillName != "null");
+			this._tUnitInformation.Find("FR_Introduce/Quliaty/Sprite").GetComponent<UISprite>().spriteName = GameDefines.QualitySpriteNameArr[animalData.quality - 1];
 		}
 		else if (item.type_id == 3)
 		{
-			Transform transform2 = this._tUnitInformation.Find("FR_Intro_Branch");
-			transform2.gameObject.SetActive(true);
-			DataBoards data3 = TableBoards.Instance.GetData(item.item_id);
-			float objLevelValue2 = Util.GetObjLevelValue(item.item_id, level, false);
-			int num3 = (int)Mathf.Ceil((float)data3.rope_base_hp * (1f + objLevelValue2 * 0.01f));
-			float num4 = Mathf.Pow(((float)level + (float)GameDefines.Quality_Level_Add_Arr[data3.quality - 1] + 9f) / 34f, 0.5f);
-			transform2.Find("FR_Rope_HP/FR_Value/SP_Value").GetComponent<UISprite>().width = (int)(240f * data3.display_rope_hp * num4) + 60;
-			transform2.Find("FR_Rope_HP/LB_Value").GetComponent<UILabel>().text = num3.ToString();
-			num3 = (int)Mathf.Ceil((float)data3.board_base_hp * (1f + objLevelValue2 * 0.01f));
-			transform2.Find("FR_Stick_HP/FR_Value/SP_Value").GetComponent<UISprite>().width = (int)(240f * data3.display_board_hp * num4) + 60;
-			transform2.Find("FR_Stick_HP/LB_Value").GetComponent<UILabel>().text = num3.ToString();
-			string languageStr2 = Util.GetLanguageStr(item.details1_id);
-			transform2.Find("FR_Special/LB_SkillName").GetComponent<UILabel>().text = languageStr2;
-			transform2.Find("FR_Special/LB_SkillDes").GetComponent<UILabel>().text = TableShopItems.Instance.Getdetails2Str(item, 1);
-			transform2.Find("FR_Special").gameObject.SetActive(languageStr2 != "null");
-			this._tUnitInformation.Find("FR_Introduce/Quliaty/Sprite").GetComponent<UISprite>().spriteName = GameDefines.QualitySpriteNameArr[data3.quality - 1];
+			Transform branchIntro = this._tUnitInformation.Find("FR_Intro_Branch");
+			branchIntro.gameObject.SetActive(true);
+			DataBoards boardData = TableBoards.Instance.GetData(item.item_id);
+			float objLevelValue = Util.GetObjLevelValue(item.item_id, level, false);
+			int hpValue = (int)Mathf.Ceil((float)boardData.rope_base_hp * (1f + objLevelValue * 0.01f));
+			float barScale = Mathf.Pow(((float)level + (float)GameDefines.Quality_Level_Add_Arr[boardData.quality - 1] + 9f) / 34f, 0.5f);
+			branchIntro.Find("FR_Rope_HP/FR_Value/SP_Value").GetComponent<UISprite>().width = (int)(240f * boardData.display_rope_hp * barScale) + 60;
+			branchIntro.Find("FR_Rope_HP/LB_Value").GetComponent<UILabel>().text = hpValue.ToString();
+			hpValue = (int)Mathf.Ceil((float)boardData.board_base_hp * (1f + objLevelValue * 0.01f));
+			branchIntro.Find("FR_Stick_HP/FR_Value/SP_Value").GetComponent<UISprite>().width = (int)(240f * boardData.display_board_hp * barScale) + 60;
+			branchIntro.Find("FR_Stick_HP/LB_Value").GetComponent<UILabel>().text = hpValue.ToString();
+			string skillName = Util.GetLanguageStr(item.details1_id);
+			branchIntro.Find("FR_Special/LB_SkillName").GetComponent<UILabel>().text = skillName;
+			branchIntro.Find("FR_Special/LB_SkillDes").GetComponent<UILabel>().text = TableShopItems.Instance.Getdetails2Str(item, 1);
+			branchIntro.Find("FR_Special").gameObject.SetActive(skillName != "null");
+			this._tUnitInformation.Find("FR_Introduce/Quliaty/Sprite").GetComponent<UISprite>().spriteName = GameDefines.QualitySpriteNameArr[boardData.quality - 1];
 		}
 		this._tUnitInformation.Find("FR_Introduce").gameObject.SetActive(true);
 		this._tUnitInformation.Find("FR_Bg/FR_Buttons/BT_Intro/FR_D").gameObject.SetActive(false);
@@ -2036,16 +2036,16 @@ public class UI_ShopNewB : UIBasicPanel
 
 	private void RefreshMyVIP()
 	{
-		DataVIP vIPData = TableVIP.Instance.GetVIPData((int)PlayerData.Instance.PurchaseVipLevel);
-		DataVIP vIPData2 = TableVIP.Instance.GetVIPData((int)PlayerData.Instance.PurchaseVipLevel + 1);
-		if (vIPData2 != null)
+		DataVIP currentVip = TableVIP.Instance.GetVIPData((int)PlayerData.Instance.PurchaseVipLevel);
+		DataVIP nextVip = TableVIP.Instance.GetVIPData((int)PlayerData.Instance.PurchaseVipLevel + 1);
+		if (nextVip != null)
 		{
 			// VIP progress counts purchase RMB plus online days. The bar is 60 px plus up to 520
 			// px, and it can run past full when progress is over the threshold.
-			this._tMyVip.Find("FR_Value/SP_Value").GetComponent<UISprite>().width = (int)(60f + 520f * (float)(PlayerData.Instance.TotalPurchaseRMB + PlayerData.Instance.OnlineDays) / (float)vIPData2.LevelUpRecharge);
-			this._tMyVip.Find("FR_Value/LB_Value").GetComponent<UILabel>().text = string.Format("{0}/{1}", PlayerData.Instance.TotalPurchaseRMB + PlayerData.Instance.OnlineDays, vIPData2.LevelUpRecharge);
-			this._tMyVip.Find("SP_VipIcon").GetComponent<UISprite>().spriteName = vIPData.iconLittle;
-			this._tMyVip.Find("FR_Value/LB_Caculator").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20415), vIPData2.LevelUpRecharge - (PlayerData.Instance.TotalPurchaseRMB + PlayerData.Instance.OnlineDays));
+			this._tMyVip.Find("FR_Value/SP_Value").GetComponent<UISprite>().width = (int)(60f + 520f * (float)(PlayerData.Instance.TotalPurchaseRMB + PlayerData.Instance.OnlineDays) / (float)nextVip.LevelUpRecharge);
+			this._tMyVip.Find("FR_Value/LB_Value").GetComponent<UILabel>().text = string.Format("{0}/{1}", PlayerData.Instance.TotalPurchaseRMB + PlayerData.Instance.OnlineDays, nextVip.LevelUpRecharge);
+			this._tMyVip.Find("SP_VipIcon").GetComponent<UISprite>().spriteName = currentVip.iconLittle;
+			this._tMyVip.Find("FR_Value/LB_Caculator").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20415), nextVip.LevelUpRecharge - (PlayerData.Instance.TotalPurchaseRMB + PlayerData.Instance.OnlineDays));
 		}
 		else
 		{
@@ -2053,10 +2053,10 @@ public class UI_ShopNewB : UIBasicPanel
 			// fixed.
 			this._tMyVip.Find("FR_Value/SP_Value").GetComponent<UISprite>().width = 580;
 			this._tMyVip.Find("FR_Value/LB_Value").GetComponent<UILabel>().text = "10000/10000";
-			this._tMyVip.Find("SP_VipIcon").GetComponent<UISprite>().spriteName = vIPData.iconLittle;
+			this._tMyVip.Find("SP_VipIcon").GetComponent<UISprite>().spriteName = currentVip.iconLittle;
 			this._tMyVip.Find("FR_Value/LB_Caculator").GetComponent<UILabel>().text = Util.GetLanguageStr(20540);
 		}
-		this._tMyVip.Find("SP_LevelBg/LB_VIPNext").GetComponent<UILabel>().text = "V" + vIPData.level;
+		this._tMyVip.Find("SP_LevelBg/LB_VIPNext").GetComponent<UILabel>().text = "V" + currentVip.level;
 	}
 
 	private void OnClickCloseGoodsDetail(GameObject go)
@@ -2066,28 +2066,28 @@ public class UI_ShopNewB : UIBasicPanel
 
 	private void RefreshLevel()
 	{
-		int upgrade_exp = TableExp.Instance.GetData(PlayerData.Instance.Level).upgrade_exp;
-		int upgrade_exp2 = TableExp.Instance.GetData(PlayerData.Instance.Level + 1).upgrade_exp;
+		int levelExp = TableExp.Instance.GetData(PlayerData.Instance.Level).upgrade_exp;
+		int nextLevelExp = TableExp.Instance.GetData(PlayerData.Instance.Level + 1).upgrade_exp;
 		// Progress is measured from this level's exp toward the next level's, capped at 1. The bar
 		// is 60 px plus up to 178 px; if both levels need the same exp, this divides by zero.
-		float num = (float)(PlayerData.Instance.CurrentExp - upgrade_exp) / (float)(upgrade_exp2 - upgrade_exp);
-		num = Mathf.Min(1f, num);
-		float num2 = 178f * num + 60f;
-		this._tEXP.Find("SP_EXPValue").GetComponent<UISprite>().width = (int)num2;
+		float progress = (float)(PlayerData.Instance.CurrentExp - levelExp) / (float)(nextLevelExp - levelExp);
+		progress = Mathf.Min(1f, progress);
+		float barWidth = 178f * progress + 60f;
+		this._tEXP.Find("SP_EXPValue").GetComponent<UISprite>().width = (int)barWidth;
 		this._tEXP.Find("LB_LV").GetComponent<UILabel>().text = PlayerData.Instance.Level.ToString();
-		int num3 = PlayerData.Instance.CurrentExp - upgrade_exp;
-		int num4 = upgrade_exp2 - upgrade_exp;
+		int shownExp = PlayerData.Instance.CurrentExp - levelExp;
+		int expSpan = nextLevelExp - levelExp;
 		// The shown exp is clamped to 0..span, so the label never shows a negative number or more
 		// than the level needs.
-		if (num3 > num4)
+		if (shownExp > expSpan)
 		{
-			num3 = num4;
+			shownExp = expSpan;
 		}
-		if (num3 < 0)
+		if (shownExp < 0)
 		{
-			num3 = 0;
+			shownExp = 0;
 		}
-		this._tEXP.Find("LB_EXP").GetComponent<UILabel>().text = num3 + " / " + num4;
+		this._tEXP.Find("LB_EXP").GetComponent<UILabel>().text = shownExp + " / " + expSpan;
 	}
 
 	private enum curSelectType
