@@ -27,9 +27,9 @@ public class ZhangLangAnimationFlag : MonoBehaviour
                 // arrivals raise the level and update the texture strength.
                 if (!target.GetComponentInChildren<DazuihuaChangeTexture>())
                 {
-                    GameObject flag1 = Instantiate(flag, target.position, Quaternion.identity) as GameObject;
-                    flag1.transform.SetParent(target);
-                    flag1.name = "ZhanglangFlag";
+                    GameObject newFlag = Instantiate(flag, target.position, Quaternion.identity) as GameObject;
+                    newFlag.transform.SetParent(target);
+                    newFlag.name = "ZhanglangFlag";
                     target.GetComponent<knotATKAndDamage>().DaZuiHuaLevel = 1;
                 }else
                 {
