@@ -31,16 +31,16 @@ public class knotATKAndDamage : ATKAndDamage
 	public override void CheckDisplayState()
 	{
 		base.CheckDisplayState();
-		for (int num = 3; num >= 0; num--)
+		for (int quarter = 3; quarter >= 0; quarter--)
 		{
-			if (Hp > (float)num / 4f * (float)InitialHp)
+			if (Hp > (float)quarter / 4f * (float)InitialHp)
 			{
-				GetComponent<SpriteRenderer>().sprite = _damageSprite[3 - num];
+				GetComponent<SpriteRenderer>().sprite = _damageSprite[3 - quarter];
 				for (int i = 0; i < _chlidlightSprite.Count; i++)
 				{
 					// Children are indexed directly, so child i must carry a SpriteRenderer
 					// matching _chlidlightSprite[i].
-					base.transform.GetChild(i).GetComponent<SpriteRenderer>().sprite = _chlidlightSprite[i]._damageSprite[3 - num];
+					base.transform.GetChild(i).GetComponent<SpriteRenderer>().sprite = _chlidlightSprite[i]._damageSprite[3 - quarter];
 				}
 				break;
 			}
@@ -62,16 +62,16 @@ public class knotATKAndDamage : ATKAndDamage
 	public override float CheckHp()
 	{
 		// Unlike board and rope, there is no balloon-mode exception here.
-		int num = 0;
+		int treeId = 0;
 		if (base.gameObject.layer == LayerMask.NameToLayer(Layers._left))
 		{
-			num = PlayerData.Instance.GetLeftTreeID();
+			treeId = PlayerData.Instance.GetLeftTreeID();
 		}
 		else
 		{
-			num = PlayerData.Instance.GetRightTreeID();
+			treeId = PlayerData.Instance.GetRightTreeID();
 		}
-		if (num == 1)
+		if (treeId == 1)
 		{
 			if (_layer == BodyLayers.First)
 			{
@@ -88,7 +88,7 @@ public class knotATKAndDamage : ATKAndDamage
 			LogManager.LogError("!");
 			return 0f;
 		}
-		if (num == 2)
+		if (treeId == 2)
 		{
 			if (_layer == BodyLayers.First)
 			{
@@ -109,7 +109,7 @@ public class knotATKAndDamage : ATKAndDamage
 			LogManager.LogError("!");
 			return 0f;
 		}
-		if (num == 3)
+		if (treeId == 3)
 		{
 			if (_layer == BodyLayers.First)
 			{
@@ -137,35 +137,35 @@ public class knotATKAndDamage : ATKAndDamage
 	public override void OnDeath(DamageType damageType)
 	{
 		base.OnDeath(damageType);
-		Transform transform = base.transform.parent.Find("woodL");
-		Transform transform2 = base.transform.parent.Find("woodR");
-		if ((bool)transform)
+		Transform woodL = base.transform.parent.Find("woodL");
+		Transform woodR = base.transform.parent.Find("woodR");
+		if ((bool)woodL)
 		{
 			// _directDeath is cleared before the damage is applied, so the boards keep their
 			// current sprite instead of switching to the last stage.
-			transform.GetComponent<ATKAndDamage>()._directDeath = false;
+			woodL.GetComponent<ATKAndDamage>()._directDeath = false;
 			// Damage of 100 times the current Hp is always lethal whenever Hp is positive, and no
 			// damage number is shown.
-			transform.GetComponent<ATKAndDamage>().TakeDamage(transform.GetComponent<ATKAndDamage>().Hp * 100f, damageType, false);
+			woodL.GetComponent<ATKAndDamage>().TakeDamage(woodL.GetComponent<ATKAndDamage>().Hp * 100f, damageType, false);
 		}
-		if ((bool)transform2)
+		if ((bool)woodR)
 		{
-			transform2.GetComponent<ATKAndDamage>()._directDeath = false;
-			transform2.GetComponent<ATKAndDamage>().TakeDamage(transform2.GetComponent<ATKAndDamage>().Hp * 100f, damageType, false);
+			woodR.GetComponent<ATKAndDamage>()._directDeath = false;
+			woodR.GetComponent<ATKAndDamage>().TakeDamage(woodR.GetComponent<ATKAndDamage>().Hp * 100f, damageType, false);
 		}
 	}
 
 	public override void PlayDamageAudio(DamageType type)
 	{
 		base.PlayDamageAudio(type);
-		bool flag = true;
+		bool isSoft = true;
 		if (GetObjTypeID() == 10005 || GetObjTypeID() == 10004 || GetObjTypeID() == 10000 || GetObjTypeID() == 10006 || GetObjTypeID() == 10007 || GetObjTypeID() == 10011 || GetObjTypeID() == 10012 || GetObjTypeID() == 10024 || GetObjTypeID() == 10025 || GetObjTypeID() == 10034 || GetObjTypeID() == 10035)
 		{
-			flag = false;
+			isSoft = false;
 		}
 		int id = -1;
 		// The hard/soft ID list matches the board's, but the rope hit sounds are played.
-		id = ((!flag) ? TableWeapons.Instance.GetData((int)type).hit_rope_hard_audio_id : TableWeapons.Instance.GetData((int)type).hit_rope_soft_audio_id);
+		id = ((!isSoft) ? TableWeapons.Instance.GetData((int)type).hit_rope_hard_audio_id : TableWeapons.Instance.GetData((int)type).hit_rope_soft_audio_id);
 		SystemBasis<AudioManager>.Instance.play((AudioFile)id);
 	}
 
@@ -173,7 +173,7 @@ public class knotATKAndDamage : ATKAndDamage
 	{
 		if ((int)realID == 0)
 		{
-			realID = (int)base.transform.parent.GetComponent<ObjIndex>().typeID;
+			realID = base.transform.parent.GetComponent<ObjIndex>().typeID;
 		}
 		return realID;
 	}
