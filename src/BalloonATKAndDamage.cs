@@ -37,11 +37,11 @@ public class BalloonATKAndDamage : ATKAndDamage
         {
             return;
         }
-		bool flag = !this.aniDeath;
-		if (flag)
+		bool stillActive = !this.aniDeath;
+		if (stillActive)
 		{
-			bool flag2 = this._moveTimer > 0f;
-			if (flag2)
+			bool isMoving = this._moveTimer > 0f;
+			if (isMoving)
 			{
 				this._moveTimer -= Time.fixedDeltaTime;
 				// Lerp fraction runs from 0 to 1 across _sumNeedMoveTime. If the last step takes
@@ -49,8 +49,8 @@ public class BalloonATKAndDamage : ATKAndDamage
 				base.GetComponent<Rigidbody2D>().position = Vector3.Lerp(this._lastPos, this._posChangeTarget, (this._sumNeedMoveTime - this._moveTimer) / this._sumNeedMoveTime);
 			}
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat hp = this.connectAnimal.GetComponent<AnimalATKAndDamage>().Hp;
-			bool flag3 = hp <= 0f;
-			if (flag3)
+			bool animalDead = hp <= 0f;
+			if (animalDead)
 			{
 				this.aniDeath = true;
 				base.transform.Find("rope").GetComponent<HingeJoint2D>().enabled = false;
@@ -68,8 +68,8 @@ public class BalloonATKAndDamage : ATKAndDamage
 			}
 		}
 		// Fly-away rises at 10 units per second only while the balloon itself still has Hp.
-		bool flag4 = this.flyAway && this.Hp > 0f;
-		if (flag4)
+		bool isFlyingAway = this.flyAway && this.Hp > 0f;
+		if (isFlyingAway)
 		{
 			base.GetComponent<Rigidbody2D>().position += new Vector2(0f, 10f) * Time.fixedDeltaTime;
 		}
@@ -80,11 +80,11 @@ public class BalloonATKAndDamage : ATKAndDamage
 	/// </summary>
 	public void CheckSpawn()
 	{
-		bool flag = this.isSpawn || this.connectAnimal.GetComponent<ATKAndDamage>().Hp <= 0f;
-		if (!flag)
+		bool cannotSpawn = this.isSpawn || this.connectAnimal.GetComponent<ATKAndDamage>().Hp <= 0f;
+		if (!cannotSpawn)
 		{
-			bool flag2 = this.spawnTurn <= GameManager.Instance.Turns;
-			if (flag2)
+			bool spawnTurnReached = this.spawnTurn <= GameManager.Instance.Turns;
+			if (spawnTurnReached)
 			{
 				this.isSpawn = true;
 				this.connectAnimal.GetComponent<AnimalATKAndDamage>().isInBattle = true;
@@ -114,11 +114,11 @@ public class BalloonATKAndDamage : ATKAndDamage
 	/// </summary>
 	public void ApplyFlyWhenTurnsOver()
 	{
-		bool flag = this.aniDeath || this._moveTimer > 0f || !this.isSpawn;
-		if (!flag)
+		bool skip = this.aniDeath || this._moveTimer > 0f || !this.isSpawn;
+		if (!skip)
 		{
-			bool flag2 = this.PosChangeList.Count <= this.PosChangeCounts;
-			if (flag2)
+			bool routeFinished = this.PosChangeList.Count <= this.PosChangeCounts;
+			if (routeFinished)
 			{
 				this.aniDeath = true;
 				this.flyAway = true;
@@ -134,8 +134,8 @@ public class BalloonATKAndDamage : ATKAndDamage
 				}, false);
 				// A balloon that runs out of route with its animal still alive counts as a loss
 				// and triggers the game-over check.
-				bool flag3 = this.connectAnimal.GetComponent<ATKAndDamage>().Hp > 0f;
-				if (flag3)
+				bool animalAlive = this.connectAnimal.GetComponent<ATKAndDamage>().Hp > 0f;
+				if (animalAlive)
 				{
 					GameManager.Instance._currentballoonLose++;
 					GameManager.Instance.CheckBalloonGameOver();
