@@ -36,8 +36,8 @@ public class BalloonBoardATKAndDamage : MonoBehaviour
 	{
 		get
 		{
-			bool flag = this._aniAtk == null;
-			if (flag)
+			bool notCached = this._aniAtk == null;
+			if (notCached)
 			{
 				this._aniAtk = this.connectAnimal.GetComponent<AnimalATKAndDamage>();
 			}
@@ -53,8 +53,8 @@ public class BalloonBoardATKAndDamage : MonoBehaviour
 	{
 		get
 		{
-			bool flag = this._boardAtk == null;
-			if (flag)
+			bool notCached = this._boardAtk == null;
+			if (notCached)
 			{
 				this._boardAtk = base.transform.Find("Board").GetComponent<ATKAndDamage>();
 			}
@@ -70,8 +70,8 @@ public class BalloonBoardATKAndDamage : MonoBehaviour
 	{
 		get
 		{
-			bool flag = this._rigi2D == null;
-			if (flag)
+			bool notCached = this._rigi2D == null;
+			if (notCached)
 			{
 				this._rigi2D = base.GetComponent<Rigidbody2D>();
 			}
@@ -87,8 +87,8 @@ public class BalloonBoardATKAndDamage : MonoBehaviour
 	{
 		get
 		{
-			bool flag = this._ropeAtk == null;
-			if (flag)
+			bool notCached = this._ropeAtk == null;
+			if (notCached)
 			{
 				this._ropeAtk = base.transform.Find("Board/rope").GetComponent<ATKAndDamage>();
 			}
@@ -110,18 +110,18 @@ public class BalloonBoardATKAndDamage : MonoBehaviour
         {
             return;
         }
-		bool flag = !this.aniDeath;
-		if (flag)
+		bool stillActive = !this.aniDeath;
+		if (stillActive)
 		{
-			bool flag2 = this._moveTimer > 0f;
-			if (flag2)
+			bool isMoving = this._moveTimer > 0f;
+			if (isMoving)
 			{
 				this._moveTimer -= Time.fixedDeltaTime;
 				this.Rigi2D.position = Vector3.Lerp(this._lastPos, this._posChangeTarget, (this._sumNeedMoveTime - this._moveTimer) / this._sumNeedMoveTime);
 			}
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat hp = this.AniAtk.Hp;
-			bool flag3 = hp <= 0f;
-			if (flag3)
+			bool animalDead = hp <= 0f;
+			if (animalDead)
 			{
 				this.aniDeath = true;
 				base.transform.Find("Board/rope/down").GetComponent<HingeJoint2D>().enabled = false;
@@ -140,8 +140,8 @@ public class BalloonBoardATKAndDamage : MonoBehaviour
 			// A broken board frees its joints but does not set flyAway, so the balloon drops
 			// instead of rising.
 			hp = this.BoardAtk.Hp;
-			bool flag4 = hp <= 0f;
-			if (flag4)
+			bool boardBroken = hp <= 0f;
+			if (boardBroken)
 			{
 				this.aniDeath = true;
 				base.transform.Find("Board").GetComponent<HingeJoint2D>().enabled = false;
@@ -158,8 +158,8 @@ public class BalloonBoardATKAndDamage : MonoBehaviour
 				}, false);
 			}
 			hp = this.RopeAtk.Hp;
-			bool flag5 = hp <= 0f;
-			if (flag5)
+			bool ropeBroken = hp <= 0f;
+			if (ropeBroken)
 			{
 				this.aniDeath = true;
 				this.flyAway = true;
@@ -176,19 +176,19 @@ public class BalloonBoardATKAndDamage : MonoBehaviour
 			}
 		}
 		// Unlike the plain balloon, fly-away here does not depend on the balloon's own Hp.
-		bool flag6 = this.flyAway;
-		if (flag6)
+		bool isFlyingAway = this.flyAway;
+		if (isFlyingAway)
 		{
 			base.GetComponent<Rigidbody2D>().position += new Vector2(0f, 10f) * Time.fixedDeltaTime;
 		}
 	}
 	public void CheckSpawn()
 	{
-		bool flag = this.isSpawn || this.connectAnimal.GetComponent<ATKAndDamage>().Hp <= 0f;
-		if (!flag)
+		bool cannotSpawn = this.isSpawn || this.connectAnimal.GetComponent<ATKAndDamage>().Hp <= 0f;
+		if (!cannotSpawn)
 		{
-			bool flag2 = this.spawnTurn <= GameManager.Instance.Turns;
-			if (flag2)
+			bool spawnTurnReached = this.spawnTurn <= GameManager.Instance.Turns;
+			if (spawnTurnReached)
 			{
 				this.isSpawn = true;
 				this.connectAnimal.GetComponent<AnimalATKAndDamage>().isInBattle = true;
@@ -213,11 +213,11 @@ public class BalloonBoardATKAndDamage : MonoBehaviour
 	}
 	public void ApplyFlyWhenTurnsOver()
 	{
-		bool flag = this.aniDeath || this._moveTimer > 0f || !this.isSpawn;
-		if (!flag)
+		bool skip = this.aniDeath || this._moveTimer > 0f || !this.isSpawn;
+		if (!skip)
 		{
-			bool flag2 = this.PosChangeList.Count <= this.PosChangeCounts;
-			if (flag2)
+			bool routeFinished = this.PosChangeList.Count <= this.PosChangeCounts;
+			if (routeFinished)
 			{
 				this.aniDeath = true;
 				this.flyAway = true;
@@ -233,8 +233,8 @@ public class BalloonBoardATKAndDamage : MonoBehaviour
 				}, false);
 				// Records the loss but, unlike the plain balloon, does not call
 				// CheckBalloonGameOver here.
-				bool flag3 = this.connectAnimal.GetComponent<ATKAndDamage>().Hp > 0f;
-				if (flag3)
+				bool animalAlive = this.connectAnimal.GetComponent<ATKAndDamage>().Hp > 0f;
+				if (animalAlive)
 				{
 					GameManager.Instance._currentballoonLose++;
 				}
