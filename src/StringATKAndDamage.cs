@@ -22,15 +22,15 @@ public class StringATKAndDamage : ATKAndDamage
 		if (_currentDisplayGameObj != null)
 		{
 			_currentDisplayGameObj.transform.position = bonePos.position;
-			DisplayRopeObj component = _currentDisplayGameObj.GetComponent<DisplayRopeObj>();
+			DisplayRopeObj ropeDisplay = _currentDisplayGameObj.GetComponent<DisplayRopeObj>();
 			// bones must hold at least bonePosFlags.Length - 1 entries. Each bone points along its
 			// flag segment, with the y euler angle zeroed to keep it in the 2D plane.
 			for (int i = 0; i < bonePosFlags.Length - 1; i++)
 			{
-				component.bones[i].rotation = Quaternion.FromToRotation(Vector3.down, bonePosFlags[i].position - bonePosFlags[i + 1].position);
-				Vector3 eulerAngles = component.bones[i].rotation.eulerAngles;
+				ropeDisplay.bones[i].rotation = Quaternion.FromToRotation(Vector3.down, bonePosFlags[i].position - bonePosFlags[i + 1].position);
+				Vector3 eulerAngles = ropeDisplay.bones[i].rotation.eulerAngles;
 				eulerAngles.y = 0f;
-				component.bones[i].rotation = Quaternion.Euler(eulerAngles);
+				ropeDisplay.bones[i].rotation = Quaternion.Euler(eulerAngles);
 			}
 		}
 		else
@@ -64,40 +64,40 @@ public class StringATKAndDamage : ATKAndDamage
 	public override void CheckDisplayState()
 	{
 		base.CheckDisplayState();
-		for (int num = 3; num >= 0; num--)
+		for (int quarter = 3; quarter >= 0; quarter--)
 		{
-			if (Hp > (float)num / 4f * (float)InitialHp)
+			if (Hp > (float)quarter / 4f * (float)InitialHp)
 			{
 				// The prefab's name stores its stage index, so it is rebuilt only when the stage
 				// changes.
-				if (_currentDisplayGameObj != null && _currentDisplayGameObj.name != (3 - num).ToString())
+				if (_currentDisplayGameObj != null && _currentDisplayGameObj.name != (3 - quarter).ToString())
 				{
 					string path = "RopeDisplayPrefab";
 					if (testL)
 					{
 						path = "RopeDisplayPrefab_L";
 					}
-					GameObject gameObject = Object.Instantiate(Resources.Load(path), base.transform.position, Quaternion.identity) as GameObject;
-					gameObject.transform.parent = base.transform;
-					gameObject.transform.localScale = Vector3.one;
-					gameObject.name = (3 - num).ToString();
-					Material material = MaterialManager.Instance.GetMaterial(ObjType.Rope, GetComponent<ObjIndex>().typeID, 3 - num);
-					Transform transform = gameObject.transform.Find("RopePrefab/Global_CTRL/New Sprite");
-					transform.GetComponent<Renderer>().material = material;
-					Transform[] componentsInChildren = gameObject.GetComponentsInChildren<Transform>();
-					foreach (Transform transform2 in componentsInChildren)
+					GameObject newDisplay = Object.Instantiate(Resources.Load(path), base.transform.position, Quaternion.identity) as GameObject;
+					newDisplay.transform.parent = base.transform;
+					newDisplay.transform.localScale = Vector3.one;
+					newDisplay.name = (3 - quarter).ToString();
+					Material material = MaterialManager.Instance.GetMaterial(ObjType.Rope, GetComponent<ObjIndex>().typeID, 3 - quarter);
+					Transform ropeSprite = newDisplay.transform.Find("RopePrefab/Global_CTRL/New Sprite");
+					ropeSprite.GetComponent<Renderer>().material = material;
+					Transform[] displayParts = newDisplay.GetComponentsInChildren<Transform>();
+					foreach (Transform part in displayParts)
 					{
 						// The new display inherits the old one's layer, so this copy must happen
 						// before the old object is destroyed.
-						transform2.gameObject.layer = _currentDisplayGameObj.layer;
+						part.gameObject.layer = _currentDisplayGameObj.layer;
 					}
 					if (testL)
 					{
 						// The large variant is scaled after localScale is reset to one.
-						gameObject.transform.localScale *= GameDefines.WorldSizeCoe * 2f;
+						newDisplay.transform.localScale *= GameDefines.WorldSizeCoe * 2f;
 					}
 					Object.Destroy(_currentDisplayGameObj);
-					_currentDisplayGameObj = gameObject;
+					_currentDisplayGameObj = newDisplay;
 				}
 				break;
 			}
@@ -108,33 +108,33 @@ public class StringATKAndDamage : ATKAndDamage
 			{
 				return;
 			}
-			string path2 = "RopeDisplayPrefab";
+			string deathPath = "RopeDisplayPrefab";
 			if (testL)
 			{
-				path2 = "RopeDisplayPrefab_L";
+				deathPath = "RopeDisplayPrefab_L";
 			}
-			GameObject gameObject2 = Object.Instantiate(Resources.Load(path2), base.transform.position, Quaternion.identity) as GameObject;
-			gameObject2.transform.parent = base.transform;
-			gameObject2.transform.localScale = Vector3.one;
-			gameObject2.name = 3.ToString();
-			Material material2 = MaterialManager.Instance.GetMaterial(ObjType.Rope, GetComponent<ObjIndex>().typeID, 3);
-			Transform transform3 = gameObject2.transform.Find("RopePrefab/Global_CTRL/New Sprite");
-			transform3.GetComponent<Renderer>().material = material2;
-			Transform[] componentsInChildren2 = gameObject2.GetComponentsInChildren<Transform>();
-			foreach (Transform transform4 in componentsInChildren2)
+			GameObject deathDisplay = Object.Instantiate(Resources.Load(deathPath), base.transform.position, Quaternion.identity) as GameObject;
+			deathDisplay.transform.parent = base.transform;
+			deathDisplay.transform.localScale = Vector3.one;
+			deathDisplay.name = 3.ToString();
+			Material deathMaterial = MaterialManager.Instance.GetMaterial(ObjType.Rope, GetComponent<ObjIndex>().typeID, 3);
+			Transform deathRopeSprite = deathDisplay.transform.Find("RopePrefab/Global_CTRL/New Sprite");
+			deathRopeSprite.GetComponent<Renderer>().material = deathMaterial;
+			Transform[] deathDisplayParts = deathDisplay.GetComponentsInChildren<Transform>();
+			foreach (Transform part in deathDisplayParts)
 			{
-				transform4.gameObject.layer = _currentDisplayGameObj.layer;
+				part.gameObject.layer = _currentDisplayGameObj.layer;
 			}
 			if (testL)
 			{
-				gameObject2.transform.localScale *= GameDefines.WorldSizeCoe * 2f;
+				deathDisplay.transform.localScale *= GameDefines.WorldSizeCoe * 2f;
 			}
 			Object.Destroy(_currentDisplayGameObj);
-			_currentDisplayGameObj = gameObject2;
+			_currentDisplayGameObj = deathDisplay;
 			// On death the rope is released by disabling every joint under _hangTrans that
 			// connects to this rope's "up" body.
-			Joint2D[] componentsInChildren3 = _hangTrans.GetComponentsInChildren<Joint2D>();
-			foreach (Joint2D joint2D in componentsInChildren3)
+			Joint2D[] hangJoints = _hangTrans.GetComponentsInChildren<Joint2D>();
+			foreach (Joint2D joint2D in hangJoints)
 			{
 				if (joint2D.connectedBody == base.transform.Find("up").GetComponent<Rigidbody2D>())
 				{
@@ -147,20 +147,20 @@ public class StringATKAndDamage : ATKAndDamage
 	public override float CheckHp()
 	{
 		// Same scaling scheme as the board, but using the rope coefficients.
-		int num = 0;
+		int treeId = 0;
 		if (base.gameObject.layer == LayerMask.NameToLayer(Layers._left))
 		{
-			num = PlayerData.Instance.GetLeftTreeID();
+			treeId = PlayerData.Instance.GetLeftTreeID();
 		}
 		else
 		{
-			num = PlayerData.Instance.GetRightTreeID();
+			treeId = PlayerData.Instance.GetRightTreeID();
 			if (GameConfige._gameType == GameType.Stage_New_Balloon)
 			{
 				return base.CheckHp();
 			}
 		}
-		if (num == 1)
+		if (treeId == 1)
 		{
 			if (_layer == BodyLayers.First)
 			{
@@ -177,7 +177,7 @@ public class StringATKAndDamage : ATKAndDamage
 			LogManager.LogError("!");
 			return 0f;
 		}
-		if (num == 2)
+		if (treeId == 2)
 		{
 			if (_layer == BodyLayers.First)
 			{
@@ -198,7 +198,7 @@ public class StringATKAndDamage : ATKAndDamage
 			LogManager.LogError("!");
 			return 0f;
 		}
-		if (num == 3)
+		if (treeId == 3)
 		{
 			if (_layer == BodyLayers.First)
 			{
@@ -226,14 +226,14 @@ public class StringATKAndDamage : ATKAndDamage
 	public override void PlayDamageAudio(DamageType type)
 	{
 		base.PlayDamageAudio(type);
-		bool flag = true;
+		bool isSoft = true;
 		// These type IDs use the hard rope hit sound.
 		if (GetObjTypeID() == 10033 || GetObjTypeID() == 10003 || GetObjTypeID() == 10023 || GetObjTypeID() == 10000)
 		{
-			flag = false;
+			isSoft = false;
 		}
 		int id = -1;
-		id = ((!flag) ? TableWeapons.Instance.GetData((int)type).hit_rope_hard_audio_id : TableWeapons.Instance.GetData((int)type).hit_rope_soft_audio_id);
+		id = ((!isSoft) ? TableWeapons.Instance.GetData((int)type).hit_rope_hard_audio_id : TableWeapons.Instance.GetData((int)type).hit_rope_soft_audio_id);
 		SystemBasis<AudioManager>.Instance.play((AudioFile)id);
 	}
 
