@@ -107,12 +107,12 @@ public class EnemyAI : MonoBehaviour
 			}
 			// The record holds two comma lists joined by '&'. The first gives the shot and props;
 			// the second contributes only its state list.
-			string[] array = PlayerData.Instance._rePlayBattleDataDic[GameManager.Instance.Turns][1].Split('&');
-			string aiInfo = array[0];
-			string info = array[1];
+			string[] recordParts = PlayerData.Instance._rePlayBattleDataDic[GameManager.Instance.Turns][1].Split('&');
+			string aiInfo = recordParts[0];
+			string info = recordParts[1];
 			AttackNetInfo _attackInfo = Util.ConvertToInfo_AttackInfo(aiInfo, ',');
-			AttackNetInfo attackNetInfo = Util.ConvertToInfo_AttackInfo(info, ',');
-			AttackNetSet(_attackInfo._monkeyID, new Vector3(_attackInfo._dir.x, _attackInfo._dir.y, _attackInfo._dir.z), _attackInfo._magnitude, new Vector3(_attackInfo._stonePos.x, _attackInfo._stonePos.y, _attackInfo._stonePos.z), _attackInfo._objList, attackNetInfo._objList);
+			AttackNetInfo stateInfo = Util.ConvertToInfo_AttackInfo(info, ',');
+			AttackNetSet(_attackInfo._monkeyID, new Vector3(_attackInfo._dir.x, _attackInfo._dir.y, _attackInfo._dir.z), _attackInfo._magnitude, new Vector3(_attackInfo._stonePos.x, _attackInfo._stonePos.y, _attackInfo._stonePos.z), _attackInfo._objList, stateInfo._objList);
 			for (int i = 0; i < _attackInfo._propPosList.Count; i++)
 			{
 				// An entry with x == 0 is not spawned: its y sets the prop timer and its z queues
@@ -124,9 +124,9 @@ public class EnemyAI : MonoBehaviour
 					GameManager.Instance._propIDList.Add((int)_attackInfo._propPosList[i].z);
 					continue;
 				}
-				GameObject gameObject = GameManager.Instance.InstantiateProp((int)_attackInfo._propPosList[i].z, false);
-				gameObject.GetComponent<Rigidbody2D>().position = new Vector3(_attackInfo._propPosList[i].x, _attackInfo._propPosList[i].y, 0f);
-				gameObject.GetComponent<Rigidbody2D>().velocity = new Vector3(_attackInfo._propVelocityList[i].x, _attackInfo._propVelocityList[i].y, 0f);
+				GameObject prop = GameManager.Instance.InstantiateProp((int)_attackInfo._propPosList[i].z, false);
+				prop.GetComponent<Rigidbody2D>().position = new Vector3(_attackInfo._propPosList[i].x, _attackInfo._propPosList[i].y, 0f);
+				prop.GetComponent<Rigidbody2D>().velocity = new Vector3(_attackInfo._propVelocityList[i].x, _attackInfo._propVelocityList[i].y, 0f);
 			}
 			if (monkey == null)
 			{
@@ -160,10 +160,10 @@ public class EnemyAI : MonoBehaviour
 			weapon = Object.Instantiate(monkey.GetComponent<AnimalATKAndDamage>().GetAnimalWeapon(), monkeyBody.position, Quaternion.identity);
 			weapon.GetComponent<Rigidbody2D>().isKinematic = true;
 			weapon.gameObject.layer = LayerMask.NameToLayer(Layers._rightStone);
-			int num = monkey.GetComponent<ObjIndex>().posID;
-			if (num > 100)
+			int posId = monkey.GetComponent<ObjIndex>().posID;
+			if (posId > 100)
 			{
-				num -= 100;
+				posId -= 100;
 			}
 			weapon.GetComponent<Weapon>().InitWeaponData(monkey.GetComponent<ATKAndDamage>()._layer, monkey.gameObject.layer, monkey.transform, monkey.transform, 0, true, true);
 			GameManager.Instance.CurrentWeapon = weapon;
@@ -191,25 +191,25 @@ public class EnemyAI : MonoBehaviour
 		// its last key.
 		if (_timer < _AIThinkTime + _pullingStringTransitionTime + _waitTime)
 		{
-			Vector3 vector = LerpEaseInV3(monkeyBody.position, monkeyBody.position - direction * _maxMagnitude, (_timer - _AIThinkTime) / _pullingStringTransitionTime);
-			weapon.transform.position = vector;
+			Vector3 pullPos = LerpEaseInV3(monkeyBody.position, monkeyBody.position - direction * _maxMagnitude, (_timer - _AIThinkTime) / _pullingStringTransitionTime);
+			weapon.transform.position = pullPos;
 			// Stretches the arm along x to the stone's distance from the body.
-			armLong.transform.localScale = new Vector3(Vector3.Distance(monkeyBody.transform.position, vector) * GameDefines._armLongCOE / GameDefines.WorldSizeCoe, 1f, 1f);
+			armLong.transform.localScale = new Vector3(Vector3.Distance(monkeyBody.transform.position, pullPos) * GameDefines._armLongCOE / GameDefines.WorldSizeCoe, 1f, 1f);
 			// Vector3.Angle is unsigned (0 to 180), so the rotation ignores which side of vertical
 			// the pull lies on.
-			float f = Vector3.Angle(direction, Vector3.down);
-			armLong.rotation = Quaternion.Euler(armLong.rotation.eulerAngles.x, armLong.rotation.eulerAngles.y, 90f - f);
+			float pullAngle = Vector3.Angle(direction, Vector3.down);
+			armLong.rotation = Quaternion.Euler(armLong.rotation.eulerAngles.x, armLong.rotation.eulerAngles.y, 90f - pullAngle);
 		}
 		else if (monkey != null)
 		{
-			int skillType2 = GameManager.Instance._rightJuJiTimes;
+			int releaseSkillType = GameManager.Instance._rightJuJiTimes;
 			if (GameManager.Instance.Turns % 2 == 0)
 			{
-				skillType2 = GameManager.Instance._leftJuJiTimes;
+				releaseSkillType = GameManager.Instance._leftJuJiTimes;
 			}
 			// Direction is recomputed at release, and the stone launches from the body rather than
 			// from the pulled-back point.
-			direction = Util.GetAttackSpeed(weapon.GetComponent<Weapon>(), monkey.transform, skillType2 > 0);
+			direction = Util.GetAttackSpeed(weapon.GetComponent<Weapon>(), monkey.transform, releaseSkillType > 0);
 			armLong.Find("arm_long").gameObject.SetActive(false);
 			if (monkey.GetComponent<AnimalATKAndDamage>()._face != null)
 			{
@@ -248,17 +248,17 @@ public class EnemyAI : MonoBehaviour
 		// AttackNetSet takes the release branch.
 		if (_timer < 0f)
 		{
-			Vector3 vector = Vector3.Lerp(monkeyBody.position, monkeyBody.position + _dir * _magnitude, _timer / _pullingStringTransitionTime);
-			weapon.transform.position = vector;
-			armLong.transform.localScale = new Vector3(Vector3.Distance(monkeyBody.transform.position, vector) * GameDefines._armLongCOE, 1f, 1f);
-			float num = Vector3.Angle(_dir, Vector3.down);
+			Vector3 pullPos = Vector3.Lerp(monkeyBody.position, monkeyBody.position + _dir * _magnitude, _timer / _pullingStringTransitionTime);
+			weapon.transform.position = pullPos;
+			armLong.transform.localScale = new Vector3(Vector3.Distance(monkeyBody.transform.position, pullPos) * GameDefines._armLongCOE, 1f, 1f);
+			float pullAngle = Vector3.Angle(_dir, Vector3.down);
 			if (GameConfige._isClient)
 			{
-				armLong.rotation = Quaternion.Euler(armLong.rotation.eulerAngles.x, armLong.rotation.eulerAngles.y, num - 90f);
+				armLong.rotation = Quaternion.Euler(armLong.rotation.eulerAngles.x, armLong.rotation.eulerAngles.y, pullAngle - 90f);
 			}
 			else
 			{
-				armLong.rotation = Quaternion.Euler(armLong.rotation.eulerAngles.x, armLong.rotation.eulerAngles.y, 90f - num);
+				armLong.rotation = Quaternion.Euler(armLong.rotation.eulerAngles.x, armLong.rotation.eulerAngles.y, 90f - pullAngle);
 			}
 		}
 		else if (monkey != null)
@@ -291,17 +291,17 @@ public class EnemyAI : MonoBehaviour
 			foreach (RigidbodyStateInfo netInfo in netInfoList)
 			{
 				int _psoID = netInfo._psoID;
-				bool flag = false;
+				bool foundOnLeft = false;
 				foreach (GameObject left in GameManager.Instance._leftList)
 				{
 					if (left.GetComponent<ObjIndex>().posID.CompareTo(_psoID) == 0)
 					{
 						NetSync.Instance.SetInfo(netInfo, left, true);
-						flag = true;
+						foundOnLeft = true;
 						break;
 					}
 				}
-				if (flag)
+				if (foundOnLeft)
 				{
 					continue;
 				}
@@ -319,17 +319,17 @@ public class EnemyAI : MonoBehaviour
 				foreach (RigidbodyStateInfo item in netInfoList2)
 				{
 					int _psoID2 = item._psoID;
-					bool flag2 = false;
+					bool foundOnLeft = false;
 					foreach (GameObject left2 in GameManager.Instance._leftList)
 					{
 						if (left2.GetComponent<ObjIndex>().posID.CompareTo(_psoID2) == 0)
 						{
 							NetSync.Instance.SetInfo(item, left2, true);
-							flag2 = true;
+							foundOnLeft = true;
 							break;
 						}
 					}
-					if (flag2)
+					if (foundOnLeft)
 					{
 						continue;
 					}
@@ -344,8 +344,8 @@ public class EnemyAI : MonoBehaviour
 				}
 			}
 			// Boards re-check their state after bodies have been repositioned.
-			BoardMassManage[] array = FindObjectsOfType<BoardMassManage>();
-			foreach (BoardMassManage boardMassManage in array)
+			BoardMassManage[] boards = FindObjectsOfType<BoardMassManage>();
+			foreach (BoardMassManage boardMassManage in boards)
 			{
 				boardMassManage.CheckState();
 			}
