@@ -37,8 +37,8 @@ public class AnimalATKAndDamage : ATKAndDamage
 	{
 		get
 		{
-			bool flag = this._objIndex == null;
-			if (flag)
+			bool notCached = this._objIndex == null;
+			if (notCached)
 			{
 				this._objIndex = base.GetComponent<ObjIndex>();
 			}
@@ -54,11 +54,11 @@ public class AnimalATKAndDamage : ATKAndDamage
 	{
 		get
 		{
-			bool flag = this._weaponID < 0;
-			if (flag)
+			bool notCached = this._weaponID < 0;
+			if (notCached)
 			{
-				DataAnimals data = TableAnimals.Instance.GetData(this.ObjIndex.typeID);
-				this._weaponID = data.weapon_id;
+				DataAnimals animalData = TableAnimals.Instance.GetData(this.ObjIndex.typeID);
+				this._weaponID = animalData.weapon_id;
 			}
 			return this._weaponID;
 		}
@@ -91,32 +91,32 @@ public class AnimalATKAndDamage : ATKAndDamage
 	{
 		base.Start();
 		int objTypeID = this.GetObjTypeID(false);
-		RYStringJoint2D rYStringJoint2D = this.monkeyArm.gameObject.AddComponent<RYStringJoint2D>();
-		bool flag = GameManager.Instance._leftAnimalList.Contains(base.gameObject);
-		if (flag)
+		RYStringJoint2D armJoint = this.monkeyArm.gameObject.AddComponent<RYStringJoint2D>();
+		bool onLeft = GameManager.Instance._leftAnimalList.Contains(base.gameObject);
+		if (onLeft)
 		{
-			rYStringJoint2D.dir = RYStringJoint2D.Dir.left;
+			armJoint.dir = RYStringJoint2D.Dir.left;
 		}
 		else
 		{
-			rYStringJoint2D.dir = RYStringJoint2D.Dir.right;
+			armJoint.dir = RYStringJoint2D.Dir.right;
 		}
-		rYStringJoint2D.angle = GameDefines.AnimalArmAngleDic[objTypeID];
-		Transform transform = base.transform.Find("arm_shot2");
-		bool flag2 = transform != null;
-		if (flag2)
+		armJoint.angle = GameDefines.AnimalArmAngleDic[objTypeID];
+		Transform secondArm = base.transform.Find("arm_shot2");
+		bool hasSecondArm = secondArm != null;
+		if (hasSecondArm)
 		{
-			RYStringJoint2D rYStringJoint2D2 = transform.gameObject.AddComponent<RYStringJoint2D>();
-			bool flag3 = GameManager.Instance._leftAnimalList.Contains(base.gameObject);
-			if (flag3)
+			RYStringJoint2D secondArmJoint = secondArm.gameObject.AddComponent<RYStringJoint2D>();
+			bool secondOnLeft = GameManager.Instance._leftAnimalList.Contains(base.gameObject);
+			if (secondOnLeft)
 			{
-				rYStringJoint2D2.dir = RYStringJoint2D.Dir.left;
+				secondArmJoint.dir = RYStringJoint2D.Dir.left;
 			}
 			else
 			{
-				rYStringJoint2D2.dir = RYStringJoint2D.Dir.right;
+				secondArmJoint.dir = RYStringJoint2D.Dir.right;
 			}
-			rYStringJoint2D2.angle = -GameDefines.AnimalArmAngleDic[objTypeID];
+			secondArmJoint.angle = -GameDefines.AnimalArmAngleDic[objTypeID];
 		}
 		base.Invoke("CheckBella", 0.1f);
 	}
@@ -148,10 +148,10 @@ public class AnimalATKAndDamage : ATKAndDamage
 	public int GetWuGuiReboundCounts()
 	{
 		int result = 2;
-		float num = UnityEngine.Random.Range(0f, 1f);
-		float num2 = 0.5f;
-		bool flag = (double)num < 0.5;
-		if (flag)
+		float roll = UnityEngine.Random.Range(0f, 1f);
+		float bandStart = 0.5f;
+		bool belowHalf = (double)roll < 0.5;
+		if (belowHalf)
 		{
 			result = 2;
 		}
@@ -159,18 +159,18 @@ public class AnimalATKAndDamage : ATKAndDamage
 		{
 			for (int i = 2; i < 9; i++)
 			{
-				bool flag2 = (double)num > (double)num2 && (double)num < (double)num2 + (double)Mathf.Pow(0.5f, (float)i);
-				if (flag2)
+				bool inBand = (double)roll > (double)bandStart && (double)roll < (double)bandStart + (double)Mathf.Pow(0.5f, (float)i);
+				if (inBand)
 				{
 					result = i + 1;
 					break;
 				}
-				num2 += Mathf.Pow(0.5f, (float)i);
+				bandStart += Mathf.Pow(0.5f, (float)i);
 			}
 			// result is still 2 only when no band matched, because the loop sets at least 3 on any
 			// match.
-			bool flag3 = result == 2;
-			if (flag3)
+			bool noBandMatched = result == 2;
+			if (noBandMatched)
 			{
 				result = 10;
 			}
@@ -183,8 +183,8 @@ public class AnimalATKAndDamage : ATKAndDamage
 		base.Update();
 		// Fires once on the frame Hp first drops to zero or below; hasSetLook keeps the camera and
 		// kill bookkeeping from repeating.
-		bool flag = this.Hp <= 0f && this._lastHp > 0f && !this.hasSetLook;
-		if (flag)
+		bool justDied = this.Hp <= 0f && this._lastHp > 0f && !this.hasSetLook;
+		if (justDied)
 		{
 			CameraManager.Instance.GoToBulletTime();
 			CameraManager.Instance.SetLookAtPos(base.transform.Find("monkeyBody"), null, true);
@@ -192,26 +192,26 @@ public class AnimalATKAndDamage : ATKAndDamage
 			// Only type 10017 changes the rabbit death state: 1 when it is not on the left list,
 			// -1 when it is; any other type leaves the value as it was.
 			GameManager.Instance._ThisTurnTuZiDeathState = ((this.GetObjTypeID(false) == 10017) ? ((!GameManager.Instance._leftList.Contains(base.gameObject)) ? 1 : -1) : GameManager.Instance._ThisTurnTuZiDeathState);
-			bool flag2 = this.DeathAudioID != 0;
-			if (flag2)
+			bool hasDeathAudio = this.DeathAudioID != 0;
+			if (hasDeathAudio)
 			{
 				SystemBasis<AudioManager>.Instance.play((AudioFile)this.DeathAudioID, Vector3.zero, 1f, false);
 			}
 		}
 		// A _lastHp of exactly zero with a nonzero Hp is treated as not yet initialised, so the
 		// first real Hp is copied in without counting as a change.
-		bool flag3 = this._lastHp == 0f && this.Hp != 0f;
-		if (flag3)
+		bool lastHpUnset = this._lastHp == 0f && this.Hp != 0f;
+		if (lastHpUnset)
 		{
 			this._lastHp = this.Hp;
 		}
-		bool flag4 = this._lastHp != this.Hp;
-		if (flag4)
+		bool hpChanged = this._lastHp != this.Hp;
+		if (hpChanged)
 		{
 			// The hit sound plays only on a drop that still leaves the animal alive; the killing
 			// blow relies on the death sound played above.
-			bool flag5 = this._lastHp > this.Hp && this.BeAttackAudioID != 0 && this.Hp > 0f;
-			if (flag5)
+			bool playHitAudio = this._lastHp > this.Hp && this.BeAttackAudioID != 0 && this.Hp > 0f;
+			if (playHitAudio)
 			{
 				SystemBasis<AudioManager>.Instance.play((AudioFile)this.BeAttackAudioID, Vector3.zero, 1f, false);
 			}
@@ -220,14 +220,14 @@ public class AnimalATKAndDamage : ATKAndDamage
 			this.CheckDisPlayHurts();
 			// On a direct death, the hang joints attached to arm_hang are disabled so the body
 			// drops free.
-			bool flag6 = this.Hp <= 0f && this._directDeath;
-			if (flag6)
+			bool diedDirectly = this.Hp <= 0f && this._directDeath;
+			if (diedDirectly)
 			{
-				Joint2D[] components = this._hangTrans.GetComponents<Joint2D>();
-				foreach (Joint2D joint2D in components)
+				Joint2D[] hangJoints = this._hangTrans.GetComponents<Joint2D>();
+				foreach (Joint2D joint2D in hangJoints)
 				{
-					bool flag7 = joint2D.connectedBody.transform == base.transform.Find("arm_hang");
-					if (flag7)
+					bool hangsOnArm = joint2D.connectedBody.transform == base.transform.Find("arm_hang");
+					if (hangsOnArm)
 					{
 						joint2D.enabled = false;
 					}
@@ -238,13 +238,13 @@ public class AnimalATKAndDamage : ATKAndDamage
 		// time.
 		this._speed_dir = (Vector2)(this.GetBodyTrans().position - this._lastPos);
 		this._lastPos = this.GetBodyTrans().position;
-		bool flag8 = this.scareTimer > 0f;
-		if (flag8)
+		bool scareActive = this.scareTimer > 0f;
+		if (scareActive)
 		{
 			this.scareTimer -= Time.deltaTime;
 		}
-		bool flag9 = this._face == null && !GameManager.Instance.bInitAnimalFace;
-		if (flag9)
+		bool faceMissing = this._face == null && !GameManager.Instance.bInitAnimalFace;
+		if (faceMissing)
 		{
 			GameManager.Instance.bInitAnimalFace = true;
 		}
@@ -252,8 +252,8 @@ public class AnimalATKAndDamage : ATKAndDamage
 
 	private void CheckDisPlayHurts()
 	{
-		bool flag = this._face != null;
-		if (flag)
+		bool hasFace = this._face != null;
+		if (hasFace)
 		{
 			bool directDeath = this._directDeath;
 			if (directDeath)
@@ -269,17 +269,17 @@ public class AnimalATKAndDamage : ATKAndDamage
 	public override void OnDeath(DamageType damageType)
 	{
 		base.OnDeath(damageType);
-		bool flag = this._face != null;
-		if (flag)
+		bool hasFace = this._face != null;
+		if (hasFace)
 		{
-			float num = this.Hp / this.InitialHp;
+			float hpRatio = this.Hp / this.InitialHp;
 			// Expression 5 is used once Hp has gone below zero, expression 1 otherwise.
-			this._face.Hurt(num, (num < 0f) ? 5 : 1);
-			bool flag2 = GameManager.Instance.IsObjGetBuff(base.gameObject, BuffType.冰块);
-			if (flag2)
+			this._face.Hurt(hpRatio, (hpRatio < 0f) ? 5 : 1);
+			bool isFrozen = GameManager.Instance.IsObjGetBuff(base.gameObject, BuffType.冰块);
+			if (isFrozen)
 			{
-				bool flag3 = base.GetComponent<AnimalATKAndDamage>()._face != null;
-				if (flag3)
+				bool faceFound = base.GetComponent<AnimalATKAndDamage>()._face != null;
+				if (faceFound)
 				{
 					base.GetComponent<AnimalATKAndDamage>()._face.SetFrozen(false);
 				}
@@ -287,8 +287,8 @@ public class AnimalATKAndDamage : ATKAndDamage
 				SystemBasis<ParticleManager>.Instance.CreateParticleEffect(this.GetBodyTrans(), 133, false, false, true);
 			}
 		}
-		bool flag4 = this.SleepParticleID != 0;
-		if (flag4)
+		bool hasSleepParticle = this.SleepParticleID != 0;
+		if (hasSleepParticle)
 		{
 			SystemBasis<ParticleManager>.Instance.EndParticleEffect(this.SleepParticleID);
 		}
@@ -301,31 +301,31 @@ public class AnimalATKAndDamage : ATKAndDamage
 		// Damage from the piggy weapon makes the next AnimalLaugh call scare instead of laugh;
 		// AnimalLaugh then resets the flag to true.
 		this.Canlaugh = (damageType != DamageType.小猪武器);
-		bool flag = this._face != null;
-		if (flag)
+		bool hasFace = this._face != null;
+		if (hasFace)
 		{
-			float num = this.Hp / this.InitialHp;
+			float hpRatio = this.Hp / this.InitialHp;
 			// Collapses the ID to its base type by taking the last four digits plus 10000, so type
 			// 10025 in any range takes the pig branch.
-			bool flag2 = this.GetObjRealID() % 10000 + 10000 != 10025;
-			if (flag2)
+			bool notPig = this.GetObjRealID() % 10000 + 10000 != 10025;
+			if (notPig)
 			{
-				this._face.Hurt(num, (num < 0f) ? 5 : 1);
+				this._face.Hurt(hpRatio, (hpRatio < 0f) ? 5 : 1);
 			}
 			else
 			{
-				bool flag3 = GameManager.Instance.CanAniamlAttack(base.gameObject);
-				if (flag3)
+				bool canAttack = GameManager.Instance.CanAniamlAttack(base.gameObject);
+				if (canAttack)
 				{
 					// Heal amount is XiaoZhuArr[0] + XiaoZhuArr[1] * level, with three extra
 					// levels for IDs above _infiniteID.
-					int num2 = (int)this.Level;
-					bool flag4 = this.GetObjRealID() > GameDefines._infiniteID;
-					if (flag4)
+					int healLevel = (int)this.Level;
+					bool isInfinite = this.GetObjRealID() > GameDefines._infiniteID;
+					if (isInfinite)
 					{
-						num2 += 3;
+						healLevel += 3;
 					}
-					this.RecoverHp((float)(GameDefines.XiaoZhuArr[0] + GameDefines.XiaoZhuArr[1] * num2));
+					this.RecoverHp((float)(GameDefines.XiaoZhuArr[0] + GameDefines.XiaoZhuArr[1] * healLevel));
 					this._face.PigEat(this.GetObjRealID() > GameDefines._infiniteID, GameManager.Instance._leftAnimalList.Contains(base.gameObject));
 				}
 				else
@@ -338,11 +338,11 @@ public class AnimalATKAndDamage : ATKAndDamage
 			this.scareTimer = 1f;
 		}
 		// Only nonzero damage breaks the ice buff; a zero-damage hit keeps the animal frozen.
-		bool flag5 = GameManager.Instance.IsObjGetBuff(base.gameObject, BuffType.冰块) && damage != 0f;
-		if (flag5)
+		bool breaksIce = GameManager.Instance.IsObjGetBuff(base.gameObject, BuffType.冰块) && damage != 0f;
+		if (breaksIce)
 		{
-			bool flag6 = base.GetComponent<AnimalATKAndDamage>()._face != null;
-			if (flag6)
+			bool faceFound = base.GetComponent<AnimalATKAndDamage>()._face != null;
+			if (faceFound)
 			{
 				base.GetComponent<AnimalATKAndDamage>()._face.SetFrozen(false);
 			}
@@ -354,8 +354,8 @@ public class AnimalATKAndDamage : ATKAndDamage
 
 	public void AnimalLaugh()
 	{
-		bool flag = this._face != null && this.Hp > 0f;
-		if (flag)
+		bool hasLivingFace = this._face != null && this.Hp > 0f;
+		if (hasLivingFace)
 		{
 			bool canlaugh = this.Canlaugh;
 			if (canlaugh)
@@ -373,8 +373,8 @@ public class AnimalATKAndDamage : ATKAndDamage
 
 	public void AnimalLookAt(Transform target)
 	{
-		bool flag = this._face != null;
-		if (flag)
+		bool hasFace = this._face != null;
+		if (hasFace)
 		{
 			this._face.LookAt(target);
 		}
@@ -382,8 +382,8 @@ public class AnimalATKAndDamage : ATKAndDamage
 
 	public void OnScare()
 	{
-		bool flag = this._face != null && this.scareTimer <= 0f;
-		if (flag)
+		bool canScare = this._face != null && this.scareTimer <= 0f;
+		if (canScare)
 		{
 			this._face.Scare();
 		}
@@ -396,38 +396,38 @@ public class AnimalATKAndDamage : ATKAndDamage
 	/// </summary>
 	public override float CheckHp()
 	{
-		bool flag = GameConfige._gameType == GameType.Stage_balloon || GameConfige._gameType == GameType.Stage_New_Balloon;
-		if (flag)
+		bool isBalloonStage = GameConfige._gameType == GameType.Stage_balloon || GameConfige._gameType == GameType.Stage_New_Balloon;
+		if (isBalloonStage)
 		{
-			bool flag2 = base.gameObject.layer == LayerMask.NameToLayer(Layers._right);
-			if (flag2)
+			bool onRight = base.gameObject.layer == LayerMask.NameToLayer(Layers._right);
+			if (onRight)
 			{
 				return (float)this.Hp;
 			}
 		}
-		int num = 0;
-		bool flag3 = base.gameObject.layer == LayerMask.NameToLayer(Layers._left);
-		if (flag3)
+		int treeId = 0;
+		bool onLeft = base.gameObject.layer == LayerMask.NameToLayer(Layers._left);
+		if (onLeft)
 		{
-			num = PlayerData.Instance.GetLeftTreeID();
+			treeId = PlayerData.Instance.GetLeftTreeID();
 		}
 		else
 		{
-			num = PlayerData.Instance.GetRightTreeID();
+			treeId = PlayerData.Instance.GetRightTreeID();
 		}
-		bool flag4 = num == 1;
+		bool isTree1 = treeId == 1;
 		float result;
-		if (flag4)
+		if (isTree1)
 		{
-			bool flag5 = (int)this._layer == 2;
-			if (flag5)
+			bool isLayer2 = (int)this._layer == 2;
+			if (isLayer2)
 			{
 				result = base.CheckHp() * GameDefines._animalHPCOE_2;
 			}
 			else
 			{
-				bool flag6 = (int)this._layer == 3;
-				if (flag6)
+				bool isLayer3 = (int)this._layer == 3;
+				if (isLayer3)
 				{
 					result = base.CheckHp() * GameDefines._animalHPCOE_3;
 				}
@@ -440,25 +440,25 @@ public class AnimalATKAndDamage : ATKAndDamage
 		}
 		else
 		{
-			bool flag7 = num == 2;
-			if (flag7)
+			bool isTree2 = treeId == 2;
+			if (isTree2)
 			{
-				bool flag8 = (int)this._layer == 2;
-				if (flag8)
+				bool isLayer2 = (int)this._layer == 2;
+				if (isLayer2)
 				{
 					result = base.CheckHp() * GameDefines._animalHPCOE_2;
 				}
 				else
 				{
-					bool flag9 = (int)this._layer == 3;
-					if (flag9)
+					bool isLayer3 = (int)this._layer == 3;
+					if (isLayer3)
 					{
 						result = base.CheckHp() * GameDefines._animalHPCOE_3;
 					}
 					else
 					{
-						bool flag10 = (int)this._layer == 4;
-						if (flag10)
+						bool isLayer4 = (int)this._layer == 4;
+						if (isLayer4)
 						{
 							result = base.CheckHp() * GameDefines._animalHPCOE_4;
 						}
@@ -472,25 +472,25 @@ public class AnimalATKAndDamage : ATKAndDamage
 			}
 			else
 			{
-				bool flag11 = num == 3;
-				if (flag11)
+				bool isTree3 = treeId == 3;
+				if (isTree3)
 				{
-					bool flag12 = (int)this._layer == 1;
-					if (flag12)
+					bool isLayer1 = (int)this._layer == 1;
+					if (isLayer1)
 					{
 						result = base.CheckHp() * GameDefines._animalHPCOE_1;
 					}
 					else
 					{
-						bool flag13 = (int)this._layer == 2;
-						if (flag13)
+						bool isLayer2 = (int)this._layer == 2;
+						if (isLayer2)
 						{
 							result = base.CheckHp() * GameDefines._animalHPCOE_2;
 						}
 						else
 						{
-							bool flag14 = (int)this._layer == 4;
-							if (flag14)
+							bool isLayer4 = (int)this._layer == 4;
+							if (isLayer4)
 							{
 								result = base.CheckHp() * GameDefines._animalHPCOE_4;
 							}
@@ -515,12 +515,12 @@ public class AnimalATKAndDamage : ATKAndDamage
 	public override void PlayDamageAudio(DamageType type)
 	{
 		base.PlayDamageAudio(type);
-		int num = -1;
+		int audioId = -1;
 		// The DamageType value is used directly as a weapon table key, so every damage type needs
 		// a matching row.
-		DataWeapons data = TableWeapons.Instance.GetData((int)type);
-		num = data.hit_animal_audio_id;
-		SystemBasis<AudioManager>.Instance.play((AudioFile)num, Vector3.zero, 1f, false);
+		DataWeapons weaponData = TableWeapons.Instance.GetData((int)type);
+		audioId = weaponData.hit_animal_audio_id;
+		SystemBasis<AudioManager>.Instance.play((AudioFile)audioId, Vector3.zero, 1f, false);
 	}
 
 	public GameObject GetAnimalWeapon()
@@ -536,8 +536,8 @@ public class AnimalATKAndDamage : ATKAndDamage
 	{
 		for (int i = 0; i < this._continueDamageList.Count; i++)
 		{
-			bool flag = this._continueDamageList[i]._buffType == (int)type;
-			if (flag)
+			bool isSameBuff = this._continueDamageList[i]._buffType == (int)type;
+			if (isSameBuff)
 			{
 				this._continueDamageList[i]._damageCounts++;
 				this._continueDamageList[i]._firstIn = true;
@@ -546,7 +546,7 @@ public class AnimalATKAndDamage : ATKAndDamage
 		}
 		// The flower-mouth and ice buffs pass false to AddContinueDamage while every other buff
 		// passes true.
-		bool flag2 = type == BuffType.大嘴花 || type == BuffType.冰块;
+		bool blocksLaugh = type == BuffType.大嘴花 || type == BuffType.冰块;
 		ContinueDamageInfo cdi = new ContinueDamageInfo
 		{
 			_damage = 0.0,
@@ -555,7 +555,7 @@ public class AnimalATKAndDamage : ATKAndDamage
 			_firstIn = true,
 			_tFromAniPosID = FromAniPosID
 		};
-		if (flag2)
+		if (blocksLaugh)
 		{
 			base.AddContinueDamage(cdi, false);
 		}
@@ -573,8 +573,8 @@ public class AnimalATKAndDamage : ATKAndDamage
 	{
 		for (int i = 0; i < this._continueDamageList.Count; i++)
 		{
-			bool flag = this._continueDamageList[i]._buffType == (int)type;
-			if (flag)
+			bool isSameBuff = this._continueDamageList[i]._buffType == (int)type;
+			if (isSameBuff)
 			{
 				this._continueDamageList[i]._damageCounts = 0;
 				this._continueDamageList[i]._firstIn = false;
@@ -587,13 +587,13 @@ public class AnimalATKAndDamage : ATKAndDamage
 	{
 		for (int i = 0; i < this._continueDamageList.Count; i++)
 		{
-			bool flag = this._continueDamageList[i]._buffType == (int)type;
-			if (flag)
+			bool isSameBuff = this._continueDamageList[i]._buffType == (int)type;
+			if (isSameBuff)
 			{
 				// The goat power buff always reports 1, whatever its stacked count.
-				bool flag2 = type == BuffType.山羊之力;
+				bool isGoatPower = type == BuffType.山羊之力;
 				int result;
-				if (flag2)
+				if (isGoatPower)
 				{
 					result = 1;
 				}
@@ -616,15 +616,15 @@ public class AnimalATKAndDamage : ATKAndDamage
 	{
 		// Type 10013 takes the animal ID of its weapon unless ignoreLongMao is false, in which
 		// case 10013 itself is returned.
-		bool flag = this.GetObjRealID() % 10000 + 10000 == 10013;
+		bool isLongMao = this.GetObjRealID() % 10000 + 10000 == 10013;
 		int result;
-		if (flag)
+		if (isLongMao)
 		{
-			bool flag2 = ignoreLongMao;
-			if (flag2)
+			bool useWeaponAnimal = ignoreLongMao;
+			if (useWeaponAnimal)
 			{
-				DataWeapons data = TableWeapons.Instance.GetData(this.WeaponID);
-				result = data.animal_id;
+				DataWeapons weaponData = TableWeapons.Instance.GetData(this.WeaponID);
+				result = weaponData.animal_id;
 			}
 			else
 			{
@@ -645,39 +645,39 @@ public class AnimalATKAndDamage : ATKAndDamage
 	/// </summary>
 	public int GetPiggyAward()
 	{
-		int[] array = new int[]
+		int[] qualityBonus = new int[]
 		{
 			0,
 			2,
 			4,
 			6
 		};
-		bool flag = (int)this._layer == 1;
+		bool isLayer1 = (int)this._layer == 1;
 		int result;
-		if (flag)
+		if (isLayer1)
 		{
-			result = 144 + 16 * ((int)this.Level + array[TableAnimals.Instance.GetData(this.GetObjRealID()).quality - 1]);
+			result = 144 + 16 * ((int)this.Level + qualityBonus[TableAnimals.Instance.GetData(this.GetObjRealID()).quality - 1]);
 		}
 		else
 		{
-			bool flag2 = (int)this._layer == 2;
-			if (flag2)
+			bool isLayer2 = (int)this._layer == 2;
+			if (isLayer2)
 			{
-				result = 72 + 8 * ((int)this.Level + array[TableAnimals.Instance.GetData(this.GetObjRealID()).quality - 1]);
+				result = 72 + 8 * ((int)this.Level + qualityBonus[TableAnimals.Instance.GetData(this.GetObjRealID()).quality - 1]);
 			}
 			else
 			{
-				bool flag3 = (int)this._layer == 3;
-				if (flag3)
+				bool isLayer3 = (int)this._layer == 3;
+				if (isLayer3)
 				{
-					result = 36 + 4 * ((int)this.Level + array[TableAnimals.Instance.GetData(this.GetObjRealID()).quality - 1]);
+					result = 36 + 4 * ((int)this.Level + qualityBonus[TableAnimals.Instance.GetData(this.GetObjRealID()).quality - 1]);
 				}
 				else
 				{
-					bool flag4 = (int)this._layer == 4;
-					if (flag4)
+					bool isLayer4 = (int)this._layer == 4;
+					if (isLayer4)
 					{
-						result = 18 + 2 * ((int)this.Level + array[TableAnimals.Instance.GetData(this.GetObjRealID()).quality - 1]);
+						result = 18 + 2 * ((int)this.Level + qualityBonus[TableAnimals.Instance.GetData(this.GetObjRealID()).quality - 1]);
 					}
 					else
 					{
@@ -696,30 +696,30 @@ public class AnimalATKAndDamage : ATKAndDamage
 	/// </summary>
 	public bool IsEnemy()
 	{
-		bool flag = GameConfige._isPlayWithAI && GameConfige._isPlayWithAIAtLeft;
-		if (flag)
+		bool aiOnLeft = GameConfige._isPlayWithAI && GameConfige._isPlayWithAIAtLeft;
+		if (aiOnLeft)
 		{
-			bool flag2 = GameManager.Instance._rightAnimalList.Contains(base.gameObject);
-			if (flag2)
+			bool onRight = GameManager.Instance._rightAnimalList.Contains(base.gameObject);
+			if (onRight)
 			{
 				return true;
 			}
 		}
 		else
 		{
-			bool flag3 = !GameConfige._isPlayWithAI && GameConfige._isClient;
-			if (flag3)
+			bool nonAiClient = !GameConfige._isPlayWithAI && GameConfige._isClient;
+			if (nonAiClient)
 			{
-				bool flag4 = GameManager.Instance._rightAnimalList.Contains(base.gameObject);
-				if (flag4)
+				bool onRight = GameManager.Instance._rightAnimalList.Contains(base.gameObject);
+				if (onRight)
 				{
 					return true;
 				}
 			}
 			else
 			{
-				bool flag5 = GameManager.Instance._leftAnimalList.Contains(base.gameObject);
-				if (flag5)
+				bool onLeft = GameManager.Instance._leftAnimalList.Contains(base.gameObject);
+				if (onLeft)
 				{
 					return true;
 				}
