@@ -108,20 +108,20 @@ public class UI_LevelGift : UIBasicPanel
 		this._tFr3.gameObject.SetActive(data.awardList.Count == 3);
 		this._tFr4.gameObject.SetActive(data.awardList.Count == 4);
 		// Only 3 or 4 awards have a layout; any other count fills _tFr4.
-		Transform transform = (data.awardList.Count != 3) ? this._tFr4 : this._tFr3;
+		Transform awardFrame = (data.awardList.Count != 3) ? this._tFr4 : this._tFr3;
 		for (int i = 0; i < data.awardList.Count; i++)
 		{
-			Transform child = transform.GetChild(i);
-			DataItem data2 = TableItem.Instance.GetData(data.awardList[i][0]);
+			Transform child = awardFrame.GetChild(i);
+			DataItem itemData = TableItem.Instance.GetData(data.awardList[i][0]);
 			child.transform.Find("FR_Item_Prefab").GetComponent<FloatGoodsItem>().InitGoods(data.awardList[i][0]);
-			Util.SetItemIcon(child.transform.Find("FR_Item_Prefab/SP_Icon").GetComponent<UISprite>(), data2.icon_little);
-			child.transform.Find("FR_Item_Prefab/SP_Frame").GetComponent<UISprite>().color = GameDefines.QualityDefColor[data2.itemColor - 1];
+			Util.SetItemIcon(child.transform.Find("FR_Item_Prefab/SP_Icon").GetComponent<UISprite>(), itemData.icon_little);
+			child.transform.Find("FR_Item_Prefab/SP_Frame").GetComponent<UISprite>().color = GameDefines.QualityDefColor[itemData.itemColor - 1];
 			child.transform.Find("FR_Item_Prefab/LB_Num").GetComponent<UILabel>().text = data.awardList[i][1].ToString();
-			child.transform.Find("LB_Name").GetComponent<UILabel>().text = Util.GetLanguageStr(data2.itemName_id);
-			child.transform.Find("LB_Name").GetComponent<UILabel>().color = GameDefines.QualityDefColor[data2.itemColor - 1];
+			child.transform.Find("LB_Name").GetComponent<UILabel>().text = Util.GetLanguageStr(itemData.itemName_id);
+			child.transform.Find("LB_Name").GetComponent<UILabel>().color = GameDefines.QualityDefColor[itemData.itemColor - 1];
 			// The rare badge shows only for item type 18.
-			child.transform.Find("FR_Item_Prefab/SP_Rare").gameObject.SetActive(data2.itemtype == 18);
-			child.transform.Find("FR_Item_Prefab/SP_Rare").GetComponent<UISprite>().spriteName = GameDefines.QualitySpriteNameArr[data2.itemColor - 1];
+			child.transform.Find("FR_Item_Prefab/SP_Rare").gameObject.SetActive(itemData.itemtype == 18);
+			child.transform.Find("FR_Item_Prefab/SP_Rare").GetComponent<UISprite>().spriteName = GameDefines.QualitySpriteNameArr[itemData.itemColor - 1];
 		}
 		this._tGroupGift.Find("LB_Choose").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(440086), data.level_request);
 		// Reads awardList[2], so each level event needs at least three awards.
