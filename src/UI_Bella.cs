@@ -36,9 +36,9 @@ public class UI_Bella : UIBasicPanel
             tEventParent.gameObject.SetActive(true);
             RefreshEvent();
 
-            Dictionary<string, object> data = new Dictionary<string, object>();
-            data.Add("Start", true);
-            SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.Open_BB_Event.ToString(), data);
+            Dictionary<string, object> eventParams = new Dictionary<string, object>();
+            eventParams.Add("Start", true);
+            SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.Open_BB_Event.ToString(), eventParams);
         };
 
         UIEventListener.Get(tEventParent.Find("BT_What").gameObject).onClick = delegate (GameObject go){
@@ -85,11 +85,11 @@ public class UI_Bella : UIBasicPanel
         }
 
         {
-            Dictionary<string, object> data = new Dictionary<string, object>();
+            Dictionary<string, object> eventParams = new Dictionary<string, object>();
             // Here Start is logged as the string "false", while the play button logs a boolean
             // true.
-            data.Add("Start", "false");
-            SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.Open_BB_Event.ToString(), data);
+            eventParams.Add("Start", "false");
+            SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.Open_BB_Event.ToString(), eventParams);
         }
 
         RefreshEvent();
@@ -127,11 +127,11 @@ public class UI_Bella : UIBasicPanel
 
     private void RefreshEvent()
     {
-        PlayerData.StageData data2 = PlayerData.Instance.GetStage(503);
-        PlayerData.StageData data3 = PlayerData.Instance.GetStage(505);
+        PlayerData.StageData stage503Data = PlayerData.Instance.GetStage(503);
+        PlayerData.StageData stage505Data = PlayerData.Instance.GetStage(505);
         // The event counts as finished only once stage 505 exists with a score above zero; a
         // missing record or zero score both mean unfinished.
-        bool bFinished = !(data3 == null || data3 != null && data3.stage_score <= 0);
+        bool bFinished = !(stage505Data == null || stage505Data != null && stage505Data.stage_score <= 0);
         tEventParent.Find("FR_Finished").gameObject.SetActive(bFinished);
         tEventParent.Find("FR_Flamingo").gameObject.SetActive(!bFinished);
         tEventParent.Find("LB_EventDesFinished").gameObject.SetActive(bFinished);
@@ -140,20 +140,20 @@ public class UI_Bella : UIBasicPanel
         Transform trans = tEventParent.Find("FR_Stages");
         for (int i = 0; i < 5; i++)
         {
-            PlayerData.StageData data = PlayerData.Instance.GetStage(501 + i);
+            PlayerData.StageData stageData = PlayerData.Instance.GetStage(501 + i);
             PlayerData.StageData lastData = PlayerData.Instance.GetStage(500 + i);
             // The stage-3 award marker depends only on stage 503, so it is set the same way on
             // every pass of the loop.
-            tEventParent.Find("FR_Award_3").gameObject.SetActive(data2 == null || data2 != null && data2.stage_score <= 0);
+            tEventParent.Find("FR_Award_3").gameObject.SetActive(stage503Data == null || stage503Data != null && stage503Data.stage_score <= 0);
             tEventParent.Find("FR_Award_5").gameObject.SetActive(!bFinished);
             // A stage is open when it is the first or when the stage before it has a positive
             // score; stage 501 looks up 500, which the first-stage check covers.
             bool bOpened = i == 0 || lastData != null && lastData.stage_score > 0;
             trans.GetChild(i).Find("FR_Locked").gameObject.SetActive(!bOpened);
-            trans.GetChild(i).Find("FR_Finish").gameObject.SetActive(data != null && data.stage_score > 0);
+            trans.GetChild(i).Find("FR_Finish").gameObject.SetActive(stageData != null && stageData.stage_score > 0);
             // Marks the single playable stage: the previous one is cleared and this one is not, or
             // it is the first stage and still uncleared.
-            trans.GetChild(i).Find("FR_NextStage").gameObject.SetActive(lastData != null && lastData.stage_score > 0 && (data == null || data.stage_score <= 0) || (i == 0 && (data == null || data.stage_score <= 0)));
+            trans.GetChild(i).Find("FR_NextStage").gameObject.SetActive(lastData != null && lastData.stage_score > 0 && (stageData == null || stageData.stage_score <= 0) || (i == 0 && (stageData == null || stageData.stage_score <= 0)));
             // Each refresh replaces the click handler rather than adding one, so calling this
             // method repeatedly never stacks handlers.
             UIEventListener.Get(trans.GetChild(i).gameObject).onClick = delegate (GameObject go){
@@ -170,9 +170,9 @@ public class UI_Bella : UIBasicPanel
                 {
                     if (stageID == 501 || lastStage != null && lastStage.stage_score > 0)
                     {
-                        Dictionary<string, object> data = new Dictionary<string, object>();
-                        data.Add("Stage", stageID.ToString());
-                        SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.BB_Stage_Start.ToString(), data);
+                        Dictionary<string, object> eventParams = new Dictionary<string, object>();
+                        eventParams.Add("Stage", stageID.ToString());
+                        SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.BB_Stage_Start.ToString(), eventParams);
 
 
                         // These statics are read by the battle scene when it loads, so they must
