@@ -74,7 +74,7 @@ public class UI_Mission : UIBasicPanel
         }
         // Slot count is 3 plus the membership bonus value10; it is recomputed on each open, before
         // the first refresh.
-        maxMissionCount = 3 + (int)PlayerData.Instance.VipData.value10;
+        maxMissionCount = 3 + PlayerData.Instance.VipData.value10;
         SystemBasis<EventManager>.Instance.RegisterEvent(EventID.EID_RefreshMissionUI, new EventCallBack(EventRreshUI));
 
         EventRreshUI(null);
@@ -165,7 +165,7 @@ public class UI_Mission : UIBasicPanel
 
                 MissionData mData = lstMission[j];
                 DataMission dMission = TableMission.Instance.GetData(mData.id);
-                string str1 = Util.GetLanguageStr(dMission.des_id);
+                string missionDes = Util.GetLanguageStr(dMission.des_id);
                 int curNum = mData.progress;
                 // analysis_str must hold at least two ';' fields, the second being the target
                 // count; a target of 0 gives infinity or NaN.
@@ -197,7 +197,7 @@ public class UI_Mission : UIBasicPanel
                 missionGo.transform.Find("pic/SP_icon/SP_Frame").GetComponent<UISprite>().color =
                     GameDefines.QualityDefColor[mData.awardType == 0 || mData.awardType == 2 ? 0 : 1];
 
-                missionGo.transform.Find("Label").GetComponent<UILabel>().text = str1;
+                missionGo.transform.Find("Label").GetComponent<UILabel>().text = missionDes;
 
                 missionGo.transform.Find("bt_unable").gameObject.SetActive((mData.state == 0));
                 missionGo.transform.Find("bt_able").gameObject.SetActive((mData.state > 0));
