@@ -117,49 +117,49 @@ public class UI_GroupGift : UIBasicPanel
 			this._tBuyParent.gameObject.SetActive(true);
 			// Buy view; indexes groupGiftList directly, so it relies on OnPanelOpen/OnChange
 			// having closed the panel when the list is empty.
-			DataGroupGift data = TableGroupGift.Instance.GetData(PlayerData.Instance.groupGiftList[this.curIndex].id);
-			this._tChooseLabel.GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20464), data.awardBanana);
+			DataGroupGift giftData = TableGroupGift.Instance.GetData(PlayerData.Instance.groupGiftList[this.curIndex].id);
+			this._tChooseLabel.GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20464), giftData.awardBanana);
 			for (int i = 0; i < 5; i++)
 			{
 				// The hundreds digit of the id picks one of the five title children, e.g. id 305
 				// shows title child 2.
-				bool active = i + 1 == PlayerData.Instance.groupGiftList[this.curIndex].id / 100;
-				this._tTitle.GetChild(i).gameObject.SetActive(active);
+				bool titleActive = i + 1 == PlayerData.Instance.groupGiftList[this.curIndex].id / 100;
+				this._tTitle.GetChild(i).gameObject.SetActive(titleActive);
 				string name = string.Format("FR_Item_{0}", i + 1);
-				Transform transform = this._tItemParent.Find(name);
+				Transform itemSlot = this._tItemParent.Find(name);
 				// Slot i reads item1..item5; each entry is item id at [0] and count at [1].
-				int[] array = data.item1;
+				int[] itemEntry = giftData.item1;
 				switch (i)
 				{
 				case 1:
-					array = data.item2;
+					itemEntry = giftData.item2;
 					break;
 				case 2:
-					array = data.item3;
+					itemEntry = giftData.item3;
 					break;
 				case 3:
-					array = data.item4;
+					itemEntry = giftData.item4;
 					break;
 				case 4:
-					array = data.item5;
+					itemEntry = giftData.item5;
 					break;
 				}
-				DataItem data2 = TableItem.Instance.GetData(array[0]);
-				transform.Find("FR_Item_Prefab/SP_Icon").GetComponent<UISprite>().spriteName = data2.icon_little;
-				transform.Find("FR_Item_Prefab/LB_Num").GetComponent<UILabel>().text = string.Format("x{0}", array[1]);
+				DataItem itemData = TableItem.Instance.GetData(itemEntry[0]);
+				itemSlot.Find("FR_Item_Prefab/SP_Icon").GetComponent<UISprite>().spriteName = itemData.icon_little;
+				itemSlot.Find("FR_Item_Prefab/LB_Num").GetComponent<UILabel>().text = string.Format("x{0}", itemEntry[1]);
 				// itemColor is 1-based, so it must be at least 1 to index the quality tables.
-				transform.Find("FR_Item_Prefab/SP_Frame").GetComponent<UISprite>().color = GameDefines.QualityDefColor[data2.itemColor - 1];
-				transform.Find("FR_Item_Prefab/SP_Rare").GetComponent<UISprite>().spriteName = GameDefines.QualitySpriteNameArr[data2.itemColor - 1];
-				string text = string.Empty;
-				if (data2.itemtype == 2)
+				itemSlot.Find("FR_Item_Prefab/SP_Frame").GetComponent<UISprite>().color = GameDefines.QualityDefColor[itemData.itemColor - 1];
+				itemSlot.Find("FR_Item_Prefab/SP_Rare").GetComponent<UISprite>().spriteName = GameDefines.QualitySpriteNameArr[itemData.itemColor - 1];
+				string itemName = string.Empty;
+				if (itemData.itemtype == 2)
 				{
-					text = Util.GetLanguageStr(TableAnimals.Instance.GetData(data2.itemId).name_id);
+					itemName = Util.GetLanguageStr(TableAnimals.Instance.GetData(itemData.itemId).name_id);
 				}
 				else
 				{
-					text = Util.GetLanguageStr(TableBoards.Instance.GetData(data2.itemId).name_id);
+					itemName = Util.GetLanguageStr(TableBoards.Instance.GetData(itemData.itemId).name_id);
 				}
-				transform.Find("LB_Name").GetComponent<UILabel>().text = text;
+				itemSlot.Find("LB_Name").GetComponent<UILabel>().text = itemName;
 			}
 			// Arrows are driven by id comparisons with the first and last entries, so they only
 			// match position when the list is sorted by ascending id.
@@ -167,63 +167,63 @@ public class UI_GroupGift : UIBasicPanel
 			this._tNext.gameObject.SetActive(PlayerData.Instance.groupGiftList[PlayerData.Instance.groupGiftList.Count - 1].id > PlayerData.Instance.groupGiftList[this.curIndex].id);
 			// Store product ids are the pack id offset by 6000, e.g. pack 305 sells as product
 			// 6305.
-			this._tBuy.Find("LB_Price").GetComponent<UILabel>().text = SystemBasis<PurchaseManager>.Instance.getItemPrice(6000 + (int)data.id);
+			this._tBuy.Find("LB_Price").GetComponent<UILabel>().text = SystemBasis<PurchaseManager>.Instance.getItemPrice(6000 + (int)giftData.id);
 			// The handler captures this refresh's data, so it is reassigned every refresh to buy
 			// the offer currently shown.
 			UIEventListener.Get(this._tBuy.Find("SP_Button").gameObject).onClick = delegate(GameObject go)
 			{
-				int id = (int)data.id;
+				int id = (int)giftData.id;
 				int iAPPid = 6000 + id;
 				SystemBasis<PurchaseManager>.Instance.Purchase(iAPPid);
 			};
 		}
 		else
 		{
-			DataGroupGift data = TableGroupGift.Instance.GetData(PlayerData.Instance.GroupGiftToSelectID);
+			DataGroupGift giftData = TableGroupGift.Instance.GetData(PlayerData.Instance.GroupGiftToSelectID);
 			this._tSelestParent.gameObject.SetActive(true);
 			this._tBuyParent.gameObject.SetActive(false);
 			for (int i = 0; i < 5; i++)
 			{
-				bool active2 = i + 1 == PlayerData.Instance.GroupGiftToSelectID / 100;
-				this._tTitle.GetChild(i).gameObject.SetActive(active2);
+				bool titleActive = i + 1 == PlayerData.Instance.GroupGiftToSelectID / 100;
+				this._tTitle.GetChild(i).gameObject.SetActive(titleActive);
 				string name = string.Format("FR_Item_{0}", i + 1);
-				Transform transform = this._tItemParent_Select.Find(name);
-				int[] array = data.item1;
+				Transform itemSlot = this._tItemParent_Select.Find(name);
+				int[] itemEntry = giftData.item1;
 				switch (i)
 				{
 				case 1:
-					array = data.item2;
+					itemEntry = giftData.item2;
 					break;
 				case 2:
-					array = data.item3;
+					itemEntry = giftData.item3;
 					break;
 				case 3:
-					array = data.item4;
+					itemEntry = giftData.item4;
 					break;
 				case 4:
-					array = data.item5;
+					itemEntry = giftData.item5;
 					break;
 				}
-				DataItem data2 = TableItem.Instance.GetData(array[0]);
-				transform.Find("FR_Item_Prefab/SP_Icon").GetComponent<UISprite>().spriteName = data2.icon_little;
-				transform.Find("FR_Item_Prefab/LB_Num").GetComponent<UILabel>().text = string.Format("x{0}", array[1]);
-				transform.Find("FR_Item_Prefab/SP_Frame").GetComponent<UISprite>().color = GameDefines.QualityDefColor[data2.itemColor - 1];
-				transform.Find("FR_Item_Prefab/SP_Rare").GetComponent<UISprite>().spriteName = GameDefines.QualitySpriteNameArr[data2.itemColor - 1];
-				string text = string.Empty;
-				if (data2.itemtype == 2)
+				DataItem itemData = TableItem.Instance.GetData(itemEntry[0]);
+				itemSlot.Find("FR_Item_Prefab/SP_Icon").GetComponent<UISprite>().spriteName = itemData.icon_little;
+				itemSlot.Find("FR_Item_Prefab/LB_Num").GetComponent<UILabel>().text = string.Format("x{0}", itemEntry[1]);
+				itemSlot.Find("FR_Item_Prefab/SP_Frame").GetComponent<UISprite>().color = GameDefines.QualityDefColor[itemData.itemColor - 1];
+				itemSlot.Find("FR_Item_Prefab/SP_Rare").GetComponent<UISprite>().spriteName = GameDefines.QualitySpriteNameArr[itemData.itemColor - 1];
+				string itemName = string.Empty;
+				if (itemData.itemtype == 2)
 				{
-					text = Util.GetLanguageStr(TableAnimals.Instance.GetData(data2.itemId).name_id);
+					itemName = Util.GetLanguageStr(TableAnimals.Instance.GetData(itemData.itemId).name_id);
 				}
 				else
 				{
-					text = Util.GetLanguageStr(TableBoards.Instance.GetData(data2.itemId).name_id);
+					itemName = Util.GetLanguageStr(TableBoards.Instance.GetData(itemData.itemId).name_id);
 				}
-				transform.Find("FR_Selected/LB_Name").GetComponent<UILabel>().text = text;
-				transform.Find("LB_Name").GetComponent<UILabel>().text = text;
+				itemSlot.Find("FR_Selected/LB_Name").GetComponent<UILabel>().text = itemName;
+				itemSlot.Find("LB_Name").GetComponent<UILabel>().text = itemName;
 				// Each refresh preselects the first reward and resets lastSelectIndex to match.
-				transform.Find("FR_Selected").gameObject.SetActive(i == 0);
+				itemSlot.Find("FR_Selected").gameObject.SetActive(i == 0);
 				this.lastSelectIndex = 0;
-				UIEventListener.Get(transform.Find("FR_Item_Prefab").gameObject).onClick = delegate(GameObject go)
+				UIEventListener.Get(itemSlot.Find("FR_Item_Prefab").gameObject).onClick = delegate(GameObject go)
 				{
 					this._tItemParent_Select.GetChild(this.lastSelectIndex).Find("FR_Selected").gameObject.SetActive(false);
 					// Recovers the slot from the parent's name, e.g. "FR_Item_3" gives index 2;
@@ -237,35 +237,35 @@ public class UI_GroupGift : UIBasicPanel
 			}
 			UIEventListener.Get(this._tOk.Find("SP_Button").gameObject).onClick = delegate(GameObject go)
 			{
-				int num = this.lastSelectIndex;
-				int id = (int)data.id;
-				int[] array2 = data.item1;
-				switch (num)
+				int selectedIndex = this.lastSelectIndex;
+				int id = (int)giftData.id;
+				int[] itemEntry = giftData.item1;
+				switch (selectedIndex)
 				{
 				case 1:
-					array2 = data.item2;
+					itemEntry = giftData.item2;
 					break;
 				case 2:
-					array2 = data.item3;
+					itemEntry = giftData.item3;
 					break;
 				case 3:
-					array2 = data.item4;
+					itemEntry = giftData.item4;
 					break;
 				case 4:
-					array2 = data.item5;
+					itemEntry = giftData.item5;
 					break;
 				}
-				DataItem data3 = TableItem.Instance.GetData(array2[0]);
-				if (data3.itemtype == 2)
+				DataItem itemData = TableItem.Instance.GetData(itemEntry[0]);
+				if (itemData.itemtype == 2)
 				{
-					SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.UI_Choose_Group_Gift_Animal_.ToString() + data3.itemId, null);
+					SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.UI_Choose_Group_Gift_Animal_.ToString() + itemData.itemId, null);
 				}
 				else
 				{
-					SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.UI_Choose_Group_Gift_Board_.ToString() + data3.itemId, null);
+					SystemBasis<RYDataAnalyticsManager>.Instance.OnEvent(RYDataAnalyticsManager.Point.UI_Choose_Group_Gift_Board_.ToString() + itemData.itemId, null);
 				}
-				// num is zero-based, the same index used to pick the item above.
-				NetManager.Instance.GetGroupGiftAward(id, num);
+				// selectedIndex is zero-based, the same index used to pick the item above.
+				NetManager.Instance.GetGroupGiftAward(id, selectedIndex);
 			};
 		}
 		this.UpdateTime();
