@@ -124,69 +124,69 @@ public class UI_MissionShop : UIBasicPanel
 		{
 			RefreshLabel((int)PlayerData.Instance.ThisWeakUseSilver);
 		}
-		string text = string.Empty;
+		string timeLeftText = string.Empty;
 		// Days until Sunday, when the weekly shop ends: Monday (1) gives 6, Sunday (0) gives 0.
-		int dayOfWeek = (7 - (int)Util.GetCurrentDateTime().DayOfWeek) % 7;
-		if (dayOfWeek > 0)
+		int daysLeft = (7 - (int)Util.GetCurrentDateTime().DayOfWeek) % 7;
+		if (daysLeft > 0)
 		{
-			text = string.Format(Util.GetLanguageStr(440267), dayOfWeek);
+			timeLeftText = string.Format(Util.GetLanguageStr(440267), daysLeft);
 		}
 		else
 		{
 			// On the last day, shows the hours left; at 23:xx this is 0, so the minutes left are
 			// shown instead, e.g. 23:40 gives 19.
-			int num = 24 - Util.GetCurrentDateTime().Hour - 1;
-			if (num > 0)
+			int hoursLeft = 24 - Util.GetCurrentDateTime().Hour - 1;
+			if (hoursLeft > 0)
 			{
-				text = string.Format(Util.GetLanguageStr(440268), num);
+				timeLeftText = string.Format(Util.GetLanguageStr(440268), hoursLeft);
 			}
 			else
 			{
 				string languageStr = Util.GetLanguageStr(440268);
 				int minute = 60;
 				DateTime currentDateTime = Util.GetCurrentDateTime();
-				text = string.Format(languageStr, minute - currentDateTime.Minute - 1);
+				timeLeftText = string.Format(languageStr, minute - currentDateTime.Minute - 1);
 			}
 		}
-		tShop.Find("LB_TimeLeft").GetComponent<UILabel>().text = text;
+		tShop.Find("LB_TimeLeft").GetComponent<UILabel>().text = timeLeftText;
 		tShop.Find("FR_MoneyNum/LB_Money").GetComponent<UILabel>().text = PlayerData.Instance.SilverOutSea.ToString();
 		DataMissionShopExtra curWeakData = TableMissionShopExtra.Instance.GetCurWeakData();
 		// Creature ids are offset by 10000 from the event's event_animal_id.
-		DataAnimals data = TableAnimals.Instance.GetData(curWeakData.event_animal_id + 10000);
-		tLeft.Find("LB_Name").GetComponent<UILabel>().text = Util.GetLanguageStr(data.name_id);
-		tLeft.Find("LB_Des").GetComponent<UILabel>().text = Util.GetLanguageStr(TableItem.Instance.GetData(data.item_id).des_id);
+		DataAnimals animalData = TableAnimals.Instance.GetData(curWeakData.event_animal_id + 10000);
+		tLeft.Find("LB_Name").GetComponent<UILabel>().text = Util.GetLanguageStr(animalData.name_id);
+		tLeft.Find("LB_Des").GetComponent<UILabel>().text = Util.GetLanguageStr(TableItem.Instance.GetData(animalData.item_id).des_id);
 		// Quality and rarity are 1-based, so they are shifted by one to index the sprite and
 		// colour arrays.
-		tLeft.Find("SP_SR").GetComponent<UISprite>().spriteName = GameDefines.QualitySpriteNameArr[data.quality - 1];
+		tLeft.Find("SP_SR").GetComponent<UISprite>().spriteName = GameDefines.QualitySpriteNameArr[animalData.quality - 1];
 		transform.Find("FR_Left/SP_Animal").GetComponent<UISprite>().spriteName = curWeakData.icon;
 		tShop.Find("SPS_Bg/LB_Title").GetComponent<UILabel>().text = Util.GetLanguageStr(curWeakData.event_name_id);
 		// Slots 0 to 3 use item1 to item4; slot 4 uses item5 but takes its price from the store
 		// item 800001.
 		for (int i = 0; i < 5; i++)
 		{
-			DataMissionShop data2 = TableMissionShop.Instance.GetData(curWeakData.item1);
+			DataMissionShop slotItemData = TableMissionShop.Instance.GetData(curWeakData.item1);
 			if (i == 1)
 			{
-				data2 = TableMissionShop.Instance.GetData(curWeakData.item2);
+				slotItemData = TableMissionShop.Instance.GetData(curWeakData.item2);
 			}
 			else if (i == 2)
 			{
-				data2 = TableMissionShop.Instance.GetData(curWeakData.item3);
+				slotItemData = TableMissionShop.Instance.GetData(curWeakData.item3);
 			}
 			else if (i == 3)
 			{
-				data2 = TableMissionShop.Instance.GetData(curWeakData.item4);
+				slotItemData = TableMissionShop.Instance.GetData(curWeakData.item4);
 			}
 			else if (i == 4)
 			{
-				data2 = TableMissionShop.Instance.GetData(curWeakData.item5);
+				slotItemData = TableMissionShop.Instance.GetData(curWeakData.item5);
 			}
 			Transform child = tGrid.GetChild(i);
-			child.Find("LB_Name").GetComponent<UILabel>().text = Util.GetLanguageStr(data2.item_name_id);
-			child.Find("FR_Item/SP_Frame").GetComponent<UISprite>().color = GameDefines.QualityDefColor[data2.rarity - 1];
-			child.Find("FR_Item/SP_Icon").GetComponent<UISprite>().spriteName = data2.item_icon;
-			child.Find("FR_Item/LB_Num").GetComponent<UILabel>().text = data2.item_number;
-			child.Find("LB_Price").GetComponent<UILabel>().text = ((i == 4) ? SystemBasis<PurchaseManager>.Instance.getItemPrice(800001) : data2.fee.ToString());
+			child.Find("LB_Name").GetComponent<UILabel>().text = Util.GetLanguageStr(slotItemData.item_name_id);
+			child.Find("FR_Item/SP_Frame").GetComponent<UISprite>().color = GameDefines.QualityDefColor[slotItemData.rarity - 1];
+			child.Find("FR_Item/SP_Icon").GetComponent<UISprite>().spriteName = slotItemData.item_icon;
+			child.Find("FR_Item/LB_Num").GetComponent<UILabel>().text = slotItemData.item_number;
+			child.Find("LB_Price").GetComponent<UILabel>().text = ((i == 4) ? SystemBasis<PurchaseManager>.Instance.getItemPrice(800001) : slotItemData.fee.ToString());
 			// The child name stores the 1-based slot number, which the click handler parses to
 			// learn which slot was tapped.
 			child.name = (i + 1).ToString();
@@ -198,34 +198,34 @@ public class UI_MissionShop : UIBasicPanel
 			UIEventListener.Get(child.Find("SPS_ItemBg").gameObject).onClick = delegate(GameObject go)
 			{
 				int index = int.Parse(go.transform.parent.name);
-				int num2 = 1;
+				int shopItemId = 1;
 				// Re-reads the current week's data on click, so a tap after a week change uses the
 				// new week's items.
 				DataMissionShopExtra curWeakData2 = TableMissionShopExtra.Instance.GetCurWeakData();
 				switch (index)
 				{
 				case 1:
-					num2 = curWeakData2.item1;
+					shopItemId = curWeakData2.item1;
 					break;
 				case 2:
-					num2 = curWeakData2.item2;
+					shopItemId = curWeakData2.item2;
 					break;
 				case 3:
-					num2 = curWeakData2.item3;
+					shopItemId = curWeakData2.item3;
 					break;
 				case 4:
-					num2 = curWeakData2.item4;
+					shopItemId = curWeakData2.item4;
 					break;
 				case 5:
-					num2 = curWeakData2.item5;
+					shopItemId = curWeakData2.item5;
 					break;
 				}
-				DataMissionShop data3 = TableMissionShop.Instance.GetData(num2);
+				DataMissionShop data3 = TableMissionShop.Instance.GetData(shopItemId);
 				// buy_type 1 is paid in silver through the buy popup; any other value starts the
 				// store purchase of 800001.
 				if (data3.buy_type == 1)
 				{
-					OpenBuy(num2, index);
+					OpenBuy(shopItemId, index);
 				}
 				else
 				{
