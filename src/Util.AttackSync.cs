@@ -123,25 +123,25 @@ public partial class Util
 		netInfo._dir.z = float.Parse(result[count++]);
 		netInfo._magnitude = float.Parse(result[count++]);
 		netInfo._monkeyID = int.Parse(result[count++]);
-		int num = int.Parse(result[count++]);
-		for (int j = 0; j < num; j++)
+		int listCount = int.Parse(result[count++]);
+		for (int j = 0; j < listCount; j++)
 		{
 			RYVector3 pos = new RYVector3();
 			pos.x = float.Parse(result[count++]);
 			pos.y = float.Parse(result[count++]);
 			pos.z = float.Parse(result[count++]);
 			netInfo._propPosList.Add(pos);
-			RYVector3 pos2 = new RYVector3();
-			pos2.x = float.Parse(result[count++]);
-			pos2.y = float.Parse(result[count++]);
-			pos2.z = float.Parse(result[count++]);
-			netInfo._propVelocityList.Add(pos2);
+			RYVector3 velocity = new RYVector3();
+			velocity.x = float.Parse(result[count++]);
+			velocity.y = float.Parse(result[count++]);
+			velocity.z = float.Parse(result[count++]);
+			netInfo._propVelocityList.Add(velocity);
 		}
 		netInfo._stonePos.x = float.Parse(result[count++]);
 		netInfo._stonePos.y = float.Parse(result[count++]);
 		netInfo._stonePos.z = float.Parse(result[count++]);
-		num = int.Parse(result[count++]);
-		for (int i = 0; i < num; i++)
+		listCount = int.Parse(result[count++]);
+		for (int i = 0; i < listCount; i++)
 		{
 			RigidbodyStateInfo info = new RigidbodyStateInfo();
 			info._psoID = int.Parse(result[count++]);
@@ -508,8 +508,8 @@ public partial class Util
 		String[] result = str.Split(new char[] { separator0 });
 		int count = 0;
 		AttackOverNetInfo netInfo = new AttackOverNetInfo();
-		int num = int.Parse(result[count++]);
-		for (int i = 0; i < num; i++)
+		int listCount = int.Parse(result[count++]);
+		for (int i = 0; i < listCount; i++)
 		{
 			RigidbodyStateInfo info = new RigidbodyStateInfo();
 			info._psoID = int.Parse(result[count++]);
@@ -547,8 +547,8 @@ public partial class Util
 			}
 			netInfo._objList.Add(info);
 		}
-		num = int.Parse(result[count++]);
-		for (int i = 0; i < num; i++)
+		listCount = int.Parse(result[count++]);
+		for (int i = 0; i < listCount; i++)
 		{
 			HpInfo info = new HpInfo();
 			info.atkID = int.Parse(result[count++]);
@@ -615,12 +615,12 @@ public partial class Util
 
 	public static void TraceLog(string content)
 	{
-		int num = Mathf.FloorToInt(Time.realtimeSinceStartup % 60);
-		int num2 = Mathf.FloorToInt(Time.realtimeSinceStartup / 60);
-		int num3 = num2 / 60;
+		int seconds = Mathf.FloorToInt(Time.realtimeSinceStartup % 60);
+		int totalMinutes = Mathf.FloorToInt(Time.realtimeSinceStartup / 60);
+		int hours = totalMinutes / 60;
 		string logCurrentTime = DateTime.Now.ToLongTimeString();
 
-		string item = String.Format("{0:00}:{1:00}:{2:00} [{3}] MSG:{4}", (object)num3, (object)(num2 % 60), (object)num, (object)logCurrentTime, (object)content);
+		string item = String.Format("{0:00}:{1:00}:{2:00} [{3}] MSG:{4}", (object)hours, (object)(totalMinutes % 60), (object)seconds, (object)logCurrentTime, (object)content);
 		_trace_log.Add(item);
 		if (_trace_log.Count > 10000)
 		{
@@ -637,8 +637,8 @@ public partial class Util
 	{
 		try
 		{
-			var text = File.ReadAllText("/sys/class/power_supply/battery/capacity");
-			var level = float.Parse(text);
+			var capacityText = File.ReadAllText("/sys/class/power_supply/battery/capacity");
+			var level = float.Parse(capacityText);
 			var battery = level / 100;
 			return battery;
 		}
