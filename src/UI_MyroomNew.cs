@@ -39,8 +39,8 @@ internal partial class UI_MyroomNew : UIBasicPanel
             {
                 if (this.IsBoardInFormation(board.Value.KeyID, board.Value.TypeID))
                     continue;
-                DataBoards data = TableBoards.Instance.GetData(board.Value.TypeID);
-                if (data != null)
+                DataBoards boardTableData = TableBoards.Instance.GetData(board.Value.TypeID);
+                if (boardTableData != null)
                 {
                     // In merge mode, boards of the same type and level collapse into one entry,
                     // and the first one found is kept. For example, two boards of type 1203 at
@@ -74,10 +74,10 @@ internal partial class UI_MyroomNew : UIBasicPanel
     {
         if (UI_MyroomNew.__Hotfix0_sortBoardList != null)
             return UI_MyroomNew.__Hotfix0_sortBoardList.__Gen_Delegate_Imp112((object) this, (object) a, (object) b);
-        int num1 = a.Level + GameDefines.Quality_Level_Add_Arr[TableBoards.Instance.GetData(a.TypeID).quality - 1];
-        int num2 = b.Level + GameDefines.Quality_Level_Add_Arr[TableBoards.Instance.GetData(b.TypeID).quality - 1];
-        if (num1 != num2)
-            return -num1.CompareTo(num2);
+        int effectiveLevelA = a.Level + GameDefines.Quality_Level_Add_Arr[TableBoards.Instance.GetData(a.TypeID).quality - 1];
+        int effectiveLevelB = b.Level + GameDefines.Quality_Level_Add_Arr[TableBoards.Instance.GetData(b.TypeID).quality - 1];
+        if (effectiveLevelA != effectiveLevelB)
+            return -effectiveLevelA.CompareTo(effectiveLevelB);
         return a.TypeID.CompareTo(b.TypeID);
     }
 
@@ -119,11 +119,11 @@ internal partial class UI_MyroomNew : UIBasicPanel
     {
         if (UI_MyroomNew.__Hotfix0_sortActorTypeDataList != null)
             return UI_MyroomNew.__Hotfix0_sortActorTypeDataList.__Gen_Delegate_Imp112((object) this, (object) a, (object) b);
-        DataAnimals data1 = TableAnimals.Instance.GetData(a.typeID);
-        DataAnimals data2 = TableAnimals.Instance.GetData(b.typeID);
-        if (data1.quality != data2.quality)
-            return -data1.quality.CompareTo(data2.quality);
-        return data1.id.CompareTo(data2.id);
+        DataAnimals animalA = TableAnimals.Instance.GetData(a.typeID);
+        DataAnimals animalB = TableAnimals.Instance.GetData(b.typeID);
+        if (animalA.quality != animalB.quality)
+            return -animalA.quality.CompareTo(animalB.quality);
+        return animalA.id.CompareTo(animalB.id);
     }
 
     /// <summary>
@@ -140,38 +140,38 @@ internal partial class UI_MyroomNew : UIBasicPanel
         }
         else
         {
-            for (int index1 = 0; index1 < PlayerData.Instance.FormationCounts; ++index1)
+            for (int mapIndex = 0; mapIndex < PlayerData.Instance.FormationCounts; ++mapIndex)
             {
-                Transform transform1 = (Transform) null;
-                Transform child = this._tFormationParent.Find((index1 + 1).ToString());
-                child.gameObject.name = (index1 + 1).ToString();
+                Transform changeButton = (Transform) null;
+                Transform child = this._tFormationParent.Find((mapIndex + 1).ToString());
+                child.gameObject.name = (mapIndex + 1).ToString();
                 child.parent = this._tFormationParent;
                 child.localScale = Vector3.one;
-                int num1 = PlayerData.Instance.playerSelectMapID - 1 != index1 ? 0 : 1;
-                bool flag1 = PlayerData.Instance.unlockMapCount >= index1 + 1 || GameConfige._editMode;
-                bool flag2 = PlayerData.Instance.Level >= this.treeMaplockArr[index1] || GameConfige._editMode;
-                (!((UnityEngine.Object) child.Find("FR_Frame_Select") != (UnityEngine.Object) null) ? (Transform) null : child.Find("FR_Frame_Select")).gameObject.SetActive(num1 != 0 && flag1);
+                int selected = PlayerData.Instance.playerSelectMapID - 1 != mapIndex ? 0 : 1;
+                bool isUnlocked = PlayerData.Instance.unlockMapCount >= mapIndex + 1 || GameConfige._editMode;
+                bool levelReached = PlayerData.Instance.Level >= this.treeMaplockArr[mapIndex] || GameConfige._editMode;
+                (!((UnityEngine.Object) child.Find("FR_Frame_Select") != (UnityEngine.Object) null) ? (Transform) null : child.Find("FR_Frame_Select")).gameObject.SetActive(selected != 0 && isUnlocked);
                 ((!((UnityEngine.Object) child.Find("FR_Frame_Select/BT_Change") != (UnityEngine.Object) null) ? (Transform) null : child.Find("FR_Frame_Select/BT_Change")).gameObject).SetActive(false);
                 // VipData.value12 above zero enables cycling the layout shape. The change button
                 // is tinted white when enabled and black otherwise.
-                bool flag3 = PlayerData.Instance.VipData.value12 > 0;
+                bool canCycleShape = PlayerData.Instance.VipData.value12 > 0;
                 if (!((UnityEngine.Object) child.Find("FR_Frame_Select/BT_Change") != (UnityEngine.Object) null))
-                    transform1 = (Transform) null;
+                    changeButton = (Transform) null;
                 else
-                    transform1 = child.Find("FR_Frame_Select/BT_Change");
-                transform1.GetComponent<UISprite>().color = !flag3 ? (Color) new Color32((byte) 0, (byte) 0, (byte) 0, byte.MaxValue) : (Color) new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
-                (!((UnityEngine.Object) child.Find("FR_Frame_Unselect") != (UnityEngine.Object) null) ? (Transform) null : child.Find("FR_Frame_Unselect")).gameObject.SetActive(num1 == 0 && flag1);
-                (!((UnityEngine.Object) child.Find("FR_Frame_Locked") != (UnityEngine.Object) null) ? (Transform) null : child.Find("FR_Frame_Locked")).gameObject.SetActive(!flag2);
-                (!((UnityEngine.Object) child.Find("FR_Frame_Unlock") != (UnityEngine.Object) null) ? (Transform) null : child.Find("FR_Frame_Unlock")).gameObject.SetActive(flag2 && !flag1);
-                int formationID = PlayerData.Instance.playerFormationsList[index1].formationID;
+                    changeButton = child.Find("FR_Frame_Select/BT_Change");
+                changeButton.GetComponent<UISprite>().color = !canCycleShape ? (Color) new Color32((byte) 0, (byte) 0, (byte) 0, byte.MaxValue) : (Color) new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
+                (!((UnityEngine.Object) child.Find("FR_Frame_Unselect") != (UnityEngine.Object) null) ? (Transform) null : child.Find("FR_Frame_Unselect")).gameObject.SetActive(selected == 0 && isUnlocked);
+                (!((UnityEngine.Object) child.Find("FR_Frame_Locked") != (UnityEngine.Object) null) ? (Transform) null : child.Find("FR_Frame_Locked")).gameObject.SetActive(!levelReached);
+                (!((UnityEngine.Object) child.Find("FR_Frame_Unlock") != (UnityEngine.Object) null) ? (Transform) null : child.Find("FR_Frame_Unlock")).gameObject.SetActive(levelReached && !isUnlocked);
+                int formationID = PlayerData.Instance.playerFormationsList[mapIndex].formationID;
                 // The selected map shows the live tree ID from PlayerData, not the stored
                 // formationID, so an unsaved cycle shows up at once.
-                if (num1 != 0)
+                if (selected != 0)
                     formationID = PlayerData.Instance.GetPlayerTreeID();
-                Transform transform3 = child.Find("LB_Num");
-                (!((UnityEngine.Object) transform3 != (UnityEngine.Object) null) ? (Transform) null : transform3).GetComponent<UILabel>().text = (index1 + 1).ToString();
+                Transform numLabel = child.Find("LB_Num");
+                (!((UnityEngine.Object) numLabel != (UnityEngine.Object) null) ? (Transform) null : numLabel).GetComponent<UILabel>().text = (mapIndex + 1).ToString();
                 (!((UnityEngine.Object) child.Find("SP_Format") != (UnityEngine.Object) null) ? (Transform) null : child.Find("SP_Format")).GetComponent<UISprite>().spriteName = string.Format("阵形{0}", (object) formationID);
-                if (num1 != 0)
+                if (selected != 0)
                     this._currentTreeSelect = child;
                 child.gameObject.SetActive(true);
                 UIEventListener.Get(child.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnClickChangeFormation);
@@ -194,8 +194,8 @@ internal partial class UI_MyroomNew : UIBasicPanel
         {
             // Tab objects are named by their SelecteType number. tSelects is indexed by that
             // number minus one, so "All" must be 1 or be handled by the check above.
-            int num = int.Parse(go.name);
-            UI_MyroomNew.SelecteType selecteType = (UI_MyroomNew.SelecteType) num;
+            int tabNumber = int.Parse(go.name);
+            UI_MyroomNew.SelecteType selecteType = (UI_MyroomNew.SelecteType) tabNumber;
             if (selecteType != this.currentSelecteType)
             {
                 if (this.currentSelecteType != UI_MyroomNew.SelecteType.All)
@@ -230,8 +230,8 @@ internal partial class UI_MyroomNew : UIBasicPanel
         }
         else
         {
-            int num1 = 0;
-            int num2 = 0;
+            int ownedCount = 0;
+            int totalCount = 0;
             using (Dictionary<uint, DataAnimals>.Enumerator enumerator = TableAnimals.Instance.GetMap().GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -242,14 +242,14 @@ internal partial class UI_MyroomNew : UIBasicPanel
                         if (this.currentSelecteType == UI_MyroomNew.SelecteType.All || this.currentSelecteType == UI_MyroomNew.SelecteType.Animals)
                         {
                             if (PlayerData.Instance._newActorDic.ContainsKey((int) current.Value.id) && PlayerData.Instance._newActorDic[(int) current.Value.id].actorDic.Count > 0)
-                                ++num1;
-                            ++num2;
+                                ++ownedCount;
+                            ++totalCount;
                         }
                         else if (this.currentSelecteType == UI_MyroomNew.SelecteType.Peieces && current.Value.id >= 20000U)
                         {
                             if (PlayerData.Instance._newActorDic.ContainsKey((int) current.Value.id) && PlayerData.Instance._newActorDic[(int) current.Value.id].actorDic.Count > 0)
-                                ++num1;
-                            ++num2;
+                                ++ownedCount;
+                            ++totalCount;
                         }
                     }
                 }
@@ -262,13 +262,13 @@ internal partial class UI_MyroomNew : UIBasicPanel
                     if (current.Value.unlock_group != 9999 && (this.currentSelecteType == UI_MyroomNew.SelecteType.All || this.currentSelecteType == UI_MyroomNew.SelecteType.Boards))
                     {
                         if (PlayerData.Instance._newBoardDic.ContainsKey((int) current.Value.id) && PlayerData.Instance._newBoardDic[(int) current.Value.id].boardDic.Count > 0)
-                            ++num1;
-                        ++num2;
+                            ++ownedCount;
+                        ++totalCount;
                     }
                 }
             }
-            (!((UnityEngine.Object) this._tTopLine.Find("LB_Title") != (UnityEngine.Object) null) ? (Transform) null : this._tTopLine.Find("LB_Title")).GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(440193), (object) num1, (object) num2);
-            (!((UnityEngine.Object) this._tLine.Find("LB_Title") != (UnityEngine.Object) null) ? (Transform) null : this._tLine.Find("LB_Title")).GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(4108), (object) (num2 - num1), (object) num2);
+            (!((UnityEngine.Object) this._tTopLine.Find("LB_Title") != (UnityEngine.Object) null) ? (Transform) null : this._tTopLine.Find("LB_Title")).GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(440193), (object) ownedCount, (object) totalCount);
+            (!((UnityEngine.Object) this._tLine.Find("LB_Title") != (UnityEngine.Object) null) ? (Transform) null : this._tLine.Find("LB_Title")).GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(4108), (object) (totalCount - ownedCount), (object) totalCount);
         }
     }
 
@@ -307,8 +307,8 @@ internal partial class UI_MyroomNew : UIBasicPanel
             {
                 // Clears any pending slot selection before the selected map changes.
                 this.OnClickBg((GameObject) null);
-                Transform transform = go.transform;
-                if ((UnityEngine.Object) this._currentTreeSelect == (UnityEngine.Object) transform)
+                Transform clickedMap = go.transform;
+                if ((UnityEngine.Object) this._currentTreeSelect == (UnityEngine.Object) clickedMap)
                 {
                     if (PlayerData.Instance.VipData.value12 <= 0)
                         return;
@@ -343,71 +343,71 @@ internal partial class UI_MyroomNew : UIBasicPanel
         }
         else
         {
-            bool flag = false;
+            bool formationChanged = false;
             FormationData currentPlayerFormation = PlayerData.Instance.GetCurrentPlayerFormation();
-            List<string> stringList1 = new List<string>();
-            List<int> intList1 = new List<int>();
-            List<int> intList2 = new List<int>();
+            List<string> placedActorKeys = new List<string>();
+            List<int> lostActorPosIDs = new List<int>();
+            List<int> keptActorPosIDs = new List<int>();
             using (Dictionary<int, NewActorData>.Enumerator enumerator = currentPlayerFormation.actorsDic.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
-                    KeyValuePair<int, NewActorData> current1 = enumerator.Current;
+                    KeyValuePair<int, NewActorData> placedActor = enumerator.Current;
                     // Indexes _newActorDic by TypeID directly, so every placed type must still
                     // have an entry there or this throws. Only the KeyID is allowed to be missing.
-                    if (!PlayerData.Instance._newActorDic[current1.Value.TypeID].actorDic.ContainsKey(current1.Value.KeyID))
-                        intList1.Add(current1.Key);
+                    if (!PlayerData.Instance._newActorDic[placedActor.Value.TypeID].actorDic.ContainsKey(placedActor.Value.KeyID))
+                        lostActorPosIDs.Add(placedActor.Key);
                     else
-                        intList2.Add(current1.Key);
+                        keptActorPosIDs.Add(placedActor.Key);
                 }
             }
-            for (int index = 0; index < intList2.Count; ++index)
+            for (int index = 0; index < keptActorPosIDs.Count; ++index)
             {
-                int num1 = intList2[index];
-                int typeID = currentPlayerFormation.actorsDic[num1].TypeID;
-                string keyID = currentPlayerFormation.actorsDic[num1].KeyID;
-                int num2 = (int) PlayerData.Instance._newActorDic[typeID].actorDic[keyID].Level;
-                currentPlayerFormation.actorsDic[num1].Level = num2;
+                int posID = keptActorPosIDs[index];
+                int typeID = currentPlayerFormation.actorsDic[posID].TypeID;
+                string keyID = currentPlayerFormation.actorsDic[posID].KeyID;
+                int ownedLevel = PlayerData.Instance._newActorDic[typeID].actorDic[keyID].Level;
+                currentPlayerFormation.actorsDic[posID].Level = ownedLevel;
             }
             // If every slot matches an owned unit, nothing is rebuilt and nothing is sent from the
             // actor part.
-            if (intList1.Count > 0)
+            if (lostActorPosIDs.Count > 0)
             {
-                flag = true;
+                formationChanged = true;
                 using (Dictionary<int, NewActorData>.Enumerator enumerator = currentPlayerFormation.actorsDic.GetEnumerator())
                 {
                     // Collects the keys already placed, before any replacement, so the same owned
                     // unit is never used for two slots.
                     while (enumerator.MoveNext())
-                        stringList1.Add(enumerator.Current.Value.KeyID);
+                        placedActorKeys.Add(enumerator.Current.Value.KeyID);
                 }
                 using (Dictionary<int, NewActorTypeData>.Enumerator enumerator1 = PlayerData.Instance._newActorDic.GetEnumerator())
                 {
                     while (enumerator1.MoveNext())
                     {
-                        if (intList1.Count != 0)
+                        if (lostActorPosIDs.Count != 0)
                         {
                             using (Dictionary<string, NewActorData>.Enumerator enumerator2 = enumerator1.Current.Value.actorDic.GetEnumerator())
                             {
                                 while (enumerator2.MoveNext())
                                 {
                                     KeyValuePair<string, NewActorData> current = enumerator2.Current;
-                                    if (intList1.Count == 0)
+                                    if (lostActorPosIDs.Count == 0)
                                         break;
-                                    if (!stringList1.Contains(current.Value.KeyID))
+                                    if (!placedActorKeys.Contains(current.Value.KeyID))
                                     {
                                         // Freed slots are filled in order from the front of the
                                         // list. If the player owns fewer spare units than there
                                         // are freed slots, the leftover slots keep their stale
                                         // data.
-                                        int index = intList1[0];
-                                        intList1.RemoveAt(0);
+                                        int freedPosID = lostActorPosIDs[0];
+                                        lostActorPosIDs.RemoveAt(0);
                                         // A new NewActorData is built rather than storing the
                                         // owned object, so later edits to the formation entry do
                                         // not change the owned unit.
-                                        currentPlayerFormation.actorsDic[index] = new NewActorData()
+                                        currentPlayerFormation.actorsDic[freedPosID] = new NewActorData()
                                         {
-                                            PosID = index,
+                                            PosID = freedPosID,
                                             KeyID = current.Value.KeyID,
                                             Level = current.Value.Level,
                                             Spirite = current.Value.Spirite,
@@ -426,9 +426,9 @@ internal partial class UI_MyroomNew : UIBasicPanel
                     }
                 }
             }
-            List<string> stringList2 = new List<string>();
-            List<int> intList3 = new List<int>();
-            List<int> intList4 = new List<int>();
+            List<string> placedBoardKeys = new List<string>();
+            List<int> lostBoardPosIDs = new List<int>();
+            List<int> keptBoardPosIDs = new List<int>();
             using (Dictionary<int, NewBoardData>.Enumerator enumerator = currentPlayerFormation.boardsDic.GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -437,47 +437,47 @@ internal partial class UI_MyroomNew : UIBasicPanel
                     // Same rule as for actors. The board TypeID must exist in _newBoardDic, and
                     // only a missing KeyID counts as a lost board.
                     if (!PlayerData.Instance._newBoardDic[current.Value.TypeID].boardDic.ContainsKey(current.Value.KeyID))
-                        intList3.Add(current.Key);
+                        lostBoardPosIDs.Add(current.Key);
                     else
-                        intList4.Add(current.Key);
+                        keptBoardPosIDs.Add(current.Key);
                 }
             }
-            for (int index1 = 0; index1 < intList4.Count; ++index1)
+            for (int index1 = 0; index1 < keptBoardPosIDs.Count; ++index1)
             {
-                int num1 = intList4[index1];
-                int typeID = currentPlayerFormation.boardsDic[num1].TypeID;
-                string keyID = currentPlayerFormation.boardsDic[num1].KeyID;
-                int num2 = (int) PlayerData.Instance._newBoardDic[typeID].boardDic[keyID].Level;
-                currentPlayerFormation.boardsDic[num1].Level = num2;
+                int posID = keptBoardPosIDs[index1];
+                int typeID = currentPlayerFormation.boardsDic[posID].TypeID;
+                string keyID = currentPlayerFormation.boardsDic[posID].KeyID;
+                int ownedLevel = PlayerData.Instance._newBoardDic[typeID].boardDic[keyID].Level;
+                currentPlayerFormation.boardsDic[posID].Level = ownedLevel;
             }
-            if (intList3.Count > 0)
+            if (lostBoardPosIDs.Count > 0)
             {
-                flag = true;
+                formationChanged = true;
                 using (Dictionary<int, NewBoardData>.Enumerator enumerator = currentPlayerFormation.boardsDic.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
-                        stringList2.Add(enumerator.Current.Value.KeyID);
+                        placedBoardKeys.Add(enumerator.Current.Value.KeyID);
                 }
                 using (Dictionary<int, NewBoardTypeData>.Enumerator enumerator1 = PlayerData.Instance._newBoardDic.GetEnumerator())
                 {
                     while (enumerator1.MoveNext())
                     {
-                        if (intList3.Count != 0)
+                        if (lostBoardPosIDs.Count != 0)
                         {
                             using (Dictionary<string, NewBoardData>.Enumerator enumerator2 = enumerator1.Current.Value.boardDic.GetEnumerator())
                             {
                                 while (enumerator2.MoveNext())
                                 {
                                     KeyValuePair<string, NewBoardData> current = enumerator2.Current;
-                                    if (intList3.Count == 0)
+                                    if (lostBoardPosIDs.Count == 0)
                                         break;
-                                    if (!stringList2.Contains(current.Value.KeyID))
+                                    if (!placedBoardKeys.Contains(current.Value.KeyID))
                                     {
-                                        int index2 = intList3[0];
-                                        intList3.RemoveAt(0);
-                                        currentPlayerFormation.boardsDic[index2] = new NewBoardData()
+                                        int freedPosID = lostBoardPosIDs[0];
+                                        lostBoardPosIDs.RemoveAt(0);
+                                        currentPlayerFormation.boardsDic[freedPosID] = new NewBoardData()
                                         {
-                                            PosID = index2,
+                                            PosID = freedPosID,
                                             KeyID = current.Value.KeyID,
                                             Level = current.Value.Level,
                                             State = current.Value.State,
@@ -496,7 +496,7 @@ internal partial class UI_MyroomNew : UIBasicPanel
                 }
             }
             // SendFormation runs only when a slot was replaced. Level syncing alone is not sent.
-            if (!flag)
+            if (!formationChanged)
                 return;
             this.SendFormation();
         }
@@ -553,23 +553,23 @@ internal partial class UI_MyroomNew : UIBasicPanel
                 if (formationData.boardsDic.ContainsKey(canReplacedObj.info.posID))
                 {
                     NewBoardData newBoardData = formationData.boardsDic[canReplacedObj.info.posID];
-                    Transform transform2 = canReplacedObj.transform.Find("SP_Stick");
-                    Transform transform3 = !((UnityEngine.Object) transform2 != (UnityEngine.Object) null) ? (Transform) null : transform2;
-                    Transform transform4 = canReplacedObj.transform.Find("SP_Rope");
-                    Transform transform5 = !((UnityEngine.Object) transform4 != (UnityEngine.Object) null) ? (Transform) null : transform4;
-                    Transform transform6 = canReplacedObj.transform.Find("SP_Knot");
-                    Transform transform7 = !((UnityEngine.Object) transform6 != (UnityEngine.Object) null) ? (Transform) null : transform6;
-                    DataBoards data = TableBoards.Instance.GetData(newBoardData.TypeID);
-                    transform3.GetComponent<UISprite>().spriteName = data.icon;
-                    transform5.GetComponent<UISprite>().spriteName = data.ropeIcon;
-                    transform7.GetComponent<UISprite>().spriteName = data.knotIcon;
+                    Transform stickFound = canReplacedObj.transform.Find("SP_Stick");
+                    Transform stick = !((UnityEngine.Object) stickFound != (UnityEngine.Object) null) ? (Transform) null : stickFound;
+                    Transform ropeFound = canReplacedObj.transform.Find("SP_Rope");
+                    Transform rope = !((UnityEngine.Object) ropeFound != (UnityEngine.Object) null) ? (Transform) null : ropeFound;
+                    Transform knotFound = canReplacedObj.transform.Find("SP_Knot");
+                    Transform knot = !((UnityEngine.Object) knotFound != (UnityEngine.Object) null) ? (Transform) null : knotFound;
+                    DataBoards boardData = TableBoards.Instance.GetData(newBoardData.TypeID);
+                    stick.GetComponent<UISprite>().spriteName = boardData.icon;
+                    rope.GetComponent<UISprite>().spriteName = boardData.ropeIcon;
+                    knot.GetComponent<UISprite>().spriteName = boardData.knotIcon;
                     canReplacedObj.info.typeID = newBoardData.TypeID;
                     canReplacedObj.info.keyID = newBoardData.KeyID;
                     // Level text is not written in edit mode, but the level frame is still shown.
                     if (!GameConfige._editMode)
                     {
-                        string str = newBoardData.Level.ToString();
-                        (!((UnityEngine.Object) canReplacedObj.transform.Find("FR_UnitLevel/LB_Level") != (UnityEngine.Object) null) ? (Transform) null : canReplacedObj.transform.Find("FR_UnitLevel/LB_Level")).GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20482), (object) str);
+                        string levelText = newBoardData.Level.ToString();
+                        (!((UnityEngine.Object) canReplacedObj.transform.Find("FR_UnitLevel/LB_Level") != (UnityEngine.Object) null) ? (Transform) null : canReplacedObj.transform.Find("FR_UnitLevel/LB_Level")).GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20482), (object) levelText);
                     }
                     (!((UnityEngine.Object) canReplacedObj.transform.Find("FR_UnitLevel") != (UnityEngine.Object) null) ? (Transform) null : canReplacedObj.transform.Find("FR_UnitLevel")).gameObject.SetActive(true);
                 }
@@ -582,8 +582,8 @@ internal partial class UI_MyroomNew : UIBasicPanel
                     this.CheckSpriteSize(newActorData.TypeID, canReplacedObj.transform, false);
                     if (!GameConfige._editMode)
                     {
-                        string str = newActorData.Level.ToString();
-                        (!((UnityEngine.Object) canReplacedObj.transform.parent.Find("FR_UnitLevel/LB_Level") != (UnityEngine.Object) null) ? (Transform) null : canReplacedObj.transform.parent.Find("FR_UnitLevel/LB_Level")).GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20482), (object) str);
+                        string levelText = newActorData.Level.ToString();
+                        (!((UnityEngine.Object) canReplacedObj.transform.parent.Find("FR_UnitLevel/LB_Level") != (UnityEngine.Object) null) ? (Transform) null : canReplacedObj.transform.parent.Find("FR_UnitLevel/LB_Level")).GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(20482), (object) levelText);
                     }
                     (!((UnityEngine.Object) canReplacedObj.transform.parent.Find("FR_UnitLevel") != (UnityEngine.Object) null) ? (Transform) null : canReplacedObj.transform.parent.Find("FR_UnitLevel")).gameObject.SetActive(true);
                 }
@@ -622,41 +622,41 @@ internal partial class UI_MyroomNew : UIBasicPanel
             }
             else
             {
-                FormationData formationData1 = PlayerData.Instance.playerFormationsList[PlayerData.Instance.playerSelectMapID - 1];
+                FormationData formationData = PlayerData.Instance.playerFormationsList[PlayerData.Instance.playerSelectMapID - 1];
                 foreach (CanReplacedObj canReplacedObj in this._currentTree.GetComponentsInChildren<CanReplacedObj>())
                 {
-                    if (formationData1.boardsDic.ContainsKey(canReplacedObj.info.posID))
+                    if (formationData.boardsDic.ContainsKey(canReplacedObj.info.posID))
                     {
-                        NewBoardData newBoardData = formationData1.boardsDic[canReplacedObj.info.posID];
-                        DataBoards data = TableBoards.Instance.GetData(newBoardData.TypeID);
+                        NewBoardData newBoardData = formationData.boardsDic[canReplacedObj.info.posID];
+                        DataBoards boardData = TableBoards.Instance.GetData(newBoardData.TypeID);
                         // Index 0 of the cost array is the level of copies that count, and index 1
                         // is how many are needed. Each copy of this type at that level that is not
                         // already placed in the current formation counts toward the total. The
                         // upgrade hint shows when that count reaches the needed amount.
-                        int[] levelUpUnitCost = TableUnitLevel.Instance.GetLevelUpUnitCost(newBoardData.Level, ((int) data.quality));
-                        int num1 = levelUpUnitCost[1];
-                        int num2 = levelUpUnitCost[0];
+                        int[] levelUpUnitCost = TableUnitLevel.Instance.GetLevelUpUnitCost(newBoardData.Level, boardData.quality);
+                        int neededCount = levelUpUnitCost[1];
+                        int costLevel = levelUpUnitCost[0];
                         // This board is read from the current formation, so IsBoardInFormation is
                         // normally true. The +1 for level 1 then only applies when keys differ.
                         if (!this.IsBoardInFormation(newBoardData.KeyID, newBoardData.TypeID) && newBoardData.Level == 1U)
-                            ++num1;
-                        int num3 = this.GetLevelBoardList(newBoardData.TypeID, num2).Count - this.GetLevelBoardListUsingInCurFormation(newBoardData.TypeID, num2).Count;
-                        bool flag = num3 >= num1;
-                        (!((UnityEngine.Object) canReplacedObj.transform.Find("FR_UnitLevel/FR_CanUpgrade") != (UnityEngine.Object) null) ? (Transform) null : canReplacedObj.transform.Find("FR_UnitLevel/FR_CanUpgrade")).gameObject.SetActive(flag);
+                            ++neededCount;
+                        int spareCount = this.GetLevelBoardList(newBoardData.TypeID, costLevel).Count - this.GetLevelBoardListUsingInCurFormation(newBoardData.TypeID, costLevel).Count;
+                        bool canUpgrade = spareCount >= neededCount;
+                        (!((UnityEngine.Object) canReplacedObj.transform.Find("FR_UnitLevel/FR_CanUpgrade") != (UnityEngine.Object) null) ? (Transform) null : canReplacedObj.transform.Find("FR_UnitLevel/FR_CanUpgrade")).gameObject.SetActive(canUpgrade);
                     }
-                    else if (formationData1.actorsDic.ContainsKey(canReplacedObj.info.posID))
+                    else if (formationData.actorsDic.ContainsKey(canReplacedObj.info.posID))
                     {
-                        NewActorData newActorData = formationData1.actorsDic[canReplacedObj.info.posID];
-                        DataAnimals data = TableAnimals.Instance.GetData(newActorData.TypeID);
+                        NewActorData newActorData = formationData.actorsDic[canReplacedObj.info.posID];
+                        DataAnimals animalData = TableAnimals.Instance.GetData(newActorData.TypeID);
                         // Types above GameDefines._infiniteID look up the level-up cost one
                         // quality lower than their table quality. Other types use their own
                         // quality.
-                        int[] levelUpUnitCost = TableUnitLevel.Instance.GetLevelUpUnitCost(newActorData.Level, newActorData.TypeID < GameDefines._infiniteID ? (int) data.quality : (int) (data.quality - 1U));
-                        int num1 = levelUpUnitCost[1];
-                        int num2 = levelUpUnitCost[0];
+                        int[] levelUpUnitCost = TableUnitLevel.Instance.GetLevelUpUnitCost(newActorData.Level, newActorData.TypeID < GameDefines._infiniteID ? (int) animalData.quality : (int) (animalData.quality - 1U));
+                        int neededCount = levelUpUnitCost[1];
+                        int costLevel = levelUpUnitCost[0];
                         // The count is keyed on TypeID % 10000 + 10000, so related type IDs share
                         // one pool. For example, 20345 and 10345 both look in pool 10345.
-                        int levelAniCount = this.GetNotInCurFormationLevelAniCount(newActorData.TypeID % 10000 + 10000, num2);
+                        int levelAniCount = this.GetNotInCurFormationLevelAniCount(newActorData.TypeID % 10000 + 10000, costLevel);
                         // The adjustments below only apply when this unit is not in the current
                         // formation. A level-1 unit needs one extra copy in that case. For types
                         // above _infiniteID the extra copy is cancelled again, so their
@@ -664,12 +664,12 @@ internal partial class UI_MyroomNew : UIBasicPanel
                         if (!this.IsActorInFormation(newActorData.KeyID, newActorData.TypeID))
                         {
                             if (newActorData.Level == 1U)
-                                ++num1;
+                                ++neededCount;
                             if (newActorData.TypeID > GameDefines._infiniteID && newActorData.Level == 1U)
-                                --num1;
+                                --neededCount;
                         }
-                        bool flag = levelAniCount >= num1;
-                        (!((UnityEngine.Object) canReplacedObj.transform.parent.Find("FR_UnitLevel/FR_CanUpgrade") != (UnityEngine.Object) null) ? (Transform) null : canReplacedObj.transform.parent.Find("FR_UnitLevel/FR_CanUpgrade")).gameObject.SetActive(flag);
+                        bool canUpgrade = levelAniCount >= neededCount;
+                        (!((UnityEngine.Object) canReplacedObj.transform.parent.Find("FR_UnitLevel/FR_CanUpgrade") != (UnityEngine.Object) null) ? (Transform) null : canReplacedObj.transform.parent.Find("FR_UnitLevel/FR_CanUpgrade")).gameObject.SetActive(canUpgrade);
                     }
                 }
             }
@@ -689,16 +689,16 @@ internal partial class UI_MyroomNew : UIBasicPanel
         }
         else
         {
-            int upgradeExp = TableExp.Instance.GetData((int) PlayerData.Instance.Level).upgrade_exp;
-            int num1 = TableExp.Instance.GetData((int) PlayerData.Instance.Level + 1).upgrade_exp;
-            float num2 = (float) (PlayerData.Instance.Exp - upgradeExp) / (float) (num1 - upgradeExp);
-            (!((UnityEngine.Object) this._tLevel.Find("SP_EXPValue") != (UnityEngine.Object) null) ? (Transform) null : this._tLevel.Find("SP_EXPValue")).GetComponent<UISprite>().width = (int) (60f + 175f * num2);
+            int upgradeExp = TableExp.Instance.GetData(PlayerData.Instance.Level).upgrade_exp;
+            int nextUpgradeExp = TableExp.Instance.GetData(PlayerData.Instance.Level + 1).upgrade_exp;
+            float expProgress = (float) (PlayerData.Instance.Exp - upgradeExp) / (float) (nextUpgradeExp - upgradeExp);
+            (!((UnityEngine.Object) this._tLevel.Find("SP_EXPValue") != (UnityEngine.Object) null) ? (Transform) null : this._tLevel.Find("SP_EXPValue")).GetComponent<UISprite>().width = (int) (60f + 175f * expProgress);
             (!((UnityEngine.Object) this._tLevel.Find("LB_LV") != (UnityEngine.Object) null) ? (Transform) null : this._tLevel.Find("LB_LV")).GetComponent<UILabel>().text = PlayerData.Instance.Level.ToString();
             // Only the text is clamped at zero. The bar uses the unclamped ratio.
-            int num3 = PlayerData.Instance.Exp - upgradeExp;
-            if (num3 < 0)
-                num3 = 0;
-            (!((UnityEngine.Object) this._tLevel.Find("LB_EXP") != (UnityEngine.Object) null) ? (Transform) null : this._tLevel.Find("LB_EXP")).GetComponent<UILabel>().text = num3.ToString() + " / " + (object) (num1 - upgradeExp);
+            int expInLevel = PlayerData.Instance.Exp - upgradeExp;
+            if (expInLevel < 0)
+                expInLevel = 0;
+            (!((UnityEngine.Object) this._tLevel.Find("LB_EXP") != (UnityEngine.Object) null) ? (Transform) null : this._tLevel.Find("LB_EXP")).GetComponent<UILabel>().text = expInLevel.ToString() + " / " + (object) (nextUpgradeExp - upgradeExp);
         }
     }
 
@@ -740,11 +740,11 @@ internal partial class UI_MyroomNew : UIBasicPanel
         else
         {
             this.OnClickBg((GameObject) null);
-            GoodsObj component = go.transform.parent.parent.GetComponent<GoodsObj>();
-            int typeId = component.typeID;
-            string keyId = component.keyID;
-            this.curDisplayInfo = new TreeInfo() { beReplacedType = component.beReplacedType, keyID = keyId, typeID = typeId };
-            this.DisplayDetail(component.beReplacedType, typeId, keyId);
+            GoodsObj goodsObj = go.transform.parent.parent.GetComponent<GoodsObj>();
+            int typeId = goodsObj.typeID;
+            string keyId = goodsObj.keyID;
+            this.curDisplayInfo = new TreeInfo() { beReplacedType = goodsObj.beReplacedType, keyID = keyId, typeID = typeId };
+            this.DisplayDetail(goodsObj.beReplacedType, typeId, keyId);
         }
     }
 
