@@ -133,13 +133,13 @@ public class UI_Shop : UIBasicPanel
             t_Intro_animal.Find("Branch_Damage/Detail_Label").GetComponent<UILabel>().text = Util.GetLanguageStr(20056) + data_weapon.base_atn_to_board;
             t_Intro_animal.Find("Animal_Damge").GetChild(0).GetComponent<UISprite>().fillAmount = data_weapon.display_atn_to_aniaml;
             t_Intro_animal.Find("Animal_Damge/Detail_Label").GetComponent<UILabel>().text = Util.GetLanguageStr(20057) + data_weapon.base_atn_to_animal;
-            string str1 = Util.GetLanguageStr(item.details1_id);
-            t_Intro_animal.Find("Special/Label").GetComponent<UILabel>().text = str1;
+            string specialText = Util.GetLanguageStr(item.details1_id);
+            t_Intro_animal.Find("Special/Label").GetComponent<UILabel>().text = specialText;
             // The localised string "null" marks an item that has no special ability, so the
             // special row's parts are hidden.
-            t_Intro_animal.Find("Special/Label").gameObject.SetActive(str1 != "null");
-            t_Intro_animal.Find("Special/icon_bg/icon").gameObject.SetActive(str1 != "null");
-            t_Intro_animal.Find("Special/icon_bg/icon_bg").gameObject.SetActive(str1 != "null");
+            t_Intro_animal.Find("Special/Label").gameObject.SetActive(specialText != "null");
+            t_Intro_animal.Find("Special/icon_bg/icon").gameObject.SetActive(specialText != "null");
+            t_Intro_animal.Find("Special/icon_bg/icon_bg").gameObject.SetActive(specialText != "null");
             t_Intro_animal.Find("Special/Detail_Label").GetComponent<UILabel>().text = Util.GetLanguageStr(item.details2_id);
         }
         else if (item.type_id == 3)//如果是绳子类型
@@ -150,11 +150,11 @@ public class UI_Shop : UIBasicPanel
             t_Intro_boards.Find("Rope_HP/Detail_Label").GetComponent<UILabel>().text = Util.GetLanguageStr(20058) + data_boards.rope_base_hp;
             t_Intro_boards.Find("Branch_HP").GetChild(0).GetComponent<UISprite>().fillAmount = data_boards.display_board_hp;
             t_Intro_boards.Find("Branch_HP/Detail_Label").GetComponent<UILabel>().text = Util.GetLanguageStr(20059) + data_boards.board_base_hp;
-            string str2 = Util.GetLanguageStr(item.details1_id);
-            t_Intro_boards.Find("Special/Label").GetComponent<UILabel>().text = str2;
-            t_Intro_boards.Find("Special/Label").gameObject.SetActive(str2 != "null");
-            t_Intro_boards.Find("Special/icon_bg/icon").gameObject.SetActive(str2 != "null");
-            t_Intro_boards.Find("Special/icon_bg/icon_bg").gameObject.SetActive(str2 != "null");
+            string specialText = Util.GetLanguageStr(item.details1_id);
+            t_Intro_boards.Find("Special/Label").GetComponent<UILabel>().text = specialText;
+            t_Intro_boards.Find("Special/Label").gameObject.SetActive(specialText != "null");
+            t_Intro_boards.Find("Special/icon_bg/icon").gameObject.SetActive(specialText != "null");
+            t_Intro_boards.Find("Special/icon_bg/icon_bg").gameObject.SetActive(specialText != "null");
             t_Intro_boards.Find("Special/Detail_Label").GetComponent<UILabel>().text = Util.GetLanguageStr(item.details2_id);
         }
         else
@@ -635,16 +635,16 @@ public class UI_Shop : UIBasicPanel
                     ClickedActors(bt_Actors.gameObject);
 
 
-                    DataShopItem item = TableShopItems.Instance.GetData(p.item_id);
+                    DataShopItem animalItem = TableShopItems.Instance.GetData(p.item_id);
                     // Selects the item passed in by searching the non-pack list by name.
                     // InitShopItems may already have selected it through p and cleared p. In that
                     // case, the GetData call on the previous line runs with p null.
-                    var tem = t_ScrollViewParent.GetComponentsInChildren<Transform>();
-                    foreach (Transform i in tem)
+                    var animalNodes = t_ScrollViewParent.GetComponentsInChildren<Transform>();
+                    foreach (Transform node in animalNodes)
                     {
-                        if (i.name == item.id.ToString())
+                        if (node.name == animalItem.id.ToString())
                         {
-                            RefreshItem(i.gameObject, true);
+                            RefreshItem(node.gameObject, true);
                             break;
                         }
                     }
@@ -653,13 +653,13 @@ public class UI_Shop : UIBasicPanel
                 case BeReplacedType.Board://当有类型传入时，进入该类型的商店
 
                     ClickedBoards(bt_Boards.gameObject);
-                    DataShopItem item2 = TableShopItems.Instance.GetData(p.item_id);
-                    var tem2 = t_ScrollViewParent.GetComponentsInChildren<Transform>();
-                    foreach (Transform j in tem2)
+                    DataShopItem boardItem = TableShopItems.Instance.GetData(p.item_id);
+                    var boardNodes = t_ScrollViewParent.GetComponentsInChildren<Transform>();
+                    foreach (Transform node in boardNodes)
                     {
-                        if (j.name == item2.id.ToString())
+                        if (node.name == boardItem.id.ToString())
                         {
-                            RefreshItem(j.gameObject, true);
+                            RefreshItem(node.gameObject, true);
                             break;
                         }
                     }
@@ -770,8 +770,8 @@ public class UI_Shop : UIBasicPanel
                 // Maps the shop item id into the 10000 range used as the key of the shop arm-angle
                 // table. For example, item 20003 becomes 3 + 10000 = 10003. A missing key throws
                 // here.
-                int _id = (itemInfo.item_id % 10000) + 10000;
-                animalCtrl.InitAnimal(itemInfo.type_id, 10, 1.0f, animalCtrl.transform, dataAnimalFace, GameDefines.AnimalArmAngleInShopDic[_id]);
+                int armAngleKey = (itemInfo.item_id % 10000) + 10000;
+                animalCtrl.InitAnimal(itemInfo.type_id, 10, 1.0f, animalCtrl.transform, dataAnimalFace, GameDefines.AnimalArmAngleInShopDic[armAngleKey]);
             }
 
             UISprite sprite_leg = go.transform.Find("leg").GetComponent<UISprite>();
