@@ -23,66 +23,66 @@ public class Action2130 : GameAction
 	protected override void DecodePackage(NetReader reader)
 	{
 		actionResult = new ActionResult();
-		Dictionary<int, int> dictionary = new Dictionary<int, int>();
-		Dictionary<int, int> dictionary2 = new Dictionary<int, int>();
-		Dictionary<int, int> dictionary3 = new Dictionary<int, int>();
-		int result = 0;
-		int num = reader.getInt();
-		ActionResult[] array = new ActionResult[num];
-		for (int i = 0; i < num; i++)
+		Dictionary<int, int> animalCounts = new Dictionary<int, int>();
+		Dictionary<int, int> boardCounts = new Dictionary<int, int>();
+		Dictionary<int, int> pieceCounts = new Dictionary<int, int>();
+		int money = 0;
+		int count = reader.getInt();
+		ActionResult[] children = new ActionResult[count];
+		for (int i = 0; i < count; i++)
 		{
-			ActionResult actionResult1 = new ActionResult();
+			ActionResult animalResult = new ActionResult();
 			reader.recordBegin();
-			int num2 = reader.getInt();
-			int num3 = reader.getInt();
+			int animalTypeId = reader.getInt();
+			int animalCount = reader.getInt();
 			// Dictionary.Add throws on a repeated id, so each list must hold unique ids.
-			dictionary.Add(num2, num3);
-			actionResult1["animal_type_id"] = num2;
-			actionResult1["animal_count"] = num3;
+			animalCounts.Add(animalTypeId, animalCount);
+			animalResult["animal_type_id"] = animalTypeId;
+			animalResult["animal_count"] = animalCount;
 			reader.recordEnd();
-			array[i] = actionResult1;
+			children[i] = animalResult;
 		}
-		actionResult["Children_1"] = array;
-		num = reader.getInt();
-		array = new ActionResult[num];
-		for (int j = 0; j < num; j++)
+		actionResult["Children_1"] = children;
+		count = reader.getInt();
+		children = new ActionResult[count];
+		for (int j = 0; j < count; j++)
 		{
-			ActionResult actionResult2 = new ActionResult();
+			ActionResult boardResult = new ActionResult();
 			reader.recordBegin();
-			int num4 = reader.getInt();
-			int num5 = reader.getInt();
-			dictionary2.Add(num4, num5);
-			actionResult2["board_type_id"] = num4;
-			actionResult2["board_count"] = num5;
+			int boardTypeId = reader.getInt();
+			int boardCount = reader.getInt();
+			boardCounts.Add(boardTypeId, boardCount);
+			boardResult["board_type_id"] = boardTypeId;
+			boardResult["board_count"] = boardCount;
 			reader.recordEnd();
-			array[j] = actionResult2;
+			children[j] = boardResult;
 		}
-		actionResult["Children_2"] = array;
-		num = reader.getInt();
-		array = new ActionResult[num];
-		for (int k = 0; k < num; k++)
+		actionResult["Children_2"] = children;
+		count = reader.getInt();
+		children = new ActionResult[count];
+		for (int k = 0; k < count; k++)
 		{
-			ActionResult actionResult3 = new ActionResult();
+			ActionResult pieceResult = new ActionResult();
 			reader.recordBegin();
-			int num6 = reader.getInt();
-			int num7 = reader.getInt();
-			dictionary3.Add(num6, num7);
-			actionResult3["id"] = num6;
-			actionResult3["count"] = num7;
+			int pieceId = reader.getInt();
+			int pieceCount = reader.getInt();
+			pieceCounts.Add(pieceId, pieceCount);
+			pieceResult["id"] = pieceId;
+			pieceResult["count"] = pieceCount;
 			reader.recordEnd();
-			array[k] = actionResult3;
+			children[k] = pieceResult;
 		}
-		actionResult["Children_3"] = array;
+		actionResult["Children_3"] = children;
 		// Money follows the third list; reading it earlier would misalign the stream.
-		result = reader.getInt();
-		actionResult["money"] = result;
+		money = reader.getInt();
+		actionResult["money"] = money;
 		// The panel opens during decoding, before GetResponseData runs.
 		SystemBasis<UIFactory>.Instance.PushGamePanel(EUIResID.UIID_ChestGet, new OpenUIChestGetParam
 		{
-			animalDic = dictionary,
-			boardDic = dictionary2,
-			animalPeiceDic = dictionary3,
-			money = result,
+			animalDic = animalCounts,
+			boardDic = boardCounts,
+			animalPeiceDic = pieceCounts,
+			money = money,
 			is6Times = NetManager.isSixTimeRecruit
 		});
 	}
