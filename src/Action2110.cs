@@ -21,44 +21,44 @@ public class Action2110 : GameAction
 		PlayerData.Instance._boardListPriticeMode.Clear();
 		PlayerData.Instance._actorListPriticeMode.Clear();
 		this.actionResult = new ActionResult();
-		int num = reader.getInt();
-		ActionResult[] array = new ActionResult[num];
-		int num2 = 0;
-		int num3 = 0;
+		int count = reader.getInt();
+		ActionResult[] children = new ActionResult[count];
+		int ownerId = 0;
+		int typeId = 0;
 		// The first block holds actors, the second boards; each record is owner id then type id.
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < count; i++)
 		{
-			ActionResult actionResult = new ActionResult();
+			ActionResult actorResult = new ActionResult();
 			reader.recordBegin();
-			num2 = reader.getInt();
-			num3 = reader.getInt();
+			ownerId = reader.getInt();
+			typeId = reader.getInt();
 			reader.recordEnd();
 			// Placeholder results stay empty; the data lives only in the player lists.
-			array[i] = actionResult;
+			children[i] = actorResult;
 			PlayerData.Instance._actorListPriticeMode.Add(new pratice_animal_board_entity
 			{
-				belonedUserID = num2,
-				typeID = num3
+				belonedUserID = ownerId,
+				typeID = typeId
 			});
 		}
-		this.actionResult["Children_1"] = array;
-		num = reader.getInt();
-		array = new ActionResult[num];
-		for (int j = 0; j < num; j++)
+		this.actionResult["Children_1"] = children;
+		count = reader.getInt();
+		children = new ActionResult[count];
+		for (int j = 0; j < count; j++)
 		{
-			ActionResult actionResult2 = new ActionResult();
+			ActionResult boardResult = new ActionResult();
 			reader.recordBegin();
-			num2 = reader.getInt();
-			num3 = reader.getInt();
+			ownerId = reader.getInt();
+			typeId = reader.getInt();
 			reader.recordEnd();
-			array[j] = actionResult2;
+			children[j] = boardResult;
 			PlayerData.Instance._boardListPriticeMode.Add(new pratice_animal_board_entity
 			{
-				belonedUserID = num2,
-				typeID = num3
+				belonedUserID = ownerId,
+				typeID = typeId
 			});
 		}
-		this.actionResult["Children_2"] = array;
+		this.actionResult["Children_2"] = children;
 	}
 
 	public override ActionResult GetResponseData()
