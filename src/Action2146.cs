@@ -19,36 +19,36 @@ public class Action2146 : GameAction
 
 	protected override void DecodePackage(NetReader reader)
 	{
-		Dictionary<int, int> dictionary = new Dictionary<int, int>();
+		Dictionary<int, int> itemCounts = new Dictionary<int, int>();
 		actionResult = new ActionResult();
-		int num = reader.getInt();
-		ActionResult[] array = new ActionResult[num];
-		for (int i = 0; i < num; i++)
+		int count = reader.getInt();
+		ActionResult[] children = new ActionResult[count];
+		for (int i = 0; i < count; i++)
 		{
 			ActionResult child = new ActionResult();
 			reader.recordBegin();
-			int num2 = reader.getInt();
-			int num3 = reader.getInt();
-			child["item_id"] = num2;
-			child["item_counts"] = num3;
+			int itemId = reader.getInt();
+			int itemCount = reader.getInt();
+			child["item_id"] = itemId;
+			child["item_counts"] = itemCount;
 			// Add throws on a repeated item id, so the server must send each id once.
-			dictionary.Add(num2, num3);
+			itemCounts.Add(itemId, itemCount);
 			reader.recordEnd();
-			array[i] = child;
+			children[i] = child;
 		}
-		actionResult["Children_1"] = array;
-		int num4 = reader.getInt();
-		string text = reader.readString();
-		actionResult["luck"] = num4;
-		actionResult["resStr"] = text;
+		actionResult["Children_1"] = children;
+		int luck = reader.getInt();
+		string resultText = reader.readString();
+		actionResult["luck"] = luck;
+		actionResult["resStr"] = resultText;
 		// The event fires before LuckChestCounts is updated, so listeners still read the old
 		// count.
 		SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_GetLuckChestRes, new Event_LuckChestCallBack
 		{
-			dic = dictionary,
-			res = text
+			dic = itemCounts,
+			res = resultText
 		}, false);
-		PlayerData.Instance.LuckChestCounts = num4;
+		PlayerData.Instance.LuckChestCounts = luck;
 	}
 
 	public override ActionResult GetResponseData()
