@@ -19,27 +19,27 @@ public class Action2121 : GameAction
 	protected override void DecodePackage(NetReader reader)
 	{
 		this.actionResult = new ActionResult();
-		int num = reader.getInt();
-		ActionResult[] array = new ActionResult[num];
-		List<int> list = new List<int>();
-		for (int i = 0; i < num; i++)
+		int count = reader.getInt();
+		ActionResult[] children = new ActionResult[count];
+		List<int> selfIncreaseIds = new List<int>();
+		for (int i = 0; i < count; i++)
 		{
 			ActionResult actionResult = new ActionResult();
 			reader.recordBegin();
-			int num2 = reader.getInt();
-			int num3 = reader.getInt();
+			int selfIncreaseId = reader.getInt();
+			int spiritId = reader.getInt();
 			// The string must still be read to stay aligned even though it is not stored.
 			string text = reader.readString();
-			int num4 = reader.getInt();
-			actionResult["selfincrease_id"] = num2;
-			actionResult["spirit_id"] = num3;
-			actionResult["exp"] = num4;
+			int exp = reader.getInt();
+			actionResult["selfincrease_id"] = selfIncreaseId;
+			actionResult["spirit_id"] = spiritId;
+			actionResult["exp"] = exp;
 			// The collected ids are not stored anywhere after decoding.
-			list.Add(num2);
+			selfIncreaseIds.Add(selfIncreaseId);
 			reader.recordEnd();
-			array[i] = actionResult;
+			children[i] = actionResult;
 		}
-		this.actionResult["Children_1"] = array;
+		this.actionResult["Children_1"] = children;
 	}
 
 	public override ActionResult GetResponseData()
