@@ -22,35 +22,35 @@ public class Action2087 : GameAction
 	protected override void DecodePackage(NetReader reader)
 	{
 		this.actionResult = new ActionResult();
-		int num = reader.getInt();
-		List<RoleInfo> list = new List<RoleInfo>();
-		ActionResult[] array = new ActionResult[num];
-		for (int i = 0; i < num; i++)
+		int count = reader.getInt();
+		List<RoleInfo> requesters = new List<RoleInfo>();
+		ActionResult[] children = new ActionResult[count];
+		for (int i = 0; i < count; i++)
 		{
 			ActionResult actionResult = new ActionResult();
 			reader.recordBegin();
 			// Record order is id, sex, icon, name; reading out of order misaligns every field.
-			int num2 = reader.getInt();
-			int num3 = reader.getInt();
+			int id = reader.getInt();
+			int sex = reader.getInt();
 			string icon = reader.readString();
 			string name = reader.readString();
-			actionResult["id"] = num2;
-			actionResult["sex"] = num3;
+			actionResult["id"] = id;
+			actionResult["sex"] = sex;
 			actionResult["icon"] = icon;
 			actionResult["name"] = name;
 			reader.recordEnd();
-			array[i] = actionResult;
-			list.Add(new RoleInfo
+			children[i] = actionResult;
+			requesters.Add(new RoleInfo
 			{
 				icon = icon,
-				id = num2,
+				id = id,
 				name = name,
-				sex = num3
+				sex = sex
 			});
 		}
 		// Replaces the stored request list during decoding, so an empty reply clears it.
-		PlayerData.Instance._requestAddFriendList = list;
-		this.actionResult["Children_1"] = array;
+		PlayerData.Instance._requestAddFriendList = requesters;
+		this.actionResult["Children_1"] = children;
 	}
 
 	public override ActionResult GetResponseData()
