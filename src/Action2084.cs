@@ -19,39 +19,39 @@ public class Action2084 : GameAction
 	protected override void DecodePackage(NetReader reader)
 	{
 		this.actionResult = new ActionResult();
-		int num = reader.getInt();
-		ActionResult[] array = new ActionResult[num];
-		List<RoleInfo> list = new List<RoleInfo>();
-		for (int i = 0; i < num; i++)
+		int count = reader.getInt();
+		ActionResult[] children = new ActionResult[count];
+		List<RoleInfo> recommendedFriends = new List<RoleInfo>();
+		for (int i = 0; i < count; i++)
 		{
 			ActionResult actionResult = new ActionResult();
 			// Each record is id, sex, icon, name in that order; the RoleInfo list mirrors the
 			// result array.
 			reader.recordBegin();
-			int num2 = reader.getInt();
-			int num3 = reader.getInt();
+			int roleId = reader.getInt();
+			int roleSex = reader.getInt();
 			string icon = reader.readString();
 			string name = reader.readString();
-			actionResult["role_id"] = num2;
-			actionResult["role_sex"] = num3;
+			actionResult["role_id"] = roleId;
+			actionResult["role_sex"] = roleSex;
 			actionResult["role_icon"] = icon;
 			actionResult["role_name"] = name;
 			reader.recordEnd();
-			array[i] = actionResult;
-			list.Add(new RoleInfo
+			children[i] = actionResult;
+			recommendedFriends.Add(new RoleInfo
 			{
 				icon = icon,
-				id = num2,
+				id = roleId,
 				name = name,
-				sex = num3
+				sex = roleSex
 			});
 		}
-		this.actionResult["Children_1"] = array;
+		this.actionResult["Children_1"] = children;
 		// The event is raised during decoding, before GetResponseData runs, and fires even when
 		// the list is empty.
 		SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_GetRecommendFriend, new Event_GetNewRecommendFriend
 		{
-			list = list
+			list = recommendedFriends
 		}, false);
 	}
 
