@@ -29,22 +29,22 @@ public class Action2134 : GameAction
 
 	public override ActionResult GetResponseData()
 	{
-		string text = actionResult.Get<string>("buy_times_str");
-		string text2 = actionResult.Get<string>("shop_random_str");
-		string[] array = text.Split(',');
-		string[] array2 = text2.Split(',');
+		string buyTimesStr = actionResult.Get<string>("buy_times_str");
+		string shopRandomStr = actionResult.Get<string>("shop_random_str");
+		string[] buyTimes = buyTimesStr.Split(',');
+		string[] goodsIds = shopRandomStr.Split(',');
 		// Set only when a previous string exists and differs, so the first reply never sets it.
-		if (!string.IsNullOrEmpty(Action2134.lastradomShopStr) && Action2134.lastradomShopStr != text2)
+		if (!string.IsNullOrEmpty(Action2134.lastradomShopStr) && Action2134.lastradomShopStr != shopRandomStr)
 		{
 			PlayerData.Instance.NeedOpenShop = true;
 		}
-		Action2134.lastradomShopStr = text2;
+		Action2134.lastradomShopStr = shopRandomStr;
 		// Indexes both arrays by list position, so each list needs at least ShopGoodsList.Count
 		// entries or parsing throws.
-		for (int num = 0; num < PlayerData.Instance.ShopGoodsList.Count; num++)
+		for (int goodsIndex = 0; goodsIndex < PlayerData.Instance.ShopGoodsList.Count; goodsIndex++)
 		{
-			PlayerData.Instance.ShopGoodsList[num].BuyTimesToday = int.Parse(array[num]);
-			PlayerData.Instance.ShopGoodsList[num].id = int.Parse(array2[num]);
+			PlayerData.Instance.ShopGoodsList[goodsIndex].BuyTimesToday = int.Parse(buyTimes[goodsIndex]);
+			PlayerData.Instance.ShopGoodsList[goodsIndex].id = int.Parse(goodsIds[goodsIndex]);
 		}
 		SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_ShopBuySucc, null, false);
 		return actionResult;
