@@ -24,9 +24,9 @@ public class Action2083 : GameAction
 		this.actionResult = new ActionResult();
 		// The count comes first and fixes the array size; a negative count would throw when the
 		// array is allocated.
-		int num = reader.getInt();
-		ActionResult[] array = new ActionResult[num];
-		for (int i = 0; i < num; i++)
+		int count = reader.getInt();
+		ActionResult[] children = new ActionResult[count];
+		for (int i = 0; i < count; i++)
 		{
 			ActionResult actionResult = new ActionResult();
 			// Fields must be read in exactly this order between recordBegin and recordEnd, or
@@ -40,25 +40,25 @@ public class Action2083 : GameAction
 			actionResult["role_region"] = reader.readString();
 			actionResult["role_sex"] = reader.getInt();
 			reader.recordEnd();
-			array[i] = actionResult;
+			children[i] = actionResult;
 		}
-		this.actionResult["Children_1"] = array;
+		this.actionResult["Children_1"] = children;
 	}
 
 	public override ActionResult GetResponseData()
 	{
-		ActionResult[] array = (ActionResult[])this.actionResult["Children_1"];
-		List<PlayerData.AreaData.UserData> list = new List<PlayerData.AreaData.UserData>();
-		for (int i = 0; i < array.Length; i++)
+		ActionResult[] children = (ActionResult[])this.actionResult["Children_1"];
+		List<PlayerData.AreaData.UserData> kingGroupList = new List<PlayerData.AreaData.UserData>();
+		for (int i = 0; i < children.Length; i++)
 		{
 			PlayerData.AreaData.UserData userData = new PlayerData.AreaData.UserData();
-			userData.userid = array[i].Get<int>("user_id");
-			userData.username = array[i].Get<string>("role_name");
-			userData.score = array[i].Get<int>("role_score");
+			userData.userid = children[i].Get<int>("user_id");
+			userData.username = children[i].Get<string>("role_name");
+			userData.score = children[i].Get<int>("role_score");
 			// Win count is shown as level with a floor of 1, so zero wins displays as 1.
-			userData.level = Mathf.Max(1, array[i].Get<int>("win_times"));
-			userData.province = array[i].Get<string>("role_region");
-			userData.sex = array[i].Get<int>("role_sex");
+			userData.level = Mathf.Max(1, children[i].Get<int>("win_times"));
+			userData.province = children[i].Get<string>("role_region");
+			userData.sex = children[i].Get<int>("role_sex");
 			// Scores below 700 are raised to 700; for example 650 becomes 700.
 			if (userData.score < 700)
 			{
@@ -66,37 +66,37 @@ public class Action2083 : GameAction
 			}
 			// A region of the form "A,B" keeps B when A is the player's own country, otherwise A;
 			// any other shape is kept as is.
-			string[] array2 = userData.province.Split(new char[]
+			string[] regionParts = userData.province.Split(new char[]
 			{
 				','
 			});
-			if (array2.Length == 2)
+			if (regionParts.Length == 2)
 			{
-				if (array2[0] == PlayerData.Instance.GetMyCountry)
+				if (regionParts[0] == PlayerData.Instance.GetMyCountry)
 				{
-					userData.province = array2[1];
+					userData.province = regionParts[1];
 				}
 				else
 				{
-					userData.province = array2[0];
+					userData.province = regionParts[0];
 				}
 			}
 			// Entries sharing a username are merged, keeping the higher score and level, so names
 			// act as the key.
-			PlayerData.AreaData.UserData userData2 = list.Find((PlayerData.AreaData.UserData r) => r.username == userData.username);
-			if (userData2 != null)
+			PlayerData.AreaData.UserData sameNameUser = kingGroupList.Find((PlayerData.AreaData.UserData r) => r.username == userData.username);
+			if (sameNameUser != null)
 			{
-				userData2.score = Mathf.Max(userData2.score, userData.score);
-				userData2.level = Mathf.Max(userData2.level, userData.level);
+				sameNameUser.score = Mathf.Max(sameNameUser.score, userData.score);
+				sameNameUser.level = Mathf.Max(sameNameUser.level, userData.level);
 			}
 			else
 			{
-				list.Add(userData);
+				kingGroupList.Add(userData);
 			}
 		}
 		// Sorts descending by score.
-		list.Sort((PlayerData.AreaData.UserData usera, PlayerData.AreaData.UserData userb) => userb.score.CompareTo(usera.score));
-		PlayerData.Instance.my_areaData.king_group_list = list;
+		kingGroupList.Sort((PlayerData.AreaData.UserData usera, PlayerData.AreaData.UserData userb) => userb.score.CompareTo(usera.score));
+		PlayerData.Instance.my_areaData.king_group_list = kingGroupList;
 		SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_UpdateServerRanks_Kinggroup, null, false);
 		return this.actionResult;
 	}
