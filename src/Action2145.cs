@@ -21,29 +21,29 @@ public class Action2145 : GameAction
 	{
 		actionResult = new ActionResult();
 		// The chat-allowed time is a long read first, before the list count.
-		long num = reader.getLong();
+		long canTalkTime = reader.getLong();
 		int i = 0;
-		PlayerData.Instance.canTalkTimeData = num;
-		actionResult["canTalkTimeData"] = num;
+		PlayerData.Instance.canTalkTimeData = canTalkTime;
+		actionResult["canTalkTimeData"] = canTalkTime;
 		// The blacklist is cleared before reading, so it ends up holding exactly the server's
 		// list.
 		PlayerData.Instance.blackDic.Clear();
-		int num2 = reader.getInt();
-		ActionResult[] array = new ActionResult[num2];
-		for (; i < num2; i++)
+		int count = reader.getInt();
+		ActionResult[] children = new ActionResult[count];
+		for (; i < count; i++)
 		{
 			ActionResult child = new ActionResult();
 			reader.recordBegin();
 			string key = reader.readString();
-			string text = reader.readString();
+			string userName = reader.readString();
 			child["user_id"] = key;
-			child["user_name"] = text;
+			child["user_name"] = userName;
 			reader.recordEnd();
-			array[i] = child;
+			children[i] = child;
 			// Entries are id and name strings read in that order.
-			PlayerData.Instance.UpdataBlackDic(key.ToString(), text);
+			PlayerData.Instance.UpdataBlackDic(key.ToString(), userName);
 		}
-		actionResult["Children_1"] = array;
+		actionResult["Children_1"] = children;
 	}
 
 	public override ActionResult GetResponseData()
