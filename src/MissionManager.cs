@@ -78,15 +78,15 @@ public class MissionManager : SystemBasis<MissionManager>
 		this._request_cd = 1f;
 		// 14400 s is a four-hour interval; a refresh 3600 s ago leaves RefreshMissionCd at 10800.
 		// With no stored time, nothing is requested.
-		int num = 14400;
+		int refreshIntervalSeconds = 14400;
 		if (PlayerData.Instance.LastRefreshMissionTimeData != 0L)
 		{
-			long num2 = (Util.GetCurrentDateTime().Ticks - PlayerData.Instance.LastRefreshMissionTimeData) / GameDefines._tick_to_sec;
-			this.RefreshMissionCd = (int)((long)num - num2);
+			long elapsedSeconds = (Util.GetCurrentDateTime().Ticks - PlayerData.Instance.LastRefreshMissionTimeData) / GameDefines._tick_to_sec;
+			this.RefreshMissionCd = (int)((long)refreshIntervalSeconds - elapsedSeconds);
 			if (this.RefreshMissionCd <= 0)
 			{
-				int num3 = 3 + PlayerData.Instance.VipData.value10;
-				if (SystemBasis<MissionManager>.Instance.missionDic.Count < num3)
+				int maxMissionCount = 3 + PlayerData.Instance.VipData.value10;
+				if (SystemBasis<MissionManager>.Instance.missionDic.Count < maxMissionCount)
 				{
 					// Setting the time before the request stops later ticks from sending it again.
 					PlayerData.Instance.LastRefreshMissionTimeData = DateTime.Now.Ticks;
@@ -98,16 +98,16 @@ public class MissionManager : SystemBasis<MissionManager>
 
 	public int GetCanGetRewardMissionCount()
 	{
-		int num = 0;
+		int rewardCount = 0;
 		foreach (KeyValuePair<int, MissionData> item in this.missionDic)
 		{
 			// State 1 marks a reward ready to claim.
 			if (item.Value.state == 1)
 			{
-				num++;
+				rewardCount++;
 			}
 		}
-		return num;
+		return rewardCount;
 	}
 
 	public void CheckSendMassage(int id, int count)
@@ -124,15 +124,15 @@ public class MissionManager : SystemBasis<MissionManager>
 			return;
 		}
 		this.missionDic.Clear();
-		string[] array = missionIDs.Split(',');
-		string[] array2 = missionProgress.Split(',');
-		string[] array3 = missionStates.Split(',');
-		string[] array4 = types.Split(',');
-		int num = 3 + PlayerData.Instance.VipData.value10;
-		for (int i = 0; i < Mathf.Min(num, array.Length); i++)
+		string[] idParts = missionIDs.Split(',');
+		string[] progressParts = missionProgress.Split(',');
+		string[] stateParts = missionStates.Split(',');
+		string[] typeParts = types.Split(',');
+		int maxMissionCount = 3 + PlayerData.Instance.VipData.value10;
+		for (int i = 0; i < Mathf.Min(maxMissionCount, idParts.Length); i++)
 		{
-			int id = int.Parse(array[i]);
-			this.UpdateOneMissionData(id, int.Parse(array2[i]), int.Parse(array3[i]), int.Parse(array4[i]));
+			int id = int.Parse(idParts[i]);
+			this.UpdateOneMissionData(id, int.Parse(progressParts[i]), int.Parse(stateParts[i]), int.Parse(typeParts[i]));
 		}
 	}
 
@@ -165,15 +165,15 @@ public class MissionManager : SystemBasis<MissionManager>
 		MissionInfo result = new MissionInfo();
 		// analysis_str holds "type;count", optionally followed by ";id,id,...".
 		string analysis_str = TableMission.Instance.GetData(id).analysis_str;
-		string[] array = analysis_str.Split(';');
-		result.type = (MissionType)int.Parse(array[0]);
-		result.counts = int.Parse(array[1]);
-		if (array.Length > 2)
+		string[] analysisParts = analysis_str.Split(';');
+		result.type = (MissionType)int.Parse(analysisParts[0]);
+		result.counts = int.Parse(analysisParts[1]);
+		if (analysisParts.Length > 2)
 		{
-			string[] array2 = array[2].Split(',');
-			for (int i = 0; i < array2.Length; i++)
+			string[] analysisIds = analysisParts[2].Split(',');
+			for (int i = 0; i < analysisIds.Length; i++)
 			{
-				result.analysisIDList.Add(int.Parse(array2[i]));
+				result.analysisIDList.Add(int.Parse(analysisIds[i]));
 			}
 		}
 		return result;
