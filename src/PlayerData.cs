@@ -465,21 +465,21 @@ public class PlayerData
     //好友
     public void AddFriend(int id, string name, int level, int power, int win, int lose, bool online, int grade, int score)
     {
-        FriendData data = server_friends.Find(f => f.id == id);
-        if (data == null)
+        FriendData friend = server_friends.Find(f => f.id == id);
+        if (friend == null)
         {
-            data = new FriendData();
-            data.id = id;
-            server_friends.Add(data);
+            friend = new FriendData();
+            friend.id = id;
+            server_friends.Add(friend);
         }
-        data.name = name;
-        data.level = level;
-        data.power = power;
-        data.win = win;
-        data.lose = lose;
-        data.online = online;
-        data.ChampionshipGradeID = grade;
-        data.score = score;
+        friend.name = name;
+        friend.level = level;
+        friend.power = power;
+        friend.win = win;
+        friend.lose = lose;
+        friend.online = online;
+        friend.ChampionshipGradeID = grade;
+        friend.score = score;
     }
 
     public void DeleteFriend(int id)
@@ -573,21 +573,21 @@ public class PlayerData
     //关卡
     public void UpdateStage(int id, int score, bool open)
     {
-        StageData data;
-        if (!stageDic.TryGetValue(id, out data))
+        StageData stage;
+        if (!stageDic.TryGetValue(id, out stage))
         {
-            data = new StageData();
-            data.stage_id = id;
-            stageDic.Add(id, data);
+            stage = new StageData();
+            stage.stage_id = id;
+            stageDic.Add(id, stage);
         }
-        data.stage_score = score;
-        data.stage_unlock = open;
+        stage.stage_score = score;
+        stage.stage_unlock = open;
     }
 
     public StageData GetStage(int id)
     {
-        StageData data;
-        return stageDic.TryGetValue(id, out data) ? data : null;
+        StageData stage;
+        return stageDic.TryGetValue(id, out stage) ? stage : null;
     }
 
     public void InitStages()
@@ -638,17 +638,17 @@ public class PlayerData
 
     public void UpdatePrivateTalkData(int id, PrivateTalkInfo info, bool bReplace)
     {
-        List<PrivateTalkInfo> list;
-        if (!privateTalkDic.TryGetValue(id, out list))
+        List<PrivateTalkInfo> talks;
+        if (!privateTalkDic.TryGetValue(id, out talks))
         {
-            list = new List<PrivateTalkInfo>();
-            privateTalkDic.Add(id, list);
+            talks = new List<PrivateTalkInfo>();
+            privateTalkDic.Add(id, talks);
         }
         if (bReplace)
         {
-            list.Clear();
+            talks.Clear();
         }
-        list.Add(info);
+        talks.Add(info);
     }
 
     public void UpdataBlackDic(string id, string name)
@@ -715,14 +715,14 @@ public class PlayerData
     //礼包、宝箱、节日
     public void UpdateGroupGifrList(int id, long endTime)
     {
-        GroupGiftData data = groupGiftList.Find(g => g.id == id);
-        if (data == null)
+        GroupGiftData groupGift = groupGiftList.Find(g => g.id == id);
+        if (groupGift == null)
         {
-            data = new GroupGiftData();
-            data.id = id;
-            groupGiftList.Add(data);
+            groupGift = new GroupGiftData();
+            groupGift.id = id;
+            groupGiftList.Add(groupGift);
         }
-        data.timeLimitDate = endTime;
+        groupGift.timeLimitDate = endTime;
         groupGiftList.Sort((a, b) => a.id.CompareTo(b.id));
     }
 
@@ -774,8 +774,8 @@ public class PlayerData
     //单位
     public int GetAnimalCount(int typeID)
     {
-        NewActorTypeData data;
-        return _newActorDic.TryGetValue(typeID, out data) && data.actorDic != null ? data.actorDic.Count : 0;
+        NewActorTypeData actorType;
+        return _newActorDic.TryGetValue(typeID, out actorType) && actorType.actorDic != null ? actorType.actorDic.Count : 0;
     }
 
     public bool GetActorIsUnlock(int typeID)
@@ -785,8 +785,8 @@ public class PlayerData
 
     public bool GetBoardIsUnlock(int typeID)
     {
-        NewBoardTypeData data;
-        return _newBoardDic.TryGetValue(typeID, out data) && data.boardDic != null && data.boardDic.Count > 0;
+        NewBoardTypeData boardType;
+        return _newBoardDic.TryGetValue(typeID, out boardType) && boardType.boardDic != null && boardType.boardDic.Count > 0;
     }
 
     /// <summary>
@@ -814,18 +814,18 @@ public class PlayerData
         int count = 0;
         if (isActor)
         {
-            NewActorTypeData data;
-            if (_newActorDic.TryGetValue(typeID, out data) && data.actorDic != null)
+            NewActorTypeData actorType;
+            if (_newActorDic.TryGetValue(typeID, out actorType) && actorType.actorDic != null)
             {
-                count = data.actorDic.Values.Count(a => (int)a.Level <= 1);
+                count = actorType.actorDic.Values.Count(a => (int)a.Level <= 1);
             }
         }
         else
         {
-            NewBoardTypeData data;
-            if (_newBoardDic.TryGetValue(typeID, out data) && data.boardDic != null)
+            NewBoardTypeData boardType;
+            if (_newBoardDic.TryGetValue(typeID, out boardType) && boardType.boardDic != null)
             {
-                count = data.boardDic.Values.Count(b => (int)b.Level <= 1);
+                count = boardType.boardDic.Values.Count(b => (int)b.Level <= 1);
             }
         }
         return count;
@@ -882,18 +882,18 @@ public class PlayerData
         string[] strs = new string[] { str1, str2, str3 };
         for (int i = 0; i < strs.Length; i++)
         {
-            FormationData data = Util.GetJosnToFormationData(strs[i]);
-            if (data.formationID <= 0)
+            FormationData formation = Util.GetJosnToFormationData(strs[i]);
+            if (formation.formationID <= 0)
             {
-                data.formationID = Mathf.Max(1, formationID);
+                formation.formationID = Mathf.Max(1, formationID);
             }
             if (i < playerFormationsList.Count)
             {
-                playerFormationsList[i] = data;
+                playerFormationsList[i] = formation;
             }
             else
             {
-                playerFormationsList.Add(data);
+                playerFormationsList.Add(formation);
             }
         }
         if (playerFormationsList.Count < 4)
@@ -935,8 +935,8 @@ public class PlayerData
 
     public int GetPlayerTreeID()
     {
-        FormationData data = GetCurrentPlayerFormation();
-        return data == null || data.formationID <= 0 ? 1 : data.formationID;
+        FormationData formation = GetCurrentPlayerFormation();
+        return formation == null || formation.formationID <= 0 ? 1 : formation.formationID;
     }
 
     /// <summary>
@@ -984,14 +984,14 @@ public class PlayerData
 
     public int GetLeftTreeID()
     {
-        FormationData data = GetLeftFormationData();
-        return data == null || data.formationID <= 0 ? 1 : data.formationID;
+        FormationData formation = GetLeftFormationData();
+        return formation == null || formation.formationID <= 0 ? 1 : formation.formationID;
     }
 
     public int GetRightTreeID()
     {
-        FormationData data = GetRightFormationData();
-        return data == null || data.formationID <= 0 ? 1 : data.formationID;
+        FormationData formation = GetRightFormationData();
+        return formation == null || formation.formationID <= 0 ? 1 : formation.formationID;
     }
 
     static float GetAverageLevel(FormationData data)
@@ -1069,22 +1069,22 @@ public class PlayerData
     /// </summary>
     public int GetFormationLevelPower()
     {
-        FormationData data = GetPlayerBattleFormation();
-        if (data == null)
+        FormationData formation = GetPlayerBattleFormation();
+        if (formation == null)
         {
             return 0;
         }
         int points = 0;
-        if (data.actorsDic != null)
+        if (formation.actorsDic != null)
         {
-            foreach (NewActorData a in data.actorsDic.Values)
+            foreach (NewActorData a in formation.actorsDic.Values)
             {
                 points += (int)a.Level + Util.GetQualityLevelAdd(a.TypeID, true) - 1;
             }
         }
-        if (data.boardsDic != null)
+        if (formation.boardsDic != null)
         {
-            foreach (NewBoardData b in data.boardsDic.Values)
+            foreach (NewBoardData b in formation.boardsDic.Values)
             {
                 points += (int)b.Level + Util.GetQualityLevelAdd(b.TypeID, false) - 1;
             }
@@ -1094,14 +1094,14 @@ public class PlayerData
 
     static List<T> ParseList<T>(string str, Func<string, T> parse)
     {
-        List<T> list = new List<T>();
+        List<T> values = new List<T>();
         foreach (string s in (str ?? string.Empty).Split(',', ';'))
         {
             if (s.Trim() != string.Empty)
             {
-                list.Add(parse(s.Trim()));
+                values.Add(parse(s.Trim()));
             }
         }
-        return list;
+        return values;
     }
 }
