@@ -570,21 +570,21 @@ public class NetManager
             GameConfige._isPlayWithAI = false;
             GameConfige._isNewbeeRobot = false;
             GameConfige._stageType = StageType.Tradition;
-            int num = actionResult.Get<int>("enemy_is_robot");
-            float num2 = actionResult.Get<float>("muti_score");
-            string text = actionResult.Get<string>("enemy_name");
-            string str2 = text;
-            PlayerData.Instance.enemyName = str2;
-            int num3 = actionResult.Get<int>("enemy_rank");
-            int num4 = actionResult.Get<int>("enemy_score");
-            string str3 = actionResult.Get<string>("enemy_icon");
+            int enemyIsRobot = actionResult.Get<int>("enemy_is_robot");
+            float multiScore = actionResult.Get<float>("muti_score");
+            string enemyDisplayName = actionResult.Get<string>("enemy_name");
+            string enemyName = enemyDisplayName;
+            PlayerData.Instance.enemyName = enemyName;
+            int enemyRank = actionResult.Get<int>("enemy_rank");
+            int enemyScore = actionResult.Get<int>("enemy_score");
+            string enemyIcon = actionResult.Get<string>("enemy_icon");
             int enemyID = actionResult.Get<int>("enemy_id");
             int headframeid = actionResult.Get<int>("enemy_head_frame_id");
             int toprank = actionResult.Get<int>("enemy_top_rank");
             int pintGrade = actionResult.Get<int>("enemy_grade");
             string pstrProvince = actionResult.Get<string>("enemy_province");
             string pstrFormation = actionResult.Get<string>("enemy_formation_str");
-            GameConfige._muti_rewards_times = num2;
+            GameConfige._muti_rewards_times = multiScore;
             GameConfige.BattleKey = actionResult.Get<string>("battle_key");
             GameConfige._gameType = (GameType)actionResult.Get<int>("battle_type");
             if ((GameConfige._gameType == GameType.Rank) && (PlayerData.Instance.SumWin == 0))
@@ -596,29 +596,29 @@ public class NetManager
             }
             GameConfige._isClient = GameConfige._isPlayWithAIAtLeft = actionResult.Get<bool>("b_attack_first");
             GameDefines._battleserver_url = actionResult.Get<string>("battle_server_url");
-            int num5 = actionResult.Get<int>("enemy_other_mode_win_streak");
+            int enemyWinStreak = actionResult.Get<int>("enemy_other_mode_win_streak");
             GameConfige._isRevenge = actionResult.Get<bool>("IsRevenge");
             int enemylevel = actionResult.Get<int>("enemy_level");
             GameConfige._specialTypeList.Clear();
-            string str6 = actionResult.Get<string>("arcade_mode");
-            float num7 = actionResult.Get<float>("ai_iq");
-            int num8 = actionResult.Get<int>("ai_formation_power");
-            int num9 = actionResult.Get<int>("ai_formation_similarity");
-            int num10 = actionResult.Get<int>("ai_level");
-            int num11 = actionResult.Get<int>("ai_score");
-            float num12 = actionResult.Get<float>("ai_attribute_decrease_coe_attack");
-            float num13 = actionResult.Get<float>("ai_attribute_decrease_coe_hp");
+            string arcadeMode = actionResult.Get<string>("arcade_mode");
+            float aiIq = actionResult.Get<float>("ai_iq");
+            int aiFormationPower = actionResult.Get<int>("ai_formation_power");
+            int aiFormationSimilarity = actionResult.Get<int>("ai_formation_similarity");
+            int aiLevel = actionResult.Get<int>("ai_level");
+            int aiScore = actionResult.Get<int>("ai_score");
+            float aiAttackDecreaseCoe = actionResult.Get<float>("ai_attribute_decrease_coe_attack");
+            float aiHpDecreaseCoe = actionResult.Get<float>("ai_attribute_decrease_coe_hp");
             PlayerData.Instance.enemyLevel = enemylevel;
             if (GameConfige._gameType == GameType.Arcade)
             {
-                string[] strArray = str6.Split(new char[] { ',' });
-                for (int i = 0; i < strArray.Length; i++)
+                string[] arcadeModeIds = arcadeMode.Split(new char[] { ',' });
+                for (int i = 0; i < arcadeModeIds.Length; i++)
                 {
-                    DataBananaMode data = TableBananaMode.Instance.GetData(int.Parse(strArray[i]));
-                    GameConfige._specialTypeList.Add((SpecialGameType) data.typeid);
+                    DataBananaMode bananaMode = TableBananaMode.Instance.GetData(int.Parse(arcadeModeIds[i]));
+                    GameConfige._specialTypeList.Add((SpecialGameType) bananaMode.typeid);
                 }
             }
-            if (num > 0)
+            if (enemyIsRobot > 0)
             {
                 GameConfige._isPlayWithAI = true;
             }
@@ -636,54 +636,54 @@ public class NetManager
             }
             else if (GameConfige._gameType == GameType.Duel)
             {
-                FloatWord.text = string.Format(Util.GetLanguageStr(0x4e91), text);
+                FloatWord.text = string.Format(Util.GetLanguageStr(0x4e91), enemyDisplayName);
             }
-            if (num > 0)
+            if (enemyIsRobot > 0)
             {
                 enemyID = -1;
                 GameConfige.AI_ATTACK_COE = 1f;
                 GameConfige.AI_IQ_COE = actionResult.Get<float>("ai_iq");
                 if (GameDefines.GM_CMD_SEND)
                 {
-                    object[] args = new object[] { num7, num8, num9, num10, num11, num12, num13, PlayerData.Instance.GetPlayerPower(), PlayerData.Instance.GetFormationLevelPower() };
+                    object[] args = new object[] { aiIq, aiFormationPower, aiFormationSimilarity, aiLevel, aiScore, aiAttackDecreaseCoe, aiHpDecreaseCoe, PlayerData.Instance.GetPlayerPower(), PlayerData.Instance.GetFormationLevelPower() };
                     UnityEngine.Debug.LogError(string.Format("ai iq{0}, \x6218\x529b{1}，\x76f8\x4f3c\x5ea6{2}，\x7b49\x7ea7{3}，\x5206\x6570{4}，\x653b\x524a\x5f31{5}，\x8840\x524a\x5f31{6},\x73a9\x5bb6\x6218\x529b{7}，\x73a9\x5bb6\x52a0\x70b9\x6570{8}", args));
                 }
-                num4 = num11;
-                enemylevel = num10;
-                pintGrade = (int) TableChampionConfig.Instance.GetGradeByScore(num11).id;
-                GameConfige.AI_ATTACK_COE = 1f - num12;
-                GameConfige.AI_HP_COE = 1f - num13;
+                enemyScore = aiScore;
+                enemylevel = aiLevel;
+                pintGrade = (int) TableChampionConfig.Instance.GetGradeByScore(aiScore).id;
+                GameConfige.AI_ATTACK_COE = 1f - aiAttackDecreaseCoe;
+                GameConfige.AI_HP_COE = 1f - aiHpDecreaseCoe;
                 if (GameConfige._gameType == GameType.Arcade)
                 {
-                    pstrFormation = Util.RandomAIFormation(num11);
+                    pstrFormation = Util.RandomAIFormation(aiScore);
                 }
                 else
                 {
                     TablePVPAI.Instance.PreInit("PVPAITable.zip", true);
-                    pstrFormation = TablePVPAI.Instance.GetFormationStr(-99999f, num8, enemylevel, num9);
+                    pstrFormation = TablePVPAI.Instance.GetFormationStr(-99999f, aiFormationPower, enemylevel, aiFormationSimilarity);
                     TablePVPAI.Instance.Clear();
                 }
             }
             PlayerData.Instance.enemyGrade = pintGrade;
-            if (num3 == 1)
+            if (enemyRank == 1)
             {
-                text = Util.Color10First + text + "[-]";
+                enemyDisplayName = Util.Color10First + enemyDisplayName + "[-]";
             }
-            else if ((num3 > 1) && (num3 <= 5))
+            else if ((enemyRank > 1) && (enemyRank <= 5))
             {
-                text = Util.Color10Second + text + "[-]";
+                enemyDisplayName = Util.Color10Second + enemyDisplayName + "[-]";
             }
-            else if ((num3 > 5) && (num3 <= 10))
+            else if ((enemyRank > 5) && (enemyRank <= 10))
             {
-                text = Util.Color10Third + text + "[-]";
+                enemyDisplayName = Util.Color10Third + enemyDisplayName + "[-]";
             }
-            BattleScene scene = new BattleScene(text, pstrProvince, num4, str3, enemyID, headframeid, toprank, pintGrade, enemylevel);
+            BattleScene scene = new BattleScene(enemyDisplayName, pstrProvince, enemyScore, enemyIcon, enemyID, headframeid, toprank, pintGrade, enemylevel);
             if (GameConfige._gameType == GameType.Arcade)
             {
-                string[] strArray2 = str6.Split(new char[] { ',' });
+                string[] modeIds = arcadeMode.Split(new char[] { ',' });
                 SystemBasis<EventManager>.Instance.SendEvent(EventID.EID_ArcadeMatched, new Event_ArcadeMatched { 
                     bs = scene,
-                    id = int.Parse(strArray2[0])
+                    id = int.Parse(modeIds[0])
                 }, false);
             }
             else
@@ -698,35 +698,35 @@ public class NetManager
                 {
                     curRecordData.battle_type = (int) GameConfige._gameType;
                     curRecordData.battle_key = GameConfige.BattleKey;
-                    bool flag = ((GameConfige._gameType == GameType.Arcade) || (GameConfige._gameType == GameType.FriendBattle)) || (GameConfige._gameType == GameType.FairBattle);
+                    bool useLevelOne = ((GameConfige._gameType == GameType.Arcade) || (GameConfige._gameType == GameType.FriendBattle)) || (GameConfige._gameType == GameType.FairBattle);
                     curRecordData.left_icon = PlayerData.Instance.Icon;
                     curRecordData.left_role_name = PlayerData.Instance.Name;
                     curRecordData.left_userid = PlayerData.Instance.ID;
                     curRecordData.nleft_score = PlayerData.Instance.Score_normal;
                     curRecordData.left_total_rank = PlayerData.Instance.TopPlayerRank;
                     curRecordData.left_head_id = PlayerData.Instance.Headframe_ID;
-                    curRecordData.left_formation_power = PlayerData.Instance.GetFormationPower(PlayerData.Instance.GetPlayerBattleFormation(), flag ? 1 : PlayerData.Instance.Level, false);
-                    curRecordData.right_icon = str3;
-                    curRecordData.right_role_name = str2;
-                    curRecordData.nright_score = num4;
-                    curRecordData.right_total_rank = num3;
+                    curRecordData.left_formation_power = PlayerData.Instance.GetFormationPower(PlayerData.Instance.GetPlayerBattleFormation(), useLevelOne ? 1 : PlayerData.Instance.Level, false);
+                    curRecordData.right_icon = enemyIcon;
+                    curRecordData.right_role_name = enemyName;
+                    curRecordData.nright_score = enemyScore;
+                    curRecordData.right_total_rank = enemyRank;
                     curRecordData.right_head_id = headframeid;
                     curRecordData.right_userid = (enemyID < 0) ? 0 : enemyID;
-                    curRecordData.right_formation_power = PlayerData.Instance.GetFormationPower(pstrFormation, flag ? 1 : enemylevel);
+                    curRecordData.right_formation_power = PlayerData.Instance.GetFormationPower(pstrFormation, useLevelOne ? 1 : enemylevel);
                     BattleScene.my_formation_power = curRecordData.left_formation_power;
                     BattleScene.enemy_formation_power = curRecordData.right_formation_power;
                     if (GameConfige._isPlayWithAI && (BattleScene.my_formation_power <= BattleScene.enemy_formation_power))
                     {
-                        int num17 = (int) ((Mathf.Pow((float) ((BattleScene.enemy_formation_power - BattleScene.my_formation_power) / 10), 0.8f) * 10f) + BattleScene.my_formation_power);
-                        long num18 = (curRecordData.left_userid % 40L) - 20L;
-                        num17 += (int) num18;
-                        num17 = Mathf.Max(110, num17);
-                        BattleScene.enemy_formation_power = num17;
+                        int aiPower = (int) ((Mathf.Pow((float) ((BattleScene.enemy_formation_power - BattleScene.my_formation_power) / 10), 0.8f) * 10f) + BattleScene.my_formation_power);
+                        long powerOffset = (curRecordData.left_userid % 40L) - 20L;
+                        aiPower += (int) powerOffset;
+                        aiPower = Mathf.Max(110, aiPower);
+                        BattleScene.enemy_formation_power = aiPower;
                     }
                 }
                 else
                 {
-                    bool flag3 = ((GameConfige._gameType == GameType.Arcade) || (GameConfige._gameType == GameType.FriendBattle)) || (GameConfige._gameType == GameType.FairBattle);
+                    bool useLevelOne = ((GameConfige._gameType == GameType.Arcade) || (GameConfige._gameType == GameType.FriendBattle)) || (GameConfige._gameType == GameType.FairBattle);
                     curRecordData.battle_type = (int) GameConfige._gameType;
                     curRecordData.battle_key = GameConfige.BattleKey;
                     curRecordData.right_icon = PlayerData.Instance.Icon;
@@ -735,23 +735,23 @@ public class NetManager
                     curRecordData.right_head_id = PlayerData.Instance.Headframe_ID;
                     curRecordData.right_total_rank = PlayerData.Instance.TopPlayerRank;
                     curRecordData.right_userid = PlayerData.Instance.ID;
-                    curRecordData.right_formation_power = PlayerData.Instance.GetFormationPower(PlayerData.Instance.GetPlayerBattleFormation(), flag3 ? 1 : PlayerData.Instance.Level, false);
-                    curRecordData.left_icon = str3;
-                    curRecordData.left_role_name = str2;
-                    curRecordData.nleft_score = num4;
+                    curRecordData.right_formation_power = PlayerData.Instance.GetFormationPower(PlayerData.Instance.GetPlayerBattleFormation(), useLevelOne ? 1 : PlayerData.Instance.Level, false);
+                    curRecordData.left_icon = enemyIcon;
+                    curRecordData.left_role_name = enemyName;
+                    curRecordData.nleft_score = enemyScore;
                     curRecordData.left_head_id = headframeid;
-                    curRecordData.left_total_rank = num3;
+                    curRecordData.left_total_rank = enemyRank;
                     curRecordData.left_userid = (enemyID < 0) ? 0 : enemyID;
-                    curRecordData.left_formation_power = PlayerData.Instance.GetFormationPower(pstrFormation, flag3 ? 1 : enemylevel);
+                    curRecordData.left_formation_power = PlayerData.Instance.GetFormationPower(pstrFormation, useLevelOne ? 1 : enemylevel);
                     BattleScene.my_formation_power = curRecordData.right_formation_power;
                     BattleScene.enemy_formation_power = curRecordData.left_formation_power;
                     if (GameConfige._isPlayWithAI && (BattleScene.enemy_formation_power > BattleScene.my_formation_power))
                     {
-                        int num20 = (int) ((Mathf.Pow((float) ((BattleScene.enemy_formation_power - BattleScene.my_formation_power) / 10), 0.8f) * 10f) + BattleScene.my_formation_power);
-                        long num21 = (curRecordData.right_userid % 40L) - 20L;
-                        num20 += (int) num21;
-                        num20 = Mathf.Max(110, num20);
-                        BattleScene.enemy_formation_power = num20;
+                        int aiPower = (int) ((Mathf.Pow((float) ((BattleScene.enemy_formation_power - BattleScene.my_formation_power) / 10), 0.8f) * 10f) + BattleScene.my_formation_power);
+                        long powerOffset = (curRecordData.right_userid % 40L) - 20L;
+                        aiPower += (int) powerOffset;
+                        aiPower = Mathf.Max(110, aiPower);
+                        BattleScene.enemy_formation_power = aiPower;
                     }
                 }
             }
@@ -869,25 +869,25 @@ public class NetManager
             }
             else
             {
-                int num = 0;
+                int secondsSinceLastRequest = 0;
                 if (this.cd_dic.ContainsKey(id))
                 {
-                    num = (int) (Time.realtimeSinceStartup - this.cd_dic[id]);
+                    secondsSinceLastRequest = (int) (Time.realtimeSinceStartup - this.cd_dic[id]);
                 }
                 else
                 {
-                    num = 30;
+                    secondsSinceLastRequest = 30;
                     this.cd_dic.Add(id, Time.realtimeSinceStartup);
                 }
-                if (num < 30)
+                if (secondsSinceLastRequest < 30)
                 {
-                    FloatWord.text = string.Format(Util.GetLanguageStr(0x278c), 30 - num);
+                    FloatWord.text = string.Format(Util.GetLanguageStr(0x278c), 30 - secondsSinceLastRequest);
                 }
                 else
                 {
                     FloatWord.text = Util.GetLanguageStr(0x4e33);
-                    int num2 = 0;
-                    if (int.TryParse(id, out num2) && (num2 <= 0))
+                    int roleId = 0;
+                    if (int.TryParse(id, out roleId) && (roleId <= 0))
                     {
                         return;
                     }
@@ -1735,17 +1735,17 @@ public class NetManager
     public void RequestUpdateAchievemnetProgress(Dictionary<int, int> dic)
     {
         ActionParam param = new ActionParam();
-        string str = string.Empty;
-        string str2 = string.Empty;
+        string idStr = string.Empty;
+        string countStr = string.Empty;
         foreach (KeyValuePair<int, int> pair in dic)
         {
-            str = str + pair.Key + ",";
-            str2 = str2 + pair.Value + ",";
+            idStr = idStr + pair.Key + ",";
+            countStr = countStr + pair.Value + ",";
         }
-        str.Substring(0, str.Length - 1);
-        str2.Substring(0, str2.Length - 1);
-        param["idStr"] = str;
-        param["countStr"] = str2;
+        idStr.Substring(0, idStr.Length - 1);
+        countStr.Substring(0, countStr.Length - 1);
+        param["idStr"] = idStr;
+        param["countStr"] = countStr;
         foreach (KeyValuePair<int, int> pair2 in dic)
         {
             if (pair2.Value != 0)
@@ -1816,9 +1816,9 @@ public class NetManager
     {
         ActionParam param = new ActionParam();
         param["URLPath"] = UrlPath;
-        int iD = (SystemBasis<SceneLoadManager>.Instance.CurrentScene as BattleScene).EnemyID;
+        int enemyId = (SystemBasis<SceneLoadManager>.Instance.CurrentScene as BattleScene).EnemyID;
         param["battle_key"] = GameConfige.BattleKey;
-        if (iD > 0)
+        if (enemyId > 0)
         {
             Net.Instance.Send(0x7f8, null, param, true);
         }
@@ -1946,25 +1946,25 @@ public class NetManager
         {
             PlayerPrefs.SetInt("money_got_today", GameDefines.MAX_MONEY_FROM_FIGHT);
         }
-        int num = PlayerPrefs.GetInt("money_got_today_date");
-        int num2 = PlayerPrefs.GetInt("money_got_today");
-        if (num != DateTime.Now.DayOfYear)
+        int moneyDayOfYear = PlayerPrefs.GetInt("money_got_today_date");
+        int moneyLeftToday = PlayerPrefs.GetInt("money_got_today");
+        if (moneyDayOfYear != DateTime.Now.DayOfYear)
         {
             if (DateTime.Now.Hour > 2)
             {
-                num2 = GameDefines.MAX_MONEY_FROM_FIGHT;
+                moneyLeftToday = GameDefines.MAX_MONEY_FROM_FIGHT;
                 PlayerPrefs.SetInt("money_got_today_date", DateTime.Now.DayOfYear);
             }
         }
-        money_get = (num2 > money_get) ? money_get : num2;
-        num2 -= money_get;
-        if (num2 <= 0)
+        money_get = (moneyLeftToday > money_get) ? money_get : moneyLeftToday;
+        moneyLeftToday -= money_get;
+        if (moneyLeftToday <= 0)
         {
             Util.ShowMessageYesNo(TipType.Okay, Util.GetLanguageStr(0x4e31), null, delegate {
             }, null, null, null);
-            num2 = 0;
+            moneyLeftToday = 0;
         }
-        PlayerPrefs.SetInt("money_got_today", num2);
+        PlayerPrefs.SetInt("money_got_today", moneyLeftToday);
         if (!PlayerPrefs.HasKey("diamond_got_today_date"))
         {
             PlayerPrefs.SetInt("diamond_got_today_date", -1);
@@ -1973,25 +1973,25 @@ public class NetManager
         {
             PlayerPrefs.SetInt("diamond_got_today", GameDefines.MAX_DIAMOND_FROM_FIGHT);
         }
-        int num3 = PlayerPrefs.GetInt("diamond_got_today_date");
-        int num4 = PlayerPrefs.GetInt("diamond_got_today");
-        if (num3 != DateTime.Now.DayOfYear)
+        int diamondDayOfYear = PlayerPrefs.GetInt("diamond_got_today_date");
+        int diamondLeftToday = PlayerPrefs.GetInt("diamond_got_today");
+        if (diamondDayOfYear != DateTime.Now.DayOfYear)
         {
             if (DateTime.Now.Hour > 2)
             {
-                num4 = GameDefines.MAX_DIAMOND_FROM_FIGHT;
+                diamondLeftToday = GameDefines.MAX_DIAMOND_FROM_FIGHT;
                 PlayerPrefs.SetInt("diamond_got_today_date", DateTime.Now.DayOfYear);
             }
         }
-        diamond_get = (num4 > diamond_get) ? diamond_get : num4;
-        num4 -= diamond_get;
-        if (num4 <= 0)
+        diamond_get = (diamondLeftToday > diamond_get) ? diamond_get : diamondLeftToday;
+        diamondLeftToday -= diamond_get;
+        if (diamondLeftToday <= 0)
         {
             Util.ShowMessageYesNo(TipType.Okay, Util.GetLanguageStr(0x4e32), null, delegate {
             }, null, null, null);
-            num4 = 0;
+            diamondLeftToday = 0;
         }
-        PlayerPrefs.SetInt("diamond_got_today", num4);
+        PlayerPrefs.SetInt("diamond_got_today", diamondLeftToday);
         ActionParam param = new ActionParam();
         param["battle_result"] = bWon ? 1 : 0;
         param["money_get"] = money_get;
