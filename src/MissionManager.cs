@@ -89,7 +89,7 @@ public class MissionManager : SystemBasis<MissionManager>
 				if (SystemBasis<MissionManager>.Instance.missionDic.Count < maxMissionCount)
 				{
 					// Setting the time before the request stops later ticks from sending it again.
-					PlayerData.Instance.LastRefreshMissionTimeData = DateTime.Now.Ticks;
+					PlayerData.Instance.LastRefreshMissionTimeData = Util.GetCurrentDateTime().Ticks;
 					NetManager.Instance.RequestCheckAddMission();
 				}
 			}

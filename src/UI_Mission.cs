@@ -66,11 +66,11 @@ public class UI_Mission : UIBasicPanel
             PlayerPrefs.SetInt("clickedMission", 1);
         }
         // The check request is sent only while the stored refresh time is 0, then stamped with
-        // local ticks so later opens skip it.
+        // the server-synced time that MissionManager counts from, so later opens skip it.
         if (PlayerData.Instance.LastRefreshMissionTimeData == 0)
         {
             NetManager.Instance.RequestCheckAddMission();
-            PlayerData.Instance.LastRefreshMissionTimeData = DateTime.Now.Ticks;
+            PlayerData.Instance.LastRefreshMissionTimeData = Util.GetCurrentDateTime().Ticks;
         }
         // Slot count is 3 plus the membership bonus value10; it is recomputed on each open, before
         // the first refresh.
