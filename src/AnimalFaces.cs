@@ -307,11 +307,11 @@ public class AnimalFaces : MonoBehaviour
         string iconName = string.Empty;
         if (info.GetLength(0) >= 2)
         {
-            pos = new Vector2(float.Parse(info[1, 0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(info[1, 1], System.Globalization.CultureInfo.InvariantCulture));
+            pos = new Vector2(Util.ParseFloat(info[1, 0]), Util.ParseFloat(info[1, 1]));
         }
         if (info.GetLength(0) >= 3)
         {
-            size = new Vector2(float.Parse(info[2, 0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(info[2, 1], System.Globalization.CultureInfo.InvariantCulture));
+            size = new Vector2(Util.ParseFloat(info[2, 0]), Util.ParseFloat(info[2, 1]));
         }
         iconName = info[0, 0];
         // For the head and the mouth the name is stored as a prefix and frame 0 is shown, since

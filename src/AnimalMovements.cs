@@ -325,12 +325,12 @@ public class AnimalMovements : MonoBehaviour {
 
 		if (info.GetLength (0) >= 2) 
 		{
-			offset =  new Vector2(float.Parse(info[1,0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(info[1,1], System.Globalization.CultureInfo.InvariantCulture));
+			offset =  new Vector2(Util.ParseFloat(info[1,0]), Util.ParseFloat(info[1,1]));
 		}
 
 		if (info.GetLength (0) >= 3) 
 		{
-			scale = new Vector2(float.Parse(info[2,0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(info[2,1], System.Globalization.CultureInfo.InvariantCulture));
+			scale = new Vector2(Util.ParseFloat(info[2,0]), Util.ParseFloat(info[2,1]));
 		}
 
 		name = info[0,0];

@@ -125,7 +125,7 @@ public class DataParser
 					}
 					else if (field.FieldType == typeof(float))
 					{
-						_value = cols[i] == string.Empty ? 0 : float.Parse(cols[i], System.Globalization.CultureInfo.InvariantCulture);
+						_value = cols[i] == string.Empty ? 0 : Util.ParseFloat(cols[i]);
 					}
 					else if (field.FieldType == typeof(float[]))
 					{

@@ -724,8 +724,8 @@ public class UI_RankMode : UIBasicPanel
         _tFrChallengeMePanel.parent.Find("FR_Buttons/BT_Retry/LB_Num").GetComponent<UILabel>().text = string.Format(Util.GetLanguageStr(440861), ChallengeManager.Instance.RepleyPlay(_clickPlayerId));
         int score1 = ChallengeManager.Instance.Tower(PlayerData.Instance.ID).score;
         int score2 = ChallengeManager.Instance.Tower(_clickPlayerId).score;
-        float _x = float.Parse(TableClientConfig.Instance.GetData(10138).value.Split(',')[0], System.Globalization.CultureInfo.InvariantCulture);
-        float k = float.Parse(TableClientConfig.Instance.GetData(10139).value, System.Globalization.CultureInfo.InvariantCulture);
+        float _x = Util.ParseFloat(TableClientConfig.Instance.GetData(10138).value.Split(',')[0]);
+        float k = Util.ParseFloat(TableClientConfig.Instance.GetData(10139).value);
         // The reward factor maps the relative score gap through atan into the range 0 to 2 times
         // _x. Equal scores give exactly _x, a stronger opponent gives more, and a weaker one gives
         // less. For example, _x 0.1 and equal scores show score2 * 0.1.

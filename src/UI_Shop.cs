@@ -780,8 +780,8 @@ public class UI_Shop : UIBasicPanel
 
             // Scales the leg sprite by a factor stored as text in the face data, applied after
             // MakePixelPerfect. For example, a native width of 80 with factor "1.5" gives 120.
-            sprite_leg.width = (int)(float.Parse(dataAnimalFace.hang_leg_info[1, 0], System.Globalization.CultureInfo.InvariantCulture) * sprite_leg.width);
-            sprite_leg.height = (int)(float.Parse(dataAnimalFace.hang_leg_info[1, 0], System.Globalization.CultureInfo.InvariantCulture) * sprite_leg.height);
+            sprite_leg.width = (int)(Util.ParseFloat(dataAnimalFace.hang_leg_info[1, 0]) * sprite_leg.width);
+            sprite_leg.height = (int)(Util.ParseFloat(dataAnimalFace.hang_leg_info[1, 0]) * sprite_leg.height);
         }
         else if (itemInfo.type_id == 3)
         {

@@ -1806,8 +1806,8 @@ public class UI_ShopNewB : UIBasicPanel
 			UISprite legSprite = preview.transform.Find("leg").GetComponent<UISprite>();
 			Util.SetAniamlFaceIcon(legSprite, faceData.hang_leg_info[0, 0]);
 			legSprite.MakePixelPerfect();
-			legSprite.width = (int)(float.Parse(faceData.hang_leg_info[1, 0], System.Globalization.CultureInfo.InvariantCulture) * (float)legSprite.width);
-			legSprite.height = (int)(float.Parse(faceData.hang_leg_info[1, 0], System.Globalization.CultureInfo.InvariantCulture) * (float)legSprite.height);
+			legSprite.width = (int)(Util.ParseFloat(faceData.hang_leg_info[1, 0]) * (float)legSprite.width);
+			legSprite.height = (int)(Util.ParseFloat(faceData.hang_leg_info[1, 0]) * (float)legSprite.height);
 		}
 		else if (type == EShopItemType.board)
 		{

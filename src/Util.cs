@@ -764,7 +764,7 @@ public partial class Util
         return str.Trim().Split(new char[] { separator }, StringSplitOptions.RemoveEmptyEntries);
     }
 
-    static float ParseFloat(string str)
+    public static float ParseFloat(string str)
     {
         return float.Parse(str.Trim(), System.Globalization.CultureInfo.InvariantCulture);
     }
