@@ -202,23 +202,23 @@ public class ResourceUpdateHelper : SystemBasis<ResourceUpdateHelper>
             string download_url = lines[2];
             VersionInfo.DownloadUrlNormal = download_url;
             string options = lines[4];
-            if (lines.Length > 7)
+            if (lines.Length > 8)
             {
                 VersionInfo.GooglePlayDownloadUrl = lines[8];
             }
-            if (lines.Length > 8)
+            if (lines.Length > 9)
             {
                 VersionInfo.APKCdnUrl = lines[9];
             }
-            if (lines.Length > 10)
+            if (lines.Length > 11)
             {
                 VersionInfo.ForceUpdateString = lines[11];
             }
-            if (lines.Length > 14)
+            if (lines.Length > 15)
             {
                 VersionInfo.AppleStoreDownloadUrl = lines[15];
             }
-            if (lines.Length > 15)
+            if (lines.Length > 16)
             {
                 string[] server_info = lines[16].Split(';');
                 GameDefines._gameserver_url = server_info[0];

@@ -627,7 +627,8 @@ public class UI_Shop : UIBasicPanel
         curType = EShopItemType.start;
         if (p != null)
         {
-
+            // InitShopItems clears p once it selects the item, so the id is read from this copy.
+            OpenParamShop openParam = p;
             switch (p.type)
             {
                 case BeReplacedType.Animal://当有类型传入时，进入该类型的商店
@@ -635,10 +636,8 @@ public class UI_Shop : UIBasicPanel
                     ClickedActors(bt_Actors.gameObject);
 
 
-                    DataShopItem animalItem = TableShopItems.Instance.GetData(p.item_id);
+                    DataShopItem animalItem = TableShopItems.Instance.GetData(openParam.item_id);
                     // Selects the item passed in by searching the non-pack list by name.
-                    // InitShopItems may already have selected it through p and cleared p. In that
-                    // case, the GetData call on the previous line runs with p null.
                     var animalNodes = t_ScrollViewParent.GetComponentsInChildren<Transform>();
                     foreach (Transform node in animalNodes)
                     {
@@ -653,7 +652,7 @@ public class UI_Shop : UIBasicPanel
                 case BeReplacedType.Board://当有类型传入时，进入该类型的商店
 
                     ClickedBoards(bt_Boards.gameObject);
-                    DataShopItem boardItem = TableShopItems.Instance.GetData(p.item_id);
+                    DataShopItem boardItem = TableShopItems.Instance.GetData(openParam.item_id);
                     var boardNodes = t_ScrollViewParent.GetComponentsInChildren<Transform>();
                     foreach (Transform node in boardNodes)
                     {

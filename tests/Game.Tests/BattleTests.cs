@@ -23,6 +23,14 @@ public class BattleTests
         // A drag on the AI's animal takes up no sling; one on the player's own, pulled back, shoots it.
         player.Run("drag " + Player.PathOf(GameManager.Instance._rightAnimalList[0].transform) + " 150 -80");
         Assert.Equal(GameState.WaitingForLeftInput, GameManager.Instance.GameState);
+        // A tactic row whose force-high-attack flag is set makes the AI's choice lob its shot.
+        AITacticManager tactics = SystemBasis<AITacticManager>.Instance;
+        foreach (DataAITactic row in TableAITactic.Instance.GetMap().Values) row.bForceHighAttack = 1;
+        tactics.ResetAttacker();
+        Assert.NotNull(tactics.Attacker);
+        Assert.True(tactics.bForceHighAttack);
+        foreach (DataAITactic row in TableAITactic.Instance.GetMap().Values) row.bForceHighAttack = 0;
+        tactics.ResetAttacker();
         GameObject shooter = GameManager.Instance._leftAnimalList[0];
         player.Run("drag " + Player.PathOf(shooter.transform) + " -150 -80");
         Assert.Equal(GameState.StoneFlying, GameManager.Instance.GameState);

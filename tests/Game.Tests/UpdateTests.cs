@@ -38,6 +38,9 @@ public class UpdateTests
         Assert.Contains("Application.OpenURL: https://store.example/game", output);
         Assert.DoesNotContain("UI_Register", output);
         Assert.False(File.Exists(Path.Combine(dir, "persistent", "asset.idx")));
+        // A version file of 8 lines has no line 8 to read the store address from: the prompt shows all the same.
+        output = RunPlayer("files-short", "wait 60\ndump UIRoot\n", out dir);
+        Assert.Contains("LB_Content [UILabel] \"A new update is available!", output);
     }
 
     /// <summary>Serves the folder of test data and runs the Player on it with the commands; returns its output.</summary>
